@@ -1,0 +1,6 @@
+namespace RALVALOR.Game.Util {
+    public enum HorizontalDirection {
+        Left,
+        Right
+    }
+}

@@ -1,0 +1,4 @@
+namespace RALVALOR.Game.Entities.Tiles.CopperOre
+{
+    public class CopperOreTileEntity : TileTypeSpecificEntity { }
+}

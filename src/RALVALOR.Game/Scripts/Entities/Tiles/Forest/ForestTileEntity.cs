@@ -1,0 +1,4 @@
+namespace RALVALOR.Game.Entities.Tiles.Forest
+{
+    public class ForestTileEntity : TileTypeSpecificEntity { }
+}

@@ -1,0 +1,4 @@
+namespace RALVALOR.Game.Entities.Tiles.MushroomSwamp
+{
+    public class MushroomSwampTileEntity : TileTypeSpecificEntity { }
+}

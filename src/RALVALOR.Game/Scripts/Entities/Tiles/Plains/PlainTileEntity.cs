@@ -1,0 +1,4 @@
+namespace RALVALOR.Game.Entities.Tiles.Plains
+{
+    public class PlainTileEntity : TileTypeSpecificEntity { }
+}

@@ -1,0 +1,4 @@
+namespace RALVALOR.Game.Entities.Tiles.PoppyField
+{
+    public class PoppyFieldTileEntity : TileTypeSpecificEntity { }
+}

@@ -1,0 +1,4 @@
+namespace RALVALOR.Game.Entities.Tiles.Rock
+{
+    public class RockTileEntity : TileTypeSpecificEntity { }
+}

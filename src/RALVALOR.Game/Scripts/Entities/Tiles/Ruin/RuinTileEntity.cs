@@ -1,0 +1,4 @@
+namespace RALVALOR.Game.Entities.Tiles.Ruin
+{
+    public class RuinTileEntity : TileTypeSpecificEntity { }
+}

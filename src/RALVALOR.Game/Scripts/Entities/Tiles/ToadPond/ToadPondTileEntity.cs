@@ -1,0 +1,4 @@
+namespace RALVALOR.Game.Entities.Tiles.ToadPond
+{
+    public class ToadPondTileEntity : TileTypeSpecificEntity { }
+}

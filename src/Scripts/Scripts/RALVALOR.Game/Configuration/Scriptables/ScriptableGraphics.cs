@@ -1,0 +1,13 @@
+using UnityEngine;
+using Graphics = RALVALOR.Core.Models.Graphics.Graphics;
+
+namespace RALVALOR.Game.Configuration.Scriptables
+{
+    [CreateAssetMenu(fileName = "Graphics", menuName = "RALVALOR/Graphics")]
+    public class ScriptableGraphics : ScriptableObject
+    {
+        [SerializeField] private Graphics graphics;
+
+        public Graphics Graphics => graphics;
+    }
+}

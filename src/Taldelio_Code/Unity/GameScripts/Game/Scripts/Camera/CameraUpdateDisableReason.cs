@@ -1,0 +1,7 @@
+namespace RALVALOR.Game.Camera {
+    public enum CameraUpdateDisableReason {
+        LoadingScreen,
+        UnFocusedWindow,
+        GameOver
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Game.Camera {
+    public enum ZoomDirection {
+        Inwards,
+        Outwards
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Game.Cheats {
+    public enum CheatActivationMode {
+        Normal,
+        Alternate
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Game.Entities {
+    public enum AgentEntityMode {
+        Default,
+        AgentsStage
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace RALVALOR.Game.Entities {
+    public interface IAnimatable {
+        IEnumerable<int> AnimationParameters { get; }
+        Animator Animator { get; }
+    }
+}

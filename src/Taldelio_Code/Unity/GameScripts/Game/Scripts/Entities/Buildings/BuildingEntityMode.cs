@@ -1,0 +1,6 @@
+namespace RALVALOR.Game.Entities.Buildings {
+    public enum BuildingEntityMode {
+        Placed,
+        BeingPlaced
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace RALVALOR.Game.Entities.Fog {
+    public interface IFogView {
+        void OnUpdate();
+        void OnEnter();
+        void OnExit();
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Game.Entities.Tiles {
+	public enum GrowingResourceWaterBehaviourMode {
+		Move,
+		Hide
+	}
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Game.Entities.WorldIcons {
+    public enum WorldIconType {
+        ResourceCluster,
+        LocustHive
+    }
+}

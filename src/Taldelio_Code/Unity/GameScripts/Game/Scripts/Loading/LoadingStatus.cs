@@ -1,0 +1,6 @@
+namespace RALVALOR.Game.Loading {
+    public enum LoadingStatus {
+        Loading,
+        Done
+    }
+}

@@ -1,0 +1,7 @@
+namespace RALVALOR.Game.Settings {
+    public enum GraphicsQuality {
+        High,
+        Medium,
+        Low
+    }
+}

@@ -1,0 +1,7 @@
+namespace RALVALOR.Game.UI.Agents.Cards {
+    public enum AgentCardType {
+        Regular,
+        Extended,
+        ExtendedCompact
+    }
+}

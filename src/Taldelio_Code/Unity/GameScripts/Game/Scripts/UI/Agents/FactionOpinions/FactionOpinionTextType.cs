@@ -1,0 +1,6 @@
+namespace RALVALOR.Game.UI.Agents.FactionOpinions {
+    public enum FactionOpinionTextType {
+        Short,
+        Long
+    }
+}

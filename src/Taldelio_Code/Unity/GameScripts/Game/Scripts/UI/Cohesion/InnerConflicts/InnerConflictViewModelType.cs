@@ -1,0 +1,7 @@
+namespace RALVALOR.Game.UI.Cohesion.InnerConflicts {
+    public enum InnerConflictViewModelType {
+        Progressing,
+        Active,
+        Finished
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace RALVALOR.Game.UI.Credits {
+    public interface IStringEffector {
+        void Start();
+        IObservable<string> Value { get; }
+    }
+}

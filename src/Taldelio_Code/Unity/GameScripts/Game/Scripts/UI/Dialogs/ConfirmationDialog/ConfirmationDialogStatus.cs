@@ -1,0 +1,6 @@
+namespace RALVALOR.Game.UI.Dialogs.ConfirmationDialog {
+    public enum ConfirmationDialogStatus {
+        Confirmed,
+        Canceled
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Game.UI.SelectedBuilding.ExplorerPlatform {
+    public enum ExplorerPlatformTab {
+        Main,
+        Journey
+    }
+}

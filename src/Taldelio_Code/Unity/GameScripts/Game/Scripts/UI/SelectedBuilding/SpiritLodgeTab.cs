@@ -1,0 +1,7 @@
+namespace RALVALOR.Game.UI.SelectedBuilding {
+    public enum SpiritLodgeTab {
+        Ritual,
+        MedicineDistribution,
+        Main
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Game.UI {
+    public enum TooltipType {
+        UI,
+        InGame
+    }
+}

@@ -1,0 +1,3 @@
+namespace RALVALOR.Game.UI {
+    public delegate void UIDestroyedHandler();
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace RALVALOR.Game.Util
+{
+    [AttributeUsage(AttributeTargets.Property)]
+    public class ManualInjectIntoPrefabAttribute : Attribute
+    {
+    }
+}
