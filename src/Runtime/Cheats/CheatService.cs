@@ -39,6 +39,7 @@ using RALVALOR.Core.Models.Locust.Hives;
 using UnityEngine;
 using UnityEngine.UIElements;
 using Zenject;
+using Position = RALVALOR.Core.Position;
 using Random = RALVALOR.Core.Util.Randomness.Random;
 
 #nullable enable

@@ -67,7 +67,7 @@ namespace RALVALOR.Game.Entities
             }, TooltipType.InGame, "PlaceBuilding-NotEnoughResources");
             
             gameObject.ReplaceAllSpriteRendererMaterials(MaterialId.BuildingUnlit);
-            gameObject.SetAllSortingLayers(SortingLayerId.Cursor);
+            gameObject.SetAllSortingLayers(SortingLayerId.Cursor, 0);
             gameObject.SetAlpha(_graphics.TileUi.Building.BuildingToPlaceAlpha);
 
             _placeBuildingService.OnStatusChangedAsObservable()

@@ -16,7 +16,7 @@ namespace RALVALOR.Game.Entities
         {
             set
             {
-                fogParticleSystem.SetRateOverTime(value.Count * rateOverTimePerTile);
+                fogParticleSystem.SetEmissionRateOverTime(value.Count * rateOverTimePerTile);
                 fogParticleSystem.SetMaxParticles(Mathf.RoundToInt(value.Count * particlesPerTile));
                 fogParticleSystem.SetMesh(value.Select(position => position.ToCorners()).ToMesh());
             }

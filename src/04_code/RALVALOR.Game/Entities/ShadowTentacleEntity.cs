@@ -16,7 +16,7 @@ namespace RALVALOR.Game.Entities
         {
             set
             {
-                tentacleParticleSystem.SetRateOverTime(value.Count * rateOverTimeFactor);
+                tentacleParticleSystem.SetEmissionRateOverTime(value.Count * rateOverTimeFactor);
                 tentacleParticleSystem.SetMaxParticles(Mathf.RoundToInt(value.Count * maxParticleFactor));
                 tentacleParticleSystem.SetMesh(value.Select(position => position.ToCorners()).ToMesh());
             }

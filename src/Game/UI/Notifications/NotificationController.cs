@@ -2,7 +2,6 @@ using RALVALOR.Core.Models.Messages.Notifications;
 using RALVALOR.Game.UI.Factories;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
 using RALVALOR.Core.Util.Zenject;
-using RALVALOR.Game.UI.Anchors;
 using RALVALOR.Game.UI.Notifications.Notification;
 using UniRx;
 using UnityEngine.UIElements;

@@ -59,7 +59,7 @@ namespace RALVALOR.Game.UI.SelectedCaravan
         {
             var disposables = new CompositeDisposable();
             
-            UIDocumentGameObject.AddTo(disposables);
+            disposables.AddTo(UIDocumentGameObject);
             
             _selectedCaravanService.OnSelectionChangedAsObservable().SmartObserveOnMainThread()
                 .Select(tuple => tuple.Item2)

@@ -59,7 +59,7 @@ namespace RALVALOR.Game.UI.SelectedLocustHive
         {
             var disposables = new CompositeDisposable();
             
-            UIDocumentGameObject.AddTo(disposables);
+            disposables.AddTo(UIDocumentGameObject);
             
             _selectedLocustHiveService.OnSelectionChangedAsObservable().SmartObserveOnMainThread()
                 .Select(tuple => tuple.Item2)

@@ -2,7 +2,6 @@ using System;
 using RALVALOR.Core.Audio.Fabric;
 using RALVALOR.Game.Util.UiToolkit;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
-using RALVALOR.Game.Util.UiToolkit.Themes.Components.Button;
 using UniRx;
 using UnityEngine.UIElements;
 

@@ -248,7 +248,7 @@ namespace RALVALOR.Game.Configuration
             BindController<SpeedControlBarController>(speedControlBar).AsSingle().NonLazy();
             
             BindController<SelectedBuildingController>(selectedBuilding).AsSingle().NonLazy();
-            Container.BindInterfacesAndSelfTo<AgentSelectionSubController>().AsSingle();
+            Container.BindInterfacesAndSelfTo<RALVALOR.Game.UI.SelectedBuilding.AgentSelectionSubController>().AsSingle();
             
             BindController<JourneyWindowController>(journeyWindow).AsSingle().NonLazy();
             Container.BindInterfacesAndSelfTo<ExplorerSelectionSubController>().AsSingle();

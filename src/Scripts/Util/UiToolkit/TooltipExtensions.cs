@@ -13,7 +13,7 @@ namespace RALVALOR.Game.Util.UiToolkit
 	{
 		private static VisualElement _toolTip;
 
-		public static void SetupGlobalTooltip(VisualElement tooltip)
+		public static void SetupGlobalTooltip(this VisualElement tooltip)
 		{
 			_toolTip = tooltip;
 		}

@@ -5,6 +5,7 @@ using RALVALOR.Core.Util.Logging;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
 using UniRx;
 using UnityEngine.UIElements;
+using Position = UnityEngine.UIElements.Position;
 
 namespace RALVALOR.Game.Util.UiToolkit
 {

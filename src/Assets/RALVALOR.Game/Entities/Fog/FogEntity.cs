@@ -96,11 +96,11 @@ namespace RALVALOR.Game.Entities.Fog
             mesh.SetParent(gameObject);
 
             mesh.DrawPolygons(
-                polygonPositions: squarePositions,
+                vertices3Ds: squarePositions,
                 color: Color.white,
-                sortingLayer: meshSortingLayer,
+                sortingLayerId: meshSortingLayer,
                 materialId: materialId,
-                order: meshSortingOrder
+                sortingOrder: meshSortingOrder
             );
 
             mesh.SetActive(false);

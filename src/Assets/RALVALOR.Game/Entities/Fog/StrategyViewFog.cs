@@ -1,4 +1,5 @@
 using System;
+using RALVALOR.Game.Util;
 using UnityEngine;
 
 namespace RALVALOR.Game.Entities.Fog

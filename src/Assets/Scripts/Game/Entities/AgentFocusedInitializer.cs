@@ -22,7 +22,7 @@ namespace RALVALOR.Game.Entities
         public void Initialize()
         {
             _agentService.OnAgentFocusedAsObservable()
-                .Subscribe(agent => { _cameraController.RepositionOnAgent(agent); })
+                .Subscribe(agent => { _cameraController.RepositionOnAgent(agent, CameraRepositionMode.Slow); })
                 .AddToScene();
         }
     }

@@ -10,6 +10,7 @@ using RALVALOR.Game.Util;
 using UniRx;
 using UnityEngine;
 using Zenject;
+using Random = RALVALOR.Core.Util.Randomness.Random;
 
 namespace RALVALOR.Game.Entities
 {

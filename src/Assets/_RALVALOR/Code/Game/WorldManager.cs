@@ -24,7 +24,7 @@ using RALVALOR.Game.UI.Dialogs;
 using UniRx;
 using UnityEngine;
 using Zenject;
-using static RALVALOR.Game.UI.Dialogs.ConfirmationDialog;
+using RALVALOR.Game.UI.Dialogs.ConfirmationDialog;
 
 namespace RALVALOR.Game
 {

@@ -59,7 +59,7 @@ namespace RALVALOR.Game.UI.DisasterPanelController.Locust
 				.BindLeftClick(viewModel.ToggleGlobalShouldKillLocustHives)
 				.AddTo(this);
 			_globalShouldKillLocustHivesButton.BindClass(viewModel.GlobalShouldKillLocustHivesActiveClass).AddTo(this);
-			_globalShouldKillLocustHivesButton.BindTooltip(viewModel.GlobalShouldKillLocustHivesDescription).AddTo(this);
+			_globalShouldKillLocustHivesButton.BindTooltip(viewModel.GlobalShouldKillLocustHivesDescription);
 
 			return this;
 		}

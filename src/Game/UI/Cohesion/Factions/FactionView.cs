@@ -1,5 +1,6 @@
 using RALVALOR.Core.Models.Factions;
 using RALVALOR.Game.UI.Factories;
+using RALVALOR.Game.Util.UiToolkit;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
 using UniRx;
 using UnityEngine.UIElements;
@@ -20,5 +21,17 @@ namespace RALVALOR.Game.UI.Cohesion.Factions
         private Label _strength;
         [Q("faction-cluster")]
         private Label _cluster;
+
+        public override System.IDisposable Bind(FactionViewModel viewModel)
+        {
+            _name.text = viewModel.Name;
+            _root.BindTooltip(viewModel.Description);
+            _root.BindClass(viewModel.StatusClassName, viewModel.RemoveStatusClassName).AddTo(this);
+            _icon.AddToClassList(viewModel.IconClassName);
+            _members.Bind(viewModel.Members).AddTo(this);
+            _strength.Bind(viewModel.Strength).AddTo(this);
+            _cluster.text = viewModel.ClusterType;
+            return this;
+        }
     }
 }

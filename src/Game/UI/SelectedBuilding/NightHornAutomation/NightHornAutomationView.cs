@@ -1,7 +1,6 @@
 using System;
 using RALVALOR.Core.Localization;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
-using RALVALOR.Game.Util.UiToolkit.Factories;
 using UniRx;
 using UnityEngine.UIElements;
 

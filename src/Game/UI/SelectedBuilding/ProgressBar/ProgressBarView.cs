@@ -1,6 +1,5 @@
 using System;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
-using RALVALOR.Game.Util.UiToolkit.Factories;
 using UnityEngine.UIElements;
 using UniRx;
 

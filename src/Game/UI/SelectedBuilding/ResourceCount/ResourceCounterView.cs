@@ -2,7 +2,6 @@ using System;
 using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
-using RALVALOR.Game.Util.UiToolkit.Factories;
 using UniRx;
 using UnityEngine.UIElements;
 

@@ -3,7 +3,6 @@ using TMPro;
 using RALVALOR.Core.Models.Medicine;
 using RALVALOR.Game.Util.UiToolkit;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
-using RALVALOR.Game.Util.UiToolkit.Factories;
 using UniRx;
 using UnityEngine.UIElements;
 

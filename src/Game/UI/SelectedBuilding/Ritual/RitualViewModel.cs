@@ -10,7 +10,6 @@ using RALVALOR.Core.Models.Rituals;
 using RALVALOR.Core.Models.Tribe.Discontent;
 using RALVALOR.Core.Util;
 using RALVALOR.Core.Util.UniRx;
-using RALVALOR.Game.Util.UiToolkit.Factories;
 using UniRx;
 using static Fabric.EventAction;
 

@@ -1,4 +1,4 @@
-using Game.Util.UiToolkit.Extensions;
+using RALVALOR.Game.Util.UiToolkit.Extensions;
 using RALVALOR.Core.Models;
 using RALVALOR.Core.Models.Run;
 using RALVALOR.Core.Persistence;

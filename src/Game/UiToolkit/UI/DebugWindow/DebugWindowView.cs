@@ -1,5 +1,4 @@
 using System;
-using Game.Util.UiToolkit.Extensions;
 using RALVALOR.Game.UI.CurrentAct;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
 using UniRx;

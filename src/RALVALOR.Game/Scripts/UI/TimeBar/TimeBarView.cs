@@ -2,8 +2,6 @@ using System;
 using RALVALOR.Core.Localization;
 using RALVALOR.Game.Util.UiToolkit;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
-using RALVALOR.Game.Util.UiToolkit.Extensions.Query;
-using RALVALOR.Game.Util.UiToolkit.ViewAttributes;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UIElements;

@@ -1,7 +1,6 @@
 using System;
 using RALVALOR.Game.UI.AgentsStage;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
-using RALVALOR.Game.Util.UiToolkit.Factories;
 using UnityEngine.UIElements;
 using Zenject;
 

@@ -8,7 +8,6 @@ using RALVALOR.Core.Audio.Fabric;
 using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.UI;
 using RALVALOR.Core.Util;
-using RALVALOR.Game.Factories;
 using RALVALOR.Game.FX.VisualEffects;
 using RALVALOR.Game.Util;
 

@@ -9,7 +9,6 @@ using RALVALOR.Core.Models.Tiers;
 using RALVALOR.Core.Util;
 using RALVALOR.Core.Util.TimeManagement;
 using RALVALOR.Game.UI.Dialogs;
-using RALVALOR.Game.UI.Sound;
 using UniRx;
 using Zenject;
 

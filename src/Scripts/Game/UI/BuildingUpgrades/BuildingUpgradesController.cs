@@ -4,6 +4,7 @@ using RALVALOR.Core.Time;
 using RALVALOR.Core.UI;
 using RALVALOR.Core.Util.Zenject;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
+using UniRx;
 using Zenject;
 
 namespace RALVALOR.Game.UI.BuildingUpgrades

@@ -1,7 +1,5 @@
 using System;
 using NaughtyAttributes;
-using RALVALOR.Game.Services.Input.Shortcuts;
-using RALVALOR.Game.UI.Elements.Windows;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
 using UniRx;
 using UnityEngine.UIElements;

@@ -16,9 +16,7 @@ using RALVALOR.Core.Models.SpiritualUpgrades.Tree;
 using RALVALOR.Core.UI;
 using RALVALOR.Core.Util;
 using RALVALOR.Core.Util.Randomness;
-using RALVALOR.Game.Services.Input.Shortcuts;
 using RALVALOR.Game.UI.Dialogs;
-using RALVALOR.Game.UI.Elements.Windows;
 using UniRx;
 using Zenject;
 

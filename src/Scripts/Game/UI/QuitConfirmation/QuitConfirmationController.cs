@@ -1,6 +1,7 @@
 using RALVALOR.Core.Scenes;
 using RALVALOR.Game.Util.UiToolkit;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
+using UniRx;
 using Zenject;
 
 namespace RALVALOR.Game.UI.QuitConfirmation

@@ -8,6 +8,7 @@ using RALVALOR.Core.Models.Tribe.InfluenceGain;
 using RALVALOR.Game.UI.MainUi.InfluenceGain;
 using RALVALOR.Game.Util.UiToolkit;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
+using UniRx;
 using UnityEngine.UIElements;
 using Zenject;
 

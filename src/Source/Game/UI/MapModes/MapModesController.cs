@@ -25,7 +25,7 @@ namespace RALVALOR.Game.UI.MapModes
 
 		protected override void OnUiElementCreated()
 		{
-			_expandCollapseSubController.Initialize();
+			_expandCollapseSubController.Initialize(null);
 
 			Root.As<MapModesView>()
 			    .Bind(new MapModesViewModel(_mapModeService, _expandCollapseSubController))

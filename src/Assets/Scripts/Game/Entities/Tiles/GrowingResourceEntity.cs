@@ -11,7 +11,6 @@ using RALVALOR.Game.Entities.Factories;
 using RALVALOR.Game.Entities.Visibility;
 using RALVALOR.Game.FX.VisualEffects;
 using RALVALOR.Game.GraphicsConfiguration;
-using RALVALOR.Game.Input;
 using RALVALOR.Game.Unity;
 using RALVALOR.Game.Util;
 using UniRx;

@@ -16,7 +16,6 @@ using RALVALOR.Core.Util;
 using RALVALOR.Core.Util.Randomness;
 using RALVALOR.Core.Util.UniRx;
 using RALVALOR.Game.Entities.Locust;
-using RALVALOR.Game.UI.WorldSpaceSliders;
 using RALVALOR.Game.Unity;
 using RALVALOR.Game.Util;
 using UniRx;

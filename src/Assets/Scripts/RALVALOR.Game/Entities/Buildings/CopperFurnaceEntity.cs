@@ -7,7 +7,6 @@ using RALVALOR.Core.Models.Tiles.GrowingResources;
 using RALVALOR.Core.UI;
 using RALVALOR.Core.Util.UniRx;
 using RALVALOR.Game.FX;
-using RALVALOR.Game.UI.Tooltips.Building;
 using RALVALOR.Game.Unity;
 using RALVALOR.Game.Util;
 using UniRx;

@@ -114,7 +114,7 @@ namespace RALVALOR.Game.UI.Quadrants {
             return UIDialogs
                 .OpenConfirmationDialog(UnlockConfirmationLocaKey.Localize().ToWhite() + ":" + "\n\n" + CreateResourceCostString() + "\n")
                 .Subscribe(status => {
-                    if (status == ConfirmationDialog.ConfirmationDialogStatus.Confirm) {
+                    if (status == ConfirmationDialog.ConfirmationDialogStatus.Confirmed) {
                         SetupForOutpostCaravanInternal();
                     }
                 })

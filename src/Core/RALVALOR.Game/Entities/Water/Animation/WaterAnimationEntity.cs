@@ -24,7 +24,7 @@ namespace RALVALOR.Game.Entities.Water.Animation {
             Mesh spherePositionsMesh = waterCluster.Positions.Select(position => new[] {position.ToVector3()}).ToMesh();
 
             waterParticleSystem.SetMesh(spherePositionsMesh);
-            waterParticleSystem.SetRateOverTime(waterCluster.Positions.Count * emissionPerTile);
+            waterParticleSystem.SetEmissionRateOverTime(waterCluster.Positions.Count * emissionPerTile);
         }
 
         public void OnDestroy() {

@@ -1,4 +1,3 @@
-using Game.Util.UiToolkit.Extensions;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
 using UniRx;
 using UnityEngine;

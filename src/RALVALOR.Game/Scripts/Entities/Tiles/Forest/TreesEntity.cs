@@ -9,7 +9,6 @@ using RALVALOR.Core.Models.Tiles.GrowingResources.Forest;
 using RALVALOR.Core.Util;
 using RALVALOR.Core.Util.Logging;
 using RALVALOR.Core.Util.UniRx;
-using RALVALOR.Game.GraphicsConfiguration.Tiles;
 using RALVALOR.Game.Unity;
 using RALVALOR.Game.Util;
 using UniRx;

@@ -63,7 +63,7 @@ namespace RALVALOR.Game.UI.GamePreferences
         .Subscribe(
           status =>
           {
-            if (status == ConfirmationDialog.ConfirmationDialogStatus.Ok)
+            if (status == ConfirmationDialog.ConfirmationDialogStatus.Confirmed)
             {
               UniTask.Void(async () =>
               {

@@ -14,14 +14,14 @@ public class JourneyInventoryViewModel
     private readonly bool _visibleIfEmpty;
     private readonly bool _allowClickSlotIfOtherEmpty;
 
-    public JourneyInventoryViewModel(IJourneyInventory inventory, IJourneyInventory otherInventory, bool visible,
-        bool visibleIfEmpty, bool allowClickSlotIfOtherEmpty)
+    public JourneyInventoryViewModel(IJourneyInventory inventory, IJourneyInventory otherInventory, bool isInventoryTransfer,
+        bool isAllowAddNewItems, bool isMarkTakingEnabled)
     {
         _inventory = inventory;
         _otherInventory = otherInventory;
-        _visible = visible;
-        _visibleIfEmpty = visibleIfEmpty;
-        _allowClickSlotIfOtherEmpty = allowClickSlotIfOtherEmpty;
+        _visible = isInventoryTransfer;
+        _visibleIfEmpty = isAllowAddNewItems;
+        _allowClickSlotIfOtherEmpty = isMarkTakingEnabled;
     }
 
     public IObservable<bool> IsVisible => !_visible ?

@@ -14,9 +14,9 @@ public class JourneyRewardsInventoryViewModel : JourneyInventoryViewModel
     public static LocaKey InventoryRewardsDiscardConfirmationLocaKey =
         new(TableReferenceId.Journey, "inventory.rewards.discardConfirmation");
 
-    public JourneyRewardsInventoryViewModel(IJourneyInventory inventory, IJourneyInventory otherInventory, bool visible,
-        bool visibleIfEmpty, bool allowClickSlotIfOtherEmpty) : base(inventory, otherInventory, visible, visibleIfEmpty,
-        allowClickSlotIfOtherEmpty)
+    public JourneyRewardsInventoryViewModel(IJourneyInventory inventory, IJourneyInventory otherInventory, bool isInventoryTransfer,
+        bool isAllowAddNewItems, bool isMarkTakingEnabled) : base(inventory, otherInventory, isInventoryTransfer, isAllowAddNewItems,
+        isMarkTakingEnabled)
     {
     }
 

@@ -59,7 +59,7 @@ namespace RALVALOR.Game.Camera
 
     public Vector3 ScreenToWorldPoint(Vector3 screenPoint)
     {
-      return _camera.ScreenToWorldPointNoCollider(screenPoint);
+      return _camera.ScreenToWorldPointNoCollider(screenPoint, 0);
     }
 
     public void ToggleCullingLayer(int layerIndex, bool isAdding)

@@ -10,7 +10,7 @@ namespace RALVALOR.Game.Camera
       _ => 1f
     };
 
-    public static ZoomDirection GetDirection(float scrollValue)
+    public static ZoomDirection GetDirection(this float scrollValue)
     {
       if (scrollValue > 0f) return ZoomDirection.Inwards;
       if (scrollValue < 0f) return ZoomDirection.Outwards;

@@ -307,7 +307,7 @@ namespace RALVALOR.Game.Util
             meshFilter.mesh = mesh;
         }
 
-        public static void FadeOutSpriteAndDestroy(this GameObject gameObject, float duration, float delay = 0f,
+        public static void FadeOutSpriteAndDestroy(this GameObject gameObject, float duration = 1f, float delay = 0f,
             bool update = false)
         {
             var sequence = gameObject.CreateFadeSequence(duration, 0);

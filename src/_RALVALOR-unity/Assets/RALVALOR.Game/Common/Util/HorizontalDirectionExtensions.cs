@@ -20,7 +20,7 @@ namespace RALVALOR.Game.Util
             return horizontalDirection == HorizontalDirection.Left ? Vector3.left : Vector3.right;
         }
 
-        public static HorizontalDirection FromNumber(float number)
+        public static HorizontalDirection FromNumber(this float number)
         {
             return number > 0 ? HorizontalDirection.Right : HorizontalDirection.Left;
         }

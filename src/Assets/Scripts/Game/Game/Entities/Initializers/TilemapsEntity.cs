@@ -11,8 +11,6 @@ using RALVALOR.Core.Util;
 using RALVALOR.Core.Util.Logging;
 using RALVALOR.Core.Util.Randomness;
 using RALVALOR.Core.Util.UniRx;
-using RALVALOR.Game.Config.Constants;
-using RALVALOR.Game.Entities.GroundDecoRestriction.Generators;
 using RALVALOR.Game.GraphicsConfiguration;
 using RALVALOR.Game.Unity;
 using RALVALOR.Game.Util;

@@ -1,7 +1,6 @@
 using System;
 using RALVALOR.Game.Util.UiToolkit;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
-using RALVALOR.Game.Util.UiToolkit.TwoValuesSliders;
 using UnityEngine.UIElements;
 
 namespace RALVALOR.Game.UI.SelectedBuilding.MedicineDistributions

@@ -1,6 +1,5 @@
 using System;
 using RALVALOR.Core.Models.GlobalFireControl;
-using RALVALOR.Game.UI.Views;
 using RALVALOR.Game.Util.UiToolkit;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
 using UnityEngine.UIElements;

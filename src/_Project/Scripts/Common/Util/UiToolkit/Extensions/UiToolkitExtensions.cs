@@ -53,8 +53,9 @@ namespace RALVALOR.Game.Util.UiToolkit.Extensions {
             }
         }
         
-        public static void SetDisplay(this VisualElement visualElement, bool flex) {
+        public static T SetDisplay<T>(this T visualElement, bool flex) where T : VisualElement {
             visualElement.style.display = flex ? DisplayStyle.Flex : DisplayStyle.None;
+            return visualElement;
         }
         
         public static void SetVisibility(this VisualElement visualElement, bool visible) {

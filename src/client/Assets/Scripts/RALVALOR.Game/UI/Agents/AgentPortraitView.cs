@@ -1,5 +1,4 @@
 using System;
-using RALVALOR.Game.UI.Util;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
 using UnityEngine.UIElements;
 using static RALVALOR.Game.Util.UiToolkit.Extensions.UiToolkitBindingExtensions;

@@ -81,7 +81,7 @@ namespace RALVALOR.Game.UI.AgentsStage
             foreach (var position in positionsToRemove)
             {
                 var agentTransform = GetAgentTransform(position);
-                agentTransform.gameObject.FadeOutSpriteAndDestroy(fadeDuration, destroyAnimator: true);
+                agentTransform.gameObject.FadeOutSpriteAndDestroy(fadeDuration, update: true);
                 ClearPosition(position);
             }
             foreach (var agent in agentsToShow)
@@ -98,7 +98,7 @@ namespace RALVALOR.Game.UI.AgentsStage
                     agentEntity.Animator.updateMode = AnimatorUpdateMode.UnscaledTime;
                     agentEntity.Animate(agentAnimation);
                     agentEntity.transform.SetLayerOfAllChildren("AgentsStage");
-                    agentTransform.gameObject.SetAlphaZeroAndFadeIn(fadeDuration, destroyAnimator: true);
+                    agentTransform.gameObject.SetAlphaZeroAndFadeIn(fadeDuration, update: true);
                     SetPosition(position, agent.Id, agentTransform);
                 }
             }
@@ -112,7 +112,7 @@ namespace RALVALOR.Game.UI.AgentsStage
             seq.OnComplete(() =>
             {
                 // Capture RenderTexture and save into Texture2D
-                RenderTexture renderTexture = agentsParent.GetComponentInChildren<Camera>().activeTexture;
+                RenderTexture renderTexture = agentsParent.GetComponentInChildren<UnityEngine.Camera>().activeTexture;
                 var texture = new Texture2D(renderTexture.width, renderTexture.height, TextureFormat.RGBA32, false);
                 RenderTexture.active = renderTexture;
                 texture.ReadPixels(new Rect(0, 0, renderTexture.width, renderTexture.height), 0, 0);

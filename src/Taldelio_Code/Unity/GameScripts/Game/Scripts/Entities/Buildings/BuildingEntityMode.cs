@@ -1,6 +1,7 @@
 namespace RALVALOR.Game.Entities.Buildings {
     public enum BuildingEntityMode {
         Placed,
+        Constructed = Placed,
         BeingPlaced
     }
 }

@@ -1,6 +1,7 @@
 namespace RALVALOR.Game.Entities.Tiles {
 	public enum GrowingResourceWaterBehaviourMode {
 		Move,
+		Adapt = Move,
 		Hide
 	}
 }

@@ -5,7 +5,6 @@ using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Time;
 using RALVALOR.Core.UI;
 using RALVALOR.Core.Util.Zenject;
-using RALVALOR.Game.Util.UiToolkit.Controllers;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
 using UniRx;
 using Zenject;

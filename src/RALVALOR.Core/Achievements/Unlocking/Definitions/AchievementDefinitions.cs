@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace RALVALOR.Core.Achievements.Unlocking.Definitions
+{
+    public interface IAchievementDefinition
+    {
+        AchievementId Id { get; }
+    }
+
+    [Serializable]
+    public class AchievementDefinition : IAchievementDefinition
+    {
+        [SerializeField] private AchievementId id;
+
+        public AchievementId Id => id;
+    }
+
+    /// <summary>
+    /// The list of the game's achievements, as an asset.
+    /// </summary>
+    [CreateAssetMenu(fileName = "Achievements", menuName = "RALVALOR/Achievements")]
+    public class ScriptableAchievementDefinitions : ScriptableObject
+    {
+        [SerializeField] private List<AchievementDefinition> definitions = new();
+
+        public IList<IAchievementDefinition> Definitions => definitions.Cast<IAchievementDefinition>().ToList();
+    }
+}

@@ -1,0 +1,17 @@
+using RALVALOR.Core.Localization;
+
+namespace RALVALOR.Core.Models.Agents
+{
+    public enum AgentEmploymentType
+    {
+
+    }
+
+    public static class AgentEmploymentTypeExtensions
+    {
+        public static LocaKey ToNameLocaKey(this AgentEmploymentType value)
+        {
+            return new LocaKey(TableReferenceId.CharacterSheet, $"agent-employment.{value}.name");
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using RALVALOR.Core.Localization;
+
+namespace RALVALOR.Core.Models.BuildingUpgrades.Definitions
+{
+    public enum BuildingUpgradeType
+    {
+
+    }
+
+    public static class BuildingUpgradeTypeExtensions
+    {
+        public static LocaKey ToNameLocaKey(this BuildingUpgradeType value)
+        {
+            return new LocaKey(TableReferenceId.Buildings, $"building-upgrade.{value}.name");
+        }
+
+        /// <summary>
+        /// Whether the string table holds the text (the tables are the data of which BuildingUpgradeType values have one).
+        /// </summary>
+        public static bool HasLore(this BuildingUpgradeType value)
+        {
+            return LocalizerInstanceHolder.Instance.Exists(value.ToLoreLocaKey());
+        }
+
+        public static LocaKey ToLoreLocaKey(this BuildingUpgradeType value)
+        {
+            return new LocaKey(TableReferenceId.Buildings, $"building-upgrade.{value}.lore");
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace RALVALOR.Core.Models.Caravan
+{
+    public enum CaravanAttributeType
+    {
+
+    }
+}

@@ -1,0 +1,25 @@
+using RALVALOR.Core.Localization;
+
+namespace RALVALOR.Core.Models.Factions.Philosophical
+{
+    public enum PhilosophyType
+    {
+        ControlBias,
+        FreedomBias,
+        ImprovementBias,
+        ProtectionBias
+    }
+
+    public static class PhilosophyTypeExtensions
+    {
+        public static LocaKey ToNameLocaKey(this PhilosophyType value)
+        {
+            return new LocaKey(TableReferenceId.Factions, $"philosophy.{value}.name");
+        }
+
+        public static LocaKey ToLoreLocaKey(this PhilosophyType value)
+        {
+            return new LocaKey(TableReferenceId.Factions, $"philosophy.{value}.lore");
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace RALVALOR.Core.Models.Messages.Notifications.Definitions
+{
+    public enum NotificationId
+    {
+
+    }
+}

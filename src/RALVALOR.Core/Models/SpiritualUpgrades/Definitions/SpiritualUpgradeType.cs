@@ -1,0 +1,30 @@
+using RALVALOR.Core.Localization;
+
+namespace RALVALOR.Core.Models.SpiritualUpgrades.Definitions
+{
+    public enum SpiritualUpgradeType
+    {
+        SpiritsOfTheForest
+    }
+
+    public static class SpiritualUpgradeTypeExtensions
+    {
+        public static LocaKey ToNameLocaKey(this SpiritualUpgradeType value)
+        {
+            return new LocaKey(TableReferenceId.SpiritualUpgradesChooseUpgrade, $"spiritual-upgrade.{value}.name");
+        }
+
+        /// <summary>
+        /// Whether the string table holds the text (the tables are the data of which SpiritualUpgradeType values have one).
+        /// </summary>
+        public static bool HasLore(this SpiritualUpgradeType value)
+        {
+            return LocalizerInstanceHolder.Instance.Exists(value.ToLoreLocaKey());
+        }
+
+        public static LocaKey ToLoreLocaKey(this SpiritualUpgradeType value)
+        {
+            return new LocaKey(TableReferenceId.SpiritualUpgradesChooseUpgrade, $"spiritual-upgrade.{value}.lore");
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace RALVALOR.Core.Models
+{
+    public enum Tag
+    {
+        Marked,
+        Recruited,
+        Selected
+    }
+}

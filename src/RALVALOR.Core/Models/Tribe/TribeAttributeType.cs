@@ -1,0 +1,31 @@
+using RALVALOR.Core.Localization;
+
+namespace RALVALOR.Core.Models.Tribe
+{
+    public enum TribeAttributeType
+    {
+        Agents,
+        CohesionThreshold,
+        Discontent,
+        Fear,
+        FearComponent,
+        Growth,
+        Panic,
+        Population,
+        QuadrantPopulation,
+        Riot,
+        Stability,
+        Tolerance,
+        TribePopulation,
+        TribeRiotNegativeChange,
+        TribeRiotPositiveChange
+    }
+
+    public static class TribeAttributeTypeExtensions
+    {
+        public static LocaKey ToNameLocaKey(this TribeAttributeType value)
+        {
+            return new LocaKey(TableReferenceId.Tribe, $"tribe-attribute.{value}.name");
+        }
+    }
+}

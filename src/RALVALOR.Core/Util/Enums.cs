@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace RALVALOR.Core.Util
+{
+    /// <summary>
+    /// The distinct values of an enum (a value with several names comes once).
+    /// </summary>
+    public static class Enums
+    {
+        public static IEnumerable<T> GetValues<T>() where T : struct, Enum
+        {
+            return Enum.GetValues(typeof(T)).Cast<T>().Distinct();
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace RALVALOR.Core.Util
+{
+    public static class UtilExtensions
+    {
+        /// <summary>
+        /// The game's text colors, by the name that texts use as a tag (&lt;red&gt;...&lt;/red&gt;).
+        /// </summary>
+        private static readonly Dictionary<string, string> TextColors = new()
+        {
+            { "red", "#E0533D" },
+            { "green", "#7DC45A" },
+            { "orange", "#F2A13A" },
+            { "white", "#FFFFFF" }
+        };
+
+        private static readonly Regex ColorTag = new("<(/?)(" + string.Join("|", TextColors.Keys) + ")>");
+
+        /// <summary>
+        /// Turns the color tags of a localized text into rich-text colors.
+        /// </summary>
+        public static string ReplaceColors(this string text)
+        {
+            return ColorTag.Replace(text, match => match.Groups[1].Value == "/"
+                ? "</color>"
+                : $"<color={TextColors[match.Groups[2].Value]}>");
+        }
+
+        public static void ForEach<T>(this IEnumerable<T> enumerable, Action<T> action)
+        {
+            foreach (T element in enumerable)
+            {
+                action(element);
+            }
+        }
+
+        public static string ToAllcaps(this string text)
+        {
+            return $"<allcaps>{text}</allcaps>";
+        }
+
+        public static StringBuilder AppendNewLineIfNotEmpty(this StringBuilder builder)
+        {
+            return builder.Length > 0 ? builder.AppendLine() : builder;
+        }
+
+        public static string ToKebabCase(this string text)
+        {
+            return Regex.Replace(text, "(?<=[a-z0-9])([A-Z])|(?<=[A-Z])([A-Z][a-z])", "-$1$2").Replace('_', '-').ToLowerInvariant();
+        }
+
+        public static string ToKebabCase(this Enum value)
+        {
+            return value.ToString().ToKebabCase();
+        }
+    }
+}

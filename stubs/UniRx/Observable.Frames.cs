@@ -1,0 +1,257 @@
+// Stand-in for UniRx (UniRx.Observable's frame-based observables): driven from UnityEngine.PlayerLoop, see README.md.
+using System;
+using System.Collections.Generic;
+using System.Reactive.Disposables;
+using UnityEngine;
+using Rx = System.Reactive.Linq.Observable;
+
+namespace UniRx
+{
+    public static partial class Observable
+    {
+        // 0, 1, 2, ... once per frame in PlayerLoop.Update, starting with the next Update phase.
+        public static IObservable<long> EveryUpdate() => EveryFrame(FrameLoop.AddUpdate);
+
+        // 0, 1, 2, ... once per frame in PlayerLoop.LateUpdate.
+        public static IObservable<long> EveryLateUpdate() => EveryFrame(FrameLoop.AddLateUpdate);
+
+        private static IObservable<long> EveryFrame(Action<Func<bool>> add) =>
+            Rx.Create<long>(observer =>
+            {
+                var cancel = new BooleanDisposable();
+                long count = 0;
+                add(() =>
+                {
+                    if (cancel.IsDisposed) return false;
+                    observer.OnNext(count++);
+                    return true;
+                });
+                return cancel;
+            });
+
+        // Unit in the Update phase of the next frame, then completes.
+        public static IObservable<Unit> NextFrame() => Rx.Select(TimerFrame(1), _ => Unit.Default);
+
+        // 0 in the Update phase dueTimeFrameCount frames later, then completes.
+        public static IObservable<long> TimerFrame(int dueTimeFrameCount) =>
+            Rx.Create<long>(observer =>
+            {
+                var cancel = new BooleanDisposable();
+                int dueFrame = Time.frameCount + Math.Max(0, dueTimeFrameCount);
+                FrameLoop.AddUpdate(() =>
+                {
+                    if (cancel.IsDisposed) return false;
+                    if (Time.frameCount < dueFrame) return true;
+                    observer.OnNext(0L);
+                    observer.OnCompleted();
+                    return false;
+                });
+                return cancel;
+            });
+
+        // 0, 1, 2, ... every intervalFrameCount frames, in the Update phase.
+        public static IObservable<long> IntervalFrame(int intervalFrameCount) =>
+            Rx.Create<long>(observer =>
+            {
+                var cancel = new BooleanDisposable();
+                int interval = Math.Max(1, intervalFrameCount);
+                int nextFrame = Time.frameCount + interval;
+                long count = 0;
+                FrameLoop.AddUpdate(() =>
+                {
+                    if (cancel.IsDisposed) return false;
+                    if (Time.frameCount < nextFrame) return true;
+                    nextFrame = Time.frameCount + interval;
+                    observer.OnNext(count++);
+                    return true;
+                });
+                return cancel;
+            });
+
+        // The current value at once, then every Update phase in which the selected value changed. Completes once the
+        // source is a destroyed UnityEngine.Object.
+        public static IObservable<TProperty> ObserveEveryValueChanged<TSource, TProperty>(this TSource source,
+            Func<TSource, TProperty> propertySelector) where TSource : class =>
+            Rx.Create<TProperty>(observer =>
+            {
+                var cancel = new BooleanDisposable();
+                IEqualityComparer<TProperty> comparer = EqualityComparer<TProperty>.Default;
+                TProperty current = propertySelector(source);
+                observer.OnNext(current);
+                FrameLoop.AddUpdate(() =>
+                {
+                    if (cancel.IsDisposed) return false;
+                    if (source is UnityEngine.Object unityObject && unityObject == null)
+                    {
+                        observer.OnCompleted();
+                        return false;
+                    }
+                    TProperty next = propertySelector(source);
+                    if (comparer.Equals(current, next)) return true;
+                    current = next;
+                    observer.OnNext(next);
+                    return true;
+                });
+                return cancel;
+            });
+
+        // Pushes on the main thread: at once if the notification comes on it (and nothing is queued), else the next
+        // Update phase through PlayerLoop.Post, keeping the order.
+        public static IObservable<T> ObserveOnMainThread<T>(this IObservable<T> source) =>
+            Rx.Create<T>(observer =>
+            {
+                var queue = new Queue<Action>();
+                var cancel = new BooleanDisposable();
+                bool draining = false;
+
+                void Drain()
+                {
+                    while (true)
+                    {
+                        Action next;
+                        lock (queue)
+                        {
+                            if (queue.Count == 0 || cancel.IsDisposed)
+                            {
+                                draining = false;
+                                return;
+                            }
+                            next = queue.Dequeue();
+                        }
+                        next();
+                    }
+                }
+
+                void Push(Action notification)
+                {
+                    bool runNow;
+                    lock (queue)
+                    {
+                        if (cancel.IsDisposed) return;
+                        queue.Enqueue(notification);
+                        runNow = !draining && PlayerLoop.IsMainThread;
+                        if (!draining)
+                        {
+                            draining = true;
+                            if (!runNow) PlayerLoop.Post(Drain);
+                        }
+                    }
+                    if (runNow) Drain();
+                }
+
+                IDisposable subscription = source.Subscribe(
+                    System.Reactive.Observer.Create<T>(
+                        value => Push(() => observer.OnNext(value)),
+                        error => Push(() => observer.OnError(error)),
+                        () => Push(observer.OnCompleted)));
+                return StableCompositeDisposable.Create(cancel, subscription);
+            });
+
+        // Pushes each notification frameCount frames later, in the Update phase, keeping the order.
+        public static IObservable<T> DelayFrame<T>(this IObservable<T> source, int frameCount) =>
+            Rx.Create<T>(observer =>
+            {
+                var cancel = new BooleanDisposable();
+                var queue = new Queue<(int DueFrame, Action Notify)>();
+                bool polling = false;
+
+                bool Poll()
+                {
+                    while (true)
+                    {
+                        Action notify;
+                        lock (queue)
+                        {
+                            if (cancel.IsDisposed || queue.Count == 0)
+                            {
+                                polling = false;
+                                return false;
+                            }
+                            if (Time.frameCount < queue.Peek().DueFrame) return true;
+                            notify = queue.Dequeue().Notify;
+                        }
+                        notify();
+                    }
+                }
+
+                void Push(Action notify)
+                {
+                    lock (queue)
+                    {
+                        queue.Enqueue((Time.frameCount + Math.Max(0, frameCount), notify));
+                        if (polling) return;
+                        polling = true;
+                    }
+                    FrameLoop.AddUpdate(Poll);
+                }
+
+                IDisposable subscription = source.Subscribe(
+                    System.Reactive.Observer.Create<T>(
+                        value => Push(() => observer.OnNext(value)),
+                        error => Push(() => observer.OnError(error)),
+                        () => Push(observer.OnCompleted)));
+                return StableCompositeDisposable.Create(cancel, subscription);
+            });
+
+        // Pushes the latest value once frameCount frames passed without a new one (on completion at once).
+        public static IObservable<T> ThrottleFrame<T>(this IObservable<T> source, int frameCount) =>
+            Rx.Create<T>(observer =>
+            {
+                var cancel = new BooleanDisposable();
+                object gate = new object();
+                T latest = default;
+                bool hasValue = false;
+                bool polling = false;
+                int dueFrame = 0;
+
+                bool Poll()
+                {
+                    lock (gate)
+                    {
+                        if (cancel.IsDisposed || !hasValue)
+                        {
+                            polling = false;
+                            return false;
+                        }
+                        if (Time.frameCount < dueFrame) return true;
+                        hasValue = false;
+                        polling = false;
+                    }
+                    observer.OnNext(latest);
+                    return false;
+                }
+
+                IDisposable subscription = source.Subscribe(
+                    System.Reactive.Observer.Create<T>(
+                        value =>
+                        {
+                            lock (gate)
+                            {
+                                latest = value;
+                                hasValue = true;
+                                dueFrame = Time.frameCount + Math.Max(0, frameCount);
+                                if (polling) return;
+                                polling = true;
+                            }
+                            FrameLoop.AddUpdate(Poll);
+                        },
+                        error =>
+                        {
+                            lock (gate) hasValue = false;
+                            observer.OnError(error);
+                        },
+                        () =>
+                        {
+                            bool push;
+                            lock (gate)
+                            {
+                                push = hasValue;
+                                hasValue = false;
+                            }
+                            if (push) observer.OnNext(latest);
+                            observer.OnCompleted();
+                        }));
+                return StableCompositeDisposable.Create(cancel, subscription);
+            });
+    }
+}

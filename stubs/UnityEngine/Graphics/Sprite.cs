@@ -1,0 +1,7 @@
+// Stand-in for Unity (UnityEngine.Sprite): a plain holder, see README.md.
+namespace UnityEngine
+{
+    public sealed class Sprite : Object
+    {
+    }
+}

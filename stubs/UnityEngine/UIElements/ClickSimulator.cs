@@ -1,0 +1,67 @@
+// Stand-in only (no Unity counterpart): lets the host click an element, see README.md.
+using System;
+
+namespace UnityEngine.UIElements
+{
+    public static class ClickSimulator
+    {
+        // Pointer down (focusing the nearest focusable element), pointer up, then ClickEvent, each with its
+        // mouse-event twin, for the given button (0 left, 1 right, 2 middle; Buttons and Toggles react to the left one);
+        // nothing happens when the element is disabled in the hierarchy.
+        public static void Click(VisualElement element, int button = 0)
+        {
+            if (element == null)
+            {
+                throw new ArgumentNullException(nameof(element));
+            }
+
+            if (!element.enabledInHierarchy)
+            {
+                return;
+            }
+
+            var bound = element.worldBound;
+            var position = new Vector2(bound.x + bound.width / 2f, bound.y + bound.height / 2f);
+            var local = new Vector2(bound.width / 2f, bound.height / 2f);
+
+            Send(PointerDownEvent.GetPooled(), element, position, local, button);
+            Send(MouseDownEvent.GetPooled(), element, position, local, button);
+            FocusFrom(element);
+            Send(PointerUpEvent.GetPooled(), element, position, local, button);
+            Send(MouseUpEvent.GetPooled(), element, position, local, button);
+            Send(ClickEvent.GetPooled(), element, position, local, button);
+        }
+
+        private static void Send<T>(PointerEventBase<T> evt, VisualElement element, Vector2 position, Vector2 local, int button)
+            where T : PointerEventBase<T>, new()
+        {
+            evt.position = new Vector3(position.x, position.y, 0f);
+            evt.localPosition = new Vector3(local.x, local.y, 0f);
+            evt.button = button;
+            evt.clickCount = 1;
+            CallbackEventHandler.Dispatch(evt, element);
+        }
+
+        private static void Send<T>(MouseEventBase<T> evt, VisualElement element, Vector2 position, Vector2 local, int button)
+            where T : MouseEventBase<T>, new()
+        {
+            evt.mousePosition = position;
+            evt.localMousePosition = local;
+            evt.button = button;
+            evt.clickCount = 1;
+            CallbackEventHandler.Dispatch(evt, element);
+        }
+
+        private static void FocusFrom(VisualElement element)
+        {
+            for (var candidate = element; candidate != null; candidate = candidate.hierarchy.parent)
+            {
+                if (candidate.focusable)
+                {
+                    candidate.Focus();
+                    return;
+                }
+            }
+        }
+    }
+}
