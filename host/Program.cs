@@ -1,10 +1,81 @@
+using System;
+using System.IO;
+using UnityEngine;
+
 namespace RALVALOR.Host
 {
+    /// <summary>
+    /// The start: runs the game and reads commands, one a line, from the standard input:
+    /// frames N | click NAME | key KEYCODE | set NAME VALUE | screen | quit.
+    /// After each command it prints what was heard and the screen.
+    /// Options: --data FOLDER (where the player prefs and save game go), --assets FOLDER.
+    /// </summary>
     public static class Program
     {
         public static int Main(string[] args)
         {
-            System.Console.WriteLine("RALVALOR host: the game's start is not joined yet.");
+            string assets = Path.Combine(AppContext.BaseDirectory, "assets");
+            string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "RALVALOR");
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                switch (args[i])
+                {
+                    case "--data":
+                        data = args[i + 1];
+                        break;
+                    case "--assets":
+                        assets = args[i + 1];
+                        break;
+                }
+            }
+
+            var game = new GameHost(assets, data);
+            game.Frames(1);
+            string line;
+            while (!game.QuitRequested && (line = Console.ReadLine()) != null)
+            {
+                string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 0)
+                {
+                    continue;
+                }
+
+                try
+                {
+                    switch (words[0])
+                    {
+                        case "frames":
+                            game.Frames(int.Parse(words[1]));
+                            break;
+                        case "click":
+                            game.Click(words[1]);
+                            break;
+                        case "key":
+                            game.Press(Enum.Parse<KeyCode>(words[1], true));
+                            break;
+                        case "set":
+                            game.Set(words[1], words.Length > 2 ? words[2] : "");
+                            break;
+                        case "screen":
+                            break;
+                        case "quit":
+                            return 0;
+                        default:
+                            Console.WriteLine($"? unknown command '{words[0]}'");
+                            continue;
+                    }
+                }
+                catch (Exception exception) when (exception is ArgumentException or FormatException or IndexOutOfRangeException)
+                {
+                    Console.WriteLine($"? {exception.Message}");
+                    continue;
+                }
+
+                Console.Write(game.Heard());
+                Console.WriteLine($"-- frame {Time.frameCount}");
+                Console.Write(game.Screen());
+            }
+
             return 0;
         }
     }

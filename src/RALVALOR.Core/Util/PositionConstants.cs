@@ -23,6 +23,12 @@ namespace RALVALOR.Core.Util
         /// </summary>
         public static Vector3 PerspectiveEnlargementFlat => new(1f, 1f, 1.41421356f);
 
+        /// <summary>
+        /// How far a step along the camera's view goes in z for each unit it goes in y. The camera looks down at
+        /// 45 degrees (which is also why the sprites are enlarged by the square root of 2), so both are alike.
+        /// </summary>
+        public const float ZyRatio = 1f;
+
         public static class Corners
         {
             /// <summary>
@@ -32,6 +38,11 @@ namespace RALVALOR.Core.Util
                 .Select(i => (90f - 60f * i) * Mathf.Deg2Rad)
                 .Select(angle => new Vector3(Mathf.Cos(angle) * CornerRadius, 0f, Mathf.Sin(angle) * CornerRadius))
                 .ToArray();
+
+            /// <summary>
+            /// The top corner of a tile: the one at the far side of the tile as the camera sees it.
+            /// </summary>
+            public static Vector3 Up => All[0];
         }
     }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
+using UnityEngine;
 
 namespace RALVALOR.Core.Util
 {
@@ -38,6 +39,14 @@ namespace RALVALOR.Core.Util
             }
         }
 
+        /// <summary>
+        /// Lore is set apart from the rules texts in italics.
+        /// </summary>
+        public static string ToLore(this string text)
+        {
+            return $"<i>{text}</i>";
+        }
+
         public static string ToAllcaps(this string text)
         {
             return $"<allcaps>{text}</allcaps>";
@@ -56,6 +65,32 @@ namespace RALVALOR.Core.Util
         public static string ToKebabCase(this Enum value)
         {
             return value.ToString().ToKebabCase();
+        }
+
+        /// <summary>
+        /// The unit vector that points from this point to the other one (zero if both are the same).
+        /// </summary>
+        public static Vector3 DirectionTo(this Vector3 from, Vector3 to)
+        {
+            return (to - from).normalized;
+        }
+
+        public static bool IsNan(this Vector3 vector)
+        {
+            return float.IsNaN(vector.x) || float.IsNaN(vector.y) || float.IsNaN(vector.z);
+        }
+
+        public static Vector3 WithY(this Vector3 vector, float y)
+        {
+            return new Vector3(vector.x, y, vector.z);
+        }
+
+        /// <summary>
+        /// The tile that a point of the world lies on.
+        /// </summary>
+        public static Position ToPosition(this Vector3 point)
+        {
+            return Position.At(point);
         }
     }
 }

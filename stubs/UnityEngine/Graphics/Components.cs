@@ -1,5 +1,5 @@
 // Stand-in for Unity (UnityEngine.Light, Canvas, CanvasGroup, AudioListener, colliders, Grid, WindZone,
-// TextAsset, RenderSettings): plain holders of what the code sets, see README.md.
+// TextAsset, RenderSettings, SortingLayer): plain holders of what the code sets, see README.md.
 namespace UnityEngine
 {
     public sealed class Light : Behaviour
@@ -74,5 +74,30 @@ namespace UnityEngine
     public static class RenderSettings
     {
         public static Color ambientLight { get; set; } = new Color(0.212f, 0.227f, 0.259f, 1f);
+    }
+}
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// The sorting layers of the project; every name gets a stable id the first time it is asked for.
+    /// </summary>
+    public static class SortingLayer
+    {
+        private static readonly System.Collections.Generic.Dictionary<string, int> Ids = new() { { "Default", 0 } };
+
+        public static int NameToID(string name)
+        {
+            lock (Ids)
+            {
+                if (!Ids.TryGetValue(name, out int id))
+                {
+                    id = Ids.Count;
+                    Ids[name] = id;
+                }
+
+                return id;
+            }
+        }
     }
 }

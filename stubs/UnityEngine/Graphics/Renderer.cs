@@ -50,6 +50,14 @@ namespace UnityEngine
 
     public sealed class SpriteRenderer : Renderer
     {
+        // As in Unity, a sprite renderer starts with the shared default sprite material.
+        private static readonly Material SpritesDefault = new Material((Shader)null) { name = "Sprites-Default" };
+
+        public SpriteRenderer()
+        {
+            sharedMaterial = SpritesDefault;
+        }
+
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
         public SpriteSortPoint spriteSortPoint { get; set; }

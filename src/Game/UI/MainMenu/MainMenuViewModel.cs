@@ -10,6 +10,7 @@ namespace RALVALOR.Game.UI.MainMenu
     using Core.Util.Logging;
     using Credits;
     using Dialogs;
+    using ConfirmationDialog = RALVALOR.Game.UI.Dialogs.ConfirmationDialog;
     using Fabric;
     using QuitConfirmation;
     using Settings;

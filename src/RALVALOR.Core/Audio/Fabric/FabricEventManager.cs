@@ -13,9 +13,27 @@ namespace RALVALOR.Core.Audio.Fabric
             FabricEventManagerWrapperInstanceHolder.Instance?.PostEvent(eventName.ToString(), eventAction, gameEventSource);
         }
 
+        public static void PostEvent(FabricEventName eventName, GameObject gameEventSource)
+        {
+            PostEvent(eventName, EventAction.PlaySound, gameEventSource);
+        }
+
         public static void SetGlobalSwitch(FabricGlobalSwitchName globalSwitchName, string value)
         {
             FabricEventManagerWrapperInstanceHolder.Instance?.SetGlobalSwitch(globalSwitchName.ToString(), value);
+        }
+
+        public static void SetGlobalParameter(FabricGlobalParameterName parameterName, float value)
+        {
+            FabricEventManagerWrapperInstanceHolder.Instance?.SetGlobalParameter(parameterName.ToString(), value);
+        }
+
+        /// <summary>
+        /// Sets a switch of the sounds that the game object plays.
+        /// </summary>
+        public static void SetSwitch(FabricSwitchName switchName, string value, GameObject gameEventSource)
+        {
+            FabricEventManagerWrapperInstanceHolder.Instance?.SetSwitch(switchName.ToString(), value, gameEventSource);
         }
     }
 
@@ -23,6 +41,8 @@ namespace RALVALOR.Core.Audio.Fabric
     {
         void PostEvent(string eventName, EventAction eventAction, GameObject gameEventSource);
         void SetGlobalSwitch(string globalSwitchName, string value);
+        void SetGlobalParameter(string parameterName, float value);
+        void SetSwitch(string switchName, string value, GameObject gameEventSource);
     }
 
     /// <summary>
@@ -38,6 +58,16 @@ namespace RALVALOR.Core.Audio.Fabric
         public void SetGlobalSwitch(string globalSwitchName, string value)
         {
             EventManager.Instance.SetGlobalSwitch(globalSwitchName, value);
+        }
+
+        public void SetGlobalParameter(string parameterName, float value)
+        {
+            EventManager.Instance.SetGlobalParameter(parameterName, value);
+        }
+
+        public void SetSwitch(string switchName, string value, GameObject gameEventSource)
+        {
+            EventManager.Instance.PostEvent(switchName, EventAction.SetSwitch, value, gameEventSource);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using RALVALOR.Core.Localization;
 
 namespace RALVALOR.Core.Models.Water
@@ -30,6 +31,23 @@ namespace RALVALOR.Core.Models.Water
         public static LocaKey ToDangerLocaKey(this WaterLevel value)
         {
             return new LocaKey(TableReferenceId.GameUI, $"water-level.{value}.danger");
+        }
+
+        /// <summary>
+        /// How deep things standing in the water sink into it, in world units.
+        /// </summary>
+        public static float GetHeightOffset(this WaterLevel value)
+        {
+            return value switch
+            {
+                WaterLevel.None => 0f,
+                WaterLevel.Shallow => 0.05f,
+                WaterLevel.Low => 0.1f,
+                WaterLevel.Medium => 0.15f,
+                WaterLevel.High => 0.2f,
+                WaterLevel.Underwater => 0.3f,
+                _ => throw new ArgumentOutOfRangeException(nameof(value), value, null)
+            };
         }
     }
 }

@@ -3,6 +3,28 @@ namespace RALVALOR.Core.Util.Randomness
     public static class Random
     {
         /// <summary>
+        /// The generator of the game's own chances: the game draws from it in the same order every time, so that a
+        /// run can be reproduced.
+        /// </summary>
+        private static readonly System.Random Deterministic = new(0);
+
+        /// <summary>
+        /// A value of the game's reproducible state, in [min, max].
+        /// </summary>
+        public static float Range(float min, float max)
+        {
+            return min + (float)Deterministic.NextDouble() * (max - min);
+        }
+
+        /// <summary>
+        /// A value of the game's reproducible state, in [min, max).
+        /// </summary>
+        public static int Range(int min, int max)
+        {
+            return min < max ? Deterministic.Next(min, max) : min;
+        }
+
+        /// <summary>
         /// A value that is not part of the game's reproducible state (effects, looks), in [min, max].
         /// </summary>
         public static float NonDeterministicRange(float min, float max)

@@ -25,5 +25,13 @@ namespace RALVALOR.Core.Util.UniRx
                 error => UnityMainThreadHolder.Run(() => observer.OnError(error)),
                 () => UnityMainThreadHolder.Run(observer.OnCompleted)));
         }
+
+        /// <summary>
+        /// Hands on the values that the model raises during a tick in step with the frames: on the main thread.
+        /// </summary>
+        public static IObservable<T> SynchronizeWithTick<T>(this IObservable<T> source)
+        {
+            return source.SmartObserveOnMainThread();
+        }
     }
 }

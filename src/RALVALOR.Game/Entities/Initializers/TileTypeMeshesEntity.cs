@@ -16,7 +16,6 @@ using RALVALOR.Core.Util;
 using RALVALOR.Core.Util.Extensions;
 using RALVALOR.Core.Util.Logging;
 using RALVALOR.Core.Util.Messages;
-using RALVALOR.Core.Util.Random;
 using RALVALOR.Core.Util.UniRx;
 using RALVALOR.Game.GraphicsConfiguration;
 using RALVALOR.Game.Unity;

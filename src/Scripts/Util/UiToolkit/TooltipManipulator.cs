@@ -1,5 +1,4 @@
 using System;
-using RALVALOR.Core.Util.Random;
 using RALVALOR.Game.UI;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
 using UnityEngine.UIElements;

@@ -14,6 +14,7 @@ using RALVALOR.Core.UI;
 using RALVALOR.Core.Util;
 using RALVALOR.Core.Util.UniRx;
 using RALVALOR.Game.UI.Dialogs;
+using ConfirmationDialog = RALVALOR.Game.UI.Dialogs.ConfirmationDialog;
 using RALVALOR.Game.UI.JourneyWindow.Events.Costs;
 using RALVALOR.Game.UI.JourneyWindow.Events.OutcomeEffects;
 using RALVALOR.Game.UI.JourneyWindow.Inventory;

@@ -1,4 +1,5 @@
 using RALVALOR.Core.Localization;
+using RALVALOR.Core.Util;
 
 namespace RALVALOR.Core.Models.SpiritualUpgrades.Definitions
 {
@@ -25,6 +26,19 @@ namespace RALVALOR.Core.Models.SpiritualUpgrades.Definitions
         public static LocaKey ToLoreLocaKey(this SpiritualUpgradeType value)
         {
             return new LocaKey(TableReferenceId.SpiritualUpgradesChooseUpgrade, $"spiritual-upgrade.{value}.lore");
+        }
+
+        /// <summary>
+        /// The style-sheet class of the upgrade's icon.
+        /// </summary>
+        public static string ToUssClassName(this SpiritualUpgradeType value)
+        {
+            return value.ToKebabCase();
+        }
+
+        public static LocaKey ToEffectLocaKey(this SpiritualUpgradeType value)
+        {
+            return new LocaKey(TableReferenceId.SpiritualUpgradesChooseUpgrade, $"spiritual-upgrade.{value}.effect");
         }
     }
 }

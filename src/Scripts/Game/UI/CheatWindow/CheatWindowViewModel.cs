@@ -17,6 +17,7 @@ using RALVALOR.Core.UI;
 using RALVALOR.Core.Util;
 using RALVALOR.Core.Util.Randomness;
 using RALVALOR.Game.UI.Dialogs;
+using ConfirmationDialog = RALVALOR.Game.UI.Dialogs.ConfirmationDialog;
 using UniRx;
 using Zenject;
 

@@ -1,5 +1,4 @@
 using System;
-using RALVALOR.Core.UI.UiToolkit;
 using RALVALOR.Game.Util.UiToolkit;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
 using UnityEngine;

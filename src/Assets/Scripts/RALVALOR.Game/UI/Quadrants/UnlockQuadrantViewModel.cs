@@ -12,6 +12,7 @@ using RALVALOR.Core.Util;
 using RALVALOR.Core.Util.UniRx;
 using RALVALOR.Game.Camera;
 using RALVALOR.Game.UI.Dialogs;
+using ConfirmationDialog = RALVALOR.Game.UI.Dialogs.ConfirmationDialog;
 using RALVALOR.Game.UI.JourneyWindow.Headline;
 using UniRx;
 using UnityEngine;

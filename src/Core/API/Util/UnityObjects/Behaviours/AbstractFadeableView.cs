@@ -8,7 +8,7 @@ namespace RALVALOR.Game.Entities
 {
     public static class FadeableExtensions
     {
-        public static void Fade(this IFadeable fadeable, VisibilityStatus visibility, float duration)
+        public static void Fade(this IFadeable fadeable, VisibilityStatus visibility, float duration = 1f)
         {
             switch (visibility)
             {

@@ -9,6 +9,7 @@ using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Scenes;
 using RALVALOR.Core.Util;
 using RALVALOR.Game.UI.Dialogs;
+using ConfirmationDialog = RALVALOR.Game.UI.Dialogs.ConfirmationDialog;
 using UniRx;
 using UnityEngine;
 

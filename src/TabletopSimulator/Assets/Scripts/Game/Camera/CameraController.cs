@@ -13,6 +13,7 @@ using RALVALOR.Core.Models.Sectors;
 using RALVALOR.Core.Time;
 using RALVALOR.Core.UI;
 using RALVALOR.Core.Util;
+using RALVALOR.Core.Util.UniRx;
 using RALVALOR.Game.Camera.States;
 using RALVALOR.Game.Entities;
 using RALVALOR.Game.Entities.Factories;

@@ -16,17 +16,4 @@ namespace RALVALOR.Core.Models.Messages.Events.Definitions.Effects
             return LocaKey.Instances.Where(key => key.TableReferenceId == TableReferenceId.GameData && key.Key.StartsWith(DescriptionKeyPrefix));
         }
     }
-
-    public static class JourneyEventEffectResultExtensions
-    {
-        public const string DescriptionKeyPrefix = "journeyEventEffect.";
-
-        /// <summary>
-        /// The description keys of the journey event effects: the keys of the JourneyEvents table that start with the prefix.
-        /// </summary>
-        public static IEnumerable<LocaKey> AllDescriptionLocaKeys()
-        {
-            return LocaKey.Instances.Where(key => key.TableReferenceId == TableReferenceId.JourneyEvents && key.Key.StartsWith(DescriptionKeyPrefix));
-        }
-    }
 }

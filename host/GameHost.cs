@@ -1,0 +1,132 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Fabric;
+using RALVALOR.Game.Localization;
+using UnityEngine;
+using UnityEngine.Localization.Settings;
+using UnityEngine.SceneManagement;
+using UnityEngine.UIElements;
+
+namespace RALVALOR.Host
+{
+    /// <summary>
+    /// Starts the game as Unity does and takes typed input: click an element by name, press a key, set a field,
+    /// run frames; tells what is on the screen and what was heard.
+    /// </summary>
+    public class GameHost
+    {
+        private int _heardEvents;
+
+        public GameHost(string assetsFolder, string dataFolder)
+        {
+            PlayerLoop.Initialize();
+            Application.SetPersistentDataPath(dataFolder);
+            Application.SetStreamingAssetsPath(assetsFolder);
+            var assets = new Assets(assetsFolder);
+            LocalizationSettings.SetTablesFolder(assets.PathOf("localization"));
+            LocalizationSettings.StartupLocaleSelectors.Add(new DistributionPlatformLocaleSelector());
+            new Scenes(assets).Register();
+            SceneManager.LoadScene("Intro");
+        }
+
+        public bool QuitRequested => PlayerLoop.QuitRequested;
+
+        public void Frames(int count)
+        {
+            for (int i = 0; i < count && !PlayerLoop.QuitRequested; i++)
+            {
+                PlayerLoop.RunFrame();
+            }
+        }
+
+        public void Press(KeyCode key)
+        {
+            Input.QueueKeyDown(key);
+            Frames(2);
+        }
+
+        public void Click(string name)
+        {
+            ClickSimulator.Click(Find(name));
+            Frames(2);
+        }
+
+        public void Set(string name, string value)
+        {
+            switch (Find(name))
+            {
+                case Slider slider:
+                    slider.value = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+                    break;
+                case SliderInt slider:
+                    slider.value = int.Parse(value);
+                    break;
+                case Toggle toggle:
+                    toggle.value = bool.Parse(value);
+                    break;
+                case DropdownField dropdown:
+                    dropdown.value = dropdown.choices.FirstOrDefault(choice => ScreenPrinter.Render(choice) == value) ?? value;
+                    break;
+                case TextField textField:
+                    textField.value = value;
+                    break;
+                default:
+                    throw new ArgumentException($"'{name}' is no field");
+            }
+
+            Frames(2);
+        }
+
+        /// <summary>
+        /// The element of that name in the front-most shown document that has one.
+        /// </summary>
+        private static VisualElement Find(string name)
+        {
+            foreach (UIDocument document in ScreenPrinter.ShownDocuments().Reverse())
+            {
+                VisualElement element = document.rootVisualElement.Query<VisualElement>(name).ToList()
+                    .FirstOrDefault(e => ShownInHierarchy(e));
+                if (element != null)
+                {
+                    return element;
+                }
+            }
+
+            throw new ArgumentException($"No element '{name}' is shown");
+        }
+
+        private static bool ShownInHierarchy(VisualElement element)
+        {
+            for (VisualElement e = element; e != null; e = e.hierarchy.parent)
+            {
+                if (!ScreenPrinter.IsShown(e))
+                {
+                    return false;
+                }
+            }
+
+            return true;
+        }
+
+        public string Screen()
+        {
+            return ScreenPrinter.Print();
+        }
+
+        /// <summary>
+        /// The audio events posted since the last call.
+        /// </summary>
+        public string Heard()
+        {
+            var builder = new StringBuilder();
+            for (; _heardEvents < EventManager.Log.Count; _heardEvents++)
+            {
+                builder.AppendLine($"~ {EventManager.Log[_heardEvents]}");
+            }
+
+            return builder.ToString();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+namespace RALVALOR.Core.Audio.Fabric
+{
+    /// <summary>
+    /// The global parameters of the Fabric audio project; the name of a value is the name of its parameter.
+    /// </summary>
+    public enum FabricGlobalParameterName
+    {
+        COHESION,
+        CameraZoom,
+        DISCONTENT,
+        Dourness,
+        FEAR,
+        ZOOM,
+        agentsInDanger,
+        rpmCohesion,
+        rpmDiscontent,
+        rpmFear
+    }
+}

@@ -1,0 +1,9 @@
+using RALVALOR.Core.Maps.Shapes;
+
+namespace RALVALOR.Core.Models.Maps
+{
+    public interface IMapShapeService
+    {
+        IMapShape Shape { get; }
+    }
+}

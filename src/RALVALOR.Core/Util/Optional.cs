@@ -1,0 +1,69 @@
+using System;
+
+namespace RALVALOR.Core.Util
+{
+    /// <summary>
+    /// A value that may be missing.
+    /// </summary>
+    public sealed class Optional<T>
+    {
+        public static readonly Optional<T> Empty = new(default, false);
+
+        private readonly T _value;
+
+        private Optional(T value, bool isPresent)
+        {
+            _value = value;
+            IsPresent = isPresent;
+        }
+
+        public bool IsPresent { get; }
+
+        public bool IsEmpty => !IsPresent;
+
+        public T Value => IsPresent ? _value : throw new InvalidOperationException($"No {typeof(T).Name} is present.");
+
+        public void IfPresentOrElse(Action<T> action, Action emptyAction)
+        {
+            if (IsPresent)
+            {
+                action(_value);
+            }
+            else
+            {
+                emptyAction();
+            }
+        }
+
+        /// <summary>
+        /// The value if there is one: null is empty.
+        /// </summary>
+        public static Optional<T> Of(T value)
+        {
+            return value == null ? Empty : new Optional<T>(value, true);
+        }
+
+        public static implicit operator Optional<T>(T value)
+        {
+            return Of(value);
+        }
+
+        public override string ToString()
+        {
+            return IsPresent ? $"Optional({_value})" : "Optional.Empty";
+        }
+    }
+
+    public static class Optional
+    {
+        public static Optional<T> Of<T>(T value)
+        {
+            return Optional<T>.Of(value);
+        }
+
+        public static Optional<T> Empty<T>()
+        {
+            return Optional<T>.Empty;
+        }
+    }
+}
