@@ -115,15 +115,39 @@ namespace RALVALOR.Host
                 return scriptableObject;
             }
 
-            if (typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+            if (typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
             {
                 // Art is not part of this repository: a blank placeholder of the asked type.
-                var placeholder = (Object)Activator.CreateInstance(type);
-                placeholder.name = name;
+                Object placeholder = Blank(type);
+                if (placeholder != null)
+                {
+                    placeholder.name = name;
+                }
+
                 return placeholder;
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// An instance made with the simplest constructor: sizes of one, everything else at its default.
+        /// </summary>
+        private static Object Blank(Type type)
+        {
+            ConstructorInfo constructor = type.GetConstructors()
+                .Where(c => c.GetParameters().All(p => p.ParameterType.IsValueType))
+                .OrderBy(c => c.GetParameters().Length)
+                .FirstOrDefault();
+            if (constructor == null)
+            {
+                return type == typeof(Material) ? new Material((Shader)null) : null;
+            }
+
+            object[] arguments = constructor.GetParameters()
+                .Select(p => p.ParameterType == typeof(int) ? 1 : Activator.CreateInstance(p.ParameterType))
+                .ToArray();
+            return (Object)constructor.Invoke(arguments);
         }
 
         private VisualTreeAsset View(string name)

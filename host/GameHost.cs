@@ -47,6 +47,15 @@ namespace RALVALOR.Host
             Frames(2);
         }
 
+        /// <summary>
+        /// Presses a mouse button over nothing: it is down for the next frame (which runs) and up the frame after.
+        /// </summary>
+        public void PressMouse(int button)
+        {
+            Input.QueueMouseButtonDown(button);
+            Frames(1);
+        }
+
         public void Click(string name)
         {
             ClickSimulator.Click(Find(name));

@@ -6,7 +6,7 @@ namespace RALVALOR.Host
 {
     /// <summary>
     /// The start: runs the game and reads commands, one a line, from the standard input:
-    /// frames N | click NAME | key KEYCODE | set NAME VALUE | screen | quit.
+    /// frames N | click NAME | key KEYCODE | mouse BUTTON | set NAME VALUE | screen | quit.
     /// After each command it prints what was heard and the screen.
     /// Options: --data FOLDER (where the player prefs and save game go), --assets FOLDER.
     /// </summary>
@@ -53,6 +53,9 @@ namespace RALVALOR.Host
                         case "key":
                             game.Press(Enum.Parse<KeyCode>(words[1], true));
                             break;
+                        case "mouse":
+                            game.PressMouse(int.Parse(words[1]));
+                            break;
                         case "set":
                             game.Set(words[1], words.Length > 2 ? words[2] : "");
                             break;
@@ -72,7 +75,8 @@ namespace RALVALOR.Host
                 }
 
                 Console.Write(game.Heard());
-                Console.WriteLine($"-- frame {Time.frameCount}");
+                string cursor = Cursor.currentTexture == null ? "system" : Cursor.currentTexture.name;
+                Console.WriteLine($"-- frame {Time.frameCount}, cursor {cursor}{(Cursor.visible ? "" : " (hidden)")}");
                 Console.Write(game.Screen());
             }
 

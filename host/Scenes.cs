@@ -82,7 +82,14 @@ namespace RALVALOR.Host
             var mainMenuUIInstaller = Installer<MainMenuUIInstaller>(context, ui);
             sceneContext.Installers = new MonoInstaller[] { _assets.Add<MainMenuInstaller>(context), mainMenuUIInstaller };
             context.AddComponent<MainMenuSceneLoader>();
+            MainMenuBackdrop();
+        }
 
+        /// <summary>
+        /// The main menu's backdrop with its looping effects.
+        /// </summary>
+        public GameObject MainMenuBackdrop()
+        {
             GameObject backdrop = new("Backdrop");
             _assets.Add<ZoomParallaxEffect>(backdrop);
             GameObject layer = new("BackdropLayer");
@@ -96,6 +103,7 @@ namespace RALVALOR.Host
             fire.transform.SetParent(backdrop.transform);
             LightFlickerEffect lightFlickerEffect = _assets.Add<LightFlickerEffect>(fire);
             Set(lightFlickerEffect, "lightToFlicker", fire.AddComponent<Light>());
+            return backdrop;
         }
 
         private T Installer<T>(GameObject context, GameObject uiParent) where T : UIInstallerBase

@@ -63,8 +63,12 @@ namespace UnityEngine
 
         public static CursorLockMode lockState { get; set; }
 
+        /// <summary>Stand-in only: the texture set last (null: the system cursor), so the host can show it.</summary>
+        public static Texture2D currentTexture { get; private set; }
+
         public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode)
         {
+            currentTexture = texture;
         }
     }
 
