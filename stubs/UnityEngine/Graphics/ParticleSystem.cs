@@ -19,6 +19,7 @@ namespace UnityEngine
         private float _duration = 5f;
         private bool _loop = true;
         private MinMaxCurve _startSize = 1f;
+        private MinMaxCurve _startLifetime = 5f;
         private int _maxParticles = 1000;
         private bool _emissionEnabled = true;
         private MinMaxCurve _rateOverTime = 10f;
@@ -54,6 +55,7 @@ namespace UnityEngine
             public float duration { get => _ps._duration; set => _ps._duration = value; }
             public bool loop { get => _ps._loop; set => _ps._loop = value; }
             public MinMaxCurve startSize { get => _ps._startSize; set => _ps._startSize = value; }
+            public MinMaxCurve startLifetime { get => _ps._startLifetime; set => _ps._startLifetime = value; }
             public int maxParticles { get => _ps._maxParticles; set => _ps._maxParticles = value; }
         }
 

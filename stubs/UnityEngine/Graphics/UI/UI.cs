@@ -15,6 +15,7 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
+        [field: SerializeField] public Sprite sprite { get; set; }
     }
 
     public class Selectable : UIBehaviour
