@@ -4,9 +4,9 @@ using UniRx;
 namespace RALVALOR.Core.Util.UniRx
 {
     /// <summary>
-    /// Holds what lives as long as the project context; disposed with it.
+    /// Holds the subscriptions that live as long as a context; they are disposed with the context's disposable.
     /// </summary>
-    public class ProjectDisposable : IDisposable
+    public abstract class ContextDisposable<TContext> : IDisposable where TContext : ContextDisposable<TContext>
     {
         private static CompositeDisposable _disposables = new();
 
@@ -23,21 +23,16 @@ namespace RALVALOR.Core.Util.UniRx
     }
 
     /// <summary>
-    /// Holds what lives as long as the current scene; disposed when the scene context goes.
+    /// What lives as long as the project context.
     /// </summary>
-    public class SceneDisposable : IDisposable
+    public class ProjectDisposable : ContextDisposable<ProjectDisposable>
     {
-        private static CompositeDisposable _disposables = new();
+    }
 
-        public static void Add(IDisposable disposable)
-        {
-            _disposables.Add(disposable);
-        }
-
-        public void Dispose()
-        {
-            _disposables.Dispose();
-            _disposables = new CompositeDisposable();
-        }
+    /// <summary>
+    /// What lives as long as the current scene.
+    /// </summary>
+    public class SceneDisposable : ContextDisposable<SceneDisposable>
+    {
     }
 }
