@@ -151,29 +151,18 @@ namespace UniRx
             return notifyCurrentCount ? changes.StartWith(Count) : changes;
         }
 
-        private IObservable<TEvent> Observe<TEvent>(ref System.Reactive.Subjects.Subject<TEvent> subject)
-        {
-            if (_isDisposed) return System.Reactive.Linq.Observable.Empty<TEvent>();
-            subject ??= new System.Reactive.Subjects.Subject<TEvent>();
-            return subject.AsObservable();
-        }
+        private IObservable<TEvent> Observe<TEvent>(ref System.Reactive.Subjects.Subject<TEvent> subject) =>
+            EventSubjects.Observe(ref subject, _isDisposed);
 
         public void Dispose()
         {
             if (_isDisposed) return;
             _isDisposed = true;
-            Complete(ref _add);
-            Complete(ref _remove);
-            Complete(ref _replace);
-            Complete(ref _reset);
-            Complete(ref _countChanged);
-        }
-
-        private static void Complete<TEvent>(ref System.Reactive.Subjects.Subject<TEvent> subject)
-        {
-            subject?.OnCompleted();
-            subject?.Dispose();
-            subject = null;
+            EventSubjects.Complete(ref _add);
+            EventSubjects.Complete(ref _remove);
+            EventSubjects.Complete(ref _replace);
+            EventSubjects.Complete(ref _reset);
+            EventSubjects.Complete(ref _countChanged);
         }
 
         // The collection interfaces, handed on to the inner dictionary (changes go through the methods above).
