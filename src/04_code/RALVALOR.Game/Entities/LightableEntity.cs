@@ -8,7 +8,6 @@ using RALVALOR.Core.Models;
 using RALVALOR.Core.Models.Animals;
 using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Light;
-using RALVALOR.Core.Models.Resources;
 using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.UI;
 using RALVALOR.Core.Util;

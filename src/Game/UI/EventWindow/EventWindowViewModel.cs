@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Localization;
-using RALVALOR.Core.Misc;
 using RALVALOR.Core.Models.Messages.Events;
 using RALVALOR.Core.Models.Messages.Events.Definitions;
 using RALVALOR.Core.Util;

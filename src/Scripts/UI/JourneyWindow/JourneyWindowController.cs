@@ -1,8 +1,6 @@
 using System;
 using RALVALOR.Core.Audio.Fabric;
-using RALVALOR.Core.Models.Buildings.Clearances;
 using RALVALOR.Core.Models.Journeys;
-using RALVALOR.Core.Models.Mainframe;
 using RALVALOR.Core.Time;
 using RALVALOR.Core.UI;
 using RALVALOR.Core.Util.UniRx;

@@ -1,5 +1,4 @@
 using System;
-using RALVALOR.Core.Components.Lifecycle;
 using RALVALOR.Core.Models.Buildings;
 using UniRx;
 

@@ -9,7 +9,6 @@ using RALVALOR.Core.Models.Run;
 using RALVALOR.Core.Models.StartingChoices;
 using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Persistence.Autosave;
-using RALVALOR.Core.Raid;
 using RALVALOR.Core.Scenes;
 using RALVALOR.Core.Telemetry;
 using RALVALOR.Core.Time;

@@ -1,5 +1,4 @@
 using RALVALOR.Core.Audio.Fabric;
-using RALVALOR.Core.AudioEngine.Scripts;
 using RALVALOR.Core.Localization;
 using RALVALOR.Core.Models.Journeys;
 using RALVALOR.Core.UI;

@@ -1,6 +1,5 @@
 using System;
 using RALVALOR.Core.Attributes;
-using RALVALOR.Core.AudioEngine.Scripts;
 using RALVALOR.Core.Util;
 using RALVALOR.Game.Util.UiToolkit;
 using RALVALOR.Game.Util.UiToolkit.Extensions;

@@ -1,7 +1,6 @@
 using NaughtyAttributes;
 using System.Diagnostics.CodeAnalysis;
 using RALVALOR.Core.Models.Graphics;
-using RALVALOR.Core.Models.Graphics.Profiles.FX;
 using RALVALOR.Game.Unity;
 using UniRx;
 using UnityEngine;

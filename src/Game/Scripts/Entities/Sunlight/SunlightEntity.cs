@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using RALVALOR.Core.Models.Graphics;
-using RALVALOR.Core.Models.Graphics.Profiles.Light;
 using RALVALOR.Core.Models.Light;
 using RALVALOR.Core.Util;
 using RALVALOR.Core.Util.UniRx;

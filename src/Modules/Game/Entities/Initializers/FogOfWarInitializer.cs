@@ -1,6 +1,5 @@
 using DG.Tweening;
 using RALVALOR.Core.Models.Graphics;
-using RALVALOR.Core.Models.Graphics.Profiles.FogOfWar;
 using RALVALOR.Core.Util.UniRx;
 using RALVALOR.Game.Unity;
 using UniRx;

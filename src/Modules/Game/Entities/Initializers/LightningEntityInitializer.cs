@@ -1,4 +1,3 @@
-using RALVALOR.Core.Models.FX;
 using RALVALOR.Core.Util.UniRx;
 using RALVALOR.Game.Entities.Factories;
 using UniRx;

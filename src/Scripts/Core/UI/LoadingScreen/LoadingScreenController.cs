@@ -1,6 +1,5 @@
 using RALVALOR.Core.Time;
 using RALVALOR.Core.UI;
-using RALVALOR.Core.UI.Windows;
 using RALVALOR.Game.Util.UiToolkit;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
 using UniRx;

@@ -1,8 +1,6 @@
 using System;
 using RALVALOR.Core.Localization;
-using RALVALOR.Core.Localization.Definitions;
 using RALVALOR.Core.Util;
-using RALVALOR.Core.Util.TimeManagement;
 using RALVALOR.Game.UI.Factories;
 using RALVALOR.Game.Util.UiToolkit.Extensions;
 using UnityEngine.UIElements;

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Localization;
-using RALVALOR.Core.Localization.Definitions;
 using RALVALOR.Core.Models.BuildingUpgrades;
 using RALVALOR.Core.Models.BuildingUpgrades.Definitions;
-using RALVALOR.Core.Models.Messages.Tutorials;
 using RALVALOR.Core.Models.Tiers;
 using RALVALOR.Core.Util;
-using RALVALOR.Core.Util.TimeManagement;
 using RALVALOR.Game.UI.Dialogs;
 using UniRx;
 using Zenject;

@@ -7,7 +7,6 @@ using RALVALOR.Core.UI;
 using RALVALOR.Core.Localization;
 using RALVALOR.Core.BehaviourTree;
 using RALVALOR.Core.Models.Agents;
-using RALVALOR.Core.Localization.Structs;
 using RALVALOR.Core.Audio;
 using RALVALOR.Core.Audio.Fabric;
 using RALVALOR.Core.Camera;

@@ -4,7 +4,6 @@ using RALVALOR.Core.Localization;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Camera;
 using RALVALOR.Core.Models.Caravan;
-using RALVALOR.Core.Localization.Structs;
 using RALVALOR.Core.Models.Agents;
 using UniRx;
 

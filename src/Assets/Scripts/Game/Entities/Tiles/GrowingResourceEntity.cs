@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RALVALOR.Core.Abstractions.Agents;
-using RALVALOR.Core.Models.Entities;
 using RALVALOR.Core.Models.Tiles.GrowingResources;
 using RALVALOR.Core.Models.Water;
 using RALVALOR.Core.Util;

@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using RALVALOR.Core.Abstractions.Agents;
-using RALVALOR.Core.Abstractions.Game;
-using RALVALOR.Core.Abstractions.UI;
 using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Tiles.Water;
 using RALVALOR.Core.Models.Water;

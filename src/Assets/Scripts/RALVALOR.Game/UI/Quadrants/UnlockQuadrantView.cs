@@ -4,7 +4,6 @@ using RALVALOR.Core.Audio.Fabric;
 using RALVALOR.Core.Models.Maps;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
-using RALVALOR.Core.Texts;
 using RALVALOR.Core.UI;
 using RALVALOR.Core.Util;
 using RALVALOR.Game.Entities.Factories;

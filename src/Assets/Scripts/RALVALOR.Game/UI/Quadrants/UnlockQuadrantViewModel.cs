@@ -7,7 +7,6 @@ using RALVALOR.Core.Models.Localization;
 using RALVALOR.Core.Models.Maps;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
-using RALVALOR.Core.Texts;
 using RALVALOR.Core.Util;
 using RALVALOR.Core.Util.UniRx;
 using RALVALOR.Game.Camera;

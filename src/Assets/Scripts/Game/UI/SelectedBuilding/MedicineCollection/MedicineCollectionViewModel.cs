@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using RALVALOR.Core.Audio.Fabric;
 using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Medicine;
-using RALVALOR.Core.Models.Medicine.Collection;
 using RALVALOR.Core.Models.Rituals;
 using UniRx;
 

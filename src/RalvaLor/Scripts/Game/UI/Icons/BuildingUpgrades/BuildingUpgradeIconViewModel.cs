@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using RALVALOR.Core.Localization;
 using RALVALOR.Core.Models.BuildingUpgrades;
 using RALVALOR.Core.Models.BuildingUpgrades.Definitions;
-using RALVALOR.Core.Models.Messages.Types.Modification;
 using RALVALOR.Core.Util;
 
 namespace RALVALOR.Game.UI.Icons.BuildingUpgrades

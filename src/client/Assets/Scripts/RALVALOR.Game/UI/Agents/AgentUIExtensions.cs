@@ -4,8 +4,6 @@ using System.Linq;
 using System.Text;
 using RALVALOR.Core;
 using RALVALOR.Core.Attributes;
-using RALVALOR.Core.GameInput;
-using RALVALOR.Core.GameInput.Agents.Interaction;
 using RALVALOR.Core.Localization;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Buildings;

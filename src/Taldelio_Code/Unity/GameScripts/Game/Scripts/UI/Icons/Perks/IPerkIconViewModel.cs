@@ -1,6 +1,5 @@
 using System;
 using RALVALOR.Core.Models.Perks.Definitions;
-using RALVALOR.Core.Models.Util;
 using UnityEngine;
 
 namespace RALVALOR.Game.UI.Icons.Perks {

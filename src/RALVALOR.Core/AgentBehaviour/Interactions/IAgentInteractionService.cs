@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.AgentBehaviour.Interactions
+{
+    public interface IAgentInteractionService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.AgentBehaviour.StopAgentInteractions
+{
+    public interface IStopInteractionsService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Audio
+{
+    public static class AudioExtensions
+    {
+    }
+}

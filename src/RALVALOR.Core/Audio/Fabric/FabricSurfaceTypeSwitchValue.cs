@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Audio.Fabric
+{
+    public class FabricSurfaceTypeSwitchValue
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.AutoPlay
+{
+    public interface IAutoPlayService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Balancings.Buildings.HuntersHall
+{
+    public class HuntersHallModifiers
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Balancings.Messages.Events
+{
+    public interface IEventsBalancing
+    {
+    }
+}

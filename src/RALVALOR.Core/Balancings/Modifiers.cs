@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Balancings
+{
+    public class Modifiers
+    {
+    }
+}

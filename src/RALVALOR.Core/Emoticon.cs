@@ -1,0 +1,6 @@
+namespace RALVALOR.Core
+{
+    public static class Emoticon
+    {
+    }
+}

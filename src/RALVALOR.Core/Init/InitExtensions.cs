@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Init
+{
+    public static class InitExtensions
+    {
+    }
+}

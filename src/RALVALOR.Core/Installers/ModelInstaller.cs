@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Installers
+{
+    public static class ModelInstaller
+    {
+    }
+}

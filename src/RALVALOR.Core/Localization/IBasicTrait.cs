@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Localization
+{
+    public interface IBasicTrait
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Maps.Generators.Parameters
+{
+    public class MapGeneratorParameter
+    {
+    }
+}

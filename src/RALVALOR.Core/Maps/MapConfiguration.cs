@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Maps
+{
+    public class MapConfiguration
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Acts
+{
+    public interface IActService
+    {
+    }
+}

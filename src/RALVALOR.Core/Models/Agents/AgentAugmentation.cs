@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Agents
+{
+    public class AgentAugmentation
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Agents.Opinions
+{
+    public static class OpinionsExtensions
+    {
+    }
+}

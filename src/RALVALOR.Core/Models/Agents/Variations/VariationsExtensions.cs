@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Agents.Variations
+{
+    public static class VariationsExtensions
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace RALVALOR.Core.Models.Animals
+{
+    public enum AnimalAnimation
+    {
+        Stand,
+        Walk,
+        Dead,
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Animals
+{
+    public interface IAnimal
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace RALVALOR.Core.Models.Animals
+{
+    public enum OxAnimation
+    {
+        Walk,
+        Stand,
+        GetFabricSwitchValue,
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Area
+{
+    public interface ICanShowBuildingArea
+    {
+    }
+}

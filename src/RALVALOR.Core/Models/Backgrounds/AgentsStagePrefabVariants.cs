@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Backgrounds
+{
+    public class AgentsStagePrefabVariants
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.BuildingUpgrades
+{
+    public interface IBuildingFactory
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Buildings.Assignments
+{
+    public static class EmoticonExtensions
+    {
+    }
+}

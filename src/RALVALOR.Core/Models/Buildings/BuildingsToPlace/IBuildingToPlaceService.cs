@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
+{
+    public interface IBuildingToPlaceService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Buildings.Registrations
+{
+    public interface IRegistration<T>
+    {
+    }
+}

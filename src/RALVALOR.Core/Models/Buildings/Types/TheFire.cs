@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Buildings.Types
+{
+    public class TheFire
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Caravan
+{
+    public class OutpostCaravan
+    {
+    }
+}

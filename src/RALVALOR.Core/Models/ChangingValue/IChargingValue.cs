@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.ChangingValue
+{
+    public interface IChargingValue
+    {
+    }
+}

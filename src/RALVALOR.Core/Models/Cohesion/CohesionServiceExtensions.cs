@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Cohesion
+{
+    public static class CohesionServiceExtensions
+    {
+    }
+}

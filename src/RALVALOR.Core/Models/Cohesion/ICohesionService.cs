@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Cohesion
+{
+    public interface ICohesionService
+    {
+    }
+}

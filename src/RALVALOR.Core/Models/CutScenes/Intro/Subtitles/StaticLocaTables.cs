@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.CutScenes.Intro.Subtitles
+{
+    public class StaticLocaTables
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.CutScenes.Intro
+{
+    public class TickScheduler
+    {
+    }
+}

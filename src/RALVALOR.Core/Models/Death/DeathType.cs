@@ -1,0 +1,9 @@
+namespace RALVALOR.Core.Models.Death
+{
+    public enum DeathType
+    {
+        Shadow,
+        Water,
+        Tentacle,
+    }
+}

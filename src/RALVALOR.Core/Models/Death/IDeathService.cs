@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Death
+{
+    public interface IDeathService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Disasters.Definitions.Flood.Stages
+{
+    public class RaiseWaterLevelsFloodDisasterStageDefinition
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Disasters.Definitions.Plague.Stages
+{
+    public class InfectTribeDisasterStageDefinition
+    {
+    }
+}

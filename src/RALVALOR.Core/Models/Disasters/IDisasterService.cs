@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Disasters
+{
+    public interface IDisasterService
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace RALVALOR.Core.Models.EclipseRituals
+{
+    public enum EclipseRitualStatus
+    {
+        Waiting,
+        Active,
+    }
+}

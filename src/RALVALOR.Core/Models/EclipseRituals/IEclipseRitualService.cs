@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.EclipseRituals
+{
+    public interface IEclipseRitualService
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace RALVALOR.Core.Models.Factions
+{
+    public enum FactionStatus
+    {
+        Inactive,
+        Active,
+        Visible,
+    }
+}

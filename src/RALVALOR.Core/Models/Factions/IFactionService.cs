@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Factions
+{
+    public interface IFactionService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Factions.Philosophical
+{
+    public static class PhilosophicalExtensions
+    {
+    }
+}

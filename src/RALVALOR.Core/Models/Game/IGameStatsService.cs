@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Game
+{
+    public struct IGameStatsService
+    {
+    }
+}

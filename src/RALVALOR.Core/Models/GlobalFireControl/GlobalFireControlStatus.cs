@@ -1,0 +1,7 @@
+namespace RALVALOR.Core.Models.GlobalFireControl
+{
+    public enum GlobalFireControlStatus
+    {
+        Enabled,
+    }
+}

@@ -1,0 +1,7 @@
+namespace RALVALOR.Core.Models.GlobalShouldKillLocustHivesControl
+{
+    public enum GlobalShouldKillLocustHivesControlStatus
+    {
+        Enable,
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.GlobalShouldKillLocustHivesControl
+{
+    public interface IGlobalShouldKillLocustHivesControlService
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace RALVALOR.Core.Models.Graphics
+{
+    public enum GraphicsChangeMode
+    {
+        Instant,
+        Locust,
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Graphics.Profiles.Tiles
+{
+    public class TilesGraphicsChange
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace RALVALOR.Core.Models.Graphics.Profiles.Trees
+{
+    public enum TreeType
+    {
+        Dead,
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.InnerConflict.Definitions
+{
+    public class ConflictDefinitions
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.InnerConflict
+{
+    public interface IInnerConflictService
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace RALVALOR.Core.Models.InnerConflict
+{
+    public enum InnerConflictStatus
+    {
+        Locked,
+        Progressing,
+        Active,
+        Finished,
+        Paused,
+    }
+}

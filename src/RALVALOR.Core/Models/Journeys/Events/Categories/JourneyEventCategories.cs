@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Journeys.Events.Categories
+{
+    public class JourneyEventCategories
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace RALVALOR.Core.Models.Journeys.Events
+{
+    public enum JourneyEventContinueOrReturnStatus
+    {
+        NotChosenYet,
+        ContinueChosen,
+        ReturnChosen,
+        KeepOnReturningChosen,
+        AcknowledgeAllDiedChosen,
+    }
+}

@@ -1,0 +1,7 @@
+namespace RALVALOR.Core.Models.Journeys.Events
+{
+    public enum JourneyEventStatus
+    {
+        Passed,
+    }
+}

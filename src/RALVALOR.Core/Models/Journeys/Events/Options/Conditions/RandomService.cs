@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Journeys.Events.Options.Conditions
+{
+    public class RandomService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Journeys.Inventory
+{
+    public class JourneyEmptyInventorySlot
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Journeys.Perks
+{
+    public class JourneyItemDefinitions
+    {
+    }
+}

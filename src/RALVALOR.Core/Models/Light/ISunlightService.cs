@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Light
+{
+    public interface ISunlightService
+    {
+    }
+}

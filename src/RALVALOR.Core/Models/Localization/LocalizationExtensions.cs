@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Localization
+{
+    public static class LocalizationExtensions
+    {
+    }
+}

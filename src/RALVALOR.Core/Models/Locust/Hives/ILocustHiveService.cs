@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Locust.Hives
+{
+    public interface ILocustHiveService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.MacroTiles
+{
+    public class MacroTile
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Maps
+{
+    public class BalancingMap
+    {
+    }
+}

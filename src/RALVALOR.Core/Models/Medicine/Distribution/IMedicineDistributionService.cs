@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Medicine.Distribution
+{
+    public interface IMedicineDistributionService
+    {
+    }
+}

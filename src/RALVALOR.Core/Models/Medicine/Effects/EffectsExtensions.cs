@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Medicine.Effects
+{
+    public static class EffectsExtensions
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Messages.Events.Definitions
+{
+    public class EventDefinitions
+    {
+    }
+}

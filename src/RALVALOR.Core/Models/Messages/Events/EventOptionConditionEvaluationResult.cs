@@ -1,0 +1,9 @@
+namespace RALVALOR.Core.Models.Messages.Events
+{
+    public enum EventOptionConditionEvaluationResult
+    {
+        ToUssClassName,
+        Failed,
+        Hidden,
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models
+{
+    public static class ModelsExtensions
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Monument.Altar
+{
+    public interface IMonumentAltar
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Monument.Districts
+{
+    public interface IMonumentDistrict
+    {
+    }
+}

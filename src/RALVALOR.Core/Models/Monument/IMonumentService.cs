@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Monument
+{
+    public interface IMonumentService
+    {
+    }
+}

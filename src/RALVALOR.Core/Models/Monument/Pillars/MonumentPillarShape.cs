@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Monument.Pillars
+{
+    public class MonumentPillarShape
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Monument.Scaffolds
+{
+    public class MonumentScaffold
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.NightHorn
+{
+    public interface INightHornAutomationService
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace RALVALOR.Core.Models.NightHorn
+{
+    public enum NightHornStatus
+    {
+        On,
+        Off,
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Perks.Definitions
+{
+    public class PerkDefinitions
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Perks
+{
+    public static class PerksExtensions
+    {
+    }
+}

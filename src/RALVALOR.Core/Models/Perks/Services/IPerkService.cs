@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Perks.Services
+{
+    public interface IPerkService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Philosophies.Definitions
+{
+    public class Philosophies
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Quadrants
+{
+    public interface IQuadrantService
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace RALVALOR.Core.Models.Quadrants
+{
+    public enum QuadrantStatus
+    {
+        LockedButVisible,
+        Undiscovered,
+        Discovered,
+        Unlocked,
+        Destroyed,
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.ResourceClusters
+{
+    public class ResourceCluster
+    {
+    }
+}

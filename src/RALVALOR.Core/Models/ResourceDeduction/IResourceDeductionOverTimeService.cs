@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.ResourceDeduction
+{
+    public interface IResourceDeductionOverTimeService
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace RALVALOR.Core.Models.ResourceStorages
+{
+    public enum DisappearingReason
+    {
+        Unknown,
+        RemovedFromTribe,
+        ToleranceChange,
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.ResourceStorages
+{
+    public static class Influence
+    {
+    }
+}

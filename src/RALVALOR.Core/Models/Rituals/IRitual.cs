@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Rituals
+{
+    public interface IRitual
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace RALVALOR.Core.Models.Rituals
+{
+    public enum RitualStatus
+    {
+        Ready,
+        ForWhichAttendeesAreBeingRequested,
+        Ongoing,
+        Ending,
+    }
+}

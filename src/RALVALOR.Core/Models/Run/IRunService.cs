@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Run
+{
+    public interface IRunService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.SpiritualUpgrades.Definitions
+{
+    public class SpiritualUpgrades
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.SpiritualUpgrades
+{
+    public interface ISpiritualUpgradesService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.StartingChoices.Options
+{
+    public interface IStartingChoiceOptionDefinition
+    {
+    }
+}

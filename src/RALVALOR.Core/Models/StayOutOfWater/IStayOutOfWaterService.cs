@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.StayOutOfWater
+{
+    public interface IStayOutOfWaterService
+    {
+    }
+}

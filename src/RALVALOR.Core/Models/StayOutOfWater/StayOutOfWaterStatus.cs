@@ -1,0 +1,9 @@
+namespace RALVALOR.Core.Models.StayOutOfWater
+{
+    public enum StayOutOfWaterStatus
+    {
+        Warning,
+        Danger,
+        Active,
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Tiers
+{
+    public interface ITierService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.TileDecorations
+{
+    public interface IDecoration
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Tiles
+{
+    public class ForestTile
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Tiles.GrowingResources.Forest
+{
+    public static class ForestExtensions
+    {
+    }
+}

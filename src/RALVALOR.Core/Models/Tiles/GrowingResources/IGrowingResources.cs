@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Tiles.GrowingResources
+{
+    public interface IGrowingResources<T>
+    {
+    }
+}

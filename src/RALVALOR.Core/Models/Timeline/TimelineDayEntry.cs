@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Timeline
+{
+    public class TimelineDayEntry
+    {
+    }
+}

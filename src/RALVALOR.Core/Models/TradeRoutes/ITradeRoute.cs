@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.TradeRoutes
+{
+    public interface ITradeRoute
+    {
+    }
+}

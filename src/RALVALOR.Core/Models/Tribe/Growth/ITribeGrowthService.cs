@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Tribe.Growth
+{
+    public interface ITribeGrowthService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Tribe.InfluenceGain
+{
+    public interface IInfluenceGain
+    {
+    }
+}

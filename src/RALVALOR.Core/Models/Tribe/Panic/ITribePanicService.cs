@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Tribe.Panic
+{
+    public interface ITribePanicService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Tribe.Stability
+{
+    public interface IStability
+    {
+    }
+}

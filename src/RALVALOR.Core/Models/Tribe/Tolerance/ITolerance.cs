@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Tribe.Tolerance
+{
+    public interface ITolerance
+    {
+    }
+}

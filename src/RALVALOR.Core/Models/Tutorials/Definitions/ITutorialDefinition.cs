@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Tutorials.Definitions
+{
+    public interface ITutorialDefinition
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Tutorials
+{
+    public interface ITutorial
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Water
+{
+    public interface IWaterService
+    {
+    }
+}

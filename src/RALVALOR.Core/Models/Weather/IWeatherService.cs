@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Models.Weather
+{
+    public interface IWeatherService
+    {
+    }
+}

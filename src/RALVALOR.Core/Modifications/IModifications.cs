@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Modifications
+{
+    public interface IModifications
+    {
+    }
+}

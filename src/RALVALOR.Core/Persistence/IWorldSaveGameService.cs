@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Persistence
+{
+    public interface IWorldSaveGameService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Telemetry
+{
+    public interface IMainSceneTelemetryService
+    {
+    }
+}

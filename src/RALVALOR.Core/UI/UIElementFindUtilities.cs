@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.UI
+{
+    public static class UIElementFindUtilities
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Util.Arrays
+{
+    public static class ArraysExtensions
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Util
+{
+    public class ConfirmationDialog
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Util.Extensions
+{
+    public static class ExtensionsExtensions
+    {
+    }
+}

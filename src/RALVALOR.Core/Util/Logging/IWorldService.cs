@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Util.Logging
+{
+    public interface IWorldService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Util.Randomness.RandomNameGenerator
+{
+    public class NameList
+    {
+    }
+}

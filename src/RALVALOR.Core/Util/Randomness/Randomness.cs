@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Util.Randomness
+{
+    public class Randomness
+    {
+    }
+}

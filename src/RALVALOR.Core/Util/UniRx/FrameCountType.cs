@@ -1,0 +1,7 @@
+namespace RALVALOR.Core.Util.UniRx
+{
+    public enum FrameCountType
+    {
+        FixedUpdate,
+    }
+}

@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Util.UniRx
+{
+    public interface IShadowFogService
+    {
+    }
+}

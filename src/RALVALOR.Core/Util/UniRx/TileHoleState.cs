@@ -1,0 +1,9 @@
+namespace RALVALOR.Core.Util.UniRx
+{
+    public enum TileHoleState
+    {
+        Available,
+        None,
+        Filled,
+    }
+}

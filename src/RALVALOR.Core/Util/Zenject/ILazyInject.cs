@@ -1,0 +1,6 @@
+namespace RALVALOR.Core.Util.Zenject
+{
+    public interface ILazyInject<T>
+    {
+    }
+}
