@@ -15,6 +15,9 @@ namespace AccelByte.Api
 
         public string EventName { get; }
         public string UserId { get; }
+
+        /// <summary>What the event tells besides its name (serialized as JSON by the SDK); may be null.</summary>
+        public object Payload { get; init; }
     }
 
     public class Result

@@ -2,5 +2,6 @@ namespace RALVALOR.Core.AutoPlay
 {
     public interface IAutoPlayService
     {
+        void Tick();
     }
 }

@@ -1,8 +1,21 @@
+using RALVALOR.Core.Audio.Fabric;
+
 namespace RALVALOR.Core.Localization
 {
+    /// <summary>
+    /// How a run ended.
+    /// </summary>
     public enum SuccessStatus
     {
+        /// <summary>
+        /// The tribe was lost.
+        /// </summary>
+        Defeat,
 
+        /// <summary>
+        /// The player ended the run.
+        /// </summary>
+        Abandoned
     }
 
     public static class SuccessStatusExtensions
@@ -15,6 +28,14 @@ namespace RALVALOR.Core.Localization
         public static LocaKey ToDescriptionLocaKey(this SuccessStatus value)
         {
             return new LocaKey(TableReferenceId.UI, $"result.{value}.description");
+        }
+
+        /// <summary>
+        /// The sound of the run's end: a stinger when the tribe was lost, none when the player ended it.
+        /// </summary>
+        public static FabricEventName? ToFabricEventName(this SuccessStatus value)
+        {
+            return value == SuccessStatus.Defeat ? FabricEventName.disaster_stinger_MUSIC_PLAY : null;
         }
     }
 }

@@ -20,6 +20,11 @@ namespace RALVALOR.Core.Persistence
             return File.Exists(PathOf(fileName));
         }
 
+        public string Read(string fileName)
+        {
+            return File.ReadAllText(PathOf(fileName));
+        }
+
         public async UniTask<string> ReadAsync(string fileName)
         {
             return await File.ReadAllTextAsync(PathOf(fileName));

@@ -16,11 +16,13 @@ namespace RALVALOR.Core.Persistence
     public interface ISaveGameService
     {
         IReadOnlyReactiveProperty<SaveGameStatus> Status { get; }
+        SaveGame SaveGame { get; }
         bool ShouldLoadFromSaveGame { get; }
         UniTask LoadAsync();
         void EnabledLoadFromSaveGame();
         void DisableLoadFromSaveGame();
         void DeleteSaveGame();
+        void SetLoaded(SaveGame saveGame);
     }
 
     /// <summary>
@@ -40,12 +42,18 @@ namespace RALVALOR.Core.Persistence
 
         public IReadOnlyReactiveProperty<SaveGameStatus> Status => _status;
 
+        /// <summary>
+        /// The save game last read or written (null if it could not be read).
+        /// </summary>
+        public SaveGame SaveGame { get; private set; }
+
         public bool ShouldLoadFromSaveGame { get; private set; }
 
         public async UniTask LoadAsync()
         {
             _status.Value = SaveGameStatus.Ongoing;
             string content = _saveGameStorage.HasSaveGame ? await _saveGameStorage.LoadSaveGameAsync() : null;
+            SaveGame = SaveGame.FromJson(content);
             _status.Value = string.IsNullOrWhiteSpace(content) ? SaveGameStatus.None : SaveGameStatus.Ok;
             Logger.LogInfo($"Save game status: {_status.Value}");
         }
@@ -67,7 +75,17 @@ namespace RALVALOR.Core.Persistence
                 _saveGameStorage.DeleteSaveGame();
             }
 
+            SaveGame = null;
             _status.Value = SaveGameStatus.None;
+        }
+
+        /// <summary>
+        /// The run now in play was restored from or written to this save game.
+        /// </summary>
+        public void SetLoaded(SaveGame saveGame)
+        {
+            SaveGame = saveGame;
+            _status.Value = SaveGameStatus.Loaded;
         }
     }
 }

@@ -7,6 +7,7 @@ namespace RALVALOR.Core.Persistence
     {
         bool HasSaveGame { get; }
         UniTask<string> LoadSaveGameAsync();
+        string LoadSaveGame();
         UniTask OverrideSaveGameAsync(string content);
         void DeleteSaveGame();
     }
@@ -32,6 +33,11 @@ namespace RALVALOR.Core.Persistence
         public UniTask<string> LoadSaveGameAsync()
         {
             return _fileSystem.ReadAsync(SaveGameFileName);
+        }
+
+        public string LoadSaveGame()
+        {
+            return HasSaveGame ? _fileSystem.Read(SaveGameFileName) : null;
         }
 
         public UniTask OverrideSaveGameAsync(string content)

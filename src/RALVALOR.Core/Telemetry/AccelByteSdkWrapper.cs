@@ -10,9 +10,9 @@ namespace RALVALOR.Core.Telemetry
     {
         private static readonly Logger Logger = LoggerFactory.GetLogger(typeof(AccelByteSdkWrapper));
 
-        public void Send(string userId, string eventName)
+        public void Send(string userId, string eventName, object payload)
         {
-            GameTelemetry.Send(new TelemetryBody(eventName, userId), result =>
+            GameTelemetry.Send(new TelemetryBody(eventName, userId) { Payload = payload }, result =>
             {
                 if (!result.IsSuccess)
                 {

@@ -2,17 +2,25 @@ namespace RALVALOR.Core.Telemetry
 {
     public enum TelemetryEventName
     {
-        GameStarted
+        GameStarted,
+        RunStarted,
+        RunStartOfDay
     }
 
     public class TelemetryEvent
     {
-        public TelemetryEvent(TelemetryEventName name)
+        public TelemetryEvent(TelemetryEventName name, object payload = null)
         {
             Name = name;
+            Payload = payload;
         }
 
         public TelemetryEventName Name { get; }
+
+        /// <summary>
+        /// What the event tells besides its name, if anything.
+        /// </summary>
+        public object Payload { get; }
     }
 
     public interface ITelemetryService
@@ -36,7 +44,7 @@ namespace RALVALOR.Core.Telemetry
 
         public void SendEvent(TelemetryEvent telemetryEvent)
         {
-            _sdk.Send(_userService.UserId, telemetryEvent.Name.ToString());
+            _sdk.Send(_userService.UserId, telemetryEvent.Name.ToString(), telemetryEvent.Payload);
         }
     }
 }

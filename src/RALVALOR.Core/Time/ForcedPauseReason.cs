@@ -1,3 +1,5 @@
+using RALVALOR.Core.Audio.Fabric;
+
 namespace RALVALOR.Core.Time
 {
     /// <summary>
@@ -25,5 +27,23 @@ namespace RALVALOR.Core.Time
         StrategyCamera,
         System,
         Tutorial
+    }
+
+    public static class ForcedPauseReasonExtensions
+    {
+        /// <summary>
+        /// The current view that the audio mix follows while the reason pauses the game.
+        /// </summary>
+        public static FabricCurrentViewValue ToFabricSwitchValue(this ForcedPauseReason reason)
+        {
+            return reason switch
+            {
+                ForcedPauseReason.StrategyCamera => FabricCurrentViewValue.StrategyView,
+                ForcedPauseReason.GameOver => FabricCurrentViewValue.Game_Over,
+                ForcedPauseReason.EventFullScreen or ForcedPauseReason.EventMediumSize => FabricCurrentViewValue.FABRIC_CURRENTVIEW_EVENT,
+                ForcedPauseReason.Menu or ForcedPauseReason.GamePreferencesOpened => FabricCurrentViewValue.Menu,
+                _ => FabricCurrentViewValue.FABRIC_CURRENTVIEW_MAIN
+            };
+        }
     }
 }

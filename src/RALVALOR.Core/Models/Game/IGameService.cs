@@ -1,5 +1,5 @@
 using System;
-using UniRx;
+using RALVALOR.Core.Localization;
 
 namespace RALVALOR.Core.Models.Game
 {
@@ -12,6 +12,19 @@ namespace RALVALOR.Core.Models.Game
     public interface IGameService
     {
         GameStatus GameStatus { get; }
-        IObservable<Unit> OnGameOverAsObservable();
+
+        /// <summary>
+        /// How the run ended (once it is over).
+        /// </summary>
+        SuccessStatus SuccessStatus { get; }
+
+        IObservable<SuccessStatus> OnGameOverAsObservable();
+
+        /// <summary>
+        /// The player ends the run.
+        /// </summary>
+        void EndRun();
+
+        void GameOver(SuccessStatus successStatus);
     }
 }

@@ -1,6 +1,10 @@
 namespace RALVALOR.Core.Models.Game
 {
-    public struct IGameStatsService
+    public interface IGameStatsService
     {
+        /// <summary>
+        /// The stats of the run so far.
+        /// </summary>
+        GameStats GameStats { get; }
     }
 }

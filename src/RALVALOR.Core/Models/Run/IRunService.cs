@@ -2,5 +2,6 @@ namespace RALVALOR.Core.Models.Run
 {
     public interface IRunService
     {
+        Run Run { get; }
     }
 }

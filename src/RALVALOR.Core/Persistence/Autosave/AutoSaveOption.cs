@@ -20,6 +20,20 @@ namespace RALVALOR.Core.Persistence.Autosave
         {
             return new LocaKey(TableReferenceId.GameUI, $"game.settings.autoSave.{option}");
         }
+
+        /// <summary>
+        /// Every how many days the run is saved (0: never).
+        /// </summary>
+        public static int ToDays(this AutoSaveOption option)
+        {
+            return option switch
+            {
+                AutoSaveOption.EveryDay => 1,
+                AutoSaveOption.EveryThreeDays => 3,
+                AutoSaveOption.EveryWeek => 7,
+                _ => 0
+            };
+        }
     }
 
     public interface IAutoSaveOptionRepository

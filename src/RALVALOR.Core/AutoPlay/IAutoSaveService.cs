@@ -1,6 +1,0 @@
-namespace RALVALOR.Core.AutoPlay
-{
-    public interface IAutoSaveService
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace RALVALOR.Core.Models.CutScenes.Intro
-{
-    public class TickScheduler
-    {
-    }
-}

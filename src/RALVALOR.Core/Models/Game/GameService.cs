@@ -1,0 +1,48 @@
+using System;
+using RALVALOR.Core.Localization;
+using RALVALOR.Core.UI;
+using UniRx;
+
+namespace RALVALOR.Core.Models.Game
+{
+    /// <summary>
+    /// Whether the run goes on; when it is over, the result is shown (its disclaimer first).
+    /// </summary>
+    public class GameService : IGameService
+    {
+        private readonly IUIElementService _uiElementService;
+        private readonly Subject<SuccessStatus> _gameOver = new();
+
+        public GameService(IUIElementService uiElementService)
+        {
+            _uiElementService = uiElementService;
+        }
+
+        public GameStatus GameStatus { get; private set; } = GameStatus.Running;
+
+        public SuccessStatus SuccessStatus { get; private set; }
+
+        public IObservable<SuccessStatus> OnGameOverAsObservable() => _gameOver;
+
+        public void EndRun()
+        {
+            GameOver(SuccessStatus.Abandoned);
+        }
+
+        /// <summary>
+        /// Ends the run; a run ends only once.
+        /// </summary>
+        public void GameOver(SuccessStatus successStatus)
+        {
+            if (GameStatus == GameStatus.GameOver)
+            {
+                return;
+            }
+
+            GameStatus = GameStatus.GameOver;
+            SuccessStatus = successStatus;
+            _gameOver.OnNext(successStatus);
+            _uiElementService.ShowUiElement(UIElementId.ResultWindowDisclaimer);
+        }
+    }
+}

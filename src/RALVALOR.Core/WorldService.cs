@@ -1,0 +1,37 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using RALVALOR.Core.Time;
+
+namespace RALVALOR.Core
+{
+    /// <summary>
+    /// The world of the run: its start, and its ticks, which it hands to every <see cref="ITimeDependent"/> in the
+    /// order they were bound.
+    /// </summary>
+    public class WorldService : IWorldService
+    {
+        private readonly ITickService _tickService;
+        private readonly List<ITimeDependent> _timeDependents;
+
+        public WorldService(ITickService tickService, List<ITimeDependent> timeDependents)
+        {
+            _tickService = tickService;
+            _timeDependents = timeDependents;
+        }
+
+        public IEnumerator StartMapAsync()
+        {
+            throw new NotImplementedException("waits for: the map of IMap (issue 10), the starting tribe (issue 11) and buildings (issue 12)");
+        }
+
+        public void DoTick()
+        {
+            Tick tick = _tickService.Tick;
+            foreach (ITimeDependent timeDependent in _timeDependents)
+            {
+                timeDependent.DoTick(tick);
+            }
+        }
+    }
+}
