@@ -1,6 +1,28 @@
+using System;
+using System.Collections.Generic;
+using RALVALOR.Core.Balancings.Messages.Events;
+using RALVALOR.Core.Models.Acts;
+using UnityEngine;
+
 namespace RALVALOR.Core.Balancings
 {
+    /// <summary>
+    /// The numbers the game is balanced by: of the events, of the agents' basic traits, and the acts of a run.
+    /// </summary>
+    [Serializable]
     public class Balancing
     {
+        [SerializeField] private EventsBalancing events = new();
+        [SerializeField] private BasicTraitsBalancing basicTraits = new();
+        [SerializeField] private List<ActDefinition> acts = new();
+
+        public IEventsBalancing Events => events;
+
+        public BasicTraitsBalancing BasicTraits => basicTraits;
+
+        /// <summary>
+        /// The acts in the order of their start days.
+        /// </summary>
+        public IReadOnlyList<ActDefinition> Acts => acts;
     }
 }

@@ -13,5 +13,13 @@ namespace RALVALOR.Core.Util
         {
             return Enum.GetValues(typeof(T)).Cast<T>().Distinct();
         }
+
+        /// <summary>
+        /// Whether the value is the enum's last one.
+        /// </summary>
+        public static bool IsLast<T>(T value) where T : struct, Enum
+        {
+            return GetValues<T>().Last().Equals(value);
+        }
     }
 }

@@ -23,6 +23,32 @@ namespace RALVALOR.Core.Util
 
         public T Value => IsPresent ? _value : throw new InvalidOperationException($"No {typeof(T).Name} is present.");
 
+        public void IfPresent(Action<T> action)
+        {
+            if (IsPresent)
+            {
+                action(_value);
+            }
+        }
+
+        public Optional<TR> Map<TR>(Func<T, TR> mapper)
+        {
+            return IsPresent ? Optional<TR>.Of(mapper(_value)) : Optional<TR>.Empty;
+        }
+
+        /// <summary>
+        /// The value if the predicate holds for it, else empty.
+        /// </summary>
+        public Optional<T> Filter(Func<T, bool> predicate)
+        {
+            return IsPresent && predicate(_value) ? this : Empty;
+        }
+
+        public T OrElse(T other)
+        {
+            return IsPresent ? _value : other;
+        }
+
         public void IfPresentOrElse(Action<T> action, Action emptyAction)
         {
             if (IsPresent)

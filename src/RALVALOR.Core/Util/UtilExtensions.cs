@@ -57,14 +57,20 @@ namespace RALVALOR.Core.Util
             return builder.Length > 0 ? builder.AppendLine() : builder;
         }
 
-        public static string ToKebabCase(this string text)
+        /// <summary>
+        /// "SomeName2" as "some-name2"; with digits permitted as words of their own, as "some-name-2".
+        /// </summary>
+        public static string ToKebabCase(this string text, bool permitDigits = false)
         {
-            return Regex.Replace(text, "(?<=[a-z0-9])([A-Z])|(?<=[A-Z])([A-Z][a-z])", "-$1$2").Replace('_', '-').ToLowerInvariant();
+            string pattern = permitDigits
+                ? "(?<=[a-z0-9])([A-Z])|(?<=[A-Z])([A-Z][a-z])|(?<=[A-Za-z])([0-9])"
+                : "(?<=[a-z0-9])([A-Z])|(?<=[A-Z])([A-Z][a-z])";
+            return Regex.Replace(text, pattern, "-$1$2$3").Replace('_', '-').ToLowerInvariant();
         }
 
-        public static string ToKebabCase(this Enum value)
+        public static string ToKebabCase(this Enum value, bool permitDigits = false)
         {
-            return value.ToString().ToKebabCase();
+            return value.ToString().ToKebabCase(permitDigits);
         }
 
         /// <summary>

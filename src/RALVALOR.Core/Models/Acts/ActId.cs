@@ -1,10 +1,13 @@
 using RALVALOR.Core.Localization;
+using RALVALOR.Core.Util;
 
 namespace RALVALOR.Core.Models.Acts
 {
+    /// <summary>
+    /// The acts of a run; the balancing defines them.
+    /// </summary>
     public enum ActId
     {
-
     }
 
     public static class ActIdExtensions
@@ -22,6 +25,11 @@ namespace RALVALOR.Core.Models.Acts
         public static LocaKey ToDescriptionLocaKey(this ActId value)
         {
             return new LocaKey(TableReferenceId.GameUI, $"act.{value}.description");
+        }
+
+        public static string ToUssClassName(this ActId value)
+        {
+            return $"act-{value.ToKebabCase(true)}";
         }
     }
 }

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+
 namespace RALVALOR.Core.Models.Tutorials.Definitions
 {
     public interface ITutorialDefinition
     {
+        IReadOnlyList<TutorialStepDefinition> Steps { get; }
     }
 }

@@ -1,0 +1,42 @@
+using System;
+using RALVALOR.Core.Balancings.Tiers;
+using UniRx;
+
+namespace RALVALOR.Core.Models.Tiers
+{
+    public class Tier : ITier
+    {
+        private readonly GameTierBalancing _definition;
+        private readonly Tier _previous;
+        private readonly Subject<ITier> _changed = new();
+
+        public Tier(GameTierBalancing definition, Tier previous)
+        {
+            _definition = definition;
+            _previous = previous;
+            _previous?._changed.Subscribe(_ => _changed.OnNext(this));
+        }
+
+        public TierId Id => _definition.Id;
+
+        public bool IsUnlocked { get; private set; }
+
+        public bool CanBeUnlocked => !IsUnlocked && (_previous == null || _previous.IsUnlocked) && CostsAreAffordable;
+
+        private static bool CostsAreAffordable =>
+            throw new NotImplementedException("waits for: the tier's costs to unlock and the resources of the center (issue 12)");
+
+        public void Unlock()
+        {
+            if (IsUnlocked)
+            {
+                return;
+            }
+
+            IsUnlocked = true;
+            _changed.OnNext(this);
+        }
+
+        public IObservable<ITier> OnChangedAsObservable() => _changed.StartWith(this);
+    }
+}

@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using RALVALOR.Core.Models.Buildings;
+using RALVALOR.Core.Models.Tutorials.Conditions;
+using RALVALOR.Core.Models.Tutorials.Definitions;
+using RALVALOR.Core.Persistence;
+using RALVALOR.Core.Time;
+using UniRx;
+
+namespace RALVALOR.Core.Models.Tutorials
+{
+    /// <summary>
+    /// Plays the tutorials one after the other from the start of a run; the conditions of the current step are
+    /// checked after every tick.
+    /// </summary>
+    public class TutorialsService : ITutorialsService, ITimeDependent, IPersistentService
+    {
+        private readonly IList<ITutorialDefinition> _definitions;
+        private readonly ReactiveProperty<Tutorial> _activeTutorial = new();
+        private int _tutorialIndex;
+
+        public TutorialsService(IList<ITutorialDefinition> definitions)
+        {
+            _definitions = definitions;
+            Start(0, 0);
+        }
+
+        public ITutorial ActiveTutorial => _activeTutorial.Value;
+
+        public IObservable<ITutorial> OnActiveTutorialChangedAsObservable() => _activeTutorial;
+
+        public void Continue()
+        {
+            Tutorial tutorial = _activeTutorial.Value;
+            if (tutorial == null || !tutorial.CurrentStep.AllConditionsFulfilled)
+            {
+                return;
+            }
+
+            if (tutorial.IsLastStep)
+            {
+                Start(_tutorialIndex + 1, 0);
+            }
+            else
+            {
+                tutorial.NextStep();
+            }
+        }
+
+        public void Finish()
+        {
+            Start(_definitions.Count, 0);
+        }
+
+        public void DoTick(Tick tick)
+        {
+            if (_activeTutorial.Value != null)
+            {
+                TickScheduler.Instance.Schedule(UpdateConditions);
+            }
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            gameData.tutorialIndex = _tutorialIndex;
+            gameData.tutorialStepIndex = _activeTutorial.Value?.StepIndex ?? 0;
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            Start(gameData.tutorialIndex, gameData.tutorialStepIndex);
+        }
+
+        private void Start(int tutorialIndex, int stepIndex)
+        {
+            _tutorialIndex = tutorialIndex;
+            _activeTutorial.Value = tutorialIndex < _definitions.Count && stepIndex < _definitions[tutorialIndex].Steps.Count
+                ? new Tutorial(_definitions[tutorialIndex], stepIndex)
+                : null;
+        }
+
+        private void UpdateConditions()
+        {
+            foreach (TutorialStepBuildingCondition condition in _activeTutorial.Value?.CurrentStep.BuildingConditions ?? Array.Empty<TutorialStepBuildingCondition>())
+            {
+                condition.ActualCount = CountBuildings(condition.Type);
+            }
+        }
+
+        private static int CountBuildings(BuildingType type)
+        {
+            throw new NotImplementedException($"waits for: the count of the tribe's buildings of type {type} (issue 12)");
+        }
+    }
+}
