@@ -30,6 +30,24 @@ namespace RALVALOR.Core
         public static bool ValidateLocaKeys => Settings.validateLocaKeys;
         public static bool UnityUpgradeIssuesDetectionEnabled => Settings.unityUpgradeIssuesDetectionEnabled;
         public static string CrashReportingDsn => Settings.crashReportingDsn;
+        public static string DiscordLink => Settings.discordLink;
+        public static string FeedbackSurveyLink => Settings.feedbackSurveyLink;
+        public static bool ValidateStyleSheets => Settings.validateStyleSheets;
+
+        /// <summary>
+        /// Debugging: the world's tick takes at least one and a half tick times, as on a slow device.
+        /// </summary>
+        public static bool SimulateSlowDevice => Settings.simulateSlowDevice;
+
+        /// <summary>
+        /// Debugging: the fake world window is part of the main scene's UI.
+        /// </summary>
+        public static bool FakeWorldEnabled => Settings.fakeWorldEnabled;
+
+        public static bool AlwaysRenderUndergroundSprites => Settings.alwaysRenderUndergroundSprites;
+        public static bool DrawMacroTileDebugMeshes => Settings.drawMacroTileDebugMeshes;
+        public static bool ShowAgentDebugInformation => Settings.showAgentDebugInformation;
+        public static bool UpdateTileNames => Settings.updateTileNames;
 
         public static bool ShowIntroDisclaimer()
         {
@@ -57,6 +75,15 @@ namespace RALVALOR.Core
             public bool validateLocaKeys;
             public bool unityUpgradeIssuesDetectionEnabled;
             public string crashReportingDsn;
+            public string discordLink;
+            public string feedbackSurveyLink;
+            public bool validateStyleSheets;
+            public bool simulateSlowDevice;
+            public bool fakeWorldEnabled;
+            public bool alwaysRenderUndergroundSprites;
+            public bool drawMacroTileDebugMeshes;
+            public bool showAgentDebugInformation;
+            public bool updateTileNames;
         }
     }
 }

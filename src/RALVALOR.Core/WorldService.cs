@@ -1,23 +1,19 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using RALVALOR.Core.Time;
+using RALVALOR.Core.Models.Tutorials;
 
 namespace RALVALOR.Core
 {
     /// <summary>
-    /// The world of the run: its start, and its ticks, which it hands to every <see cref="ITimeDependent"/> in the
-    /// order they were bound.
+    /// The world of the run: its start, and its ticks, which it hands to each service that changes with time.
     /// </summary>
     public class WorldService : IWorldService
     {
-        private readonly ITickService _tickService;
-        private readonly List<ITimeDependent> _timeDependents;
+        private readonly TutorialsService _tutorialsService;
 
-        public WorldService(ITickService tickService, List<ITimeDependent> timeDependents)
+        public WorldService(TutorialsService tutorialsService)
         {
-            _tickService = tickService;
-            _timeDependents = timeDependents;
+            _tutorialsService = tutorialsService;
         }
 
         public IEnumerator StartMapAsync()
@@ -27,11 +23,7 @@ namespace RALVALOR.Core
 
         public void DoTick()
         {
-            Tick tick = _tickService.Tick;
-            foreach (ITimeDependent timeDependent in _timeDependents)
-            {
-                timeDependent.DoTick(tick);
-            }
+            _tutorialsService.DoTick();
         }
     }
 }

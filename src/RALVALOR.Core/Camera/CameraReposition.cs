@@ -1,4 +1,5 @@
 using System;
+using UniRx;
 
 namespace RALVALOR.Core.Camera
 {
@@ -31,6 +32,23 @@ namespace RALVALOR.Core.Camera
 
     public interface ICameraRepositionService
     {
+        /// <summary>
+        /// Asks the camera to move slowly to the position.
+        /// </summary>
+        void RepositionSlow(Position position);
+
         IObservable<CameraRepositionRequest> OnRepositionedAsObservable();
+    }
+
+    public class CameraRepositionService : ICameraRepositionService
+    {
+        private readonly Subject<CameraRepositionRequest> _repositioned = new();
+
+        public void RepositionSlow(Position position)
+        {
+            _repositioned.OnNext(new CameraRepositionRequest(position, CameraRepositionMode.Slow));
+        }
+
+        public IObservable<CameraRepositionRequest> OnRepositionedAsObservable() => _repositioned;
     }
 }

@@ -1,6 +1,49 @@
+using RALVALOR.Core.AutoPlay;
+using RALVALOR.Core.Camera;
+using RALVALOR.Core.Models;
+using RALVALOR.Core.Models.Acts;
+using RALVALOR.Core.Models.CutScenes.Intro;
+using RALVALOR.Core.Models.Game;
+using RALVALOR.Core.Models.Run;
+using RALVALOR.Core.Models.Tiers;
+using RALVALOR.Core.Models.Timeline;
+using RALVALOR.Core.Models.Tutorials;
+using RALVALOR.Core.Persistence;
+using RALVALOR.Core.Persistence.Autosave;
+using RALVALOR.Core.Telemetry;
+using RALVALOR.Core.Time;
+using RALVALOR.Core.UI;
+using Zenject;
+
 namespace RALVALOR.Core.Installers
 {
+    /// <summary>
+    /// Binds the game model of a run, for the main scene.
+    /// </summary>
     public static class ModelInstaller
     {
+        public static void Install(DiContainer container)
+        {
+            container.BindInterfacesAndSelfTo<TickService>().AsSingle();
+            container.BindInterfacesAndSelfTo<RunService>().AsSingle();
+            container.BindInterfacesAndSelfTo<UIElementService>().AsSingle();
+            container.BindInterfacesAndSelfTo<GameService>().AsSingle();
+            container.BindInterfacesAndSelfTo<GameStatsService>().AsSingle();
+            container.BindInterfacesAndSelfTo<ActService>().AsSingle();
+            container.BindInterfacesAndSelfTo<TierService>().AsSingle();
+            container.BindInterfacesAndSelfTo<TimelineService>().AsSingle();
+            container.BindInterfacesAndSelfTo<TutorialsService>().AsSingle();
+            container.BindInterfacesAndSelfTo<UIHighlightService>().AsSingle();
+            container.BindInterfacesAndSelfTo<MapModeService>().AsSingle();
+            container.BindInterfacesAndSelfTo<PositionService>().AsSingle();
+            container.BindInterfacesAndSelfTo<CameraRepositionService>().AsSingle();
+            container.BindInterfacesAndSelfTo<IntroCutSceneService>().AsSingle();
+            container.BindInterfacesAndSelfTo<WorldService>().AsSingle();
+            container.BindInterfacesAndSelfTo<AutoPlayService>().AsSingle();
+            container.BindInterfacesAndSelfTo<WorldSaveGameService>().AsSingle();
+            container.BindInterfacesAndSelfTo<SaveGamePersistenceService>().AsSingle();
+            container.BindInterfacesAndSelfTo<AutoSaveService>().AsSingle();
+            container.BindInterfacesAndSelfTo<MainSceneTelemetryService>().AsSingle();
+        }
     }
 }

@@ -1,6 +1,16 @@
+using RALVALOR.Core.Util.Zenject;
+using Zenject;
+
 namespace RALVALOR.Core.Installers
 {
+    /// <summary>
+    /// Binds the helpers the main scene injects.
+    /// </summary>
     public static class UtilInstaller
     {
+        public static void Install(DiContainer container)
+        {
+            container.Bind(typeof(ILazyInject<>)).To(typeof(LazyInjectAdapter<>)).AsTransient();
+        }
     }
 }

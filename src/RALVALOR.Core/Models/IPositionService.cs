@@ -1,3 +1,5 @@
+using System;
+
 namespace RALVALOR.Core.Models
 {
     /// <summary>
@@ -5,6 +7,11 @@ namespace RALVALOR.Core.Models
     /// </summary>
     public interface IPositionService
     {
+        /// <summary>
+        /// The tile in the middle of the camera's view (null before the camera has looked anywhere).
+        /// </summary>
+        Position Focused { get; }
+
         /// <summary>
         /// The tile under the mouse pointer.
         /// </summary>
@@ -14,5 +21,7 @@ namespace RALVALOR.Core.Models
         /// The tile in the middle of the camera's view.
         /// </summary>
         void Focus(Position position);
+
+        IObservable<Position> OnPositionHoveredAsObservable();
     }
 }

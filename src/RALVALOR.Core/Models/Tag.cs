@@ -2,6 +2,7 @@ namespace RALVALOR.Core.Models
 {
     public enum Tag
     {
+        Brute,
         Marked,
         Recruited,
         Selected

@@ -1,4 +1,5 @@
 using System;
+using RALVALOR.Core.Localization;
 using UnityEngine;
 
 namespace RALVALOR.Core.UI
@@ -27,13 +28,10 @@ namespace RALVALOR.Core.UI
                 _ => throw new ArgumentOutOfRangeException(nameof(mapMode), mapMode, null)
             };
         }
-    }
 
-    public interface IMapModeService
-    {
-        bool IsEnabled(MapMode mapMode);
-        void ToggleMapMode(MapMode mapMode);
-        void DisableMapMode(MapMode mapMode);
-        IObservable<bool> OnToggledAsObservable(MapMode mapMode);
+        public static LocaKey ToNameLocaKey(this MapMode mapMode)
+        {
+            return new LocaKey(TableReferenceId.Hud, $"map-mode.{mapMode}.name");
+        }
     }
 }

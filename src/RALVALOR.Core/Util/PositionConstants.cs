@@ -29,6 +29,16 @@ namespace RALVALOR.Core.Util
         /// </summary>
         public const float ZyRatio = 1f;
 
+        /// <summary>
+        /// The width of a tile in the tilemaps' grid: the map's tiles are one unit wide.
+        /// </summary>
+        public const float ScaleDeviation = 1f;
+
+        /// <summary>
+        /// Turns what stands in the world to face the camera, which looks down at 45 degrees.
+        /// </summary>
+        public static Quaternion OrthogonalToCamera => Quaternion.Euler(45f, 0f, 0f);
+
         public static class Corners
         {
             /// <summary>

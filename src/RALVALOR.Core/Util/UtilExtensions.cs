@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -16,7 +17,9 @@ namespace RALVALOR.Core.Util
             { "red", "#E0533D" },
             { "green", "#7DC45A" },
             { "orange", "#F2A13A" },
-            { "white", "#FFFFFF" }
+            { "white", "#FFFFFF" },
+            { "base-dark", "#8A7D6E" },
+            { "base-light", "#E8DFCF" }
         };
 
         private static readonly Regex ColorTag = new("<(/?)(" + string.Join("|", TextColors.Keys) + ")>");
@@ -30,6 +33,51 @@ namespace RALVALOR.Core.Util
                 ? "</color>"
                 : $"<color={TextColors[match.Groups[2].Value]}>");
         }
+
+        public static string ToWhite(this string text) => text.ToColor("white");
+
+        public static string ToRed(this string text) => text.ToColor("red");
+
+        public static string ToGreen(this string text) => text.ToColor("green");
+
+        public static string ToOrange(this string text) => text.ToColor("orange");
+
+        /// <summary>
+        /// Secondary text, on light backgrounds.
+        /// </summary>
+        public static string ToBaseDark(this string text) => text.ToColor("base-dark");
+
+        /// <summary>
+        /// Secondary text, on dark backgrounds.
+        /// </summary>
+        public static string ToBaseLight(this string text) => text.ToColor("base-light");
+
+        public static string ToH1(this string text) => $"<style=\"h1\">{text}</style>";
+
+        public static string ToH2(this string text) => $"<style=\"h2\">{text}</style>";
+
+        public static string ToItalic(this string text) => $"<i>{text}</i>";
+
+        /// <summary>
+        /// A change, green when it is negative and red when it is positive (signed).
+        /// </summary>
+        public static string ColorizeNegativeIsGood(this float value, string format = "0") => value.ColorizeSigned(format, value < 0f, value > 0f);
+
+        public static string ColorizeNegativeIsGood(this int value, string format = "0") => ((float)value).ColorizeNegativeIsGood(format);
+
+        /// <summary>
+        /// A fear value: red when there is fear.
+        /// </summary>
+        public static string ColorizeFear(this float fear) => fear > 0f ? fear.ToString("0").ToRed() : fear.ToString("0");
+
+        public static string ColorizeFear(this int fear) => ((float)fear).ColorizeFear();
+
+        public static string AddNewLineIfNotEmpty(this string text) => string.IsNullOrEmpty(text) ? text : text + "\n";
+
+        public static StringBuilder AppendNewLine(this StringBuilder builder) => builder.Append('\n');
+
+        public static string JoinNonEmpty(this IEnumerable<string> texts, string separator) =>
+            string.Join(separator, texts.Where(text => !string.IsNullOrEmpty(text)));
 
         public static void ForEach<T>(this IEnumerable<T> enumerable, Action<T> action)
         {
@@ -50,6 +98,14 @@ namespace RALVALOR.Core.Util
         public static string ToAllcaps(this string text)
         {
             return $"<allcaps>{text}</allcaps>";
+        }
+
+        private static string ToColor(this string text, string color) => $"<color={TextColors[color]}>{text}</color>";
+
+        internal static string ColorizeSigned(this float value, string format, bool good, bool bad)
+        {
+            string text = (value > 0f ? "+" : "") + value.ToString(format);
+            return good ? text.ToGreen() : bad ? text.ToRed() : text;
         }
 
         public static StringBuilder AppendNewLineIfNotEmpty(this StringBuilder builder)
@@ -86,9 +142,27 @@ namespace RALVALOR.Core.Util
             return float.IsNaN(vector.x) || float.IsNaN(vector.y) || float.IsNaN(vector.z);
         }
 
+        public static Vector3 WithX(this Vector3 vector, float x)
+        {
+            return new Vector3(x, vector.y, vector.z);
+        }
+
         public static Vector3 WithY(this Vector3 vector, float y)
         {
             return new Vector3(vector.x, y, vector.z);
+        }
+
+        public static Vector3 AddY(this Vector3 vector, float y)
+        {
+            return new Vector3(vector.x, vector.y + y, vector.z);
+        }
+
+        /// <summary>
+        /// Whether lights can use custom render textures as cookies on the platform (not with macOS's Metal).
+        /// </summary>
+        public static bool SupportsCustomRenderTextureAsLightCookie(this RuntimePlatform platform)
+        {
+            return platform is not (RuntimePlatform.OSXEditor or RuntimePlatform.OSXPlayer);
         }
 
         /// <summary>

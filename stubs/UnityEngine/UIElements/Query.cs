@@ -57,6 +57,19 @@ namespace UnityEngine.UIElements
 
         public UQueryState<T> Build() => new UQueryState<T>(this);
 
+        // The direct children of the elements matched so far that are T2 (and have the name and class, if given).
+        public UQueryBuilder<T2> Children<T2>(string name = null, string className = null) where T2 : VisualElement
+        {
+            var previous = this;
+            var root = _root;
+            var children = new UQueryBuilder<T2>(_root, new List<Func<VisualElement, bool>>
+            {
+                e => e != root && e.hierarchy.parent is T parent && previous.Matches(parent)
+            });
+            children = name == null ? children : children.Name(name);
+            return className == null ? children : children.Class(className);
+        }
+
         public T First() => Build().First();
 
         public T Last() => Build().Last();

@@ -20,12 +20,12 @@ namespace RALVALOR.Core.Audio.Fabric
 
         public static void SetGlobalSwitch(FabricGlobalSwitchName globalSwitchName, string value)
         {
-            FabricEventManagerWrapperInstanceHolder.Instance?.SetGlobalSwitch(globalSwitchName.ToString(), value);
+            FabricEventManagerWrapperInstanceHolder.Instance?.SetGlobalSwitch(globalSwitchName.ToFabricName(), value);
         }
 
         public static void SetGlobalParameter(FabricGlobalParameterName parameterName, float value)
         {
-            FabricEventManagerWrapperInstanceHolder.Instance?.SetGlobalParameter(parameterName.ToString(), value);
+            FabricEventManagerWrapperInstanceHolder.Instance?.SetGlobalParameter(parameterName.ToFabricName(), value);
         }
 
         /// <summary>

@@ -16,4 +16,15 @@ namespace RALVALOR.Core.Audio.Fabric
         rpmDiscontent,
         rpmFear
     }
+
+    public static class FabricGlobalParameterNameExtensions
+    {
+        /// <summary>
+        /// The name of the value in the Fabric audio project.
+        /// </summary>
+        public static string ToFabricName(this FabricGlobalParameterName value)
+        {
+            return value.ToString();
+        }
+    }
 }

@@ -43,4 +43,15 @@ namespace RALVALOR.Core.Audio.Fabric
         storm_is_active,
         timeOfDay
     }
+
+    public static class FabricGlobalSwitchNameExtensions
+    {
+        /// <summary>
+        /// The name of the value in the Fabric audio project.
+        /// </summary>
+        public static string ToFabricName(this FabricGlobalSwitchName value)
+        {
+            return value.ToString();
+        }
+    }
 }

@@ -13,7 +13,7 @@ namespace RALVALOR.Core.Models.Tutorials
     /// Plays the tutorials one after the other from the start of a run; the conditions of the current step are
     /// checked after every tick.
     /// </summary>
-    public class TutorialsService : ITutorialsService, ITimeDependent, IPersistentService
+    public class TutorialsService : ITutorialsService, IPersistentService
     {
         private readonly IList<ITutorialDefinition> _definitions;
         private readonly ReactiveProperty<Tutorial> _activeTutorial = new();
@@ -52,7 +52,10 @@ namespace RALVALOR.Core.Models.Tutorials
             Start(_definitions.Count, 0);
         }
 
-        public void DoTick(Tick tick)
+        /// <summary>
+        /// After the tick, on the main thread, the current step's conditions are checked again.
+        /// </summary>
+        public void DoTick()
         {
             if (_activeTutorial.Value != null)
             {

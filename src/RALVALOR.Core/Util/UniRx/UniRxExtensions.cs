@@ -1,5 +1,7 @@
 using System;
 using UniRx;
+using UnityEngine.Localization;
+using UnityEngine.Localization.Settings;
 
 namespace RALVALOR.Core.Util.UniRx
 {
@@ -24,6 +26,26 @@ namespace RALVALOR.Core.Util.UniRx
                 value => UnityMainThreadHolder.Run(() => observer.OnNext(value)),
                 error => UnityMainThreadHolder.Run(() => observer.OnError(error)),
                 () => UnityMainThreadHolder.Run(observer.OnCompleted)));
+        }
+
+        /// <summary>
+        /// Observes the texts made of the source's values, made again whenever the player picks another language.
+        /// </summary>
+        public static IObservable<TR> Localize<T, TR>(this IObservable<T> source, Func<T, TR> localize)
+        {
+            IObservable<Unit> localeChanged = Observable.FromEvent<Action<Locale>, Unit>(
+                handler => _ => handler(Unit.Default),
+                handler => LocalizationSettings.SelectedLocaleChanged += handler,
+                handler => LocalizationSettings.SelectedLocaleChanged -= handler);
+            return source.CombineLatest(localeChanged.StartWith(Unit.Default), (value, _) => value).Select(localize);
+        }
+
+        /// <summary>
+        /// Each item of the collection turned into another, kept in step with the collection.
+        /// </summary>
+        public static IReactiveCollectionView<TR> ReactiveSelect<T, TR>(this IReadOnlyReactiveCollection<T> source, Func<T, TR> selector)
+        {
+            return new ReactiveCollectionView<T, TR>(source, selector);
         }
 
         /// <summary>

@@ -1,6 +1,10 @@
 namespace RALVALOR.Core.Util.Zenject
 {
-    public interface ILazyInject<T>
+    /// <summary>
+    /// A dependency resolved when it is first used (so that two services may depend on each other).
+    /// </summary>
+    public interface ILazyInject<out T>
     {
+        T Value { get; }
     }
 }

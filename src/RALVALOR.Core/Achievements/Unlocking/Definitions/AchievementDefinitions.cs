@@ -8,6 +8,8 @@ namespace RALVALOR.Core.Achievements.Unlocking.Definitions
     public interface IAchievementDefinition
     {
         AchievementId Id { get; }
+        string Name { get; }
+        string Description { get; }
     }
 
     [Serializable]
@@ -16,6 +18,10 @@ namespace RALVALOR.Core.Achievements.Unlocking.Definitions
         [SerializeField] private AchievementId id;
 
         public AchievementId Id => id;
+
+        public string Name => id.ToNameLocaKey().Localize();
+
+        public string Description => id.ToDescriptionLocaKey().Localize();
     }
 
     /// <summary>

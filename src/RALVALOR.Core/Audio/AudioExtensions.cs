@@ -1,6 +1,0 @@
-namespace RALVALOR.Core.Audio
-{
-    public static class AudioExtensions
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace RALVALOR.Core.Models
-{
-    public static class ModelsExtensions
-    {
-    }
-}

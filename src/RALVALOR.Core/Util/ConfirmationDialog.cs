@@ -1,6 +1,0 @@
-namespace RALVALOR.Core.Util
-{
-    public class ConfirmationDialog
-    {
-    }
-}

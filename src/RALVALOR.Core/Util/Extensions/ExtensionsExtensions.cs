@@ -1,6 +1,0 @@
-namespace RALVALOR.Core.Util.Extensions
-{
-    public static class ExtensionsExtensions
-    {
-    }
-}

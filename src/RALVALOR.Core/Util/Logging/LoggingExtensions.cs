@@ -1,6 +1,0 @@
-namespace RALVALOR.Core.Util.Logging
-{
-    public static class LoggingExtensions
-    {
-    }
-}
