@@ -7,6 +7,13 @@ using Rx = System.Reactive.Linq.Observable;
 
 namespace UniRx
 {
+    public enum FrameCountType
+    {
+        Update,
+        FixedUpdate,
+        EndOfFrame
+    }
+
     public static partial class Observable
     {
         // 0, 1, 2, ... once per frame in PlayerLoop.Update, starting with the next Update phase.
@@ -192,6 +199,10 @@ namespace UniRx
                         () => Push(observer.OnCompleted)));
                 return StableCompositeDisposable.Create(cancel, subscription);
             });
+
+        // The stand-in runs one FixedUpdate in every frame, so frames count alike whatever their kind.
+        public static IObservable<T> ThrottleFrame<T>(this IObservable<T> source, int frameCount, FrameCountType frameCountType) =>
+            source.ThrottleFrame(frameCount);
 
         // Pushes the latest value once frameCount frames passed without a new one (on completion at once).
         public static IObservable<T> ThrottleFrame<T>(this IObservable<T> source, int frameCount) =>

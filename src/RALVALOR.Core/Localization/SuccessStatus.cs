@@ -1,5 +1,3 @@
-using RALVALOR.Core.Audio.Fabric;
-
 namespace RALVALOR.Core.Localization
 {
     /// <summary>
@@ -28,14 +26,6 @@ namespace RALVALOR.Core.Localization
         public static LocaKey ToDescriptionLocaKey(this SuccessStatus value)
         {
             return new LocaKey(TableReferenceId.UI, $"result.{value}.description");
-        }
-
-        /// <summary>
-        /// The sound of the run's end: a stinger when the tribe was lost, none when the player ended it.
-        /// </summary>
-        public static FabricEventName? ToFabricEventName(this SuccessStatus value)
-        {
-            return value == SuccessStatus.Defeat ? FabricEventName.disaster_stinger_MUSIC_PLAY : null;
         }
     }
 }

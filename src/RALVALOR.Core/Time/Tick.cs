@@ -47,7 +47,7 @@ namespace RALVALOR.Core.Time
         /// </summary>
         public float RoundWithFraction => round + _fractionOfRound;
 
-        public int Days => round / RoundsPerDay + 1;
+        public int Days => round.ToDay();
 
         public int Hours => round % RoundsPerDay / RoundsPerHour;
 

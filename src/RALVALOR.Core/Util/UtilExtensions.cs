@@ -72,6 +72,11 @@ namespace RALVALOR.Core.Util
 
         public static string ColorizeFear(this int fear) => ((float)fear).ColorizeFear();
 
+        /// <summary>
+        /// A change of fear, signed: red when fear grows, green when it falls.
+        /// </summary>
+        public static string ColorizeFearChange(this float change, string format = "0.00") => change.ColorizeNegativeIsGood(format);
+
         public static string AddNewLineIfNotEmpty(this string text) => string.IsNullOrEmpty(text) ? text : text + "\n";
 
         public static StringBuilder AppendNewLine(this StringBuilder builder) => builder.Append('\n');

@@ -1,7 +1,11 @@
+using RALVALOR.Core.Localization;
 using RALVALOR.Core.Models.Disasters;
 
 namespace RALVALOR.Core.Models.Timeline
 {
+    /// <summary>
+    /// What the timeline shows of a disaster (its texts also where the disasters' namespace is not at hand).
+    /// </summary>
     public static class TimelineExtensions
     {
         /// <summary>
@@ -13,5 +17,9 @@ namespace RALVALOR.Core.Models.Timeline
         /// How many variants the timeline's art has of a disaster's segment within its span.
         /// </summary>
         public static int GetNumberOfLargeGraphics(this DisasterType type) => 1;
+
+        public static LocaKey ToNameLocaKey(this DisasterType type) => DisasterTypeExtensions.ToNameLocaKey(type);
+
+        public static LocaKey ToDescriptionLocaKey(this DisasterType type) => DisasterTypeExtensions.ToDescriptionLocaKey(type);
     }
 }

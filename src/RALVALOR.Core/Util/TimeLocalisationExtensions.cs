@@ -9,7 +9,7 @@ namespace RALVALOR.Core.Util
     /// <summary>
     /// Durations in ticks, as the player reads them: in the game's days and hours.
     /// </summary>
-    public static class TimespanExtensions
+    public static class TimeLocalisationExtensions
     {
         private const int MinutesPerRound = 60 / Tick.RoundsPerHour;
 

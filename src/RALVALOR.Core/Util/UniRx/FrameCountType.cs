@@ -1,7 +1,0 @@
-namespace RALVALOR.Core.Util.UniRx
-{
-    public enum FrameCountType
-    {
-        FixedUpdate,
-    }
-}
