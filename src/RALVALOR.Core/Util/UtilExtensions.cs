@@ -124,9 +124,9 @@ namespace RALVALOR.Core.Util
         public static string ToKebabCase(this string text, bool permitDigits = false)
         {
             string pattern = permitDigits
-                ? "(?<=[a-z0-9])([A-Z])|(?<=[A-Z])([A-Z][a-z])|(?<=[A-Za-z])([0-9])"
-                : "(?<=[a-z0-9])([A-Z])|(?<=[A-Z])([A-Z][a-z])";
-            return Regex.Replace(text, pattern, "-$1$2$3").Replace('_', '-').ToLowerInvariant();
+                ? "(?<=[a-z0-9])(?=[A-Z])|(?<=[A-Z])(?=[A-Z][a-z])|(?<=[A-Za-z])(?=[0-9])"
+                : "(?<=[a-z0-9])(?=[A-Z])|(?<=[A-Z])(?=[A-Z][a-z])";
+            return Regex.Replace(text, pattern, "-").Replace('_', '-').ToLowerInvariant();
         }
 
         public static string ToKebabCase(this Enum value, bool permitDigits = false)
