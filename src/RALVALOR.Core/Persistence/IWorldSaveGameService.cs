@@ -42,9 +42,9 @@ namespace RALVALOR.Core.Persistence
                 service.WriteTo(gameData);
             }
 
-            var saveGame = new SaveGame(GameSettings.Version, gameData);
-            await _saveGameStorage.OverrideSaveGameAsync(saveGame.ToJson());
-            _saveGameService.SetLoaded(saveGame);
+            string content = new SaveGame(GameSettings.Version, gameData).ToJson();
+            await _saveGameStorage.OverrideSaveGameAsync(content);
+            _saveGameService.SetLoaded(SaveGame.FromJson(content));
 
             if (continueAfterwards)
             {

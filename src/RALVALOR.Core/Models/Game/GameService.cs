@@ -6,7 +6,7 @@ using UniRx;
 namespace RALVALOR.Core.Models.Game
 {
     /// <summary>
-    /// Whether the run goes on; when it is over, the result is shown (its disclaimer first).
+    /// Whether the run goes on; when it is over, the result is shown (a demo's or playtest's disclaimer first).
     /// </summary>
     public class GameService : IGameService
     {
@@ -42,7 +42,9 @@ namespace RALVALOR.Core.Models.Game
             GameStatus = GameStatus.GameOver;
             SuccessStatus = successStatus;
             _gameOver.OnNext(successStatus);
-            _uiElementService.ShowUiElement(UIElementId.ResultWindowDisclaimer);
+            _uiElementService.ShowUiElement(GameSettings.Type.ShowResultWindowDisclaimer()
+                ? UIElementId.ResultWindowDisclaimer
+                : UIElementId.ResultWindow);
         }
     }
 }
