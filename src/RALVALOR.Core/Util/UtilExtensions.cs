@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -68,7 +69,7 @@ namespace RALVALOR.Core.Util
         /// <summary>
         /// A fear value: red when there is fear.
         /// </summary>
-        public static string ColorizeFear(this float fear) => fear > 0f ? fear.ToString("0").ToRed() : fear.ToString("0");
+        public static string ColorizeFear(this float fear) => fear > 0f ? fear.ToString("0", CultureInfo.InvariantCulture).ToRed() : fear.ToString("0", CultureInfo.InvariantCulture);
 
         public static string ColorizeFear(this int fear) => ((float)fear).ColorizeFear();
 
@@ -97,7 +98,7 @@ namespace RALVALOR.Core.Util
         /// </summary>
         public static string ToLore(this string text)
         {
-            return $"<i>{text}</i>";
+            return text.ToItalic();
         }
 
         public static string ToAllcaps(this string text)
@@ -109,7 +110,7 @@ namespace RALVALOR.Core.Util
 
         internal static string ColorizeSigned(this float value, string format, bool good, bool bad)
         {
-            string text = (value > 0f ? "+" : "") + value.ToString(format);
+            string text = (value > 0f ? "+" : "") + value.ToString(format, CultureInfo.InvariantCulture);
             return good ? text.ToGreen() : bad ? text.ToRed() : text;
         }
 
