@@ -1,8 +1,19 @@
 namespace RALVALOR.Core.Localization
 {
+    /// <summary>
+    /// How a run ended.
+    /// </summary>
     public enum SuccessStatus
     {
+        /// <summary>
+        /// The tribe was lost.
+        /// </summary>
+        Defeat,
 
+        /// <summary>
+        /// The player ended the run.
+        /// </summary>
+        Abandoned
     }
 
     public static class SuccessStatusExtensions
