@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using RALVALOR.Core.Util;
 using UnityEngine;
 
@@ -22,6 +23,11 @@ namespace RALVALOR.Core
             R = r;
         }
 
+        /// <summary>
+        /// The tile at the center of the map.
+        /// </summary>
+        public static Position Origin { get; } = new(0, 0);
+
         public int Q { get; }
 
         public int R { get; }
@@ -43,6 +49,20 @@ namespace RALVALOR.Core
         /// </summary>
         public IReadOnlyList<Position> NeighbouringPositions => new[] { UpRight, Right, DownRight, DownLeft, Left, UpLeft };
 
+        public Position GetNeighbour(Direction direction)
+        {
+            return direction switch
+            {
+                Direction.NE => UpRight,
+                Direction.E => Right,
+                Direction.SE => DownRight,
+                Direction.SW => DownLeft,
+                Direction.W => Left,
+                Direction.NW => UpLeft,
+                _ => throw new ArgumentOutOfRangeException(nameof(direction), direction, "is no direction of a tile's side")
+            };
+        }
+
         /// <summary>
         /// The number of steps from tile to neighbouring tile between the two tiles.
         /// </summary>
@@ -59,6 +79,23 @@ namespace RALVALOR.Core
         public Vector3 ToVector3()
         {
             return new Vector3(Q + R * 0.5f, 0f, R * RowDistance);
+        }
+
+        /// <summary>
+        /// The six corners of the tile in the world, clockwise from the top one.
+        /// </summary>
+        public Vector3[] ToCorners()
+        {
+            Vector3 center = ToVector3();
+            return PositionConstants.Corners.All.Select(corner => center + corner).ToArray();
+        }
+
+        /// <summary>
+        /// The cell of a pointy-top hexagonal tilemap: its rows are shifted half a tile to the right on odd rows.
+        /// </summary>
+        public Vector3Int ToTilemapPointyTop()
+        {
+            return new Vector3Int(Q + (R >> 1), R, 0);
         }
 
         /// <summary>

@@ -7,13 +7,11 @@ namespace RALVALOR.Core.Maps.Shapes
     /// </summary>
     public interface IShape
     {
-        IEnumerable<Position> Positions { get; }
-    }
+        IReadOnlyCollection<Position> Positions { get; }
 
-    /// <summary>
-    /// The shape of the whole map.
-    /// </summary>
-    public interface IMapShape : IShape
-    {
+        /// <summary>
+        /// The tile of the shape nearest to its middle.
+        /// </summary>
+        Position Center { get; }
     }
 }

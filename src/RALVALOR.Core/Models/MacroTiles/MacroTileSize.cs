@@ -1,15 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
 namespace RALVALOR.Core.Models.MacroTiles
 {
+    /// <summary>
+    /// The shapes of the big sprites that cover several tiles of one kind, from the biggest to the smallest.
+    /// </summary>
     public enum MacroTileSize
     {
         Enormous,
         Huge,
         Large,
         LargeRoad,
-        Medium,
         MediumTriangle,
-        Small,
-        GetDebugMeshColor,
-        GetPositions,
+        Medium,
+        Small
+    }
+
+    public static class MacroTileSizeExtensions
+    {
+        /// <summary>
+        /// The tiles a macro tile of this size covers around its center.
+        /// </summary>
+        public static IEnumerable<Position> GetPositions(this MacroTileSize size, Position center)
+        {
+            return size switch
+            {
+                MacroTileSize.Enormous => Around(center, 3),
+                MacroTileSize.Huge => Around(center, 2),
+                MacroTileSize.Large => Around(center, 1),
+                MacroTileSize.LargeRoad => new[] { center.Left, center, center.Right },
+                MacroTileSize.MediumTriangle => new[] { center, center.Right, center.UpRight },
+                MacroTileSize.Medium => new[] { center, center.Right },
+                MacroTileSize.Small => new[] { center },
+                _ => throw new ArgumentOutOfRangeException(nameof(size), size, null)
+            };
+        }
+
+        public static Color GetDebugMeshColor(this MacroTileSize size)
+        {
+            return size switch
+            {
+                MacroTileSize.Enormous => Color.red,
+                MacroTileSize.Huge => new Color(1f, 0f, 1f, 1f),
+                MacroTileSize.Large => new Color(0f, 0f, 1f, 1f),
+                MacroTileSize.LargeRoad => new Color(0f, 1f, 1f, 1f),
+                MacroTileSize.MediumTriangle => Color.green,
+                MacroTileSize.Medium => Color.yellow,
+                MacroTileSize.Small => Color.white,
+                _ => throw new ArgumentOutOfRangeException(nameof(size), size, null)
+            };
+        }
+
+        private static IEnumerable<Position> Around(Position center, int radius)
+        {
+            return Enumerable.Range(-radius, 2 * radius + 1)
+                .SelectMany(q => Enumerable.Range(-radius, 2 * radius + 1).Select(r => new Position(center.Q + q, center.R + r)))
+                .Where(position => position.DistanceTo(center) <= radius);
+        }
     }
 }

@@ -1,6 +1,11 @@
+using RALVALOR.Core.Maps;
+
 namespace RALVALOR.Core.Models.Maps
 {
-    public class BalancingMap
+    public class BalancingMap : LayoutMap
     {
+        public BalancingMap(MapConfiguration configuration) : base(configuration.Balancing)
+        {
+        }
     }
 }

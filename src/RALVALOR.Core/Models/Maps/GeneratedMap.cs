@@ -1,6 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RALVALOR.Core.Maps;
+using RALVALOR.Core.Maps.Generators.Parameters;
+using RALVALOR.Core.Models.Journeys.Events.Options.Conditions;
+using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.Tiles;
+
 namespace RALVALOR.Core.Models.Maps
 {
-    public class GeneratedMap
+    /// <summary>
+    /// A map drawn from the generator's parameters and the run's seed: the same seed gives the same map.
+    /// </summary>
+    public class GeneratedMap : IMap
     {
+        /// <summary>
+        /// The outer quadrants, each in the direction of the home's side it lies at.
+        /// </summary>
+        private static readonly (QuadrantId Id, Position Direction)[] OuterQuadrants =
+        {
+            (QuadrantId.NorthEast, Position.Origin.Right),
+            (QuadrantId.North, Position.Origin.UpRight),
+            (QuadrantId.NorthWest, Position.Origin.UpLeft),
+            (QuadrantId.West, Position.Origin.Left),
+            (QuadrantId.South, Position.Origin.DownLeft),
+            (QuadrantId.SouthEast, Position.Origin.DownRight)
+        };
+
+        public GeneratedMap(MapGeneratorParameter parameter, RandomService randomService)
+        {
+            Tiles = Generate(parameter, SeedOf(randomService));
+        }
+
+        public IReadOnlyList<MapTile> Tiles { get; }
+
+        public static IReadOnlyList<MapTile> Generate(MapGeneratorParameter parameter, string seed)
+        {
+            var random = new System.Random(Hash(seed));
+            int radius = parameter.QuadrantRadius;
+            var centers = new List<(QuadrantId, Position)> { (QuadrantId.Center, Position.Origin) };
+            for (var i = 0; i < OuterQuadrants.Length; i++)
+            {
+                Position direction = OuterQuadrants[i].Direction;
+                Position next = OuterQuadrants[(i + 1) % OuterQuadrants.Length].Direction;
+                centers.Add((OuterQuadrants[i].Id,
+                    new Position((radius + 1) * direction.Q + radius * next.Q, (radius + 1) * direction.R + radius * next.R)));
+            }
+
+            return centers
+                .SelectMany(quadrant => Hexagon(quadrant.Item2, radius).Select(position => DrawTile(parameter, random, position, quadrant.Item1)))
+                .ToList();
+        }
+
+        private static MapTile DrawTile(MapGeneratorParameter parameter, System.Random random, Position position, QuadrantId quadrantId)
+        {
+            double draw = random.NextDouble() * parameter.TileTypes.Sum(tileType => tileType.Weight);
+            TileTypeWeight drawn = parameter.TileTypes.First(tileType => (draw -= tileType.Weight) < 0 || tileType == parameter.TileTypes[^1]);
+            var style = (TileStyle)random.Next(drawn.Styles);
+            return new MapTile(position, drawn.Type, quadrantId, Biome.Fertile, style);
+        }
+
+        private static IEnumerable<Position> Hexagon(Position center, int radius)
+        {
+            for (int q = -radius; q <= radius; q++)
+            {
+                for (int r = Math.Max(-radius, -q - radius); r <= Math.Min(radius, -q + radius); r++)
+                {
+                    yield return new Position(center.Q + q, center.R + r);
+                }
+            }
+        }
+
+        /// <summary>
+        /// FNV-1a: string hashes of .NET change from run to run.
+        /// </summary>
+        private static int Hash(string seed)
+        {
+            uint hash = 2166136261;
+            foreach (char character in seed)
+            {
+                hash = (hash ^ character) * 16777619;
+            }
+
+            return unchecked((int)hash);
+        }
+
+        private static string SeedOf(RandomService randomService)
+        {
+            throw new NotImplementedException("waits for: RandomService.Seed (issue 13)");
+        }
     }
 }

@@ -1,6 +1,11 @@
+using RALVALOR.Core.Maps;
+
 namespace RALVALOR.Core.Models.Maps
 {
-    public class LateGameMap
+    public class LateGameMap : LayoutMap
     {
+        public LateGameMap(MapConfiguration configuration) : base(configuration.LateGame)
+        {
+        }
     }
 }

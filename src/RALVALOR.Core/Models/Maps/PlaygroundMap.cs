@@ -1,6 +1,11 @@
+using RALVALOR.Core.Maps;
+
 namespace RALVALOR.Core.Models.Maps
 {
-    public class PlaygroundMap
+    public class PlaygroundMap : LayoutMap
     {
+        public PlaygroundMap(MapConfiguration configuration) : base(configuration.Playground)
+        {
+        }
     }
 }

@@ -1,6 +1,10 @@
 namespace RALVALOR.Core.Models.Quadrants
 {
-    public class QuadrantIdRegister
+    public static class QuadrantIdRegister
     {
+        /// <summary>
+        /// The quadrant of the tribe's home.
+        /// </summary>
+        public static QuadrantId Main => QuadrantId.Center;
     }
 }

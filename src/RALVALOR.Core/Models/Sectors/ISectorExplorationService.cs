@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using RALVALOR.Core.Models.Quadrants;
 
 namespace RALVALOR.Core.Models.Sectors
 {
@@ -28,5 +29,15 @@ namespace RALVALOR.Core.Models.Sectors
     public interface ISectorExplorationService
     {
         IObservable<SectorExplorationResult> OnSectorExploredAsObservable();
+
+        /// <summary>
+        /// The share of the quadrant's tiles that are no longer hidden, from 0 to 1.
+        /// </summary>
+        float GetExplorationRate(QuadrantId quadrantId);
+
+        /// <summary>
+        /// Explores every hidden tile of the quadrant.
+        /// </summary>
+        void ExploreAll(QuadrantId quadrantId);
     }
 }

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using UniRx;
+
 namespace RALVALOR.Core.Models.Tiles
 {
     /// <summary>
@@ -5,6 +9,22 @@ namespace RALVALOR.Core.Models.Tiles
     /// </summary>
     public interface ITileService
     {
+        IReadOnlyList<ITile> Tiles { get; }
+
+        bool Exists(Position position);
+
         ITile Get(Position position);
+
+        IEnumerable<T> GetTilesOfType<T>();
+
+        /// <summary>
+        /// Once, when the tiles of the map are placed (at once if they are).
+        /// </summary>
+        IObservable<Unit> OnAllTilesPlacedAObservable();
+
+        /// <summary>
+        /// The positions of the tiles punched out together.
+        /// </summary>
+        IObservable<IReadOnlyCollection<Position>> OnTilesPunchedAObservable();
     }
 }

@@ -11,16 +11,18 @@ namespace RALVALOR.Core.Models.Tiles
         CopperOre,
         MushroomSwamp,
         PoppyField,
-        Ruin,
+        ToadPond,
         Ruins,
-        ToadPond
+
+        Ruin = Ruins
     }
 
     public static class TileTypeExtensions
     {
         public static LocaKey ToNameLocaKey(this TileType value)
         {
-            return new LocaKey(TableReferenceId.GameUI, $"tile.{value}.name");
+            string name = value == TileType.Ruins ? nameof(TileType.Ruins) : value.ToString();
+            return new LocaKey(TableReferenceId.GameUI, $"tile.{name}.name");
         }
     }
 }

@@ -1,6 +1,12 @@
+using RALVALOR.Core.Maps;
+using RALVALOR.Core.Models.Tiles.GrowingResources;
+
 namespace RALVALOR.Core.Models.Tiles
 {
-    public class ToadPondTile
+    public class ToadPondTile : AbstractTile
     {
+        public ToadPondTile(MapTile tile, TileResources resources) : base(tile, resources)
+        {
+        }
     }
 }

@@ -3,21 +3,25 @@ using RALVALOR.Core.Localization;
 
 namespace RALVALOR.Core.Models.Water
 {
+    /// <summary>
+    /// How high water stands on a tile. The views name the lowest and the highest level in several ways.
+    /// </summary>
     public enum WaterLevel
     {
         None,
-        Shallow,
         Low,
         Medium,
         High,
-        Underwater
+
+        Shallow = Low,
+        Underwater = High
     }
 
     public static class WaterLevelExtensions
     {
         public static LocaKey ToNameLocaKey(this WaterLevel value)
         {
-            return new LocaKey(TableReferenceId.GameUI, $"water-level.{value}.name");
+            return new LocaKey(TableReferenceId.GameUI, $"water-level.{Name(value)}.name");
         }
 
         /// <summary>
@@ -30,7 +34,7 @@ namespace RALVALOR.Core.Models.Water
 
         public static LocaKey ToDangerLocaKey(this WaterLevel value)
         {
-            return new LocaKey(TableReferenceId.GameUI, $"water-level.{value}.danger");
+            return new LocaKey(TableReferenceId.GameUI, $"water-level.{Name(value)}.danger");
         }
 
         /// <summary>
@@ -41,12 +45,36 @@ namespace RALVALOR.Core.Models.Water
             return value switch
             {
                 WaterLevel.None => 0f,
-                WaterLevel.Shallow => 0.05f,
-                WaterLevel.Low => 0.1f,
-                WaterLevel.Medium => 0.15f,
+                WaterLevel.Low => 0.05f,
+                WaterLevel.Medium => 0.1f,
                 WaterLevel.High => 0.2f,
-                WaterLevel.Underwater => 0.3f,
                 _ => throw new ArgumentOutOfRangeException(nameof(value), value, null)
+            };
+        }
+
+        /// <summary>
+        /// Whether the decorations of a tile stick out of the water.
+        /// </summary>
+        public static bool ShouldShowDecoration(this WaterLevel value)
+        {
+            return value < WaterLevel.Underwater;
+        }
+
+        /// <summary>
+        /// Whether the smoke and fire of a building go out in the water.
+        /// </summary>
+        public static bool ShouldDisableEmissions(this WaterLevel value)
+        {
+            return value >= WaterLevel.Underwater;
+        }
+
+        private static string Name(WaterLevel value)
+        {
+            return value switch
+            {
+                WaterLevel.Low => nameof(WaterLevel.Low),
+                WaterLevel.High => nameof(WaterLevel.High),
+                _ => value.ToString()
             };
         }
     }

@@ -1,6 +1,14 @@
 namespace RALVALOR.Core.Models.Weather
 {
-    public class WeatherStatus
+    /// <summary>
+    /// What happens to a weather in a change: it starts, it goes on from the weather before it, it was already there
+    /// (shown at once, without a transition) or it stops.
+    /// </summary>
+    public enum WeatherStatus
     {
+        Start,
+        Continue,
+        Persisting,
+        Stop
     }
 }

@@ -31,5 +31,13 @@ namespace RALVALOR.Core.Util.Randomness
         {
             return UnityEngine.Random.Range(min, max);
         }
+
+        /// <summary>
+        /// Heads or tails, not part of the game's reproducible state.
+        /// </summary>
+        public static bool NonDeterministicNextBool()
+        {
+            return UnityEngine.Random.Range(0, 2) == 1;
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace RALVALOR.Core.Models.Tiles.Water
     /// </summary>
     public interface ITileWater
     {
-        WaterLevel Level { get; }
+        WaterLevel WaterLevel { get; }
 
         /// <summary>
         /// The level before and after each change; at once on subscription the current level (as both).

@@ -15,7 +15,7 @@ namespace RALVALOR.Core.Models.Tiles.Water
     {
         public static WalkingSurfaceType ToFabricWalkingSurfaceTypeSwitchValue(this ITile tile)
         {
-            return tile.TileWater.Level == WaterLevel.None ? WalkingSurfaceType.Ground : WalkingSurfaceType.Water;
+            return tile.TileWater.WaterLevel == WaterLevel.None ? WalkingSurfaceType.Ground : WalkingSurfaceType.Water;
         }
     }
 }

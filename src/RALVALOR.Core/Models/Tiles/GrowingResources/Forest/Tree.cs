@@ -1,8 +1,9 @@
-using RALVALOR.Core.Models.Tiles.GrowingResources;
-
 namespace RALVALOR.Core.Models.Tiles.GrowingResources.Forest
 {
-    public class Tree : IGrowingResource<Tree>
+    public class Tree : GrowingResource<Tree>
     {
+        public Tree(int index) : base(index)
+        {
+        }
     }
 }

@@ -1,8 +1,9 @@
-using RALVALOR.Core.Models.Tiles.GrowingResources;
-
 namespace RALVALOR.Core.Models.Tiles.GrowingResources.Mushrooms
 {
-    public class Mushroom : IGrowingResource<Mushroom>
+    public class Mushroom : GrowingResource<Mushroom>
     {
+        public Mushroom(int index) : base(index)
+        {
+        }
     }
 }

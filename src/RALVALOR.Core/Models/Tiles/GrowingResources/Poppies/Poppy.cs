@@ -1,8 +1,9 @@
-using RALVALOR.Core.Models.Tiles.GrowingResources;
-
 namespace RALVALOR.Core.Models.Tiles.GrowingResources.Poppies
 {
-    public class Poppy : IGrowingResource<Poppy>
+    public class Poppy : GrowingResource<Poppy>
     {
+        public Poppy(int index) : base(index)
+        {
+        }
     }
 }

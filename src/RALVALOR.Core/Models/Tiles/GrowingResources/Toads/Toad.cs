@@ -1,8 +1,9 @@
-using RALVALOR.Core.Models.Tiles.GrowingResources;
-
 namespace RALVALOR.Core.Models.Tiles.GrowingResources.Toads
 {
-    public class Toad : IGrowingResource<Toad>
+    public class Toad : GrowingResource<Toad>
     {
+        public Toad(int index) : base(index)
+        {
+        }
     }
 }

@@ -1,0 +1,21 @@
+using System;
+using UniRx;
+
+namespace RALVALOR.Core.Models.Area
+{
+    public class CanShowBuildingArea : ICanShowBuildingArea
+    {
+        private readonly ReactiveProperty<bool> _shown = new(false);
+
+        public bool Shown
+        {
+            get => _shown.Value;
+            set => _shown.Value = value;
+        }
+
+        public IObservable<bool> OnStatusChangedAsObservable()
+        {
+            return _shown;
+        }
+    }
+}

@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using RALVALOR.Core.Maps;
+using RALVALOR.Core.Models.Area;
+using RALVALOR.Core.Models.Buildings;
+using RALVALOR.Core.Models.Light;
+using RALVALOR.Core.Models.Locust.Hives;
+using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.Tiles.Exploration;
+using RALVALOR.Core.Models.Tiles.GrowingResources;
+using RALVALOR.Core.Models.Tiles.Water;
+using RALVALOR.Core.Pathfinding;
+using RALVALOR.Core.Util;
+using RALVALOR.Core.Util.UniRx;
+using UniRx;
+
+namespace RALVALOR.Core.Models.Tiles
+{
+    public abstract class AbstractTile : ITile
+    {
+        private readonly Subject<IBuilding> _buildingPlaced = new();
+        private readonly Subject<Unit> _holeMade = new();
+        private readonly TileExploration _exploration = new();
+        private readonly TileWater _tileWater = new();
+
+        protected AbstractTile(MapTile tile, TileResources resources)
+        {
+            Position = tile.Position;
+            Type = tile.Type;
+            QuadrantId = tile.QuadrantId;
+            Biome = tile.Biome;
+            Style = tile.Style;
+            Resources = resources;
+        }
+
+        public Position Position { get; }
+
+        public TileType Type { get; }
+
+        public QuadrantId QuadrantId { get; }
+
+        public Biome Biome { get; }
+
+        public TileStyle Style { get; }
+
+        public IReadOnlyList<ITile> NeighbouringTilesExclusive { get; internal set; } = Array.Empty<ITile>();
+
+        public ITileExploration Exploration => _exploration;
+
+        public bool IsExplored => _exploration.Status != TileExplorationStatus.Hidden;
+
+        public ITileWater TileWater => _tileWater;
+
+        public IMovementCosts MovementCosts => throw new NotImplementedException("waits for: the movement costs of the pathfinding (issue 11)");
+
+        public TileResources Resources { get; }
+
+        public Optional<ILocustHive> LocustHive { get; set; } = Optional<ILocustHive>.Empty;
+
+        public Optional<IBuilding> Building { get; private set; } = Optional<IBuilding>.Empty;
+
+        public TileHoleState HoleState { get; private set; } = TileHoleState.Filled;
+
+        public Lightable Lightable { get; } = new();
+
+        ILightable ITile.Lightable => Lightable;
+
+        public Hoverable Hoverable { get; } = new();
+
+        IHoverable ITile.Hoverable => Hoverable;
+
+        public CanShowBuildingArea BuildingArea { get; } = new();
+
+        ICanShowBuildingArea ITile.BuildingArea => BuildingArea;
+
+        public ICanShowIfBuildingCanBePlaced BuildingCanBePlaced =>
+            throw new NotImplementedException("waits for: an ICanShowIfBuildingCanBePlaced of the building placement (issue 12)");
+
+        internal TileExploration ExplorationState => _exploration;
+
+        internal TileWater Water => _tileWater;
+
+        public IObservable<IBuilding> OnBuildingPlacedOnTileAsObservable()
+        {
+            return _buildingPlaced;
+        }
+
+        public IObservable<Unit> OnHoleMadeAsObservable()
+        {
+            return _holeMade;
+        }
+
+        public void PlaceBuilding(IBuilding building)
+        {
+            Building = Optional<IBuilding>.Of(building);
+            _buildingPlaced.OnNext(building);
+        }
+
+        internal void MakeHole()
+        {
+            HoleState = TileHoleState.Hole;
+            _holeMade.OnNext(Unit.Default);
+        }
+    }
+}

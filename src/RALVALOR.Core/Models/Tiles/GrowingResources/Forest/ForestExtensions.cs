@@ -1,6 +1,0 @@
-namespace RALVALOR.Core.Models.Tiles.GrowingResources.Forest
-{
-    public static class ForestExtensions
-    {
-    }
-}
