@@ -2,5 +2,6 @@ namespace RALVALOR.Core.Models.TileDecorations
 {
     public interface IDecorationService
     {
+        bool TryGetDecoration(Position position, out IDecoration decoration);
     }
 }
