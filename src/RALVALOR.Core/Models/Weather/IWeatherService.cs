@@ -1,6 +1,30 @@
+using System;
+
 namespace RALVALOR.Core.Models.Weather
 {
+    /// <summary>
+    /// The weather over the map and how strong it is.
+    /// </summary>
     public interface IWeatherService
     {
+        WeatherType Current { get; }
+
+        float Intensity { get; }
+
+        /// <summary>
+        /// Each change: the weather before, the weather after, what happens, and whether a stopped weather is the
+        /// last layer, fading out by itself (a stop that is not forced).
+        /// </summary>
+        IObservable<(WeatherType Previous, WeatherType Weather, WeatherStatus Status, bool IsLastLayer)> OnWeatherChangedAsObservable();
+
+        IObservable<float> OnWeatherIntensityChangedAsObservable();
+
+        /// <summary>
+        /// Starts the weather with the severity as its intensity. Unless forced, a present other weather stays; by
+        /// force, the new weather takes over from it.
+        /// </summary>
+        void Start(WeatherType weather, bool force, float severity);
+
+        void Stop(bool forced);
     }
 }

@@ -1,6 +1,14 @@
+using System;
+
 namespace RALVALOR.Core.Util.UniRx
 {
     public interface ILightningService
     {
+        /// <summary>
+        /// The position of each stroke of lightning.
+        /// </summary>
+        IObservable<Position> OnLightningChangedAsObservable();
+
+        void Strike(Position position);
     }
 }
