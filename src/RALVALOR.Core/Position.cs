@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Util;
 using UnityEngine;
+using Random = RALVALOR.Core.Util.Randomness.Random;
 
 namespace RALVALOR.Core
 {
@@ -88,6 +89,17 @@ namespace RALVALOR.Core
         {
             Vector3 center = ToVector3();
             return PositionConstants.Corners.All.Select(corner => center + corner).ToArray();
+        }
+
+        /// <summary>
+        /// A point of the tile drawn at random (for looks, outside the reproducible state): within the circle that
+        /// touches its sides, widened by the offset (narrowed if it is negative).
+        /// </summary>
+        public Vector3 RandomWithin(float offset)
+        {
+            float radius = (0.5f + offset) * (float)Math.Sqrt(Random.NonDeterministicRange(0f, 1f));
+            float angle = Random.NonDeterministicRange(0f, 2f * (float)Math.PI);
+            return ToVector3() + new Vector3(radius * (float)Math.Cos(angle), 0f, radius * (float)Math.Sin(angle));
         }
 
         /// <summary>

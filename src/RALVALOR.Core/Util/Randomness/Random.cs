@@ -33,6 +33,14 @@ namespace RALVALOR.Core.Util.Randomness
         }
 
         /// <summary>
+        /// A value that is not part of the game's reproducible state, in [min, max).
+        /// </summary>
+        public static int NonDeterministicRange(int min, int max)
+        {
+            return UnityEngine.Random.Range(min, max);
+        }
+
+        /// <summary>
         /// Heads or tails, not part of the game's reproducible state.
         /// </summary>
         public static bool NonDeterministicNextBool()
