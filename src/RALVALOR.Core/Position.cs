@@ -65,6 +65,16 @@ namespace RALVALOR.Core
         }
 
         /// <summary>
+        /// The ring of tiles exactly so many steps away.
+        /// </summary>
+        public IEnumerable<Position> AtDistance(int distance)
+        {
+            return Enumerable.Range(-distance, 2 * distance + 1)
+                .SelectMany(q => Enumerable.Range(-distance, 2 * distance + 1).Select(r => new Position(Q + q, R + r)))
+                .Where(position => DistanceTo(position) == distance);
+        }
+
+        /// <summary>
         /// The number of steps from tile to neighbouring tile between the two tiles.
         /// </summary>
         public int DistanceTo(Position other)

@@ -56,9 +56,7 @@ namespace RALVALOR.Core.Models.MacroTiles
 
         private static IEnumerable<Position> Around(Position center, int radius)
         {
-            return Enumerable.Range(-radius, 2 * radius + 1)
-                .SelectMany(q => Enumerable.Range(-radius, 2 * radius + 1).Select(r => new Position(center.Q + q, center.R + r)))
-                .Where(position => position.DistanceTo(center) <= radius);
+            return Enumerable.Range(0, radius + 1).SelectMany(center.AtDistance);
         }
     }
 }
