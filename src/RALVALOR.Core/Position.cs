@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using RALVALOR.Core.Util;
 using UnityEngine;
+using Random = RALVALOR.Core.Util.Randomness.Random;
 
 namespace RALVALOR.Core
 {
@@ -21,6 +23,11 @@ namespace RALVALOR.Core
             Q = q;
             R = r;
         }
+
+        /// <summary>
+        /// The tile at the center of the map.
+        /// </summary>
+        public static Position Origin { get; } = new(0, 0);
 
         public int Q { get; }
 
@@ -43,6 +50,30 @@ namespace RALVALOR.Core
         /// </summary>
         public IReadOnlyList<Position> NeighbouringPositions => new[] { UpRight, Right, DownRight, DownLeft, Left, UpLeft };
 
+        public Position GetNeighbour(Direction direction)
+        {
+            return direction switch
+            {
+                Direction.NE => UpRight,
+                Direction.E => Right,
+                Direction.SE => DownRight,
+                Direction.SW => DownLeft,
+                Direction.W => Left,
+                Direction.NW => UpLeft,
+                _ => throw new ArgumentOutOfRangeException(nameof(direction), direction, "is no direction of a tile's side")
+            };
+        }
+
+        /// <summary>
+        /// The ring of tiles exactly so many steps away.
+        /// </summary>
+        public IEnumerable<Position> AtDistance(int distance)
+        {
+            return Enumerable.Range(-distance, 2 * distance + 1)
+                .SelectMany(q => Enumerable.Range(-distance, 2 * distance + 1).Select(r => new Position(Q + q, R + r)))
+                .Where(position => DistanceTo(position) == distance);
+        }
+
         /// <summary>
         /// The number of steps from tile to neighbouring tile between the two tiles.
         /// </summary>
@@ -59,6 +90,34 @@ namespace RALVALOR.Core
         public Vector3 ToVector3()
         {
             return new Vector3(Q + R * 0.5f, 0f, R * RowDistance);
+        }
+
+        /// <summary>
+        /// The six corners of the tile in the world, clockwise from the top one.
+        /// </summary>
+        public Vector3[] ToCorners()
+        {
+            Vector3 center = ToVector3();
+            return PositionConstants.Corners.All.Select(corner => center + corner).ToArray();
+        }
+
+        /// <summary>
+        /// A point of the tile drawn at random (for looks, outside the reproducible state): within the circle that
+        /// touches its sides, widened by the offset (narrowed if it is negative).
+        /// </summary>
+        public Vector3 RandomWithin(float offset)
+        {
+            float radius = (0.5f + offset) * (float)Math.Sqrt(Random.NonDeterministicRange(0f, 1f));
+            float angle = Random.NonDeterministicRange(0f, 2f * (float)Math.PI);
+            return ToVector3() + new Vector3(radius * (float)Math.Cos(angle), 0f, radius * (float)Math.Sin(angle));
+        }
+
+        /// <summary>
+        /// The cell of a pointy-top hexagonal tilemap: its rows are shifted half a tile to the right on odd rows.
+        /// </summary>
+        public Vector3Int ToTilemapPointyTop()
+        {
+            return new Vector3Int(Q + (R >> 1), R, 0);
         }
 
         /// <summary>

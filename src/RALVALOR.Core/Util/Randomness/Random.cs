@@ -33,11 +33,19 @@ namespace RALVALOR.Core.Util.Randomness
         }
 
         /// <summary>
-        /// A coin toss that is not part of the game's reproducible state.
+        /// A value that is not part of the game's reproducible state, in [min, max).
+        /// </summary>
+        public static int NonDeterministicRange(int min, int max)
+        {
+            return UnityEngine.Random.Range(min, max);
+        }
+
+        /// <summary>
+        /// Heads or tails, not part of the game's reproducible state.
         /// </summary>
         public static bool NonDeterministicNextBool()
         {
-            return UnityEngine.Random.Range(0, 2) == 0;
+            return UnityEngine.Random.Range(0, 2) == 1;
         }
     }
 }
