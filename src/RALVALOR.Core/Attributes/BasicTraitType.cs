@@ -2,9 +2,14 @@ using RALVALOR.Core.Localization;
 
 namespace RALVALOR.Core.Attributes
 {
+    /// <summary>
+    /// The traits of a member's personality.
+    /// </summary>
     public enum BasicTraitType
     {
-
+        Bravery,
+        Diligence,
+        Sociability
     }
 
     public static class BasicTraitTypeExtensions

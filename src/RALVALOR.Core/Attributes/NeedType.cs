@@ -1,9 +1,15 @@
+using RALVALOR.Core.BehaviourTree;
 using RALVALOR.Core.Localization;
 
 namespace RALVALOR.Core.Attributes
 {
+    /// <summary>
+    /// What a member of the tribe needs; each need is satisfied by a behaviour of its own.
+    /// </summary>
     public enum NeedType
     {
+        Food,
+        Sleep,
         Spiritual
     }
 
@@ -27,6 +33,19 @@ namespace RALVALOR.Core.Attributes
         public static LocaKey ToLoreLocaKey(this NeedType value)
         {
             return new LocaKey(TableReferenceId.Needs, $"need.{value}.lore");
+        }
+
+        /// <summary>
+        /// The behaviour that satisfies the need.
+        /// </summary>
+        public static BehaviourType ToBehaviourType(this NeedType value)
+        {
+            return value switch
+            {
+                NeedType.Food => BehaviourType.Eat,
+                NeedType.Sleep => BehaviourType.Sleep,
+                _ => BehaviourType.AttendRitual
+            };
         }
     }
 }

@@ -47,4 +47,16 @@ namespace RALVALOR.Core.BehaviourTree
         YellowMedicineFarm,
         YELLOWCON
     }
+
+    public static class BehaviourTypeExtensions
+    {
+        /// <summary>
+        /// Whether the subject may be called away from the behaviour (to work, to a journey, to leave the tribe).
+        /// </summary>
+        public static bool CanBeInterrupted(this BehaviourType value)
+        {
+            return value is not (BehaviourType.Panicking or BehaviourType.Rioting or BehaviourType.Brawling
+                or BehaviourType.KnockOut or BehaviourType.GettingOutOfWater or BehaviourType.RunningAway);
+        }
+    }
 }

@@ -1,10 +1,16 @@
 using System;
+using System.Collections.Generic;
 using RALVALOR.Core.AgentBehaviour.Interactions;
 using RALVALOR.Core.BehaviourTree;
 using RALVALOR.Core.Models.Agents.Equipment;
+using RALVALOR.Core.Models.Agents.Opinions;
 using RALVALOR.Core.Models.Agents.Variations;
+using RALVALOR.Core.Models.Buildings;
+using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Visibility;
 using RALVALOR.Core.Pathfinding;
+using RALVALOR.Core.Util;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Agents
@@ -14,34 +20,55 @@ namespace RALVALOR.Core.Models.Agents
     /// </summary>
     public class Agent : ISubject
     {
+        private readonly ReactiveProperty<string> _name;
         private readonly ReactiveProperty<Position> _currentPosition;
         private readonly ReactiveProperty<Position> _closestPosition;
         private readonly ReactiveProperty<BehaviourStep> _currentBehaviourStep = new(BehaviourStep.None);
         private readonly ReactiveProperty<AgentSpriteLibraryChange> _spriteLibrary;
+        private readonly ReactiveProperty<Optional<IBuilding>> _assignedBuilding = new(Optional<IBuilding>.Empty);
+        private readonly HashSet<AgentCondition> _conditions = new();
         private readonly Subject<Movement> _moved = new();
         private readonly Subject<AgentAnimation> _animation = new();
         private readonly Subject<BehaviourType> _behaviourTypeChanged = new();
         private readonly Subject<BehaviourType> _behaviourFailed = new();
         private readonly Subject<AgentInteraction> _interactionPerformed = new();
+        private readonly Subject<Unit> _interactionStatsChanged = new();
         private readonly Subject<int> _newTarget = new();
+        private readonly Subject<Agent> _focused = new();
         private readonly Subject<Unit> _disappeared = new();
         private readonly Subject<Unit> _beforeSave = new();
         private readonly Subject<Unit> _sentOnJourney = new();
         private readonly Subject<Unit> _returnedFromJourney = new();
-        private BehaviourType _behaviourType = BehaviourType.None;
 
-        public Agent(int id, Position position, AgentSpriteLibraryChange spriteLibrary, VisibilityStatus visibility,
-            bool isLoadedFromSave = false)
+        public Agent(int id, string name, AgentVariation variation, Position position, QuadrantId quadrantId,
+            VisibilityStatus visibility, bool isLoadedFromSave = false)
         {
             Id = id;
+            _name = new ReactiveProperty<string>(name);
+            Variation = variation;
+            QuadrantId = quadrantId;
             _currentPosition = new ReactiveProperty<Position>(position);
             _closestPosition = new ReactiveProperty<Position>(position);
-            _spriteLibrary = new ReactiveProperty<AgentSpriteLibraryChange>(spriteLibrary);
+            _spriteLibrary = new ReactiveProperty<AgentSpriteLibraryChange>(variation.ToSpriteLibraryChange());
             Visibility = new SubjectVisibility(visibility);
             IsLoadedFromSave = isLoadedFromSave;
+            Needs.OnAnyChangedAsObservable().Subscribe(_ => Discontent.Update(Needs));
         }
 
         public int Id { get; }
+
+        /// <summary>
+        /// The member's name; the player can rename it.
+        /// </summary>
+        public string Name
+        {
+            get => _name.Value;
+            set => _name.Value = value;
+        }
+
+        public AgentVariation Variation { get; }
+
+        public QuadrantId QuadrantId { get; set; }
 
         public Tags Tags { get; } = new();
 
@@ -50,6 +77,16 @@ namespace RALVALOR.Core.Models.Agents
         public AgentEquipment Equipment { get; } = new();
 
         public AgentEntityData EntityData { get; } = new();
+
+        public AgentNeeds Needs { get; } = new();
+
+        public AgentFear Fear { get; } = new();
+
+        public AgentDiscontent Discontent { get; } = new();
+
+        public AgentBasicTraits BasicTraits { get; } = new();
+
+        public AgentOpinions Opinions { get; } = new();
 
         /// <summary>
         /// Whether the agent comes from a saved game (its figure then takes its place from <see cref="EntityData"/>).
@@ -65,6 +102,99 @@ namespace RALVALOR.Core.Models.Agents
 
         public AgentAnimation? CurrentAnimation { get; private set; }
 
+        public BehaviourType CurrentBehaviourType { get; private set; } = BehaviourType.None;
+
+        public bool CurrentBehaviourCannotBeInterrupted => !CurrentBehaviourType.CanBeInterrupted();
+
+        public bool IsOnJourney { get; private set; }
+
+        public bool IsDead { get; private set; }
+
+        /// <summary>
+        /// Why the agent left the tribe; null while it is part of it.
+        /// </summary>
+        public DisappearingReason? DisappearingReason { get; private set; }
+
+        public Optional<IBuilding> AssignedBuilding => _assignedBuilding.Value;
+
+        public AgentBuildingAssignmentType AssignmentType { get; private set; }
+
+        public bool IsAssignedToABuilding => AssignedBuilding.IsPresent;
+
+        public AgentEmploymentType EmploymentType => !IsAssignedToABuilding ? AgentEmploymentType.Unemployed
+            : AssignmentType == AgentBuildingAssignmentType.Explorer ? AgentEmploymentType.Explorer
+            : AgentEmploymentType.Worker;
+
+        public bool CanBecomeTradePassenger => !IsOnJourney && !CurrentBehaviourCannotBeInterrupted;
+
+        public bool CanBeSentOnOutpostCaravan => !IsOnJourney && !CurrentBehaviourCannotBeInterrupted;
+
+        public int NumberOfInteractionAttempts { get; private set; }
+
+        public int NumberOfInteractions => NumberOfPositiveInteractions + NumberOfNeutralInteractions +
+                                           NumberOfNegativeInteractions;
+
+        public int NumberOfPositiveInteractions { get; private set; }
+
+        public int NumberOfNeutralInteractions { get; private set; }
+
+        public int NumberOfNegativeInteractions { get; private set; }
+
+        public bool HasCondition(AgentCondition condition)
+        {
+            return _conditions.Contains(condition);
+        }
+
+        public void SetCondition(AgentCondition condition, bool present)
+        {
+            if (present)
+            {
+                _conditions.Add(condition);
+            }
+            else
+            {
+                _conditions.Remove(condition);
+            }
+        }
+
+        public bool IsAssignedTo(IBuilding building)
+        {
+            return AssignedBuilding.IsPresent && AssignedBuilding.Value == building;
+        }
+
+        public bool CanBeAssignedToBuilding(IBuilding building,
+            AgentBuildingAssignmentType assignmentType = AgentBuildingAssignmentType.Work)
+        {
+            return !(IsAssignedTo(building) && AssignmentType == assignmentType) && !IsOnJourney &&
+                   !CurrentBehaviourCannotBeInterrupted;
+        }
+
+        public void AssignToBuilding(IWorkersBuilding building)
+        {
+            Assign((IBuilding)building, AgentBuildingAssignmentType.Work);
+        }
+
+        /// <summary>
+        /// Takes the place of another agent at the building, which loses its assignment.
+        /// </summary>
+        public void AssignAndReplaceBuilding(IWorkersBuilding building, Agent agentToReplace,
+            AgentBuildingAssignmentType assignmentType)
+        {
+            agentToReplace.UnassignFromBuilding();
+            Assign((IBuilding)building, assignmentType);
+        }
+
+        public void Assign(IBuilding building, AgentBuildingAssignmentType assignmentType)
+        {
+            AssignmentType = assignmentType;
+            _assignedBuilding.Value = Optional.Of(building);
+        }
+
+        public void UnassignFromBuilding()
+        {
+            _assignedBuilding.Value = Optional<IBuilding>.Empty;
+        }
+
         /// <summary>
         /// Starts a step to a neighbouring tile: from now on the agent's position is the step's destination.
         /// </summary>
@@ -73,6 +203,16 @@ namespace RALVALOR.Core.Models.Agents
             CurrentMovement = movement;
             _currentPosition.Value = movement.To;
             _moved.OnNext(movement);
+        }
+
+        /// <summary>
+        /// Puts the agent on a tile without walking there.
+        /// </summary>
+        public void PlaceAt(Position position)
+        {
+            CurrentMovement = null;
+            _currentPosition.Value = position;
+            _closestPosition.Value = position;
         }
 
         /// <summary>
@@ -103,12 +243,12 @@ namespace RALVALOR.Core.Models.Agents
 
         public void ChangeBehaviourType(BehaviourType behaviourType)
         {
-            if (_behaviourType == behaviourType)
+            if (CurrentBehaviourType == behaviourType)
             {
                 return;
             }
 
-            _behaviourType = behaviourType;
+            CurrentBehaviourType = behaviourType;
             _behaviourTypeChanged.OnNext(behaviourType);
         }
 
@@ -122,9 +262,32 @@ namespace RALVALOR.Core.Models.Agents
             _currentBehaviourStep.Value = step;
         }
 
+        /// <summary>
+        /// The agent met another one and may interact with it.
+        /// </summary>
+        public void AttemptInteraction()
+        {
+            NumberOfInteractionAttempts++;
+            _interactionStatsChanged.OnNext(Unit.Default);
+        }
+
         public void PerformInteraction(AgentInteraction interaction)
         {
+            switch (interaction.Result)
+            {
+                case AgentInteractionResult.Positive:
+                    NumberOfPositiveInteractions++;
+                    break;
+                case AgentInteractionResult.Neutral:
+                    NumberOfNeutralInteractions++;
+                    break;
+                default:
+                    NumberOfNegativeInteractions++;
+                    break;
+            }
+
             _interactionPerformed.OnNext(interaction);
+            _interactionStatsChanged.OnNext(Unit.Default);
         }
 
         /// <summary>
@@ -140,18 +303,47 @@ namespace RALVALOR.Core.Models.Agents
             _spriteLibrary.Value = change;
         }
 
-        public void Disappear()
+        /// <summary>
+        /// Asks for the camera to show the agent.
+        /// </summary>
+        public void Focus()
         {
+            _focused.OnNext(this);
+        }
+
+        /// <summary>
+        /// The agent leaves the tribe.
+        /// </summary>
+        public void Disappear(DisappearingReason reason)
+        {
+            DisappearingReason = reason;
             _disappeared.OnNext(Unit.Default);
+        }
+
+        public void Die()
+        {
+            IsDead = true;
+            _disappeared.OnNext(Unit.Default);
+        }
+
+        /// <summary>
+        /// The agent comes back into the world at the position.
+        /// </summary>
+        public void Reappear(Position position)
+        {
+            DisappearingReason = null;
+            PlaceAt(position);
         }
 
         public void SendOnJourney()
         {
+            IsOnJourney = true;
             _sentOnJourney.OnNext(Unit.Default);
         }
 
         public void ReturnFromJourney()
         {
+            IsOnJourney = false;
             _returnedFromJourney.OnNext(Unit.Default);
         }
 
@@ -162,6 +354,29 @@ namespace RALVALOR.Core.Models.Agents
         {
             _beforeSave.OnNext(Unit.Default);
         }
+
+        /// <summary>
+        /// A figure of the agent for the agents stage: its looks and equipment, but none of its life in the world.
+        /// </summary>
+        public Agent CopyForAgentStage()
+        {
+            var copy = new Agent(Id, Name, Variation, CurrentPosition, QuadrantId, VisibilityStatus.Visible);
+            copy.ChangeSpriteLibrary(_spriteLibrary.Value);
+            copy.Equipment.RightHand = Equipment.RightHand;
+            copy.Equipment.Shoulder = Equipment.Shoulder;
+            copy.Equipment.Front = Equipment.Front;
+            return copy;
+        }
+
+        /// <summary>
+        /// The current name, then each new one.
+        /// </summary>
+        public IObservable<string> OnNameChangedAsObservable() => _name;
+
+        /// <summary>
+        /// The current assignment, then each change of it.
+        /// </summary>
+        public IObservable<Optional<IBuilding>> OnAssignedBuildingChangedAsObservable() => _assignedBuilding;
 
         public IObservable<Movement> OnMovedAsObservable() => _moved;
 
@@ -189,6 +404,12 @@ namespace RALVALOR.Core.Models.Agents
         public IObservable<AgentInteraction> OnInteractionPerformedAsObservable() => _interactionPerformed;
 
         /// <summary>
+        /// Now, then after each interaction or attempt.
+        /// </summary>
+        public IObservable<Unit> OnInteractionStatsChangedAsObservable() =>
+            _interactionStatsChanged.StartWith(Unit.Default);
+
+        /// <summary>
         /// The ids of the agents it goes for.
         /// </summary>
         public IObservable<int> OnNewTargetAsObservable() => _newTarget;
@@ -198,6 +419,11 @@ namespace RALVALOR.Core.Models.Agents
         /// </summary>
         public IObservable<AgentSpriteLibraryChange> OnAgentSpriteLibraryChangedAsObservable() => _spriteLibrary;
 
+        public IObservable<Agent> OnFocusedAsObservable() => _focused;
+
+        /// <summary>
+        /// When the agent dies or leaves the tribe.
+        /// </summary>
         public IObservable<Unit> OnDisappearedAsObservable() => _disappeared;
 
         public IObservable<Unit> OnSentOnJourneyAsObservable() => _sentOnJourney;

@@ -14,5 +14,10 @@ namespace RALVALOR.Core.Models.Agents
         {
             return new LocaKey(TableReferenceId.CharacterSheet, $"agent-attribute.{value}.name");
         }
+
+        public static LocaKey ToDescriptionLocaKey(this AgentAttributeType value)
+        {
+            return new LocaKey(TableReferenceId.CharacterSheet, $"agent-attribute.{value}.description");
+        }
     }
 }

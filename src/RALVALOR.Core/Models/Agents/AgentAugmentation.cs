@@ -1,6 +1,11 @@
 namespace RALVALOR.Core.Models.Agents
 {
-    public class AgentAugmentation
+    /// <summary>
+    /// What can be added to the looks of the tribe's members (an underscore stands for a space in its name).
+    /// </summary>
+    public enum AgentAugmentation
     {
+        Glowing_Eyes,
+        Poisoned_Skin
     }
 }

@@ -1,6 +1,10 @@
 namespace RALVALOR.Core.Models.Agents
 {
-    public class AgentBodyReplacement
+    /// <summary>
+    /// A part of the body that the tribe's members can have replaced (an underscore stands for a space in its name).
+    /// </summary>
+    public enum AgentBodyReplacement
     {
+        Wooden_Arm
     }
 }

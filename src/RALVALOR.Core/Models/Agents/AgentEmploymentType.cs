@@ -4,7 +4,9 @@ namespace RALVALOR.Core.Models.Agents
 {
     public enum AgentEmploymentType
     {
-
+        Unemployed,
+        Worker,
+        Explorer
     }
 
     public static class AgentEmploymentTypeExtensions

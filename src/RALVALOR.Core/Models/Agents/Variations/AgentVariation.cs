@@ -1,6 +1,55 @@
+using System.Collections.Generic;
+using RALVALOR.Core.Util.Randomness;
+
 namespace RALVALOR.Core.Models.Agents.Variations
 {
+    /// <summary>
+    /// How an agent is built, by the labels of its sprite library: a body (whose first letter is its category and
+    /// which the head and the arms follow), hair and clothing.
+    /// </summary>
     public class AgentVariation
     {
+        private static readonly IReadOnlyList<string> FemaleBodies = new[] { "A1", "A2", "A3" };
+        private static readonly IReadOnlyList<string> MaleBodies = new[] { "B1", "B2", "B3" };
+        private static readonly IReadOnlyList<string> Hairs = new[] { "Hair1", "Hair2", "Hair3", "Hair4" };
+        private static readonly IReadOnlyList<string> Clothes = new[] { "Clothing1", "Clothing2", "Clothing3" };
+
+        public AgentVariation(AgentGender gender, string body, string hair, string clothing)
+        {
+            Gender = gender;
+            Body = body;
+            Hair = hair;
+            Clothing = clothing;
+        }
+
+        public AgentGender Gender { get; }
+
+        public string Body { get; }
+
+        public string Hair { get; }
+
+        public string Clothing { get; }
+
+        public static AgentVariation CreateRandom()
+        {
+            AgentGender gender = Random.Range(0, 2) == 0 ? AgentGender.Female : AgentGender.Male;
+            IReadOnlyList<string> bodies = gender == AgentGender.Female ? FemaleBodies : MaleBodies;
+            return new AgentVariation(gender, bodies.TakeRandomOne(), Hairs.TakeRandomOne(), Clothes.TakeRandomOne());
+        }
+
+        public AgentSpriteLibraryChange ToSpriteLibraryChange()
+        {
+            var labels = new Dictionary<AgentSpriteCategory, string>
+            {
+                { AgentSpriteCategory.Body, Body },
+                { AgentSpriteCategory.Head, Body },
+                { AgentSpriteCategory.FrontArm, Body },
+                { AgentSpriteCategory.BackArm, Body },
+                { AgentSpriteCategory.Hair, Hair },
+                { AgentSpriteCategory.Clothing, Clothing }
+            };
+            return new AgentSpriteLibraryChange(labels, new Dictionary<AgentSpriteCategory, AgentEmissionColor>(),
+                false, 0f, Gender);
+        }
     }
 }

@@ -1,0 +1,31 @@
+using System;
+using System.Linq;
+using RALVALOR.Core.Attributes;
+using RALVALOR.Core.Modifications;
+using UniRx;
+
+namespace RALVALOR.Core.Models.Agents
+{
+    /// <summary>
+    /// How discontented an agent is, from 0 to 100: the sum of what its unmet needs bring.
+    /// </summary>
+    public class AgentDiscontent
+    {
+        private readonly ReactiveProperty<float> _value = new(0f);
+
+        public float Value => _value.Value;
+
+        public IModifications Modifications { get; set; }
+
+        public void Update(AgentNeeds needs)
+        {
+            int enabledNeeds = needs.EnabledNeeds;
+            _value.Value = needs.GetEnabledNeeds().Sum(need => need.Value.NeedToDiscontentFraction(enabledNeeds));
+        }
+
+        /// <summary>
+        /// The current value, then each new one.
+        /// </summary>
+        public IObservable<float> OnValueChangedAsObservable() => _value;
+    }
+}

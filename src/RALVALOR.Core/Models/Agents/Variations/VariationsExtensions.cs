@@ -1,6 +1,0 @@
-namespace RALVALOR.Core.Models.Agents.Variations
-{
-    public static class VariationsExtensions
-    {
-    }
-}
