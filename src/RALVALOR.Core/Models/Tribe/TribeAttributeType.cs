@@ -27,5 +27,15 @@ namespace RALVALOR.Core.Models.Tribe
         {
             return new LocaKey(TableReferenceId.Tribe, $"tribe-attribute.{value}.name");
         }
+
+        public static LocaKey ToDescriptionLocaKey(this TribeAttributeType value)
+        {
+            return new LocaKey(TableReferenceId.Tribe, $"tribe-attribute.{value}.description");
+        }
+
+        public static LocaKey ToLoreLocaKey(this TribeAttributeType value)
+        {
+            return new LocaKey(TableReferenceId.Tribe, $"tribe-attribute.{value}.lore");
+        }
     }
 }

@@ -2,5 +2,6 @@ namespace RALVALOR.Core.Models.Tribe.Discontent
 {
     public interface ITribeDiscontentService
     {
+        ITribeDiscontent Discontent { get; }
     }
 }

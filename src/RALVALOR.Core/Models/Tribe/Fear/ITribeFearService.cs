@@ -2,5 +2,6 @@ namespace RALVALOR.Core.Models.Tribe.Fear
 {
     public interface ITribeFearService
     {
+        ITribeFear Fear { get; }
     }
 }

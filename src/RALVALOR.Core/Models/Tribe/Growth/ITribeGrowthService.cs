@@ -2,5 +2,6 @@ namespace RALVALOR.Core.Models.Tribe.Growth
 {
     public interface ITribeGrowthService
     {
+        ITribeGrowth Growth { get; }
     }
 }

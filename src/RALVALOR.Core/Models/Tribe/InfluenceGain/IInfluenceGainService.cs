@@ -2,5 +2,6 @@ namespace RALVALOR.Core.Models.Tribe.InfluenceGain
 {
     public interface IInfluenceGainService
     {
+        IInfluenceGain InfluenceGain { get; }
     }
 }

@@ -2,5 +2,6 @@ namespace RALVALOR.Core.Models.Tribe.Panic
 {
     public interface ITribePanicService
     {
+        ITribePanic Panic { get; }
     }
 }

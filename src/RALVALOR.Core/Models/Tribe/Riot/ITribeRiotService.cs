@@ -2,5 +2,6 @@ namespace RALVALOR.Core.Models.Tribe.Riot
 {
     public interface ITribeRiotService
     {
+        ITribeRiot Riot { get; }
     }
 }

@@ -2,5 +2,6 @@ namespace RALVALOR.Core.Models.Tribe.Stability
 {
     public interface IStabilityService
     {
+        IStability Stability { get; }
     }
 }

@@ -1,6 +1,41 @@
+using System;
+using RALVALOR.Core.Modifications;
+using RALVALOR.Core.Models.ResourceStorages;
+
 namespace RALVALOR.Core.Models.Tribe.Tolerance
 {
-    public interface ITolerance
+    /// <summary>
+    /// How tolerant the members are of each other, from -3 to 3; it sets how their encounters go.
+    /// </summary>
+    public interface ITolerance : IInfluenceableValue
     {
+        int Value { get; }
+
+        int ChangeCosts { get; }
+
+        int AgentLossCount { get; }
+
+        bool ChangeCostsAgentLoss { get; set; }
+
+        bool CanBeIncremented { get; }
+
+        bool CanBeDecremented { get; }
+
+        IModifications ValueModifications { get; }
+
+        IModifications CannotBecomeNegativeModifications { get; }
+
+        IModifications ChangeCostsModifications { get; }
+
+        void Increment();
+
+        void Decrement();
+
+        string LocalizeEffect();
+
+        /// <summary>
+        /// The tolerance now, then after each change.
+        /// </summary>
+        IObservable<ITolerance> OnChangedAsObservable();
     }
 }

@@ -2,5 +2,6 @@ namespace RALVALOR.Core.Models.Tribe.Tolerance
 {
     public interface IToleranceService
     {
+        ITolerance Tolerance { get; }
     }
 }

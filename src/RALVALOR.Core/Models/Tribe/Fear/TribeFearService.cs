@@ -1,0 +1,55 @@
+using System;
+using System.Linq;
+using RALVALOR.Core.Models.Agents;
+using RALVALOR.Core.Modifications;
+using UniRx;
+using UnityEngine;
+
+namespace RALVALOR.Core.Models.Tribe.Fear
+{
+    public class TribeFearService : ITribeFearService
+    {
+        private readonly IAgentService _agentService;
+        private readonly TribeFear _fear;
+
+        public TribeFearService(IAgentService agentService, TribeModifiers modifiers)
+        {
+            _agentService = agentService;
+            _fear = new TribeFear(modifiers.FearModifications);
+        }
+
+        public ITribeFear Fear => _fear;
+
+        public void DoTick()
+        {
+            _fear.Set(_agentService.ActiveAgents.Select(agent => agent.Fear.Value).DefaultIfEmpty(0f).Average());
+        }
+
+        private class TribeFear : ITribeFear
+        {
+            private readonly Subject<ITribeFear> _changed = new();
+
+            public TribeFear(IModifications modifications)
+            {
+                Modifications = modifications;
+            }
+
+            public float Fear => FearBase;
+
+            public float FearBase { get; private set; }
+
+            public IModifications Modifications { get; }
+
+            public void Set(float fearBase)
+            {
+                if (!Mathf.Approximately(FearBase, fearBase))
+                {
+                    FearBase = fearBase;
+                    _changed.OnNext(this);
+                }
+            }
+
+            public IObservable<ITribeFear> OnChangedAsObservable() => _changed.StartWith(this);
+        }
+    }
+}
