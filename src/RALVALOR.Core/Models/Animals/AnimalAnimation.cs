@@ -4,6 +4,6 @@ namespace RALVALOR.Core.Models.Animals
     {
         Stand,
         Walk,
-        Dead,
+        Dead
     }
 }

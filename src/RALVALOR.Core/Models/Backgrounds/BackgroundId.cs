@@ -1,6 +1,14 @@
 namespace RALVALOR.Core.Models.Backgrounds
 {
-    public class BackgroundId
+    /// <summary>
+    /// The pictures behind events, journeys and inner conflicts.
+    /// </summary>
+    public enum BackgroundId
     {
+        Nothing,
+        Home,
+        Outskirts,
+        Forest,
+        InTheDark
     }
 }

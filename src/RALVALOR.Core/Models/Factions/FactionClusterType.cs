@@ -4,7 +4,8 @@ namespace RALVALOR.Core.Models.Factions
 {
     public enum FactionClusterType
     {
-
+        Philosophical,
+        Religious
     }
 
     public static class FactionClusterTypeExtensions

@@ -1,4 +1,5 @@
 using RALVALOR.Core.Localization;
+using RALVALOR.Core.Util;
 
 namespace RALVALOR.Core.Models.Factions
 {
@@ -22,6 +23,21 @@ namespace RALVALOR.Core.Models.Factions
         public static LocaKey ToDescriptionLocaKey(this FactionType value)
         {
             return new LocaKey(TableReferenceId.Factions, $"faction.{value}.description");
+        }
+
+        public static string ToIconClass(this FactionType value)
+        {
+            return $"faction-icon-{value.ToKebabCase()}";
+        }
+
+        /// <summary>
+        /// The faiths form the religious cluster, the philosophies the philosophical one.
+        /// </summary>
+        public static FactionClusterType ToClusterType(this FactionType value)
+        {
+            return value is FactionType.GreenFaith or FactionType.YellowFaith
+                ? FactionClusterType.Religious
+                : FactionClusterType.Philosophical;
         }
     }
 }

@@ -1,0 +1,9 @@
+namespace RALVALOR.Core.AgentBehaviour.StopAgentInteractions
+{
+    public enum StopInteractionsStatus
+    {
+        Available,
+        Active,
+        Cooldown
+    }
+}

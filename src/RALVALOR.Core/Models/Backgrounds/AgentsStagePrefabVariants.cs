@@ -1,6 +1,0 @@
-namespace RALVALOR.Core.Models.Backgrounds
-{
-    public class AgentsStagePrefabVariants
-    {
-    }
-}

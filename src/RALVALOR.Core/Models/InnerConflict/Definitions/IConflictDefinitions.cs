@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace RALVALOR.Core.Models.InnerConflict.Definitions
+{
+    public interface IConflictDefinitions
+    {
+        IReadOnlyList<ConflictDefinition> Definitions { get; }
+    }
+}
