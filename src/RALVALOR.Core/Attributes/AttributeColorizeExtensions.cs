@@ -3,12 +3,12 @@ using RALVALOR.Core.Util;
 namespace RALVALOR.Core.Attributes
 {
     /// <summary>
-    /// The colors of need, fear and discontent values in texts: red where they harm the tribe, green where not.
+    /// The colors of need and discontent values in texts: red where they harm the tribe, green where not.
     /// </summary>
     public static class AttributeColorizeExtensions
     {
         /// <summary>
-        /// Fear and discontent from this value on are shown as high.
+        /// Discontent from this value on is shown as high.
         /// </summary>
         public const float HighValue = 50f;
 
@@ -25,11 +25,6 @@ namespace RALVALOR.Core.Attributes
             return need >= 0f || enabledNeeds == 0 ? 0f : -need / -MinNeed * 100f / enabledNeeds;
         }
 
-        public static float NeedToDiscontentFraction(this int need, int enabledNeeds)
-        {
-            return ((float)need).NeedToDiscontentFraction(enabledNeeds);
-        }
-
         public static string ColorizeDiscontentFromNeed(this float fraction, int enabledNeeds)
         {
             return Colorize(fraction.ToString("0"), fraction > 0f);
@@ -43,11 +38,6 @@ namespace RALVALOR.Core.Attributes
         public static string ColorizeDiscontent(this float discontent)
         {
             return Colorize(discontent.ToString("0"), discontent >= HighValue);
-        }
-
-        public static string ColorizeFearChange(this float change)
-        {
-            return Colorize(change.ToString("+0.00;-0.00;0.00"), change > 0f);
         }
 
         internal static string Colorize(string text, bool harmful)

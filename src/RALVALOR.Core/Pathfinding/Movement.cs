@@ -1,3 +1,5 @@
+using RALVALOR.Core.Util;
+
 namespace RALVALOR.Core.Pathfinding
 {
     /// <summary>
@@ -30,6 +32,19 @@ namespace RALVALOR.Core.Pathfinding
         /// Ticks until the step is done.
         /// </summary>
         public int DurationLeft { get; }
+
+        /// <summary>
+        /// Towards which neighbouring tile the step goes.
+        /// </summary>
+        public Direction Direction => (To.Q - From.Q, To.R - From.R) switch
+        {
+            (0, 1) => Direction.NE,
+            (1, 0) => Direction.E,
+            (1, -1) => Direction.SE,
+            (0, -1) => Direction.SW,
+            (-1, 0) => Direction.W,
+            _ => Direction.NW
+        };
 
         public bool HasJustStarted => DurationLeft == Duration;
 

@@ -18,7 +18,6 @@ namespace RALVALOR.Core.Models.Agents
     public class AgentService : IAgentService
     {
         private readonly RandomNameGenerator _nameGenerator;
-        private readonly AgentModifiers _modifiers;
         private readonly AgentBehaviourTree _behaviourTree = new();
         private readonly ReactiveCollection<Agent> _activeAgents = new();
         private readonly ReactiveCollection<Agent> _aliveAgents = new();
@@ -28,10 +27,9 @@ namespace RALVALOR.Core.Models.Agents
         private readonly Subject<(Agent Agent, Position Position)> _reappeared = new();
         private int _nextId = 1;
 
-        public AgentService(RandomNameGenerator nameGenerator, AgentModifiers modifiers)
+        public AgentService(RandomNameGenerator nameGenerator)
         {
             _nameGenerator = nameGenerator;
-            _modifiers = modifiers;
         }
 
         public IReadOnlyReactiveCollection<Agent> ActiveAgents => _activeAgents;
@@ -58,19 +56,8 @@ namespace RALVALOR.Core.Models.Agents
         {
             var agent = new Agent(_nextId++, _nameGenerator.Generate(), AgentVariation.CreateRandom(), position,
                 quadrantId, VisibilityStatus.Visible);
-            agent.Fear.Modifications = _modifiers.FearModifications;
-            agent.Fear.FearGainModifications = _modifiers.FearGainModifications;
-            agent.Discontent.Modifications = _modifiers.DiscontentModifications;
-            foreach (Need need in agent.Needs.All)
-            {
-                need.NeedIncreaseModifications = _modifiers.NeedIncreaseModifications;
-                need.NeedSatisfactionModifications = _modifiers.NeedSatisfactionModifications;
-                need.IsFullySatisfiedModification = _modifiers.IsFullySatisfiedModification;
-            }
-
             foreach (BasicTrait trait in agent.BasicTraits.All)
             {
-                trait.Modifications = _modifiers.BasicTraitModifications;
                 trait.Set(Random.Range(BasicTrait.MinValue, BasicTrait.MaxValue + 1));
             }
 

@@ -13,7 +13,7 @@ namespace RALVALOR.Core.Models.Agents
     /// </summary>
     public class Need : INeed
     {
-        private readonly ReactiveProperty<int> _value = new(AttributeColorizeExtensions.MaxNeed);
+        private readonly ReactiveProperty<float> _value = new(AttributeColorizeExtensions.MaxNeed);
         private bool _enabled = true;
 
         public Need(NeedType type)
@@ -23,7 +23,7 @@ namespace RALVALOR.Core.Models.Agents
 
         public NeedType Type { get; }
 
-        public int Value => _value.Value;
+        public float Value => _value.Value;
 
         public bool Enabled
         {
@@ -41,9 +41,9 @@ namespace RALVALOR.Core.Models.Agents
 
         public IModifications NeedSatisfactionModifications { get; set; }
 
-        public IModifications IsFullySatisfiedModification { get; set; }
+        public IBoolModifications IsFullySatisfiedModification { get; set; }
 
-        public void Set(int value)
+        public void Set(float value)
         {
             _value.Value = Mathf.Clamp(value, AttributeColorizeExtensions.MinNeed, AttributeColorizeExtensions.MaxNeed);
         }
@@ -51,6 +51,6 @@ namespace RALVALOR.Core.Models.Agents
         /// <summary>
         /// The current value, then each change of it or of <see cref="Enabled"/>.
         /// </summary>
-        public IObservable<int> OnValueChangedAsObservable() => _value;
+        public IObservable<float> OnValueChangedAsObservable() => _value;
     }
 }

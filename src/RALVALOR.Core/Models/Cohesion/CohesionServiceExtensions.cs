@@ -7,11 +7,6 @@ namespace RALVALOR.Core.Models.Cohesion
     /// </summary>
     public static class CohesionServiceExtensions
     {
-        public static string Colorize(this float value)
-        {
-            return AttributeColorizeExtensions.Colorize(value.ToString("0.#"), value < 0f);
-        }
-
         public static string ColorizeCohesion(this float cohesion)
         {
             return AttributeColorizeExtensions.Colorize(cohesion.ToString("0"), cohesion < 0f);

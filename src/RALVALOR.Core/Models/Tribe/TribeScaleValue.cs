@@ -47,7 +47,7 @@ namespace RALVALOR.Core.Models.Tribe
 
         public IModifications ChangeCostsModifications { get; }
 
-        public int ChangeCosts => BaseChangeCosts;
+        public float ChangeCosts => BaseChangeCosts;
 
         public int AgentLossCount => (int)Math.Ceiling(_agentService.AliveAgents.Count * AgentLossFraction);
 

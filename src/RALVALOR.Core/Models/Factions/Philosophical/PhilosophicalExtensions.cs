@@ -7,9 +7,9 @@ namespace RALVALOR.Core.Models.Factions.Philosophical
             return sentiment.ToString("+0;-0;0");
         }
 
-        public static string SentimentChangeToString(this float sentimentChange)
+        public static string SentimentChangeToString(this int sentimentChange)
         {
-            return sentimentChange.ToString("+0.00;-0.00;0.00");
+            return sentimentChange.ToString("+0;-0;0");
         }
     }
 }

@@ -21,5 +21,19 @@ namespace RALVALOR.Core.Models.Factions.Philosophical
         {
             return new LocaKey(TableReferenceId.Factions, $"philosophy.{value}.lore");
         }
+
+        /// <summary>
+        /// The faction that holds the philosophy.
+        /// </summary>
+        public static FactionType ToFactionType(this PhilosophyType value)
+        {
+            return value switch
+            {
+                PhilosophyType.ControlBias => FactionType.Control,
+                PhilosophyType.FreedomBias => FactionType.Freedom,
+                PhilosophyType.ImprovementBias => FactionType.Improvement,
+                _ => FactionType.Protection
+            };
+        }
     }
 }

@@ -12,7 +12,7 @@ namespace RALVALOR.Core.Models.Tribe.Stability
     {
         int Value { get; }
 
-        int ChangeCosts { get; }
+        float ChangeCosts { get; }
 
         int AgentLossCount { get; }
 

@@ -11,7 +11,7 @@ namespace RALVALOR.Core.Models.Tribe.Tolerance
     {
         int Value { get; }
 
-        int ChangeCosts { get; }
+        float ChangeCosts { get; }
 
         int AgentLossCount { get; }
 
