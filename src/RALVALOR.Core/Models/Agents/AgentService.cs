@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using RALVALOR.Core.Attributes;
 using RALVALOR.Core.BehaviourTree;
 using RALVALOR.Core.Models.Agents.Variations;
 using RALVALOR.Core.Models.Quadrants;

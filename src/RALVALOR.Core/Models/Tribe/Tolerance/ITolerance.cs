@@ -1,6 +1,6 @@
 using System;
-using RALVALOR.Core.Modifications;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Modifications;
 
 namespace RALVALOR.Core.Models.Tribe.Tolerance
 {
