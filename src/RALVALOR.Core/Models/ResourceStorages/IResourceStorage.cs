@@ -1,6 +1,27 @@
 namespace RALVALOR.Core.Models.ResourceStorages
 {
-    public interface IResourceStorage
+    public interface IResourceStorage : IHistoryResourceStorage
     {
+        float Amount(ResourceType type);
+
+        bool Has(ResourceType type, float amount);
+
+        bool Has(Resources resources);
+
+        void Add(ResourceType type, float amount);
+
+        void Add(Resources resources);
+
+        /// <summary>
+        /// Takes the amount; callers check with <see cref="Has(ResourceType, float)"/> first.
+        /// </summary>
+        void Remove(ResourceType type, float amount);
+
+        void Remove(Resources resources);
+
+        /// <summary>
+        /// Takes as much of the amount as the store holds and returns what it took.
+        /// </summary>
+        float RemoveUpTo(ResourceType type, float amount);
     }
 }

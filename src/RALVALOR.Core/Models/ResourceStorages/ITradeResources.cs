@@ -1,6 +1,28 @@
+using System;
+using System.Collections.Generic;
+
 namespace RALVALOR.Core.Models.ResourceStorages
 {
+    /// <summary>
+    /// The amounts a trade carries, within what may be added or removed.
+    /// </summary>
     public interface ITradeResources
     {
+        IReadOnlyDictionary<ResourceType, int> Resources { get; }
+
+        int Amount(ResourceType resourceType);
+
+        bool CanAdd(ResourceType resourceType, int amount);
+
+        bool CanRemove(ResourceType resourceType, int amount);
+
+        void AddUpTo(ResourceType resourceType, int amount);
+
+        void RemoveUpTo(ResourceType resourceType, int amount);
+
+        /// <summary>
+        /// This, now and after each change.
+        /// </summary>
+        IObservable<ITradeResources> OnTradeResourcesChangedAsObservable();
     }
 }

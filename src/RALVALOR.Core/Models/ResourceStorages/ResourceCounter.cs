@@ -1,6 +1,41 @@
+using System;
+using UniRx;
+
 namespace RALVALOR.Core.Models.ResourceStorages
 {
+    /// <summary>
+    /// A stock that is used up: how much there was and how much is left.
+    /// </summary>
     public class ResourceCounter
     {
+        private readonly ReactiveProperty<int> _count;
+
+        public ResourceCounter(int originalCount)
+        {
+            OriginalCount = originalCount;
+            _count = new ReactiveProperty<int>(originalCount);
+        }
+
+        public int OriginalCount { get; }
+
+        public int Count => _count.Value;
+
+        /// <summary>
+        /// Takes as much of the amount as is left and returns what it took.
+        /// </summary>
+        public int TakeUpTo(int amount)
+        {
+            int taken = Math.Min(amount, Count);
+            _count.Value -= taken;
+            return taken;
+        }
+
+        /// <summary>
+        /// The count now, then each new count.
+        /// </summary>
+        public IObservable<int> OnCountChangedAsObservable()
+        {
+            return _count;
+        }
     }
 }

@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceStorages;
+using UniRx;
+
+namespace RALVALOR.Core.Models.ResourceDeduction
+{
+    public class ResourceDeductionOverTimeService : IResourceDeductionOverTimeService
+    {
+        /// <summary>
+        /// An hour of the day lasts this many ticks.
+        /// </summary>
+        public const int TicksPerHour = 20;
+
+        private readonly IResourceAccountService _resourceAccountService;
+        private readonly List<ResourceDeductionOverTime> _deductions = new();
+        private readonly Subject<Unit> _changed = new();
+
+        public ResourceDeductionOverTimeService(IResourceAccountService resourceAccountService)
+        {
+            _resourceAccountService = resourceAccountService;
+        }
+
+        public IResourceDeductionOverTime Start(QuadrantId quadrantId, ResourceType type,
+            ResourceDeductionReason reason, float deductionPerHour)
+        {
+            var deduction = new ResourceDeductionOverTime(quadrantId, type, reason, deductionPerHour);
+            lock (_deductions)
+            {
+                _deductions.Add(deduction);
+            }
+
+            _changed.OnNext(Unit.Default);
+            return deduction;
+        }
+
+        public void Stop(IResourceDeductionOverTime deduction)
+        {
+            lock (_deductions)
+            {
+                _deductions.Remove((ResourceDeductionOverTime)deduction);
+            }
+
+            _changed.OnNext(Unit.Default);
+        }
+
+        /// <summary>
+        /// Every deduction takes its share of the tick.
+        /// </summary>
+        public void Tick()
+        {
+            lock (_deductions)
+            {
+                foreach (ResourceDeductionOverTime deduction in _deductions)
+                {
+                    deduction.Deduct(_resourceAccountService.GetAccount(deduction.QuadrantId), TicksPerHour);
+                }
+            }
+
+            _changed.OnNext(Unit.Default);
+        }
+
+        public IObservable<IList<IResourceDeductionOverTime>> OnChangedAsObservable(QuadrantId quadrantId,
+            ResourceType type)
+        {
+            return _changed.StartWith(Unit.Default).Select(_ =>
+            {
+                lock (_deductions)
+                {
+                    return (IList<IResourceDeductionOverTime>)_deductions
+                        .Where(deduction => deduction.QuadrantId == quadrantId && deduction.Type == type)
+                        .ToList<IResourceDeductionOverTime>();
+                }
+            });
+        }
+    }
+}

@@ -1,6 +1,0 @@
-namespace RALVALOR.Core.Models.ResourceStorages
-{
-    public static class Influence
-    {
-    }
-}
