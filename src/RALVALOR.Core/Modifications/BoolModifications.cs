@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace RALVALOR.Core.Modifications
 {
-    public class BoolModifications : Modifications, IBoolModifications
+    public class BoolModifications : ModificationCollection, IBoolModifications
     {
         public bool IsEnabled => this.Any();
 

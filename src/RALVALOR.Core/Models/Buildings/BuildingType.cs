@@ -1,4 +1,10 @@
+using System;
+using RALVALOR.Core.Audio.Fabric;
+using RALVALOR.Core.Balancings.Buildings;
 using RALVALOR.Core.Localization;
+using RALVALOR.Core.Models.BuildingUpgrades.Definitions;
+using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Util;
 
 namespace RALVALOR.Core.Models.Buildings
 {
@@ -74,6 +80,73 @@ namespace RALVALOR.Core.Models.Buildings
         public static LocaKey ToLoreLocaKey(this BuildingType value)
         {
             return new LocaKey(TableReferenceId.Buildings, $"building.{value}.lore");
+        }
+
+        /// <summary>
+        /// The style-sheet class of the building's icon and image.
+        /// </summary>
+        public static string ToUssClassName(this BuildingType value)
+        {
+            return $"building-{value.ToKebabCase()}";
+        }
+
+        public static FabricEventName ToFabricAmbienceEventName(this BuildingType value)
+        {
+            throw new NotImplementedException("waits for: the building ambience events in FabricEventName (d9)");
+        }
+
+        public static FabricEventName ToFabricSelectEventName(this BuildingType value)
+        {
+            throw new NotImplementedException("waits for: the building selection events in FabricEventName (d9)");
+        }
+
+        /// <summary>
+        /// What a staffed building of the type makes, as its name says (none for the others).
+        /// </summary>
+        public static ResourceType? ToProducedResourceType(this BuildingType value)
+        {
+            return value switch
+            {
+                BuildingType.LumberCamp => ResourceType.Wood,
+                BuildingType.StonePit => ResourceType.Stone,
+                BuildingType.HuntersHall or BuildingType.CropFarm => ResourceType.Food,
+                BuildingType.CopperOreMine => ResourceType.CopperOre,
+                BuildingType.CopperFurnace => ResourceType.Copper,
+                BuildingType.YellowMedicineFarm => ResourceType.MedicineYellow,
+                BuildingType.RedMedicineFarm => ResourceType.MedicineRed,
+                BuildingType.GreenMedicineFarm => ResourceType.MedicineGreen,
+                BuildingType.Excavation => ResourceType.Relic,
+                BuildingType.Tinkery => ResourceType.ResearchPoints,
+                _ => null
+            };
+        }
+
+        public static bool HasProduction(this BuildingType value)
+        {
+            return value.ToProducedResourceType() is { } type && type != ResourceType.ResearchPoints;
+        }
+
+        public static bool HasResearch(this BuildingType value)
+        {
+            return value.ToProducedResourceType() == ResourceType.ResearchPoints;
+        }
+
+        public static BuildingTaskModifiers GetTaskModifiers(this BuildingType value, BuildingsModifiers modifiers)
+        {
+            return modifiers.GetTaskModifiers(value);
+        }
+
+        public static object GetModifiers(this BuildingType value, BuildingsModifiers modifiers)
+        {
+            return modifiers.GetModifiers(value);
+        }
+
+        /// <summary>
+        /// The upgrade category named after the building type, if there is one.
+        /// </summary>
+        public static BuildingUpgradeCategory? ToBuildingUpgradeCategory(this BuildingType value)
+        {
+            return Enum.TryParse(value.ToString(), out BuildingUpgradeCategory category) ? category : null;
         }
     }
 }

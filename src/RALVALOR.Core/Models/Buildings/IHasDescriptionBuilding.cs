@@ -1,6 +1,9 @@
 namespace RALVALOR.Core.Models.Buildings
 {
-    public interface IHasDescriptionBuilding
+    /// <summary>
+    /// A building whose panel shows its description.
+    /// </summary>
+    public interface IHasDescriptionBuilding : IBuilding
     {
     }
 }

@@ -1,6 +1,10 @@
+using RALVALOR.Core.Models.Agents;
+using RALVALOR.Core.Models.Buildings.Registrations;
+
 namespace RALVALOR.Core.Models.Buildings
 {
-    public interface IWorkersBuilding
+    public interface IWorkersBuilding : IBuilding
     {
+        IRegistration<Agent> Workers { get; }
     }
 }

@@ -1,15 +1,20 @@
 using RALVALOR.Core.Localization;
+using RALVALOR.Core.Models.Medicine.Effects;
+using RALVALOR.Core.Models.ResourceStorages;
 
 namespace RALVALOR.Core.Models.Medicine
 {
+    /// <summary>
+    /// The three medicines; the Medicine... names are other names of the same values.
+    /// </summary>
     public enum MedicineType
     {
         Green,
         Red,
         Yellow,
-        MedicineGreen,
-        MedicineRed,
-        MedicineYellow
+        MedicineGreen = Green,
+        MedicineRed = Red,
+        MedicineYellow = Yellow
     }
 
     public static class MedicineTypeExtensions
@@ -17,6 +22,26 @@ namespace RALVALOR.Core.Models.Medicine
         public static LocaKey ToNameLocaKey(this MedicineType value)
         {
             return new LocaKey(TableReferenceId.GameUI, $"medicine.{value}.name");
+        }
+
+        public static ResourceType ToResourceType(this MedicineType value)
+        {
+            return value switch
+            {
+                MedicineType.Green => ResourceType.MedicineGreen,
+                MedicineType.Red => ResourceType.MedicineRed,
+                _ => ResourceType.MedicineYellow
+            };
+        }
+
+        public static MedicineConsumptionType ToMedicineConsumption(this MedicineType value)
+        {
+            return value switch
+            {
+                MedicineType.Green => MedicineConsumptionType.Green,
+                MedicineType.Red => MedicineConsumptionType.Red,
+                _ => MedicineConsumptionType.Yellow
+            };
         }
     }
 }

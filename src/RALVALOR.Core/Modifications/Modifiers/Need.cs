@@ -16,9 +16,9 @@ namespace RALVALOR.Core.Modifications.Modifiers
 
         public bool Enabled { get; set; } = true;
 
-        public IModifications NeedIncreaseModifications { get; } = new Modifications();
+        public IModifications NeedIncreaseModifications { get; } = new ModificationCollection();
 
-        public IModifications NeedSatisfactionModifications { get; } = new Modifications();
+        public IModifications NeedSatisfactionModifications { get; } = new ModificationCollection();
 
         public IBoolModifications IsFullySatisfiedModification { get; } = new BoolModifications();
 

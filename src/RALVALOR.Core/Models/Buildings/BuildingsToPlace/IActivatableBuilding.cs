@@ -1,6 +1,9 @@
 namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
 {
-    public interface IActivatableBuilding
+    /// <summary>
+    /// A building the player may switch on and off.
+    /// </summary>
+    public interface IActivatableBuilding : IBuilding
     {
     }
 }

@@ -1,6 +1,10 @@
 namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
 {
-    public interface IDestroyableBuilding
+    /// <summary>
+    /// A building the player may tear down (and get part of its costs back).
+    /// </summary>
+    public interface IDestroyableBuilding : IBuilding
     {
+        bool CanBeDestroyed { get; }
     }
 }

@@ -2,5 +2,6 @@ namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
 {
     public interface IFocusable
     {
+        void Focus();
     }
 }

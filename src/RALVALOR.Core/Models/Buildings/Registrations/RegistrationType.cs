@@ -4,7 +4,10 @@ namespace RALVALOR.Core.Models.Buildings.Registrations
 {
     public enum RegistrationType
     {
-
+        Workers,
+        Beds,
+        Explorers,
+        Passengers
     }
 
     public static class RegistrationTypeExtensions

@@ -1,6 +1,16 @@
+using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.Tiles.Water;
+
 namespace RALVALOR.Core.Models.Buildings.Types
 {
-    public class OutpostFire
+    /// <summary>
+    /// The fire of an outpost camp.
+    /// </summary>
+    public class OutpostFire : FireBuilding
     {
+        public OutpostFire(Position center, QuadrantId quadrantId, ITileWater water)
+            : base(BuildingType.OutpostFire, center, quadrantId, water)
+        {
+        }
     }
 }

@@ -20,5 +20,20 @@ namespace RALVALOR.Core.Models.Medicine.Effects
         {
             return new LocaKey(TableReferenceId.GameUI, $"medicine-consumption.{value}.consumption-effect");
         }
+
+        public static LocaKey ToEffectLocaKey(this MedicineConsumptionType value)
+        {
+            return new LocaKey(TableReferenceId.GameUI, $"medicine-consumption.{value}.effect");
+        }
+
+        public static MedicineType ToMedicineType(this MedicineConsumptionType value)
+        {
+            return value switch
+            {
+                MedicineConsumptionType.Green => MedicineType.Green,
+                MedicineConsumptionType.Red => MedicineType.Red,
+                _ => MedicineType.Yellow
+            };
+        }
     }
 }

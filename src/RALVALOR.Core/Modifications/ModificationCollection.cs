@@ -6,7 +6,7 @@ using UniRx;
 
 namespace RALVALOR.Core.Modifications
 {
-    public class Modifications : IModifications
+    public class ModificationCollection : IModifications
     {
         private readonly List<Modification> _modifications = new();
         private readonly Subject<IModifications> _changed = new();

@@ -1,0 +1,19 @@
+using System;
+using RALVALOR.Core.Modifications;
+
+namespace RALVALOR.Core.Balancings.Buildings
+{
+    /// <summary>
+    /// What changes the work of a building: how much one round of production yields (as a fraction added to it),
+    /// how long it takes (likewise) and how many research points it yields.
+    /// </summary>
+    [Serializable]
+    public class BuildingTaskModifiers
+    {
+        public IModifications ProductionOutcomeModifications { get; } = new ModificationCollection();
+
+        public IModifications ProductionTimeModifications { get; } = new ModificationCollection();
+
+        public IModifications ResearchPointsOutcomeModifications { get; } = new ModificationCollection();
+    }
+}

@@ -1,6 +1,0 @@
-namespace RALVALOR.Core.Models.BuildingUpgrades
-{
-    public class Building
-    {
-    }
-}

@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RALVALOR.Core.Models.Buildings.Types;
+using RALVALOR.Core.Models.EclipseRituals;
+using RALVALOR.Core.Models.Rituals;
+using UnityEngine;
+
+namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
+{
+    [Serializable]
+    public class BuildingDefinitions
+    {
+        [SerializeField] private List<BuildingDefinition> buildings = new();
+        [SerializeField] private float refundFraction;
+        [SerializeField] private RitualDefinition ritual = new();
+        [SerializeField] private EclipseRitualDefinition eclipseRitual = new();
+        [SerializeField] private ShepherdsGatewayDefinition shepherdsGateway = new();
+
+        public IReadOnlyList<BuildingDefinition> Buildings => buildings;
+
+        /// <summary>
+        /// The fraction of its costs a torn-down building gives back, before modifications.
+        /// </summary>
+        public float RefundFraction => refundFraction;
+
+        public RitualDefinition Ritual => ritual;
+
+        public EclipseRitualDefinition EclipseRitual => eclipseRitual;
+
+        public ShepherdsGatewayDefinition ShepherdsGateway => shepherdsGateway;
+
+        public BuildingDefinition Get(BuildingType type)
+        {
+            return buildings.First(building => building.Type == type);
+        }
+    }
+}

@@ -1,0 +1,169 @@
+using System;
+using System.Linq;
+using RALVALOR.Core.Balancings.Buildings;
+using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
+using RALVALOR.Core.Models.BuildingUpgrades;
+using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceStorages;
+using UniRx;
+
+namespace RALVALOR.Core.Models.Buildings
+{
+    public class PlaceBuildingService : IPlaceBuildingService
+    {
+        private readonly IBuildingService _buildingService;
+        private readonly IBuildingToPlaceService _buildingToPlaceService;
+        private readonly IBuildingFactory _buildingFactory;
+        private readonly IResourceAccountService _resourceAccountService;
+        private readonly BuildingDefinitions _definitions;
+        private readonly BuildingsModifiers _modifiers;
+        private readonly ReactiveProperty<bool> _placementOngoing = new();
+        private readonly ReactiveProperty<Position> _hoveredPosition = new(new Position(0, 0));
+        private readonly Subject<BuildingCanBePlacedStatus> _statusChanged = new();
+        private BuildingType _type;
+
+        public PlaceBuildingService(IBuildingService buildingService, IBuildingToPlaceService buildingToPlaceService,
+            IBuildingFactory buildingFactory, IResourceAccountService resourceAccountService,
+            BuildingDefinitions definitions, BuildingsModifiers modifiers)
+        {
+            _buildingService = buildingService;
+            _buildingToPlaceService = buildingToPlaceService;
+            _buildingFactory = buildingFactory;
+            _resourceAccountService = resourceAccountService;
+            _definitions = definitions;
+            _modifiers = modifiers;
+        }
+
+        public bool PlacementOngoing => _placementOngoing.Value;
+
+        public IBuilding BuildingToPlace { get; private set; }
+
+        private Position HoveredPosition => _hoveredPosition.Value;
+
+        public bool CanBePlacedAtHoveredPosition => CanBePlacedAt(HoveredPosition);
+
+        public bool HasEnoughResourcesToPlace =>
+            _resourceAccountService.GetAccount(QuadrantAt(HoveredPosition)).Has(BuildingTypeToPlace.Costs);
+
+        public bool CanBePlaced => PlacementOngoing && CanBePlacedAtHoveredPosition && HasEnoughResourcesToPlace;
+
+        private IBuildingToPlace BuildingTypeToPlace => _buildingToPlaceService.FindByType(_type);
+
+        public void Initiate(BuildingType type)
+        {
+            _type = type;
+            BuildingToPlace = _buildingFactory.Create(type, HoveredPosition, QuadrantAt(HoveredPosition));
+            _placementOngoing.Value = true;
+            _statusChanged.OnNext(StatusAt(HoveredPosition));
+        }
+
+        public void Hover(Position position)
+        {
+            _hoveredPosition.Value = position;
+            if (PlacementOngoing)
+            {
+                _statusChanged.OnNext(StatusAt(position));
+            }
+        }
+
+        public void Place()
+        {
+            if (PlaceAtHoveredPosition(true))
+            {
+                Abort();
+            }
+        }
+
+        public void PlaceAndContinue()
+        {
+            if (PlaceAtHoveredPosition(false))
+            {
+                _statusChanged.OnNext(StatusAt(HoveredPosition));
+            }
+        }
+
+        public void Abort()
+        {
+            BuildingToPlace = null;
+            _placementOngoing.Value = false;
+            _statusChanged.OnNext(BuildingCanBePlacedStatus.None);
+        }
+
+        /// <summary>
+        /// The refund is the costs times the refund fraction, raised by the building's refund modifications.
+        /// </summary>
+        public void Refund(IBuilding building)
+        {
+            float fraction = _definitions.RefundFraction +
+                             _modifiers.AllBuildings.RefundFractionModifications.Sum(building.ModificationsContext);
+            _resourceAccountService.GetAccount(building.QuadrantId)
+                .Add(_buildingToPlaceService.FindByType(building.Type).Costs.Multiply(fraction));
+        }
+
+        public BuildingCanBePlacedStatus StatusAt(Position position)
+        {
+            if (!PlacementOngoing)
+            {
+                return BuildingCanBePlacedStatus.None;
+            }
+
+            bool hovered = position == HoveredPosition;
+            return CanBePlacedAt(position)
+                ? hovered ? BuildingCanBePlacedStatus.CanBePlacedHighlight : BuildingCanBePlacedStatus.CanBePlaced
+                : hovered ? BuildingCanBePlacedStatus.CanNotBePlacedHighlight : BuildingCanBePlacedStatus.CanNotBePlaced;
+        }
+
+        public IObservable<bool> OnPlacementOngoingChangedAsObservable()
+        {
+            return _placementOngoing.Skip(1);
+        }
+
+        public IObservable<Position> OnPositionChangedAsObservable()
+        {
+            return _hoveredPosition;
+        }
+
+        public IObservable<BuildingCanBePlacedStatus> OnStatusChangedAsObservable()
+        {
+            return _statusChanged;
+        }
+
+        private bool PlaceAtHoveredPosition(bool select)
+        {
+            if (!CanBePlaced)
+            {
+                return false;
+            }
+
+            QuadrantId quadrantId = QuadrantAt(HoveredPosition);
+            _resourceAccountService.GetAccount(quadrantId).Remove(BuildingTypeToPlace.Costs);
+            _buildingService.PlaceBuilding(_buildingFactory.Create(_type, HoveredPosition, quadrantId), select);
+            return true;
+        }
+
+        /// <summary>
+        /// A building stands on an explored, free tile, in an outpost or in the centre if its type asks for it, and
+        /// within the limit of its type per camp.
+        /// </summary>
+        private bool CanBePlacedAt(Position position)
+        {
+            IBuildingToPlace buildingToPlace = BuildingTypeToPlace;
+            QuadrantId quadrantId = QuadrantAt(position);
+            return buildingToPlace.CanBePlaced && IsExplored(position) && !_buildingService.IsOccupied(position) &&
+                   (!buildingToPlace.MustBeInOutpost || quadrantId != QuadrantId.Center) &&
+                   (!buildingToPlace.MustBePlacedInCenter || quadrantId == QuadrantId.Center) &&
+                   (!buildingToPlace.HasLimit || _buildingService.Buildings.Count(building =>
+                       building.Type == _type && building.QuadrantId == quadrantId) < buildingToPlace.Limit);
+        }
+
+        private static QuadrantId QuadrantAt(Position position)
+        {
+            throw new NotImplementedException("waits for: ITileService.Get(position).QuadrantId (d10)");
+        }
+
+        private static bool IsExplored(Position position)
+        {
+            throw new NotImplementedException("waits for: ITileService.Exists(position) and ITile.IsExplored (d10)");
+        }
+    }
+}

@@ -1,6 +1,0 @@
-namespace RALVALOR.Core.Models.Buildings.Registrations
-{
-    public static class RegistrationsExtensions
-    {
-    }
-}

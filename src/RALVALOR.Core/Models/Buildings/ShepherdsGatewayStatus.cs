@@ -1,0 +1,9 @@
+namespace RALVALOR.Core.Models.Buildings
+{
+    public enum ShepherdsGatewayStatus
+    {
+        Ready,
+        GoingToShepherd,
+        Cooldown
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RALVALOR.Core.Models.Medicine.Effects;
+using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceStorages;
+
+namespace RALVALOR.Core.Models.Medicine.Distribution
+{
+    public class MedicineDistributionService : IMedicineDistributionService
+    {
+        private readonly IResourceAccountService _resourceAccountService;
+        private readonly Dictionary<QuadrantId, MedicineDistributions> _distributions;
+
+        public MedicineDistributionService(MedicineEffectDefinitions definitions,
+            IResourceAccountService resourceAccountService)
+        {
+            _resourceAccountService = resourceAccountService;
+            _distributions = Enum.GetValues(typeof(QuadrantId)).Cast<QuadrantId>().Distinct()
+                .ToDictionary(quadrantId => quadrantId, _ => new MedicineDistributions(definitions));
+        }
+
+        public IMedicineDistributions GetDistributions(QuadrantId quadrantId)
+        {
+            return _distributions[quadrantId];
+        }
+
+        /// <summary>
+        /// Each quadrant's tribe consumes its medicines.
+        /// </summary>
+        public void Tick()
+        {
+            foreach ((QuadrantId quadrantId, MedicineDistributions distributions) in _distributions)
+            {
+                distributions.Tick(_resourceAccountService.GetAccount(quadrantId));
+            }
+        }
+    }
+}
