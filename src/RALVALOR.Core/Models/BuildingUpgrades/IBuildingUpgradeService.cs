@@ -1,6 +1,18 @@
+using System;
+using System.Collections.Generic;
+using UniRx;
+
 namespace RALVALOR.Core.Models.BuildingUpgrades
 {
     public interface IBuildingUpgradeService
     {
+        IList<IBuildingUpgrade> Upgrades { get; }
+
+        BuildingUpgradeCostsModifiers CostsModifiers { get; }
+
+        /// <summary>
+        /// After each unlock of an upgrade.
+        /// </summary>
+        IObservable<Unit> OnUpgradeChangedAsObservable();
     }
 }

@@ -3,5 +3,6 @@ namespace RALVALOR.Core.Models.GlobalFireControl
     public enum GlobalFireControlStatus
     {
         Enabled,
+        Disabled
     }
 }

@@ -3,5 +3,6 @@ namespace RALVALOR.Core.Models.GlobalShouldKillLocustHivesControl
     public enum GlobalShouldKillLocustHivesControlStatus
     {
         Enable,
+        Disable
     }
 }

@@ -1,6 +1,19 @@
+using System;
+
 namespace RALVALOR.Core.Models.GlobalShouldKillLocustHivesControl
 {
+    /// <summary>
+    /// Tells all buildings whose workers can destroy locust hives to do so, or to stop.
+    /// </summary>
     public interface IGlobalShouldKillLocustHivesControlService
     {
+        GlobalShouldKillLocustHivesControlStatus Status { get; }
+
+        void Toggle();
+
+        /// <summary>
+        /// The status now, then each change.
+        /// </summary>
+        IObservable<GlobalShouldKillLocustHivesControlStatus> OnStatusChangedAsObservable();
     }
 }

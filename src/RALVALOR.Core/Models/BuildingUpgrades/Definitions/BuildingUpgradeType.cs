@@ -1,4 +1,5 @@
 using RALVALOR.Core.Localization;
+using RALVALOR.Core.Util;
 
 namespace RALVALOR.Core.Models.BuildingUpgrades.Definitions
 {
@@ -25,6 +26,19 @@ namespace RALVALOR.Core.Models.BuildingUpgrades.Definitions
         public static LocaKey ToLoreLocaKey(this BuildingUpgradeType value)
         {
             return new LocaKey(TableReferenceId.Buildings, $"building-upgrade.{value}.lore");
+        }
+
+        public static LocaKey ToEffectLocaKey(this BuildingUpgradeType value)
+        {
+            return new LocaKey(TableReferenceId.Buildings, $"building-upgrade.{value}.effect");
+        }
+
+        /// <summary>
+        /// The style-sheet class of the upgrade's icon.
+        /// </summary>
+        public static string ToUssClassName(this BuildingUpgradeType value)
+        {
+            return $"upgrade-icon-{value.ToKebabCase()}";
         }
     }
 }
