@@ -1,6 +1,9 @@
 namespace RALVALOR.Core.Models.Monument.Pillars
 {
-    public class MonumentPillarShape
+    /// <summary>
+    /// The shapes of the pillars (a prefab each). The values come with the monument's data.
+    /// </summary>
+    public enum MonumentPillarShape
     {
     }
 }

@@ -1,6 +1,25 @@
+using System;
+using RALVALOR.Core.Models.Agents;
+using UniRx;
+
 namespace RALVALOR.Core.Models.Monument.Sacrificing
 {
+    /// <summary>
+    /// A member led to the altar and sacrificed.
+    /// </summary>
     public interface IMonumentSacrifice
     {
+        /// <summary>
+        /// The member of the last sacrifice.
+        /// </summary>
+        Agent Victim { get; }
+
+        void Start(Agent victim);
+
+        void Complete();
+
+        IObservable<Unit> OnSacrificeStartedAsObservable();
+
+        IObservable<Agent> OnVictimSacrificedAsObservable();
     }
 }

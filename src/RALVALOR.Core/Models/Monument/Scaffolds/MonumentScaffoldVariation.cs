@@ -1,6 +1,9 @@
 namespace RALVALOR.Core.Models.Monument.Scaffolds
 {
-    public class MonumentScaffoldVariation
+    /// <summary>
+    /// The looks of the scaffolds (a prefab each). The values come with the monument's data.
+    /// </summary>
+    public enum MonumentScaffoldVariation
     {
     }
 }

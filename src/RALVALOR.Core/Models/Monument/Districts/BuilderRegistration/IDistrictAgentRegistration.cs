@@ -1,6 +1,17 @@
+using System;
+
 namespace RALVALOR.Core.Models.Monument.Districts.BuilderRegistration
 {
+    /// <summary>
+    /// The members who come to build a district.
+    /// </summary>
     public interface IDistrictAgentRegistration
     {
+        void RegisterBuilder(int agentId);
+
+        /// <summary>
+        /// The id of each member who registers as a builder.
+        /// </summary>
+        IObservable<int> OnBuilderRegisteredAsObservable();
     }
 }

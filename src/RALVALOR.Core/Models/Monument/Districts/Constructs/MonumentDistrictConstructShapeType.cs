@@ -1,6 +1,9 @@
 namespace RALVALOR.Core.Models.Monument.Districts.Constructs
 {
-    public class MonumentDistrictConstructShapeType
+    /// <summary>
+    /// The shapes of the constructs of a district (a prefab each). The values come with the monument's data.
+    /// </summary>
+    public enum MonumentDistrictConstructShapeType
     {
     }
 }

@@ -1,0 +1,20 @@
+using System;
+using UniRx;
+
+namespace RALVALOR.Core.Models.Monument.Districts.BuilderRegistration
+{
+    public class DistrictAgentRegistration : IDistrictAgentRegistration
+    {
+        private readonly Subject<int> _builderRegistered = new();
+
+        public void RegisterBuilder(int agentId)
+        {
+            _builderRegistered.OnNext(agentId);
+        }
+
+        public IObservable<int> OnBuilderRegisteredAsObservable()
+        {
+            return _builderRegistered;
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+using RALVALOR.Core.Models.Monument.Districts.Constructs;
+using UnityEngine;
+
+namespace RALVALOR.Core.Models.Monument.Districts
+{
+    [Serializable]
+    public class MonumentDistrictDefinition
+    {
+        [SerializeField] private MonumentDistrictType type;
+        [SerializeField] private Vector2Int offset;
+        [SerializeField] private float requiredResources;
+        [SerializeField] private List<MonumentDistrictConstructDefinition> constructs = new();
+
+        public MonumentDistrictType Type => type;
+
+        /// <summary>
+        /// Where the district's centre lies relative to the monument's.
+        /// </summary>
+        public Vector2Int Offset => offset;
+
+        /// <summary>
+        /// The resources that complete the district.
+        /// </summary>
+        public float RequiredResources => requiredResources;
+
+        public IReadOnlyList<MonumentDistrictConstructDefinition> Constructs => constructs;
+    }
+}

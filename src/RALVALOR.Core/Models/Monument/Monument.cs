@@ -1,0 +1,49 @@
+using System.Linq;
+using RALVALOR.Core.Models.Monument.Altar;
+using RALVALOR.Core.Models.Monument.Districts;
+using RALVALOR.Core.Models.Monument.Pillars;
+using RALVALOR.Core.Models.Monument.Sacrificing;
+using RALVALOR.Core.Models.Monument.Scaffolds;
+using RALVALOR.Core.Util;
+
+namespace RALVALOR.Core.Models.Monument
+{
+    public class Monument : IMonument
+    {
+        private readonly DistrictActivity _districtActivity;
+
+        public Monument(MonumentDefinition definition, Position center)
+        {
+            Positions = new MonumentPositions(center);
+            Districts = new MonumentDistricts(definition.Districts
+                .Select(district => new MonumentDistrict(district, center)));
+            _districtActivity = new DistrictActivity(definition.DistrictChangeCooldownInTicks);
+            Altar = new MonumentAltar(
+                new Position(center.Q + definition.AltarOffset.x, center.R + definition.AltarOffset.y),
+                new Position(center.Q + definition.AltarHoleOffset.x, center.R + definition.AltarHoleOffset.y));
+        }
+
+        public MonumentPositions Positions { get; }
+
+        public MonumentDistricts Districts { get; }
+
+        public IDistrictActivity DistrictActivity => _districtActivity;
+
+        public Optional<IMonumentDistrict> ActiveMonumentDistrict => DistrictActivity.ActiveDistrict.IsPresent
+            ? Optional.Of(Districts.Get(DistrictActivity.ActiveDistrict.Value))
+            : Optional.Empty<IMonumentDistrict>();
+
+        public IMonumentAltar Altar { get; }
+
+        public IMonumentSacrifice Sacrifice { get; } = new MonumentSacrifice();
+
+        public MonumentPillars Pillars { get; } = new();
+
+        public MonumentScaffolds Scaffolds { get; } = new();
+
+        public void Tick()
+        {
+            _districtActivity.Tick();
+        }
+    }
+}
