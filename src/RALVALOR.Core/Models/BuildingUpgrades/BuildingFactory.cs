@@ -8,6 +8,7 @@ using RALVALOR.Core.Models.Journeys;
 using RALVALOR.Core.Models.Medicine.Distribution;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Tiles.GrowingResources;
 using RALVALOR.Core.Models.Tiles.Water;
 
@@ -19,10 +20,13 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
         private readonly BuildingsModifiers _modifiers;
         private readonly IResourceAccountService _resourceAccountService;
         private readonly IMedicineDistributionService _medicineDistributionService;
+        private readonly ITileService _tileService;
 
         public BuildingFactory(BuildingDefinitions definitions, BuildingsModifiers modifiers,
-            IResourceAccountService resourceAccountService, IMedicineDistributionService medicineDistributionService)
+            IResourceAccountService resourceAccountService, IMedicineDistributionService medicineDistributionService,
+            ITileService tileService)
         {
+            _tileService = tileService;
             _definitions = definitions;
             _modifiers = modifiers;
             _resourceAccountService = resourceAccountService;
@@ -36,7 +40,7 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
 
         public Building Create(BuildingType type, Position centerPosition, QuadrantId quadrantId)
         {
-            ITileWater water = WaterAt(centerPosition);
+            ITileWater water = _tileService.Get(centerPosition).TileWater;
             return type switch
             {
                 BuildingType.TheFire => new TheFire(centerPosition, quadrantId, water,
@@ -60,11 +64,6 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
                     _definitions.Get(type).Beds),
                 _ => new OtherBuilding(type, centerPosition, quadrantId, water)
             };
-        }
-
-        private static ITileWater WaterAt(Position position)
-        {
-            throw new NotImplementedException("waits for: ITileService.Get(position).TileWater (d10)");
         }
 
         private static IJourney NewJourney()

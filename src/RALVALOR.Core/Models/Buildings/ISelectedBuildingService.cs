@@ -22,6 +22,6 @@ namespace RALVALOR.Core.Models.Buildings
         /// <summary>
         /// The previously and the newly selected building (null when none) at each change.
         /// </summary>
-        IObservable<Tuple<IBuilding, IBuilding>> OnBuildingSelectedAsObservable();
+        IObservable<(IBuilding Previous, IBuilding Current)> OnBuildingSelectedAsObservable();
     }
 }

@@ -5,6 +5,8 @@ using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
 using RALVALOR.Core.Models.BuildingUpgrades;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Models.Tiles;
+using RALVALOR.Core.Models.Tiles.Exploration;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Buildings
@@ -17,6 +19,7 @@ namespace RALVALOR.Core.Models.Buildings
         private readonly IResourceAccountService _resourceAccountService;
         private readonly BuildingDefinitions _definitions;
         private readonly BuildingsModifiers _modifiers;
+        private readonly ITileService _tileService;
         private readonly ReactiveProperty<bool> _placementOngoing = new();
         private readonly ReactiveProperty<Position> _hoveredPosition = new(new Position(0, 0));
         private readonly Subject<BuildingCanBePlacedStatus> _statusChanged = new();
@@ -24,8 +27,9 @@ namespace RALVALOR.Core.Models.Buildings
 
         public PlaceBuildingService(IBuildingService buildingService, IBuildingToPlaceService buildingToPlaceService,
             IBuildingFactory buildingFactory, IResourceAccountService resourceAccountService,
-            BuildingDefinitions definitions, BuildingsModifiers modifiers)
+            BuildingDefinitions definitions, BuildingsModifiers modifiers, ITileService tileService)
         {
+            _tileService = tileService;
             _buildingService = buildingService;
             _buildingToPlaceService = buildingToPlaceService;
             _buildingFactory = buildingFactory;
@@ -161,9 +165,9 @@ namespace RALVALOR.Core.Models.Buildings
             throw new NotImplementedException("waits for: ITileService.Get(position).QuadrantId (d10)");
         }
 
-        private static bool IsExplored(Position position)
+        private bool IsExplored(Position position)
         {
-            throw new NotImplementedException("waits for: ITileService.Exists(position) and ITile.IsExplored (d10)");
+            return _tileService.Get(position) is { } tile && tile.Exploration.Status != TileExplorationStatus.Hidden;
         }
     }
 }

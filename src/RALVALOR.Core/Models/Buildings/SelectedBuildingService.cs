@@ -10,7 +10,7 @@ namespace RALVALOR.Core.Models.Buildings
     public class SelectedBuildingService : ISelectedBuildingService
     {
         private readonly IBuildingService _buildingService;
-        private readonly Subject<Tuple<IBuilding, IBuilding>> _selected = new();
+        private readonly Subject<(IBuilding Previous, IBuilding Current)> _selected = new();
 
         public SelectedBuildingService(IBuildingService buildingService)
         {
@@ -39,7 +39,7 @@ namespace RALVALOR.Core.Models.Buildings
             SelectNeighbour(-1);
         }
 
-        public IObservable<Tuple<IBuilding, IBuilding>> OnBuildingSelectedAsObservable()
+        public IObservable<(IBuilding Previous, IBuilding Current)> OnBuildingSelectedAsObservable()
         {
             return _selected;
         }
@@ -63,12 +63,12 @@ namespace RALVALOR.Core.Models.Buildings
             {
                 SelectedBuilding = Optional.Of(building);
                 previous?.Tags.Remove(Tag.Selected);
-                _selected.OnNext(Tuple.Create(previous, building));
+                _selected.OnNext((previous, building));
             }
             else if (!tags.Contains(Tag.Selected) && previous == building)
             {
                 SelectedBuilding = Optional.Empty<IBuilding>();
-                _selected.OnNext(Tuple.Create<IBuilding, IBuilding>(previous, null));
+                _selected.OnNext((previous, null));
             }
         }
     }

@@ -7,7 +7,7 @@ namespace RALVALOR.Core.Modifications.Modifiers
     /// </summary>
     public interface INeed
     {
-        float Value { get; }
+        int Value { get; }
 
         bool Enabled { get; set; }
 
@@ -17,11 +17,11 @@ namespace RALVALOR.Core.Modifications.Modifiers
 
         IBoolModifications IsFullySatisfiedModification { get; }
 
-        void Set(float value);
+        void Set(int value);
 
         /// <summary>
         /// The value now, then each new one.
         /// </summary>
-        IObservable<float> OnValueChangedAsObservable();
+        IObservable<int> OnValueChangedAsObservable();
     }
 }

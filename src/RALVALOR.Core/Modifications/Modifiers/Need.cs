@@ -5,14 +5,14 @@ namespace RALVALOR.Core.Modifications.Modifiers
 {
     public class Need : INeed
     {
-        private readonly ReactiveProperty<float> _value;
+        private readonly ReactiveProperty<int> _value;
 
-        public Need(float value)
+        public Need(int value)
         {
-            _value = new ReactiveProperty<float>(value);
+            _value = new ReactiveProperty<int>(value);
         }
 
-        public float Value => _value.Value;
+        public int Value => _value.Value;
 
         public bool Enabled { get; set; } = true;
 
@@ -22,12 +22,12 @@ namespace RALVALOR.Core.Modifications.Modifiers
 
         public IBoolModifications IsFullySatisfiedModification { get; } = new BoolModifications();
 
-        public void Set(float value)
+        public void Set(int value)
         {
             _value.Value = value;
         }
 
-        public IObservable<float> OnValueChangedAsObservable()
+        public IObservable<int> OnValueChangedAsObservable()
         {
             return _value;
         }
