@@ -1,5 +1,4 @@
 using System;
-using RALVALOR.Core.Modifications;
 
 namespace RALVALOR.Core.Balancings.Buildings
 {
@@ -7,16 +6,5 @@ namespace RALVALOR.Core.Balancings.Buildings
     public class SpiritLodgeModifiers
     {
         public RitualModifiers Ritual { get; } = new();
-    }
-
-    [Serializable]
-    public class RitualModifiers
-    {
-        public IBoolModifications UseAllMedicinesModifications { get; } = new BoolModifications();
-
-        /// <summary>
-        /// Whether a ritual uses every medicine at once instead of the chosen one.
-        /// </summary>
-        public bool UseAllMedicines => UseAllMedicinesModifications.IsEnabled;
     }
 }

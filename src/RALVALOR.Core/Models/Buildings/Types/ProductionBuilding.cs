@@ -31,7 +31,7 @@ namespace RALVALOR.Core.Models.Buildings.Types
             _taskModifiers = modifiers.GetTaskModifiers(type);
             _allBuildingsModifiers = modifiers.AllBuildings;
             Workers = new Registration<Agent>(RegistrationType.Workers, definition.Workers, true, true);
-            OutcomeResourceType = type.ToProducedResourceType() ?? throw new ArgumentException($"{type} makes nothing.");
+            OutcomeResourceType = type.ToProducedResourceType().Value;
         }
 
         public IRegistration<Agent> Workers { get; }
