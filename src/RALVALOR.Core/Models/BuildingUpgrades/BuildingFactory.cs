@@ -43,9 +43,11 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
             ITileWater water = _tileService.Get(centerPosition).TileWater;
             return type switch
             {
-                BuildingType.TheFire => new TheFire(centerPosition, quadrantId, water,
+                BuildingType.TheFire => new TheFire(centerPosition, quadrantId, water, _definitions.FireLight,
+                    _resourceAccountService.GetAccount(quadrantId),
                     new EclipseRitual(_definitions.EclipseRitual, _resourceAccountService.Center)),
-                BuildingType.OutpostFire => new OutpostFire(centerPosition, quadrantId, water),
+                BuildingType.OutpostFire => new OutpostFire(centerPosition, quadrantId, water, _definitions.FireLight,
+                    _resourceAccountService.GetAccount(quadrantId)),
                 BuildingType.SpiritLodge => new SpiritLodge(centerPosition, quadrantId, water, _definitions.Get(type),
                     _definitions.Ritual, _modifiers.SpiritLodge.Ritual, _resourceAccountService.GetAccount(quadrantId),
                     _medicineDistributionService.GetDistributions(quadrantId)),

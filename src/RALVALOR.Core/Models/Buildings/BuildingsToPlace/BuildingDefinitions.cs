@@ -16,6 +16,7 @@ namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
         [SerializeField] private RitualDefinition ritual = new();
         [SerializeField] private EclipseRitualDefinition eclipseRitual = new();
         [SerializeField] private ShepherdsGatewayDefinition shepherdsGateway = new();
+        [SerializeField] private FireLightDefinition fireLight = new();
 
         public IReadOnlyList<BuildingDefinition> Buildings => buildings;
 
@@ -29,6 +30,8 @@ namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
         public EclipseRitualDefinition EclipseRitual => eclipseRitual;
 
         public ShepherdsGatewayDefinition ShepherdsGateway => shepherdsGateway;
+
+        public FireLightDefinition FireLight => fireLight;
 
         public BuildingDefinition Get(BuildingType type)
         {

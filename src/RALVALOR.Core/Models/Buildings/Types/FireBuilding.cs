@@ -1,17 +1,28 @@
 using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
 using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiles.Water;
 
 namespace RALVALOR.Core.Models.Buildings.Types
 {
     /// <summary>
-    /// A fire of the tribe: the global fire control switches all of them.
+    /// A fire of the tribe: it lights its surroundings with the wood of its quadrant; the global fire control
+    /// switches all of them.
     /// </summary>
-    public abstract class FireBuilding : Building, IActivatableBuilding
+    public abstract class FireBuilding : Building, IActivatableBuilding, ITickingBuilding
     {
-        protected FireBuilding(BuildingType type, Position center, QuadrantId quadrantId, ITileWater water)
+        protected FireBuilding(BuildingType type, Position center, QuadrantId quadrantId, ITileWater water,
+            FireLightDefinition lightDefinition, IResourceStorage account)
             : base(type, center, quadrantId, water)
         {
+            Light = new FireLight(lightDefinition, Activatable, account);
+        }
+
+        public FireLight Light { get; }
+
+        public virtual void Tick(IResourceStorage account)
+        {
+            Light.Tick();
         }
     }
 }

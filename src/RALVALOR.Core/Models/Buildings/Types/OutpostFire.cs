@@ -1,4 +1,5 @@
 using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiles.Water;
 
 namespace RALVALOR.Core.Models.Buildings.Types
@@ -8,8 +9,9 @@ namespace RALVALOR.Core.Models.Buildings.Types
     /// </summary>
     public class OutpostFire : FireBuilding
     {
-        public OutpostFire(Position center, QuadrantId quadrantId, ITileWater water)
-            : base(BuildingType.OutpostFire, center, quadrantId, water)
+        public OutpostFire(Position center, QuadrantId quadrantId, ITileWater water, FireLightDefinition lightDefinition,
+            IResourceStorage account)
+            : base(BuildingType.OutpostFire, center, quadrantId, water, lightDefinition, account)
         {
         }
     }

@@ -8,18 +8,20 @@ namespace RALVALOR.Core.Models.Buildings.Types
     /// <summary>
     /// The central fire of the tribe, where the night horn is set and the eclipse ritual is held.
     /// </summary>
-    public class TheFire : FireBuilding, IHasNightHornAutomationControlBuilding, ITickingBuilding
+    public class TheFire : FireBuilding, IHasNightHornAutomationControlBuilding
     {
-        public TheFire(Position center, QuadrantId quadrantId, ITileWater water, EclipseRitual eclipseRitual)
-            : base(BuildingType.TheFire, center, quadrantId, water)
+        public TheFire(Position center, QuadrantId quadrantId, ITileWater water, FireLightDefinition lightDefinition,
+            IResourceStorage account, EclipseRitual eclipseRitual)
+            : base(BuildingType.TheFire, center, quadrantId, water, lightDefinition, account)
         {
             EclipseRitual = eclipseRitual;
         }
 
         public EclipseRitual EclipseRitual { get; }
 
-        public void Tick(IResourceStorage account)
+        public override void Tick(IResourceStorage account)
         {
+            base.Tick(account);
             EclipseRitual.Tick();
         }
     }

@@ -1,0 +1,116 @@
+using System;
+using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Modifications;
+using UniRx;
+
+namespace RALVALOR.Core.Models.Buildings.Types
+{
+    /// <summary>
+    /// The light of a fire: the player sets its radius, and every burn interval it burns wood of its quadrant, more
+    /// the wider it is. Without the wood it goes out and cannot be lit again until there is enough.
+    /// </summary>
+    public class FireLight
+    {
+        private readonly FireLightDefinition _definition;
+        private readonly Activatable _activatable;
+        private readonly IResourceStorage _account;
+        private readonly Subject<FireLight> _changed = new();
+        private readonly Subject<FireLight> _radiusChanged = new();
+        private int _radius;
+        private int _ticksSinceBurn;
+
+        public FireLight(FireLightDefinition definition, Activatable activatable, IResourceStorage account)
+        {
+            _definition = definition;
+            _activatable = activatable;
+            _account = account;
+            _radius = definition.MinRadius;
+            activatable.OnChangedAsObservable().Subscribe(_ => _changed.OnNext(this));
+        }
+
+        public int Radius
+        {
+            get => _radius;
+            set
+            {
+                _radius = Math.Clamp(value, _definition.MinRadius, _definition.MaxRadius);
+                _radiusChanged.OnNext(this);
+                _changed.OnNext(this);
+            }
+        }
+
+        public bool CanIncrementRadius => Radius < _definition.MaxRadius;
+
+        public bool CanDecrementRadius => Radius > _definition.MinRadius;
+
+        public IModifications InnerRadiusModifications { get; } = new ModificationCollection();
+
+        public IModifications OuterRadiusModifications { get; } = new ModificationCollection();
+
+        /// <summary>
+        /// The radius the light reaches, widened by the outer radius modifications.
+        /// </summary>
+        public int OuterRadius => Radius + (int)OuterRadiusModifications.Sum();
+
+        public IBoolModifications IsForcedInactiveModifications { get; } = new BoolModifications();
+
+        public bool IsForcedInactive => IsForcedInactiveModifications.IsEnabled;
+
+        public bool Active => _activatable.Active && !IsForcedInactive;
+
+        /// <summary>
+        /// The radius that is lit now: none while the fire does not burn.
+        /// </summary>
+        public int EffectiveRadius => Active ? OuterRadius : 0;
+
+        public int BurnIntervalInTicks => _definition.BurnIntervalInTicks;
+
+        public IModifications BurningCostsInWoodModifications { get; } = new ModificationCollection();
+
+        /// <summary>
+        /// Modifications that only apply while the radius is one.
+        /// </summary>
+        public IModifications BurningCostsInWoodRadiusOneModifications { get; } = new ModificationCollection();
+
+        public float BurningCostInWood => _definition.BurningCostInWoodPerRadius * Radius *
+                                          (1 + BurningCostsInWoodModifications.Sum() +
+                                           (Radius == 1 ? BurningCostsInWoodRadiusOneModifications.Sum() : 0));
+
+        public bool EnoughWoodToActivate => _account.Has(ResourceType.Wood, BurningCostInWood);
+
+        /// <summary>
+        /// A tick passes: at the end of each interval a burning fire takes its wood, or goes out without it.
+        /// </summary>
+        public void Tick()
+        {
+            _activatable.CanBeActivated = _activatable.Active || EnoughWoodToActivate;
+            if (!Active || ++_ticksSinceBurn < BurnIntervalInTicks)
+            {
+                return;
+            }
+
+            _ticksSinceBurn = 0;
+            if (EnoughWoodToActivate)
+            {
+                _account.Remove(ResourceType.Wood, BurningCostInWood);
+            }
+            else
+            {
+                _activatable.SetActive(false);
+            }
+        }
+
+        /// <summary>
+        /// This, after each change.
+        /// </summary>
+        public IObservable<FireLight> OnChangedAsObservable()
+        {
+            return _changed.StartWith(this);
+        }
+
+        public IObservable<FireLight> OnRadiusChangedAsObservable()
+        {
+            return _radiusChanged.StartWith(this);
+        }
+    }
+}
