@@ -1,25 +1,51 @@
 using System;
+using System.Collections.Generic;
 using RALVALOR.Core.Balancings.Buildings.HuntersHall;
-using RALVALOR.Core.Balancings.Buildings.SpiritLodge;
+using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
-using UnityEngine;
 
 namespace RALVALOR.Core.Balancings.Buildings
 {
     /// <summary>
-    /// The modifiers of all buildings and of the buildings of a type.
+    /// The modifiers of the buildings: those of all buildings, those of each building type's work and those that
+    /// only some buildings have.
     /// </summary>
     [Serializable]
     public class BuildingsModifiers
     {
-        [SerializeField] private AllBuildingsModifiers allBuildings = new();
-        [SerializeField] private SpiritLodgeModifiers spiritLodge = new();
-        [SerializeField] private HuntersHallModifiers huntersHall = new();
+        private readonly Dictionary<BuildingType, BuildingTaskModifiers> _taskModifiers = new();
 
-        public AllBuildingsModifiers AllBuildings => allBuildings;
+        public AllBuildingsModifiers AllBuildings { get; } = new();
 
-        public SpiritLodgeModifiers SpiritLodge => spiritLodge;
+        public SpiritLodgeModifiers SpiritLodge { get; } = new();
 
-        public HuntersHallModifiers HuntersHall => huntersHall;
+        public HuntersHallModifiers HuntersHall { get; } = new();
+
+        public BuildingTaskModifiers GetTaskModifiers(BuildingType type)
+        {
+            lock (_taskModifiers)
+            {
+                if (!_taskModifiers.TryGetValue(type, out BuildingTaskModifiers modifiers))
+                {
+                    modifiers = new BuildingTaskModifiers();
+                    _taskModifiers[type] = modifiers;
+                }
+
+                return modifiers;
+            }
+        }
+
+        /// <summary>
+        /// The modifiers only the building type has (its task modifiers when it has no others).
+        /// </summary>
+        public object GetModifiers(BuildingType type)
+        {
+            return type switch
+            {
+                BuildingType.HuntersHall => HuntersHall,
+                BuildingType.SpiritLodge => SpiritLodge,
+                _ => GetTaskModifiers(type)
+            };
+        }
     }
 }

@@ -4,12 +4,12 @@ using UnityEngine;
 namespace RALVALOR.Core.Models.ResourceStorages
 {
     [Serializable]
-    public class ResourceAmount
+    public struct ResourceAmount
     {
         [SerializeField] private ResourceType type;
-        [SerializeField] private int amount;
+        [SerializeField] private float amount;
 
-        public ResourceAmount(ResourceType type, int amount)
+        public ResourceAmount(ResourceType type, float amount)
         {
             this.type = type;
             this.amount = amount;
@@ -17,6 +17,6 @@ namespace RALVALOR.Core.Models.ResourceStorages
 
         public ResourceType Type => type;
 
-        public int Amount => amount;
+        public float Amount => amount;
     }
 }

@@ -1,6 +1,28 @@
+using RALVALOR.Core.Models.EclipseRituals;
+using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Models.Tiles.Water;
+
 namespace RALVALOR.Core.Models.Buildings.Types
 {
-    public class TheFire
+    /// <summary>
+    /// The central fire of the tribe, where the night horn is set and the eclipse ritual is held.
+    /// </summary>
+    public class TheFire : FireBuilding, IHasNightHornAutomationControlBuilding
     {
+        public TheFire(Position center, QuadrantId quadrantId, ITileWater water, FireLightDefinition lightDefinition,
+            IResourceStorage account, EclipseRitual eclipseRitual)
+            : base(BuildingType.TheFire, center, quadrantId, water, lightDefinition, account)
+        {
+            EclipseRitual = eclipseRitual;
+        }
+
+        public EclipseRitual EclipseRitual { get; }
+
+        public override void Tick(IResourceStorage account)
+        {
+            base.Tick(account);
+            EclipseRitual.Tick();
+        }
     }
 }
