@@ -1,6 +1,16 @@
+using System;
+
 namespace RALVALOR.Core.Models.Journeys
 {
     public interface ISelectedJourneyService
     {
+        IJourney Selected { get; }
+
+        /// <summary>
+        /// Selects the journey and opens its window.
+        /// </summary>
+        void Select(IJourney journey);
+
+        IObservable<IJourney> OnJourneySelectedAsObservable();
     }
 }

@@ -2,9 +2,17 @@ using RALVALOR.Core.Localization;
 
 namespace RALVALOR.Core.Models.Journeys
 {
+    /// <summary>
+    /// The direction a journey heads to: the outer regions of the map.
+    /// </summary>
     public enum JourneyDestination
     {
-
+        North,
+        NorthEast,
+        NorthWest,
+        South,
+        SouthEast,
+        West
     }
 
     public static class JourneyDestinationExtensions
@@ -25,6 +33,14 @@ namespace RALVALOR.Core.Models.Journeys
         public static LocaKey ToHeadlineLocaKey(this JourneyDestination value)
         {
             return new LocaKey(TableReferenceId.Journey, $"journey-destination.{value}.headline");
+        }
+
+        /// <summary>
+        /// The headline of the journey with the given number to this destination.
+        /// </summary>
+        public static string LocalizeHeadline(this JourneyDestination value, int journeyNumber)
+        {
+            return value.ToHeadlineLocaKey().Format(new { ordinal = GetDestinationHeadlineOrdinalLocaKey(journeyNumber).Localize() });
         }
     }
 }

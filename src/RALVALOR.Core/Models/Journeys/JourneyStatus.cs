@@ -1,22 +1,36 @@
+using RALVALOR.Core.Audio.Fabric;
 using RALVALOR.Core.Localization;
 
 namespace RALVALOR.Core.Models.Journeys
 {
+    /// <summary>
+    /// Where a journey stands. The windows name some statuses twice (the loadout is also "to be started" and
+    /// "in progress", the way out is also "unexplored ongoing" and "traveling"); those names are aliases.
+    /// </summary>
     public enum JourneyStatus
     {
-        AllDead,
-        Concluded,
-        FinishedAllDied,
-        FinishedReachedHome,
-        InProgress,
+        /// <summary>
+        /// Explorers, destination and inventory are being picked.
+        /// </summary>
         Loadout,
-        ReachedHome,
-        ShowingEvent,
+        /// <summary>
+        /// The explorers are on their way.
+        /// </summary>
         Started,
+        /// <summary>
+        /// An event waits for the player's choice.
+        /// </summary>
         StartedWaitingForDecision,
-        ToBeStarted,
-        Traveling,
-        UnexploredOngoing
+        FinishedReachedHome,
+        FinishedAllDied,
+        ToBeStarted = Loadout,
+        InProgress = Loadout,
+        UnexploredOngoing = Started,
+        Traveling = Started,
+        ShowingEvent = StartedWaitingForDecision,
+        ReachedHome = FinishedReachedHome,
+        Concluded = FinishedReachedHome,
+        AllDead = FinishedAllDied
     }
 
     public static class JourneyStatusExtensions
@@ -47,6 +61,14 @@ namespace RALVALOR.Core.Models.Journeys
         public static LocaKey ToActionLocaKey(this JourneyStatus value)
         {
             return new LocaKey(TableReferenceId.Journey, $"journey-status.{value}.action");
+        }
+
+        /// <summary>
+        /// The sound of a journey entering the status: its start.
+        /// </summary>
+        public static FabricEventName? ToFabricEventName(this JourneyStatus value)
+        {
+            return value == JourneyStatus.Started ? FabricEventName.SFXJourneyStart : null;
         }
     }
 }

@@ -1,6 +1,10 @@
 namespace RALVALOR.Core.Models.Perks
 {
-    public interface IGroupedPerk
+    /// <summary>
+    /// Several perks of one type, shown as one.
+    /// </summary>
+    public interface IGroupedPerk : IPerk
     {
+        int Count { get; }
     }
 }

@@ -1,6 +1,9 @@
 namespace RALVALOR.Core.Models.Journeys.Inventory
 {
-    public class JourneyItemInventorySlot
+    public class JourneyItemInventorySlot : JourneyInventorySlot
     {
+        public JourneyItemInventorySlot(JourneyItemInventorySlotIdentifier identifier, int amount) : base(identifier, amount)
+        {
+        }
     }
 }

@@ -1,6 +1,9 @@
 namespace RALVALOR.Core.Models.Journeys.Inventory
 {
-    public class JourneyResourceInventorySlot
+    public class JourneyResourceInventorySlot : JourneyInventorySlot
     {
+        public JourneyResourceInventorySlot(JourneyResourceInventorySlotIdentifier identifier, int amount) : base(identifier, amount)
+        {
+        }
     }
 }

@@ -1,4 +1,5 @@
 using RALVALOR.Core.Localization;
+using RALVALOR.Core.Util;
 
 namespace RALVALOR.Core.Models.Perks.Definitions
 {
@@ -24,6 +25,27 @@ namespace RALVALOR.Core.Models.Perks.Definitions
         public static LocaKey ToNameLocaKey(this PerkType value)
         {
             return new LocaKey(TableReferenceId.CharacterSheet, $"perk.{value}.name");
+        }
+
+        public static LocaKey ToEffectLocaKey(this PerkType value)
+        {
+            return new LocaKey(TableReferenceId.CharacterSheet, $"perk.{value}.effect");
+        }
+
+        /// <summary>
+        /// When the perk acts, for the perks whose timing the string table names.
+        /// </summary>
+        public static LocaKey ToTimingLocaKey(this PerkType value)
+        {
+            return new LocaKey(TableReferenceId.CharacterSheet, $"perk.{value}.timing");
+        }
+
+        /// <summary>
+        /// The style-sheet class of the perk's icon.
+        /// </summary>
+        public static string ToUssClassName(this PerkType value)
+        {
+            return $"perk--{value.ToKebabCase()}";
         }
     }
 }

@@ -1,6 +1,37 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
 namespace RALVALOR.Core.Models.Journeys.Events.Categories
 {
+    /// <summary>
+    /// The journey events, by category, how often they come and how much a journey carries.
+    /// </summary>
+    [Serializable]
     public class JourneyEventCategories
     {
+        [SerializeField] private int ticksPerStep = 1;
+        [SerializeField] private int inventoryCapacity;
+        [SerializeField] private List<JourneyEventCategory> categories = new();
+
+        /// <summary>
+        /// Ticks between two steps of a journey (an event or, on the way back, home).
+        /// </summary>
+        public int TicksPerStep => ticksPerStep;
+
+        /// <summary>
+        /// Slots of a journey's inventory and of its rewards.
+        /// </summary>
+        public int InventoryCapacity => inventoryCapacity;
+
+        public IReadOnlyList<IJourneyEventDefinition> AllEvents =>
+            categories.SelectMany(category => category.Events).Cast<IJourneyEventDefinition>().ToList();
+
+        public IReadOnlyList<IJourneyEventDefinition> GetEvents(JourneyDestination destination)
+        {
+            return categories.Where(category => category.Destinations.Contains(destination))
+                .SelectMany(category => category.Events).Cast<IJourneyEventDefinition>().ToList();
+        }
     }
 }

@@ -1,6 +1,10 @@
 namespace RALVALOR.Core.Models.Journeys.Events.Options.Costs
 {
-    public interface IJourneyEventOptionCostResultTextOnly
+    /// <summary>
+    /// A cost shown as a short text.
+    /// </summary>
+    public interface IJourneyEventOptionCostResultTextOnly : IJourneyEventOptionCostResult
     {
+        string Text { get; }
     }
 }

@@ -15,5 +15,15 @@ namespace RALVALOR.Core.Models.Journeys.Events.Options.Outcomes.Effects
         {
             return LocaKey.Instances.Where(key => key.TableReferenceId == TableReferenceId.JourneyEvents && key.Key.StartsWith(DescriptionKeyPrefix));
         }
+
+        public static LocaKey ToDescriptionLocaKey(this JourneyEventEffectType value)
+        {
+            return new LocaKey(TableReferenceId.JourneyEvents, $"{DescriptionKeyPrefix}{value}");
+        }
+
+        public static LocaKey ToNameLocaKey(this JourneyEventEffectType value)
+        {
+            return new LocaKey(TableReferenceId.JourneyEvents, $"{DescriptionKeyPrefix}{value}.name");
+        }
     }
 }

@@ -1,6 +1,0 @@
-namespace RALVALOR.Core.Models.Journeys.Events.Options.Conditions
-{
-    public class RandomService
-    {
-    }
-}

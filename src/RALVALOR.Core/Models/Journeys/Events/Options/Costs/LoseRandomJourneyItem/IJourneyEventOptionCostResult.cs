@@ -1,6 +1,0 @@
-namespace RALVALOR.Core.Models.Journeys.Events.Options.Costs.LoseRandomJourneyItem
-{
-    public interface IJourneyEventOptionCostResult
-    {
-    }
-}

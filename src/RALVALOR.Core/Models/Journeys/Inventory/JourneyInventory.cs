@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UniRx;
+
+namespace RALVALOR.Core.Models.Journeys.Inventory
+{
+    /// <summary>
+    /// A number of slots, each holding a stack of one thing.
+    /// </summary>
+    public class JourneyInventory : IJourneyInventory
+    {
+        private readonly List<JourneyInventorySlot> _slots = new();
+        private readonly Subject<Unit> _changed = new();
+
+        public JourneyInventory(int capacity)
+        {
+            Capacity = capacity;
+        }
+
+        public int Capacity { get; }
+
+        public IReadOnlyList<IJourneyInventorySlot> Slots => _slots;
+
+        public bool HasAny => _slots.Count > 0;
+
+        public int Amount(JourneyItemInventorySlotIdentifier slotIdentifier)
+        {
+            return Amount((IJourneyInventorySlotIdentifier)slotIdentifier);
+        }
+
+        public int Amount(JourneyResourceInventorySlotIdentifier slotIdentifier)
+        {
+            return Amount((IJourneyInventorySlotIdentifier)slotIdentifier);
+        }
+
+        public int Amount(IJourneyInventorySlotIdentifier identifier)
+        {
+            return _slots.Where(slot => slot.Identifier.Equals(identifier)).Sum(slot => slot.Amount);
+        }
+
+        public int AddUntilSlotIsFull(IJourneyInventorySlotIdentifier identifier, int amount)
+        {
+            var slot = _slots.FirstOrDefault(s => s.Identifier.Equals(identifier) && s.SpaceLeft > 0);
+            if (slot == null)
+            {
+                if (_slots.Count >= Capacity)
+                {
+                    return 0;
+                }
+
+                slot = (JourneyInventorySlot)identifier.CreateSlot(0);
+                _slots.Add(slot);
+            }
+
+            int added = Math.Min(amount, slot.SpaceLeft);
+            slot.Amount += added;
+            _changed.OnNext(Unit.Default);
+            return added;
+        }
+
+        /// <summary>
+        /// Adds as much of the amount as there is room for, filling slots one after the other.
+        /// </summary>
+        /// <returns>How many were added.</returns>
+        public int AddAll(IJourneyInventorySlotIdentifier identifier, int amount)
+        {
+            int added = 0;
+            int addedToSlot;
+            do
+            {
+                addedToSlot = AddUntilSlotIsFull(identifier, amount - added);
+                added += addedToSlot;
+            } while (addedToSlot > 0 && added < amount);
+
+            return added;
+        }
+
+        public void Remove(IJourneyInventorySlot slot, int amount)
+        {
+            var ownSlot = (JourneyInventorySlot)slot;
+            ownSlot.Amount -= Math.Min(amount, ownSlot.Amount);
+            if (ownSlot.Amount == 0)
+            {
+                _slots.Remove(ownSlot);
+            }
+
+            _changed.OnNext(Unit.Default);
+        }
+
+        /// <summary>
+        /// Removes up to the amount of the thing, from its last slots first.
+        /// </summary>
+        public void Remove(IJourneyInventorySlotIdentifier identifier, int amount)
+        {
+            foreach (var slot in _slots.Where(s => s.Identifier.Equals(identifier)).Reverse().ToList())
+            {
+                int removed = Math.Min(amount, slot.Amount);
+                Remove(slot, removed);
+                amount -= removed;
+            }
+        }
+
+        public void Clear()
+        {
+            _slots.Clear();
+            _changed.OnNext(Unit.Default);
+        }
+
+        public void TransferAllToOtherInventory(IJourneyInventory otherInventory)
+        {
+            foreach (var slot in _slots.ToList())
+            {
+                int moved = 0;
+                int movedNow;
+                do
+                {
+                    movedNow = otherInventory.AddUntilSlotIsFull(slot.Identifier, slot.Amount - moved);
+                    moved += movedNow;
+                } while (movedNow > 0 && moved < slot.Amount);
+
+                Remove(slot, moved);
+            }
+        }
+
+        public IObservable<Unit> OnChangedAsObservable()
+        {
+            return _changed.StartWith(Unit.Default);
+        }
+    }
+}

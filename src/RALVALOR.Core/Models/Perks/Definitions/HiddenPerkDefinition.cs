@@ -1,0 +1,9 @@
+using System;
+
+namespace RALVALOR.Core.Models.Perks.Definitions
+{
+    [Serializable]
+    public class HiddenPerkDefinition : PerkDefinition, IHiddenPerk
+    {
+    }
+}

@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RALVALOR.Core.Models.Buildings;
+using RALVALOR.Core.Models.Perks.Definitions;
+using UniRx;
+
+namespace RALVALOR.Core.Models.Perks.Services
+{
+    /// <summary>
+    /// The perks of the tribe and of its members.
+    /// </summary>
+    public class PerkService : IPerkService
+    {
+        private readonly PerkDefinitions _definitions;
+        private readonly List<IPerk> _perks = new();
+        private readonly Subject<Unit> _changes = new();
+
+        public PerkService(PerkDefinitions definitions)
+        {
+            _definitions = definitions;
+        }
+
+        public void Add(PerkType type, int? agentId = null)
+        {
+            _perks.Add(new Perk(_definitions.Get(type), agentId));
+            _changes.OnNext(Unit.Default);
+        }
+
+        public void RemoveAll(PerkType type)
+        {
+            _perks.RemoveAll(perk => perk.Definition.Type == type);
+            _changes.OnNext(Unit.Default);
+        }
+
+        public bool IsActive(PerkType type)
+        {
+            return _perks.Any(perk => perk.Definition.Type == type);
+        }
+
+        public bool AgentHasPerk(int agentId, PerkType type)
+        {
+            return _perks.Any(perk => perk.AgentId == agentId && perk.Definition.Type == type);
+        }
+
+        public IReadOnlyList<IPerk> FindAllByAgentId(int agentId)
+        {
+            return _perks.Where(perk => perk.AgentId == agentId).ToList();
+        }
+
+        public IReadOnlyList<IPerk> FindAllForBuilding(BuildingType buildingType)
+        {
+            return _perks.Where(perk => perk.Definition.BuildingTypes.Contains(buildingType)).ToList();
+        }
+
+        public IReadOnlyList<IPerk> FindAllForTribe()
+        {
+            return _perks.Where(perk => perk.AgentId == null).ToList();
+        }
+
+        public IReadOnlyList<IPerk> FindAllByType(PerkType type)
+        {
+            return _perks.Where(perk => perk.Definition.Type == type).ToList();
+        }
+
+        public IObservable<Unit> OnChangesAsObservable()
+        {
+            return _changes;
+        }
+
+        public IObservable<bool> OnStateChangedAsObservable(PerkType type)
+        {
+            return _changes.StartWith(Unit.Default).Select(_ => IsActive(type)).DistinctUntilChanged();
+        }
+    }
+}

@@ -1,6 +1,0 @@
-namespace RALVALOR.Core.Models.Perks.Services
-{
-    public static class ServicesExtensions
-    {
-    }
-}
