@@ -1,0 +1,186 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RALVALOR.Core.Models.Agents;
+using RALVALOR.Core.Models.Buildings;
+using RALVALOR.Core.Models.Caravan;
+using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceStorages;
+using UniRx;
+
+namespace RALVALOR.Core.Models.TradeRoutes
+{
+    /// <summary>
+    /// While started, a caravan takes the outbound amounts and the passengers to the destination, brings the inbound
+    /// amounts back, and the next trip starts.
+    /// </summary>
+    public class TradeRoute : ITradeRoute
+    {
+        private readonly ICaravanService _caravanService;
+        private readonly Func<IReadOnlyList<QuadrantId>> _destinations;
+        private readonly Func<QuadrantId, ResourceType, int> _available;
+        private readonly Subject<ITradeRoute> _changed = new();
+        private TradeCaravan _caravan;
+
+        /// <param name="destinations">The quadrants the route can lead to.</param>
+        /// <param name="available">How much of a resource a quadrant's account holds.</param>
+        public TradeRoute(int id, IBuilding building, QuadrantId origin, ICaravanService caravanService,
+            Func<IReadOnlyList<QuadrantId>> destinations, Func<QuadrantId, ResourceType, int> available)
+        {
+            Id = id;
+            Building = building;
+            Origin = origin;
+            _caravanService = caravanService;
+            _destinations = destinations;
+            _available = available;
+            NextTrade = CreateTrade(origin, new List<Agent>());
+        }
+
+        public int Id { get; }
+
+        public IBuilding Building { get; }
+
+        public QuadrantId Origin { get; }
+
+        public TradeRouteStatus Status { get; private set; } = TradeRouteStatus.Stopped;
+
+        public Trade NextTrade { get; private set; }
+
+        public IReadOnlyList<Agent> Passengers => NextTrade.Passengers;
+
+        /// <summary>
+        /// The cart takes three passengers.
+        /// </summary>
+        public int NumberOfPassengerSlots => 3;
+
+        public bool CanStart => Status == TradeRouteStatus.Stopped && NextTrade.Destination != Origin &&
+                                (NextTrade.OutboundResources.HasAny || NextTrade.InboundResources.HasAny || Passengers.Count > 0);
+
+        public bool CanChangeQuadrant => Status == TradeRouteStatus.Stopped && _destinations().Count > 1;
+
+        public void NextQuadrant()
+        {
+            ChangeQuadrant(1);
+        }
+
+        public void PreviousQuadrant()
+        {
+            ChangeQuadrant(-1);
+        }
+
+        public void AddPassenger(Agent agent, Agent agentToReplace)
+        {
+            if (agentToReplace != null)
+            {
+                NextTrade.Passengers.Remove(agentToReplace);
+            }
+
+            if (Passengers.Count < NumberOfPassengerSlots && !Passengers.Contains(agent))
+            {
+                NextTrade.Passengers.Add(agent);
+            }
+
+            _changed.OnNext(this);
+        }
+
+        public void RemovePassenger(Agent agent)
+        {
+            NextTrade.Passengers.Remove(agent);
+            _changed.OnNext(this);
+        }
+
+        public void StartRoute()
+        {
+            if (!CanStart)
+            {
+                return;
+            }
+
+            Status = TradeRouteStatus.Started;
+            if (_caravan == null)
+            {
+                SendCaravan();
+            }
+
+            _changed.OnNext(this);
+        }
+
+        public void StopRoute()
+        {
+            Status = TradeRouteStatus.Stopped;
+            _changed.OnNext(this);
+        }
+
+        public IObservable<ITradeRoute> OnChangedAsObservable()
+        {
+            return _changed.StartWith(this);
+        }
+
+        private Trade CreateTrade(QuadrantId destination, List<Agent> passengers)
+        {
+            return new Trade(
+                destination,
+                new TradeResources(resourceType => _available(Origin, resourceType)),
+                new TradeResources(resourceType => _available(destination, resourceType)),
+                passengers);
+        }
+
+        private void ChangeQuadrant(int offset)
+        {
+            if (!CanChangeQuadrant)
+            {
+                return;
+            }
+
+            var destinations = _destinations().ToList();
+            int index = destinations.IndexOf(NextTrade.Destination);
+            var destination = destinations[((index + offset) % destinations.Count + destinations.Count) % destinations.Count];
+            NextTrade = CreateTrade(destination, NextTrade.Passengers);
+            _changed.OnNext(this);
+        }
+
+        private void SendCaravan()
+        {
+            var trade = NextTrade.Copy();
+            NextTrade.Passengers.Clear();
+            _caravan = _caravanService.CreateTradeCaravan(this, trade);
+            _caravan.OnStatusChangedAsObservable().Subscribe(change =>
+            {
+                if (change.Status == CaravanStatus.Arrived)
+                {
+                    _caravan.DropOffPassengers();
+                    Exchange(_caravan);
+                    _caravan.TurnBack();
+                }
+                else if (change.Status == CaravanStatus.Returned)
+                {
+                    Unload(_caravan);
+                    _caravan.Destroy();
+                    _caravan = null;
+                    if (Status == TradeRouteStatus.Started)
+                    {
+                        SendCaravan();
+                    }
+                }
+            });
+            _changed.OnNext(this);
+        }
+
+        /// <summary>
+        /// At the destination: the passengers get off, the outbound amounts go to its account and the inbound ones
+        /// come on board.
+        /// </summary>
+        private static void Exchange(TradeCaravan caravan)
+        {
+            throw new NotImplementedException("waits for: moving members to a quadrant (issue 11) and IResourceAccountService (issue 12)");
+        }
+
+        /// <summary>
+        /// Back at the origin: the inbound amounts go to its account.
+        /// </summary>
+        private static void Unload(TradeCaravan caravan)
+        {
+            throw new NotImplementedException("waits for: IResourceAccountService (issue 12)");
+        }
+    }
+}
