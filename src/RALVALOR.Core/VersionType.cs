@@ -30,6 +30,22 @@ namespace RALVALOR.Core
             return versionType != VersionType.Release;
         }
 
+        /// <summary>
+        /// A demo points at the full game.
+        /// </summary>
+        public static bool ShowWishlistFullVersionButton(this VersionType versionType)
+        {
+            return versionType == VersionType.Demo;
+        }
+
+        /// <summary>
+        /// A playtest asks for feedback.
+        /// </summary>
+        public static bool ShowFeedbackSurveyButton(this VersionType versionType)
+        {
+            return versionType == VersionType.Playtest;
+        }
+
         public static LocaKey ToResultWindowDisclaimerTitleLocaKey(this VersionType versionType)
         {
             return new LocaKey(TableReferenceId.Main, $"game.resultDisclaimer.{versionType}.title");

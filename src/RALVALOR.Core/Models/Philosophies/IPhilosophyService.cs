@@ -1,6 +1,38 @@
+using System;
+using RALVALOR.Core.Models.Quadrants;
+
 namespace RALVALOR.Core.Models.Philosophies
 {
+    /// <summary>
+    /// The philosophies of the tribe's quadrants, shown one quadrant at a time.
+    /// </summary>
     public interface IPhilosophyService
     {
+        QuadrantId SelectedQuadrant { get; }
+
+        /// <summary>
+        /// Improvement (upper) against protection (lower) in the selected quadrant.
+        /// </summary>
+        IPhilosophyAxis ImprovementProtectionAxis { get; }
+
+        /// <summary>
+        /// Freedom (upper) against control (lower) in the selected quadrant.
+        /// </summary>
+        IPhilosophyAxis FreedomControlAxis { get; }
+
+        /// <summary>
+        /// Gives the quadrant its philosophies.
+        /// </summary>
+        void AddQuadrant(QuadrantId quadrantId);
+
+        void SelectNextQuadrant();
+
+        void SelectPreviousQuadrant();
+
+        void DoTick();
+
+        IObservable<int> OnNumberOfQuadrantsChangedAsObservable();
+
+        IObservable<QuadrantId> OnSelectedQuadrantChangedAsObservable();
     }
 }

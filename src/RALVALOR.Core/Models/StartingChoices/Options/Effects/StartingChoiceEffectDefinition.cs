@@ -1,0 +1,47 @@
+using System;
+using RALVALOR.Core.Localization;
+using RALVALOR.Core.Models.Perks.Definitions;
+using RALVALOR.Core.Models.ResourceStorages;
+using UnityEngine;
+
+namespace RALVALOR.Core.Models.StartingChoices.Options.Effects
+{
+    public enum StartingChoiceEffectType
+    {
+        /// <summary>
+        /// The centre gets the amount of the resource.
+        /// </summary>
+        Resource,
+        /// <summary>
+        /// The tribe gets the perk.
+        /// </summary>
+        Perk
+    }
+
+    [Serializable]
+    public class StartingChoiceEffectDefinition
+    {
+        [SerializeField] private StartingChoiceEffectType type;
+        [SerializeField] private ResourceType resourceType;
+        [SerializeField] private int amount;
+        [SerializeField] private PerkType perkType;
+
+        public StartingChoiceEffectType Type => type;
+
+        public ResourceType ResourceType => resourceType;
+
+        public int Amount => amount;
+
+        public PerkType PerkType => perkType;
+
+        public IStartingChoiceEffectResult CreateResult()
+        {
+            return new StartingChoiceEffectResult(this);
+        }
+
+        public LocaKey ToDescriptionLocaKey()
+        {
+            return new LocaKey(TableReferenceId.Settings, $"{StartingChoiceEffectResultExtensions.DescriptionKeyPrefix}{type}");
+        }
+    }
+}
