@@ -45,7 +45,7 @@ namespace RALVALOR.Core.Models.Perks.Definitions
         /// </summary>
         public static string ToUssClassName(this PerkType value)
         {
-            return $"perk--{value.ToKebabCase()}";
+            return value.ToKebabCase();
         }
     }
 }
