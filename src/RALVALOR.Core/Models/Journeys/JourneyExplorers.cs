@@ -4,7 +4,6 @@ using RALVALOR.Core.Attributes;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Buildings.Registrations;
 using RALVALOR.Core.Modifications;
-using UniRx;
 
 namespace RALVALOR.Core.Models.Journeys
 {

@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Buildings;
+using RALVALOR.Core.Models.Buildings.Registrations;
 using RALVALOR.Core.Models.Journeys.Events;
 using RALVALOR.Core.Models.Journeys.Events.Categories;
 using RALVALOR.Core.Models.Journeys.Events.Options.Conditions;
+using RALVALOR.Core.Models.Journeys.Inventory;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Journeys
@@ -73,12 +76,12 @@ namespace RALVALOR.Core.Models.Journeys
             return journey;
         }
 
-        private static Buildings.Registrations.IRegistration<Agents.Agent> ExplorerRegistration(IBuilding building)
+        private static IRegistration<Agent> ExplorerRegistration(IBuilding building)
         {
             throw new NotImplementedException("waits for: the building's registration of explorers (issue 12)");
         }
 
-        private static Inventory.IJourneyInventory CenterAccountInventory()
+        private static IJourneyInventory CenterAccountInventory()
         {
             throw new NotImplementedException("waits for: IResourceAccountService.Center as a journey inventory (issue 12)");
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.UI;
 using UniRx;
 
@@ -27,7 +28,7 @@ namespace RALVALOR.Core.Models.TradeRoutes
         private IReadOnlyList<ITradeRoute> RoutesOfSelectedQuadrant =>
             _tradeRouteService.TradeRoutes.Where(route => Selected != null && route.Origin == Selected.Origin).ToList();
 
-        private IReadOnlyList<Quadrants.QuadrantId> Origins =>
+        private IReadOnlyList<QuadrantId> Origins =>
             _tradeRouteService.TradeRoutes.Select(route => route.Origin).Distinct().OrderBy(origin => origin).ToList();
 
         public void Select(ITradeRoute tradeRoute)
