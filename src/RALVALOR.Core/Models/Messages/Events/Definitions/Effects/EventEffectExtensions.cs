@@ -1,19 +1,20 @@
 using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Localization;
+using RALVALOR.Core.Util;
 
 namespace RALVALOR.Core.Models.Messages.Events.Definitions.Effects
 {
     public static class EventEffectExtensions
     {
-        public const string DescriptionKeyPrefix = "eventEffect.";
+        public static LocaKey ToDescriptionLocaKey(this EventEffectType type)
+        {
+            return new LocaKey(TableReferenceId.GameData, $"eventEffect.{type}");
+        }
 
-        /// <summary>
-        /// The description keys of the event effects: the keys of the GameData table that start with the prefix.
-        /// </summary>
         public static IEnumerable<LocaKey> AllDescriptionLocaKeys()
         {
-            return LocaKey.Instances.Where(key => key.TableReferenceId == TableReferenceId.GameData && key.Key.StartsWith(DescriptionKeyPrefix));
+            return Enums.GetValues<EventEffectType>().Select(ToDescriptionLocaKey);
         }
     }
 }
