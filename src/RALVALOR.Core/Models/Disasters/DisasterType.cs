@@ -1,3 +1,4 @@
+using RALVALOR.Core.Audio.Fabric;
 using RALVALOR.Core.Localization;
 
 namespace RALVALOR.Core.Models.Disasters
@@ -8,9 +9,9 @@ namespace RALVALOR.Core.Models.Disasters
         Eclipse,
         Flood,
         Locust,
-        LocustPlague,
-        Locusts,
-        Plague
+        Plague,
+        Locusts = Locust,
+        LocustPlague = Locust
     }
 
     public static class DisasterTypeExtensions
@@ -23,6 +24,21 @@ namespace RALVALOR.Core.Models.Disasters
         public static LocaKey ToDescriptionLocaKey(this DisasterType value)
         {
             return new LocaKey(TableReferenceId.Disasters, $"disaster.{value}.description");
+        }
+
+        /// <summary>
+        /// The music's global switch that is on while the disaster lasts, if it has one.
+        /// </summary>
+        public static FabricGlobalSwitchName? ToGlobalSwitchName(this DisasterType value)
+        {
+            return value switch
+            {
+                DisasterType.Cataclysm => FabricGlobalSwitchName.CATACLYSM,
+                DisasterType.Eclipse => FabricGlobalSwitchName.ECLIPSE,
+                DisasterType.Flood => FabricGlobalSwitchName.FLOOD,
+                DisasterType.Locust => FabricGlobalSwitchName.LOCUSTS,
+                _ => null
+            };
         }
     }
 }

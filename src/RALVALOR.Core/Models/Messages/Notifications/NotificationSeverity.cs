@@ -1,6 +1,9 @@
 namespace RALVALOR.Core.Models.Messages.Notifications
 {
-    public class NotificationSeverity
+    public enum NotificationSeverity
     {
+        Info,
+        Warning,
+        Critical
     }
 }
