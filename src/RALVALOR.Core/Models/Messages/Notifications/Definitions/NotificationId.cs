@@ -1,4 +1,5 @@
 using RALVALOR.Core.Localization;
+using RALVALOR.Core.Models.UI;
 
 namespace RALVALOR.Core.Models.Messages.Notifications.Definitions
 {
@@ -13,12 +14,12 @@ namespace RALVALOR.Core.Models.Messages.Notifications.Definitions
     {
         public static LocaKey ToTitleLocaKey(this NotificationId value)
         {
-            return new LocaKey(TableReferenceId.Hud, $"notification.{value}.title");
+            return NotificationLocaKeys.Of(value, "title");
         }
 
         public static LocaKey ToDescriptionLocaKey(this NotificationId value)
         {
-            return new LocaKey(TableReferenceId.Hud, $"notification.{value}.description");
+            return NotificationLocaKeys.Of(value, "description");
         }
     }
 }
