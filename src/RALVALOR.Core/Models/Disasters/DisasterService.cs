@@ -68,6 +68,10 @@ namespace RALVALOR.Core.Models.Disasters
             return (startWithCurrentStage ? _stage : _stage.Skip(1)).Where(stage => stage != null);
         }
 
+        /// <summary>
+        /// Advances the current disaster by a tick, goes to its next stage or ends it when its stage is over, and
+        /// starts the disaster that starts at the round.
+        /// </summary>
         public void DoTick(int round)
         {
             if (_disaster != null)

@@ -28,11 +28,5 @@ namespace RALVALOR.Core.Models.Disasters
         /// Each stage as it starts; first the current one, if there is one and if asked for.
         /// </summary>
         IObservable<IDisasterStage> OnDisasterStageChangedAsObservable(bool startWithCurrentStage = true);
-
-        /// <summary>
-        /// Advances the current disaster by a tick, goes to its next stage or ends it when its stage is over, and
-        /// starts the disaster that starts at the round.
-        /// </summary>
-        void DoTick(int round);
     }
 }

@@ -43,6 +43,10 @@ namespace RALVALOR.Core.Models.Messages.Events
             Trigger(Get(id));
         }
 
+        /// <summary>
+        /// Triggers the events whose day has come and whose conditions hold, and on the days the balancing gives,
+        /// one weighted event drawn by weight.
+        /// </summary>
         public void StartDay(int day)
         {
             foreach (Event evt in _events.Where(evt => evt.EventDefinition is not WeightedEventDefinition && CanTrigger(evt, day)).ToList())

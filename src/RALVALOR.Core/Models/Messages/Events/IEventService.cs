@@ -16,11 +16,5 @@ namespace RALVALOR.Core.Models.Messages.Events
         /// Triggers the event now, whether its day has come and its conditions hold or not.
         /// </summary>
         void ShowEvent(EventId id);
-
-        /// <summary>
-        /// Triggers the events whose day has come and whose conditions hold, and on the days the balancing gives,
-        /// one weighted event drawn by weight.
-        /// </summary>
-        void StartDay(int day);
     }
 }
