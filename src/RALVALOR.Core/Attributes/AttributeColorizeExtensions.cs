@@ -25,6 +25,11 @@ namespace RALVALOR.Core.Attributes
             return need >= 0f || enabledNeeds == 0 ? 0f : -need / -MinNeed * 100f / enabledNeeds;
         }
 
+        public static float NeedToDiscontentFraction(this int need, int enabledNeeds)
+        {
+            return ((float)need).NeedToDiscontentFraction(enabledNeeds);
+        }
+
         public static string ColorizeDiscontentFromNeed(this float fraction, int enabledNeeds)
         {
             return Colorize(fraction.ToString("0"), fraction > 0f);

@@ -13,7 +13,7 @@ namespace RALVALOR.Core.Models.Agents
     /// </summary>
     public class Need : INeed
     {
-        private readonly ReactiveProperty<float> _value = new(AttributeColorizeExtensions.MaxNeed);
+        private readonly ReactiveProperty<int> _value = new(AttributeColorizeExtensions.MaxNeed);
         private bool _enabled = true;
 
         public Need(NeedType type)
@@ -23,7 +23,7 @@ namespace RALVALOR.Core.Models.Agents
 
         public NeedType Type { get; }
 
-        public float Value => _value.Value;
+        public int Value => _value.Value;
 
         public bool Enabled
         {
@@ -43,7 +43,7 @@ namespace RALVALOR.Core.Models.Agents
 
         public IBoolModifications IsFullySatisfiedModification { get; set; }
 
-        public void Set(float value)
+        public void Set(int value)
         {
             _value.Value = Mathf.Clamp(value, AttributeColorizeExtensions.MinNeed, AttributeColorizeExtensions.MaxNeed);
         }
@@ -51,6 +51,6 @@ namespace RALVALOR.Core.Models.Agents
         /// <summary>
         /// The current value, then each change of it or of <see cref="Enabled"/>.
         /// </summary>
-        public IObservable<float> OnValueChangedAsObservable() => _value;
+        public IObservable<int> OnValueChangedAsObservable() => _value;
     }
 }

@@ -56,7 +56,7 @@ namespace RALVALOR.Core.Models.Tribe.Discontent
                 Dictionary<NeedType, float> needs = Enums.GetValues<NeedType>()
                     .Select(type => agents.Select(agent => agent.Needs.ByType(type)).Where(need => need.Enabled).ToList())
                     .Where(needs => needs.Count > 0)
-                    .ToDictionary(needs => needs[0].Type, needs => needs.Average(need => need.Value));
+                    .ToDictionary(needs => needs[0].Type, needs => (float)needs.Average(need => need.Value));
                 if (discontent.Equals(Discontent) && needs.Count == _needs.Count &&
                     needs.All(pair => _needs.TryGetValue(pair.Key, out float value) && value.Equals(pair.Value)))
                 {
