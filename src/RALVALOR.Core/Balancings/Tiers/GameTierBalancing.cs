@@ -1,5 +1,6 @@
 using System;
 using RALVALOR.Core.Models.BuildingUpgrades.Definitions;
+using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiers;
 using UnityEngine;
 
@@ -12,7 +13,10 @@ namespace RALVALOR.Core.Balancings.Tiers
     public class GameTierBalancing : ITierDefinition
     {
         [SerializeField] private TierId id;
+        [SerializeField] private Resources costsToUnlock = new();
 
         public TierId Id => id;
+
+        public Resources CostsToUnlock => costsToUnlock;
     }
 }

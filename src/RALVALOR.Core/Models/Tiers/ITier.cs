@@ -1,4 +1,5 @@
 using System;
+using RALVALOR.Core.Models.ResourceStorages;
 
 namespace RALVALOR.Core.Models.Tiers
 {
@@ -8,6 +9,8 @@ namespace RALVALOR.Core.Models.Tiers
     public interface ITier
     {
         TierId Id { get; }
+
+        Resources CostsToUnlock { get; }
 
         bool IsUnlocked { get; }
 

@@ -1,5 +1,6 @@
 using System;
 using RALVALOR.Core.Balancings.Tiers;
+using RALVALOR.Core.Models.ResourceStorages;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Tiers
@@ -18,6 +19,8 @@ namespace RALVALOR.Core.Models.Tiers
         }
 
         public TierId Id => _definition.Id;
+
+        public Resources CostsToUnlock => _definition.CostsToUnlock;
 
         public bool IsUnlocked { get; private set; }
 

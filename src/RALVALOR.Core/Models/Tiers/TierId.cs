@@ -1,5 +1,3 @@
-using RALVALOR.Core.Localization;
-
 namespace RALVALOR.Core.Models.Tiers
 {
     /// <summary>
@@ -7,13 +5,5 @@ namespace RALVALOR.Core.Models.Tiers
     /// </summary>
     public enum TierId
     {
-    }
-
-    public static class TierIdExtensions
-    {
-        public static LocaKey ToNameLocaKey(this TierId value)
-        {
-            return new LocaKey(TableReferenceId.GameUI, $"tier.{value}.name");
-        }
     }
 }
