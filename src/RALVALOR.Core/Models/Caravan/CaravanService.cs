@@ -42,7 +42,7 @@ namespace RALVALOR.Core.Models.Caravan
             var cargo = new Resources();
             foreach (var pair in trade.OutboundResources.Resources)
             {
-                cargo.With(pair.Key, pair.Value);
+                cargo = cargo.With(pair.Key, pair.Value);
             }
 
             var caravan = new TradeCaravan(_nextId++, tradeRoute, trade, FindWay(tradeRoute.Origin, trade.Destination), Load(tradeRoute.Origin, cargo));

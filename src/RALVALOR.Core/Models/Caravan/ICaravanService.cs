@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.TradeRoutes;
 
 namespace RALVALOR.Core.Models.Caravan
