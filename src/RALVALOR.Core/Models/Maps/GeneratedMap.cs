@@ -6,6 +6,7 @@ using RALVALOR.Core.Maps.Generators.Parameters;
 using RALVALOR.Core.Models.Journeys.Events.Options.Conditions;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.Tiles;
+using RALVALOR.Core.Util.Randomness;
 
 namespace RALVALOR.Core.Models.Maps
 {
@@ -29,14 +30,14 @@ namespace RALVALOR.Core.Models.Maps
 
         public GeneratedMap(MapGeneratorParameter parameter, RandomService randomService)
         {
-            Tiles = Generate(parameter, SeedOf(randomService));
+            Tiles = Generate(parameter, randomService.Seed);
         }
 
         public IReadOnlyList<MapTile> Tiles { get; }
 
         public static IReadOnlyList<MapTile> Generate(MapGeneratorParameter parameter, string seed)
         {
-            var random = new System.Random(Hash(seed));
+            var random = new System.Random(RandomService.ToInt(seed));
             int radius = parameter.QuadrantRadius;
             var centers = new List<(QuadrantId, Position)> { (QuadrantId.Center, Position.Origin) };
             for (var i = 0; i < OuterQuadrants.Length; i++)
@@ -69,25 +70,6 @@ namespace RALVALOR.Core.Models.Maps
                     yield return new Position(center.Q + q, center.R + r);
                 }
             }
-        }
-
-        /// <summary>
-        /// FNV-1a: string hashes of .NET change from run to run.
-        /// </summary>
-        private static int Hash(string seed)
-        {
-            uint hash = 2166136261;
-            foreach (char character in seed)
-            {
-                hash = (hash ^ character) * 16777619;
-            }
-
-            return unchecked((int)hash);
-        }
-
-        private static string SeedOf(RandomService randomService)
-        {
-            throw new NotImplementedException("waits for: RandomService.Seed (issue 13)");
         }
     }
 }

@@ -4,16 +4,24 @@ namespace RALVALOR.Core.Util.Randomness
     {
         /// <summary>
         /// The generator of the game's own chances: the game draws from it in the same order every time, so that a
-        /// run can be reproduced.
+        /// run can be reproduced from its seed.
         /// </summary>
-        private static readonly System.Random Deterministic = new(0);
+        private static System.Random _deterministic = new(0);
+
+        /// <summary>
+        /// Starts the game's reproducible chances over from the seed.
+        /// </summary>
+        public static void SetSeed(int seed)
+        {
+            _deterministic = new System.Random(seed);
+        }
 
         /// <summary>
         /// A value of the game's reproducible state, in [min, max].
         /// </summary>
         public static float Range(float min, float max)
         {
-            return min + (float)Deterministic.NextDouble() * (max - min);
+            return min + (float)_deterministic.NextDouble() * (max - min);
         }
 
         /// <summary>
@@ -21,7 +29,7 @@ namespace RALVALOR.Core.Util.Randomness
         /// </summary>
         public static int Range(int min, int max)
         {
-            return min < max ? Deterministic.Next(min, max) : min;
+            return min < max ? _deterministic.Next(min, max) : min;
         }
 
         /// <summary>
