@@ -18,9 +18,7 @@ namespace RALVALOR.Core.Models.Death
         {
             return waterLevel switch
             {
-                WaterLevel.Low => 0.05f,
                 WaterLevel.Medium => 0.1f,
-                WaterLevel.High => 0.25f,
                 WaterLevel.Underwater => 0.5f,
                 _ => 0f
             };
