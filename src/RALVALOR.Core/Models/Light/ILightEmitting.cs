@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using RALVALOR.Core.Modifications;
 
 namespace RALVALOR.Core.Models.Light
@@ -30,17 +29,23 @@ namespace RALVALOR.Core.Models.Light
         /// </summary>
         bool Active { get; }
 
+        bool EnoughWoodToActivate { get; }
+
+        bool IsForcedInactive { get; }
+
+        IBoolModifications IsForcedInactiveModifications { get; }
+
         float BurningCostInWood { get; }
 
         int BurnIntervalInTicks { get; }
 
-        IReadOnlyList<Modification> BurningCostsInWoodModifications { get; }
+        IModifications BurningCostsInWoodModifications { get; }
 
-        IReadOnlyList<Modification> BurningCostsInWoodRadiusOneModifications { get; }
+        IModifications BurningCostsInWoodRadiusOneModifications { get; }
 
-        IReadOnlyList<Modification> InnerRadiusModifications { get; }
+        IModifications InnerRadiusModifications { get; }
 
-        IReadOnlyList<Modification> OuterRadiusModifications { get; }
+        IModifications OuterRadiusModifications { get; }
 
         IObservable<ILightEmitting> OnRadiusChangedAsObservable();
 

@@ -1,4 +1,5 @@
 using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
+using RALVALOR.Core.Models.Light;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiles.Water;
@@ -9,7 +10,7 @@ namespace RALVALOR.Core.Models.Buildings.Types
     /// A fire of the tribe: it lights its surroundings with the wood of its quadrant; the global fire control
     /// switches all of them.
     /// </summary>
-    public abstract class FireBuilding : Building, IActivatableBuilding, ITickingBuilding
+    public abstract class FireBuilding : Building, IActivatableBuilding, ITickingBuilding, IHasLightEmitting
     {
         protected FireBuilding(BuildingType type, Position center, QuadrantId quadrantId, ITileWater water,
             FireLightDefinition lightDefinition, IResourceStorage account)
@@ -19,6 +20,8 @@ namespace RALVALOR.Core.Models.Buildings.Types
         }
 
         public FireLight Light { get; }
+
+        ILightEmitting IHasLightEmitting.Light => Light;
 
         public virtual void Tick(IResourceStorage account)
         {

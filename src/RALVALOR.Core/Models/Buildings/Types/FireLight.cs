@@ -1,4 +1,5 @@
 using System;
+using RALVALOR.Core.Models.Light;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Modifications;
 using UniRx;
@@ -9,13 +10,13 @@ namespace RALVALOR.Core.Models.Buildings.Types
     /// The light of a fire: the player sets its radius, and every burn interval it burns wood of its quadrant, more
     /// the wider it is. Without the wood it goes out and cannot be lit again until there is enough.
     /// </summary>
-    public class FireLight
+    public class FireLight : ILightEmitting
     {
         private readonly FireLightDefinition _definition;
         private readonly Activatable _activatable;
         private readonly IResourceStorage _account;
-        private readonly Subject<FireLight> _changed = new();
-        private readonly Subject<FireLight> _radiusChanged = new();
+        private readonly Subject<ILightEmitting> _changed = new();
+        private readonly Subject<ILightEmitting> _radiusChanged = new();
         private int _radius;
         private int _ticksSinceBurn;
 
@@ -103,14 +104,19 @@ namespace RALVALOR.Core.Models.Buildings.Types
         /// <summary>
         /// This, after each change.
         /// </summary>
-        public IObservable<FireLight> OnChangedAsObservable()
+        public IObservable<ILightEmitting> OnChangedAsObservable()
         {
             return _changed.StartWith(this);
         }
 
-        public IObservable<FireLight> OnRadiusChangedAsObservable()
+        public IObservable<ILightEmitting> OnRadiusChangedAsObservable()
         {
             return _radiusChanged.StartWith(this);
+        }
+
+        public IObservable<int> OnEffectiveRadiusChangedAsObservable()
+        {
+            return OnChangedAsObservable().Select(light => light.EffectiveRadius);
         }
     }
 }
