@@ -9,6 +9,7 @@ namespace RALVALOR.Core
     {
         Fear,
         Discontent,
+        Influence,
         Question
     }
 

@@ -9,7 +9,7 @@ namespace RALVALOR.Core.Util
     /// </summary>
     public static class Enums
     {
-        public static IEnumerable<T> GetValues<T>() where T : struct, Enum
+        public static IEnumerable<T> GetValues<T>() where T : Enum
         {
             return Enum.GetValues(typeof(T)).Cast<T>().Distinct();
         }

@@ -80,6 +80,8 @@ namespace RALVALOR.Core.Util
 
         public static string AddNewLineIfNotEmpty(this string text) => string.IsNullOrEmpty(text) ? text : text + "\n";
 
+        public static string WrapIfNotEmpty(this string text, Func<string, string> wrap) => string.IsNullOrEmpty(text) ? text : wrap(text);
+
         public static StringBuilder AppendNewLine(this StringBuilder builder) => builder.Append('\n');
 
         public static string JoinNonEmpty(this IEnumerable<string> texts, string separator) =>

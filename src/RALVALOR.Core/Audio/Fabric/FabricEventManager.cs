@@ -31,9 +31,9 @@ namespace RALVALOR.Core.Audio.Fabric
         /// <summary>
         /// Sets a switch of the sounds that the game object plays.
         /// </summary>
-        public static void SetSwitch(FabricSwitchName switchName, string value, GameObject gameEventSource)
+        public static void SetSwitch(FabricSwitchName switchName, string value, GameObject self)
         {
-            FabricEventManagerWrapperInstanceHolder.Instance?.SetSwitch(switchName.ToString(), value, gameEventSource);
+            FabricEventManagerWrapperInstanceHolder.Instance?.SetSwitch(switchName.ToString(), value, self);
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using RALVALOR.Core.Localization;
+using RALVALOR.Core.Util;
 
 namespace RALVALOR.Core.Models.Water
 {
@@ -35,6 +36,14 @@ namespace RALVALOR.Core.Models.Water
         public static LocaKey ToDangerLocaKey(this WaterLevel value)
         {
             return new LocaKey(TableReferenceId.GameUI, $"water-level.{Name(value)}.danger");
+        }
+
+        /// <summary>
+        /// The level's danger text: orange where water stands, red where it is deep enough to go under.
+        /// </summary>
+        public static string ColorizeDanger(this WaterLevel value, string text)
+        {
+            return value >= WaterLevel.Underwater ? text.ToRed() : value > WaterLevel.None ? text.ToOrange() : text;
         }
 
         /// <summary>

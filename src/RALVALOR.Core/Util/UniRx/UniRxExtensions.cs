@@ -41,6 +41,15 @@ namespace RALVALOR.Core.Util.UniRx
         }
 
         /// <summary>
+        /// Observes the texts made when shown (tooltips) of the source's values: their lambdas have no type of their
+        /// own to infer the result from.
+        /// </summary>
+        public static IObservable<Func<string>> Localize<T>(this IObservable<T> source, Func<T, Func<string>> localize)
+        {
+            return source.Localize<T, Func<string>>(localize);
+        }
+
+        /// <summary>
         /// Each item of the collection turned into another, kept in step with the collection.
         /// </summary>
         public static IReactiveCollectionView<TR> ReactiveSelect<T, TR>(this IReadOnlyReactiveCollection<T> source, Func<T, TR> selector)

@@ -1,16 +1,13 @@
-using System;
-using RALVALOR.Core.Util;
-
 namespace RALVALOR.Core.Models.Buildings.Assignments
 {
     public static class EmoticonExtensions
     {
         /// <summary>
-        /// The rich-text sprite of an emoticon (a value of <see cref="Emoticon"/>).
+        /// The rich-text sprite of an emoticon.
         /// </summary>
-        public static string ToSprite(Enum emoticon)
+        public static string ToSprite(Emoticon emoticon)
         {
-            return $"<sprite name=\"{emoticon.ToKebabCase()}\">";
+            return EmoticonSpriteExtensions.ToSprite(emoticon);
         }
     }
 }
