@@ -9,6 +9,7 @@ using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Visibility;
+using RALVALOR.Core.Modifications;
 using RALVALOR.Core.Pathfinding;
 using RALVALOR.Core.Util;
 using UniRx;
@@ -69,6 +70,11 @@ namespace RALVALOR.Core.Models.Agents
         public AgentVariation Variation { get; }
 
         public QuadrantId QuadrantId { get; set; }
+
+        /// <summary>
+        /// What conditional modifications of the member are matched against: its quadrant.
+        /// </summary>
+        public ModificationsContext ModificationsContext => new(QuadrantId);
 
         public Tags Tags { get; } = new();
 

@@ -1,3 +1,5 @@
+using System;
+
 namespace RALVALOR.Core.Models.ResourceStorages
 {
     public interface IResourceStorage : IHistoryResourceStorage
@@ -23,5 +25,15 @@ namespace RALVALOR.Core.Models.ResourceStorages
         /// Takes as much of the amount as the store holds and returns what it took.
         /// </summary>
         float RemoveUpTo(ResourceType type, float amount);
+
+        /// <summary>
+        /// The amounts it holds, with their names.
+        /// </summary>
+        string Localize();
+
+        /// <summary>
+        /// The store now, then after each change of an amount.
+        /// </summary>
+        IObservable<IResourceStorage> OnChangedAsObservable();
     }
 }

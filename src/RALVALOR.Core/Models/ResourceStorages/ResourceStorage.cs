@@ -107,5 +107,17 @@ namespace RALVALOR.Core.Models.ResourceStorages
         {
             return _amounts[type];
         }
+
+        public string Localize()
+        {
+            return Enum.GetValues(typeof(ResourceType)).Cast<ResourceType>().Where(type => Amount(type) > 0)
+                .Aggregate(new Resources(), (resources, type) => resources.With(type, Amount(type))).Localize();
+        }
+
+        public IObservable<IResourceStorage> OnChangedAsObservable()
+        {
+            return _amounts.Values.Select(amount => amount.Skip(1)).Merge().Select(_ => (IResourceStorage)this)
+                .StartWith(this);
+        }
     }
 }

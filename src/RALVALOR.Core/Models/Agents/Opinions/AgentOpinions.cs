@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using RALVALOR.Core.Models.Factions;
+using RALVALOR.Core.Modifications;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Agents.Opinions
@@ -19,6 +20,16 @@ namespace RALVALOR.Core.Models.Agents.Opinions
         public IReadOnlyDictionary<FactionType, int> Factions => _factions;
 
         public IReadOnlyDictionary<int, int> Agents => _agents;
+
+        /// <summary>
+        /// The modifications of the opinions.
+        /// </summary>
+        public IModifications Modifications { get; } = new ModificationCollection();
+
+        public IEnumerable<Modification> GetModifications(ModificationsContext context)
+        {
+            return Modifications.FindAllMatching(context);
+        }
 
         public bool Exists(FactionType faction)
         {

@@ -17,7 +17,7 @@ namespace RALVALOR.Core.Models.Buildings.Registrations
 
         int CapacityLeft { get; }
 
-        IReadOnlyList<T> Registrants { get; }
+        IList<T> Registrants { get; }
 
         /// <summary>
         /// Whether free members register by themselves.

@@ -26,7 +26,7 @@ namespace RALVALOR.Core.Models.Buildings.Registrations
 
         public int CapacityLeft => Capacity - Count;
 
-        public IReadOnlyList<T> Registrants => _registrants.ToArray();
+        public IList<T> Registrants => _registrants.ToArray();
 
         public bool IsAutoRegister { get; }
 

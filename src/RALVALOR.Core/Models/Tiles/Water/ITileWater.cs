@@ -13,6 +13,6 @@ namespace RALVALOR.Core.Models.Tiles.Water
         /// <summary>
         /// The level before and after each change; at once on subscription the current level (as both).
         /// </summary>
-        IObservable<(WaterLevel From, WaterLevel To)> OnWaterLevelChangedAsObservable();
+        IObservable<Tuple<WaterLevel, WaterLevel>> OnWaterLevelChangedAsObservable();
     }
 }

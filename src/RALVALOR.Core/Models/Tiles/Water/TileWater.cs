@@ -6,20 +6,20 @@ namespace RALVALOR.Core.Models.Tiles.Water
 {
     public class TileWater : ITileWater
     {
-        private readonly Subject<(WaterLevel From, WaterLevel To)> _waterLevelChanged = new();
+        private readonly Subject<Tuple<WaterLevel, WaterLevel>> _waterLevelChanged = new();
 
         public WaterLevel WaterLevel { get; private set; }
 
-        public IObservable<(WaterLevel From, WaterLevel To)> OnWaterLevelChangedAsObservable()
+        public IObservable<Tuple<WaterLevel, WaterLevel>> OnWaterLevelChangedAsObservable()
         {
-            return _waterLevelChanged.StartWith((WaterLevel, WaterLevel));
+            return _waterLevelChanged.StartWith(Tuple.Create(WaterLevel, WaterLevel));
         }
 
         internal void Change(WaterLevel level)
         {
             WaterLevel from = WaterLevel;
             WaterLevel = level;
-            _waterLevelChanged.OnNext((from, level));
+            _waterLevelChanged.OnNext(Tuple.Create(from, level));
         }
     }
 }
