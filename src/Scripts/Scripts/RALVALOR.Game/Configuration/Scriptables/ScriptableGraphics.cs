@@ -1,5 +1,5 @@
 using UnityEngine;
-using Graphics = RALVALOR.Core.Models.Graphics.Graphics;
+using Graphics = RALVALOR.Game.Graphics;
 
 namespace RALVALOR.Game.Configuration.Scriptables
 {
