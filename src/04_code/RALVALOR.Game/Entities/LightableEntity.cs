@@ -11,7 +11,6 @@ using RALVALOR.Core.Models.Light;
 using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.UI;
 using RALVALOR.Core.Util;
-using RALVALOR.Core.Util.Arrays;
 using RALVALOR.Core.Util.UniRx;
 using RALVALOR.Game.Entities.Factories;
 using RALVALOR.Game.UI;

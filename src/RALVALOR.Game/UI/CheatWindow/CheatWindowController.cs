@@ -14,7 +14,6 @@ using RALVALOR.Game.Util.UiToolkit.Extensions;
 using UniRx;
 using UnityEngine.UIElements;
 using Zenject;
-using static RALVALOR.Core.UI.UIElementFindUtilities;
 
 namespace RALVALOR.Game.UI.CheatWindow
 {

@@ -3,7 +3,6 @@ using RALVALOR.Core;
 using RALVALOR.Core.Audio.Fabric;
 using RALVALOR.Core.Localization;
 using RALVALOR.Core.Models.Buildings;
-using RALVALOR.Core.Models.Localization;
 using RALVALOR.Core.Models.Maps;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;

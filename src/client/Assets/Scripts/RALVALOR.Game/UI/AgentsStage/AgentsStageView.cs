@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using DG.Tweening;
-using RALVALOR.Core.Init;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Util.Logging;
 using RALVALOR.Game.Entities;

@@ -1,6 +1,0 @@
-namespace RALVALOR.Core.UI
-{
-    public static class UIElementFindUtilities
-    {
-    }
-}
