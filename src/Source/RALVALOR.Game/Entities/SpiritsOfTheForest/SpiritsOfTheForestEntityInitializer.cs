@@ -39,7 +39,7 @@ namespace RALVALOR.Game.Entities.SpiritsOfTheForest
                 tree.OnSpiritualUpgradeChosenAsObservable()
                     .Where(upgradeType => upgradeType == SpiritualUpgradeType.SpiritsOfTheForest)
                     .Subscribe(_ => CreateEntity())
-                    .AddToScene(this);
+                    .AddToScene();
             }
         }
 
