@@ -9,7 +9,9 @@ namespace RALVALOR.Core.Models.Perks.Definitions
         Brawling,
         Hyperactive,
         Locus,
-        Thuk
+        Thuk,
+        NightHorn,
+        StayOutOfWater
     }
 
     public static class PerkTypeExtensions
