@@ -1,19 +1,23 @@
 using System;
 using System.Collections;
-using RALVALOR.Core.Models.Tutorials;
+using System.Collections.Generic;
+using RALVALOR.Core.Time;
 
 namespace RALVALOR.Core
 {
     /// <summary>
-    /// The world of the run: its start, and its ticks, which it hands to each service that changes with time.
+    /// The world of the run: its start, and its ticks, which it hands to each service that changes with time, in
+    /// the order they are bound.
     /// </summary>
     public class WorldService : IWorldService
     {
-        private readonly TutorialsService _tutorialsService;
+        private readonly ITickService _tickService;
+        private readonly List<ITimeDependent> _timeDependents;
 
-        public WorldService(TutorialsService tutorialsService)
+        public WorldService(ITickService tickService, List<ITimeDependent> timeDependents)
         {
-            _tutorialsService = tutorialsService;
+            _tickService = tickService;
+            _timeDependents = timeDependents;
         }
 
         public IEnumerator StartMapAsync()
@@ -23,7 +27,10 @@ namespace RALVALOR.Core
 
         public void DoTick()
         {
-            _tutorialsService.DoTick();
+            foreach (ITimeDependent timeDependent in _timeDependents)
+            {
+                timeDependent.DoTick(_tickService.Tick);
+            }
         }
     }
 }

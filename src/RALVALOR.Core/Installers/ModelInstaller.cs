@@ -24,6 +24,7 @@ namespace RALVALOR.Core.Installers
     {
         public static void Install(DiContainer container)
         {
+            // Time, the run and saving
             container.BindInterfacesAndSelfTo<TickService>().AsSingle();
             container.BindInterfacesAndSelfTo<RunService>().AsSingle();
             container.BindInterfacesAndSelfTo<UIElementService>().AsSingle();
@@ -44,6 +45,16 @@ namespace RALVALOR.Core.Installers
             container.BindInterfacesAndSelfTo<SaveGamePersistenceService>().AsSingle();
             container.BindInterfacesAndSelfTo<AutoSaveService>().AsSingle();
             container.BindInterfacesAndSelfTo<MainSceneTelemetryService>().AsSingle();
+
+            // The map, tiles and the world they hold
+
+            // The tribe, its members, animals and factions
+
+            // Buildings, resources, upgrades and the monument
+
+            // Journeys, caravans, trade routes, perks, spiritual upgrades, starting choices and philosophies
+
+            // Events, notifications and disasters
         }
     }
 }

@@ -13,7 +13,7 @@ namespace RALVALOR.Core.Models.Tutorials
     /// Plays the tutorials one after the other from the start of a run; the conditions of the current step are
     /// checked after every tick.
     /// </summary>
-    public class TutorialsService : ITutorialsService, IPersistentService
+    public class TutorialsService : ITutorialsService, IPersistentService, ITimeDependent
     {
         private readonly IList<ITutorialDefinition> _definitions;
         private readonly ReactiveProperty<Tutorial> _activeTutorial = new();
@@ -55,7 +55,7 @@ namespace RALVALOR.Core.Models.Tutorials
         /// <summary>
         /// After the tick, on the main thread, the current step's conditions are checked again.
         /// </summary>
-        public void DoTick()
+        public void DoTick(Tick tick)
         {
             if (_activeTutorial.Value != null)
             {
