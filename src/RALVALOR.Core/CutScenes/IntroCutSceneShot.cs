@@ -4,7 +4,8 @@ namespace RALVALOR.Core.CutScenes
 {
     public enum IntroCutSceneShot
     {
-
+        Exodus,
+        Arrival
     }
 
     public static class IntroCutSceneShotExtensions

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Modifications;
+using RALVALOR.Core.Util;
 
 namespace RALVALOR.Core.Balancings.Agents
 {
@@ -10,14 +13,14 @@ namespace RALVALOR.Core.Balancings.Agents
     [Serializable]
     public class AgentVariationModifiers
     {
-        public IBoolModifications GetAugmentation(AgentAugmentation augmentation)
-        {
-            throw new NotImplementedException($"waits for: the serializable bool modifications (issue 12) of {augmentation} (issue 11)");
-        }
+        private readonly Dictionary<AgentAugmentation, IBoolModifications> _augmentations =
+            Enums.GetValues<AgentAugmentation>().ToDictionary(value => value, _ => (IBoolModifications)new BoolModifications());
 
-        public IBoolModifications GetBodyReplacement(AgentBodyReplacement bodyReplacement)
-        {
-            throw new NotImplementedException($"waits for: the serializable bool modifications (issue 12) of {bodyReplacement} (issue 11)");
-        }
+        private readonly Dictionary<AgentBodyReplacement, IBoolModifications> _bodyReplacements =
+            Enums.GetValues<AgentBodyReplacement>().ToDictionary(value => value, _ => (IBoolModifications)new BoolModifications());
+
+        public IBoolModifications GetAugmentation(AgentAugmentation augmentation) => _augmentations[augmentation];
+
+        public IBoolModifications GetBodyReplacement(AgentBodyReplacement bodyReplacement) => _bodyReplacements[bodyReplacement];
     }
 }

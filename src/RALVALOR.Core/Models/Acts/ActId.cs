@@ -8,6 +8,8 @@ namespace RALVALOR.Core.Models.Acts
     /// </summary>
     public enum ActId
     {
+        Arrival,
+        Expansion
     }
 
     public static class ActIdExtensions

@@ -8,12 +8,12 @@ namespace RALVALOR.Core.Models.Run
 
         public void WriteTo(GameData gameData)
         {
-            gameData.runPlayTimeInSeconds = Run.RunPlayTimeInSeconds;
+            gameData.run.playTimeInSeconds = Run.RunPlayTimeInSeconds;
         }
 
         public void ReadFrom(GameData gameData)
         {
-            Run.Restore(gameData.runPlayTimeInSeconds);
+            Run.Restore(gameData.run.playTimeInSeconds);
         }
     }
 }

@@ -5,16 +5,22 @@ using UniRx;
 
 namespace RALVALOR.Core.Models.Tiers
 {
+    /// <summary>
+    /// A tier, paid from the center's account: whether it can be unlocked changes with the tier before it and with
+    /// the center's resources.
+    /// </summary>
     public class Tier : ITier
     {
         private readonly GameTierBalancing _definition;
         private readonly Tier _previous;
+        private readonly IResourceStorage _center;
         private readonly Subject<ITier> _changed = new();
 
-        public Tier(GameTierBalancing definition, Tier previous)
+        public Tier(GameTierBalancing definition, Tier previous, IResourceStorage center)
         {
             _definition = definition;
             _previous = previous;
+            _center = center;
             _previous?._changed.Subscribe(_ => _changed.OnNext(this));
         }
 
@@ -24,10 +30,7 @@ namespace RALVALOR.Core.Models.Tiers
 
         public bool IsUnlocked { get; private set; }
 
-        public bool CanBeUnlocked => !IsUnlocked && (_previous == null || _previous.IsUnlocked) && CostsAreAffordable;
-
-        private static bool CostsAreAffordable =>
-            throw new NotImplementedException("waits for: the tier's costs to unlock and the resources of the center (issue 12)");
+        public bool CanBeUnlocked => !IsUnlocked && (_previous == null || _previous.IsUnlocked) && _center.Has(CostsToUnlock);
 
         public void Unlock()
         {
@@ -40,6 +43,6 @@ namespace RALVALOR.Core.Models.Tiers
             _changed.OnNext(this);
         }
 
-        public IObservable<ITier> OnChangedAsObservable() => _changed.StartWith(this);
+        public IObservable<ITier> OnChangedAsObservable() => _center.OnChangedAsObservable().Select(_ => (ITier)this).Merge(_changed);
     }
 }

@@ -17,10 +17,12 @@ namespace RALVALOR.Core.Models.Timeline
         public const int EntriesPerDay = 4;
 
         private readonly ITickService _tickService;
+        private readonly IDisasterService _disasterService;
 
-        public TimelineService(ITickService tickService)
+        public TimelineService(ITickService tickService, IDisasterService disasterService)
         {
             _tickService = tickService;
+            _disasterService = disasterService;
         }
 
         public IObservable<IReadOnlyList<TimelineDay>> Days =>
@@ -35,7 +37,7 @@ namespace RALVALOR.Core.Models.Timeline
             const int roundsPerEntry = Tick.RoundsPerDay / EntriesPerDay;
             int firstRound = (currentDay - 1) * Tick.RoundsPerDay;
             List<Optional<DisasterType>> specials = Enumerable.Range(-1, entries + 2)
-                .Select(index => DisasterAt(firstRound + index * roundsPerEntry))
+                .Select(index => _disasterService.GetDisasterAt(firstRound + index * roundsPerEntry))
                 .ToList();
 
             return Enumerable.Range(0, DaysShown)
@@ -58,11 +60,6 @@ namespace RALVALOR.Core.Models.Timeline
         private static bool SameSpecial(Optional<DisasterType> a, Optional<DisasterType> b)
         {
             return a.IsPresent == b.IsPresent && (!a.IsPresent || a.Value == b.Value);
-        }
-
-        private static Optional<DisasterType> DisasterAt(int round)
-        {
-            throw new NotImplementedException($"waits for: IDisasterService.GetDisasterAt({round}) (issue 14)");
         }
     }
 }

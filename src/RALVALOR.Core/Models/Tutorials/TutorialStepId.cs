@@ -4,7 +4,10 @@ namespace RALVALOR.Core.Models.Tutorials
 {
     public enum TutorialStepId
     {
-
+        Welcome,
+        BuildTent,
+        BuildLumberCamp,
+        BuildHuntersHall
     }
 
     public static class TutorialStepIdExtensions

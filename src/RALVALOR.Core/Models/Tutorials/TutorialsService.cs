@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Tutorials.Conditions;
 using RALVALOR.Core.Models.Tutorials.Definitions;
@@ -16,12 +17,14 @@ namespace RALVALOR.Core.Models.Tutorials
     public class TutorialsService : ITutorialsService, IPersistentService, ITimeDependent
     {
         private readonly IList<ITutorialDefinition> _definitions;
+        private readonly IBuildingService _buildingService;
         private readonly ReactiveProperty<Tutorial> _activeTutorial = new();
         private int _tutorialIndex;
 
-        public TutorialsService(IList<ITutorialDefinition> definitions)
+        public TutorialsService(IList<ITutorialDefinition> definitions, IBuildingService buildingService)
         {
             _definitions = definitions;
+            _buildingService = buildingService;
             Start(0, 0);
         }
 
@@ -65,13 +68,13 @@ namespace RALVALOR.Core.Models.Tutorials
 
         public void WriteTo(GameData gameData)
         {
-            gameData.tutorialIndex = _tutorialIndex;
-            gameData.tutorialStepIndex = _activeTutorial.Value?.StepIndex ?? 0;
+            gameData.run.tutorialIndex = _tutorialIndex;
+            gameData.run.tutorialStepIndex = _activeTutorial.Value?.StepIndex ?? 0;
         }
 
         public void ReadFrom(GameData gameData)
         {
-            Start(gameData.tutorialIndex, gameData.tutorialStepIndex);
+            Start(gameData.run.tutorialIndex, gameData.run.tutorialStepIndex);
         }
 
         private void Start(int tutorialIndex, int stepIndex)
@@ -86,13 +89,8 @@ namespace RALVALOR.Core.Models.Tutorials
         {
             foreach (TutorialStepBuildingCondition condition in _activeTutorial.Value?.CurrentStep.BuildingConditions ?? Array.Empty<TutorialStepBuildingCondition>())
             {
-                condition.ActualCount = CountBuildings(condition.Type);
+                condition.ActualCount = _buildingService.Buildings.Count(building => building.Type == condition.Type);
             }
-        }
-
-        private static int CountBuildings(BuildingType type)
-        {
-            throw new NotImplementedException($"waits for: the count of the tribe's buildings of type {type} (issue 12)");
         }
     }
 }

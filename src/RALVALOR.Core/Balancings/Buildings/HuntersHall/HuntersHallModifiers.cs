@@ -9,7 +9,6 @@ namespace RALVALOR.Core.Balancings.Buildings.HuntersHall
         /// <summary>
         /// How much the tribe's fear falls for each food the hunters' hall produces.
         /// </summary>
-        public IModifications FearReductionPerFoodProducedModifications =>
-            throw new NotImplementedException("waits for: the serializable modifications (issue 12)");
+        public IModifications FearReductionPerFoodProducedModifications { get; } = new ModificationCollection();
     }
 }
