@@ -6,7 +6,6 @@ using RALVALOR.Core;
 using RALVALOR.Core.Balancings.Buildings;
 using RALVALOR.Core.Balancings.Tiers;
 using RALVALOR.Core.Localization;
-using RALVALOR.Core.Models;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.BuildingUpgrades;
 using RALVALOR.Core.Models.BuildingUpgrades.Definitions;
