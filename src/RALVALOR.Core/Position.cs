@@ -75,6 +75,20 @@ namespace RALVALOR.Core
         }
 
         /// <summary>
+        /// The tiles at most the radius away, row by row from the top one, each row from the left.
+        /// </summary>
+        public IEnumerable<Position> Hexagon(int radius)
+        {
+            for (int r = radius; r >= -radius; r--)
+            {
+                for (int q = Math.Max(-radius, -r - radius); q <= Math.Min(radius, -r + radius); q++)
+                {
+                    yield return new Position(Q + q, R + r);
+                }
+            }
+        }
+
+        /// <summary>
         /// The number of steps from tile to neighbouring tile between the two tiles.
         /// </summary>
         public int DistanceTo(Position other)

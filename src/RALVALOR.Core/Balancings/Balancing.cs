@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using RALVALOR.Core.Balancings.Messages.Events;
+using RALVALOR.Core.Maps;
 using RALVALOR.Core.Models.Acts;
 using UnityEngine;
 
@@ -15,6 +16,7 @@ namespace RALVALOR.Core.Balancings
         [SerializeField] private EventsBalancing events = new();
         [SerializeField] private BasicTraitsBalancing basicTraits = new();
         [SerializeField] private List<ActDefinition> acts = new();
+        [SerializeField] private MapBalancing map = new();
 
         public IEventsBalancing Events => events;
 
@@ -24,5 +26,7 @@ namespace RALVALOR.Core.Balancings
         /// The acts in the order of their start days.
         /// </summary>
         public IReadOnlyList<ActDefinition> Acts => acts;
+
+        public MapBalancing Map => map;
     }
 }

@@ -1,18 +1,35 @@
 using RALVALOR.Core.AutoPlay;
+using RALVALOR.Core.Balancings;
 using RALVALOR.Core.Camera;
 using RALVALOR.Core.Models;
 using RALVALOR.Core.Models.Acts;
 using RALVALOR.Core.Models.CutScenes.Intro;
 using RALVALOR.Core.Models.Game;
+using RALVALOR.Core.Models.Graphics;
+using RALVALOR.Core.Models.Light;
+using RALVALOR.Core.Models.MacroTiles;
+using RALVALOR.Core.Models.Maps;
+using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.Quadrants.Focusing;
+using RALVALOR.Core.Models.ResourceClusters;
 using RALVALOR.Core.Models.Run;
+using RALVALOR.Core.Models.Sectors;
+using RALVALOR.Core.Models.StayOutOfWater;
 using RALVALOR.Core.Models.Tiers;
+using RALVALOR.Core.Models.TileDecorations;
+using RALVALOR.Core.Models.Tiles;
+using RALVALOR.Core.Models.Tiles.Exploration;
+using RALVALOR.Core.Models.Tiles.GrowingResources;
 using RALVALOR.Core.Models.Timeline;
 using RALVALOR.Core.Models.Tutorials;
+using RALVALOR.Core.Models.Water;
+using RALVALOR.Core.Models.Weather;
 using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Persistence.Autosave;
 using RALVALOR.Core.Telemetry;
 using RALVALOR.Core.Time;
 using RALVALOR.Core.UI;
+using RALVALOR.Core.Util.UniRx;
 using Zenject;
 
 namespace RALVALOR.Core.Installers
@@ -47,6 +64,27 @@ namespace RALVALOR.Core.Installers
             container.BindInterfacesAndSelfTo<MainSceneTelemetryService>().AsSingle();
 
             // The map, tiles and the world they hold
+            container.Bind<GrowingResourcesBalancing>().FromMethod(context => context.Container.Resolve<Balancing>().Map.GrowingResources).AsSingle();
+            container.Bind<QuadrantsBalancing>().FromMethod(context => context.Container.Resolve<Balancing>().Map.Quadrants).AsSingle();
+            container.BindInterfacesAndSelfTo<MapShapeService>().AsSingle();
+            container.BindInterfacesAndSelfTo<TileService>().AsSingle();
+            container.BindInterfacesAndSelfTo<TileExplorationService>().AsSingle();
+            container.BindInterfacesAndSelfTo<SectorExplorationService>().AsSingle();
+            container.BindInterfacesAndSelfTo<ResourceClusterService>().AsSingle();
+            container.BindInterfacesAndSelfTo<QuadrantService>().AsSingle();
+            container.BindInterfacesAndSelfTo<CurrentQuadrantService>().AsSingle();
+            container.BindInterfacesAndSelfTo<QuadrantFocusService>().AsSingle();
+            container.BindInterfacesAndSelfTo<MacroTileService>().AsSingle();
+            container.BindInterfacesAndSelfTo<DecorationService>().AsSingle();
+            container.BindInterfacesAndSelfTo<WaterService>().AsSingle();
+            container.BindInterfacesAndSelfTo<StayOutOfWaterService>().AsSingle();
+            container.BindInterfacesAndSelfTo<WeatherService>().AsSingle();
+            container.BindInterfacesAndSelfTo<SunlightService>().AsSingle();
+            container.BindInterfacesAndSelfTo<LightService>().AsSingle();
+            container.BindInterfacesAndSelfTo<GraphicsProfilesService>().AsSingle();
+            container.BindInterfacesAndSelfTo<LightningService>().AsSingle();
+            container.BindInterfacesAndSelfTo<ShadowFogService>().AsSingle();
+            container.BindInterfacesAndSelfTo<ShadowTentacleService>().AsSingle();
 
             // The tribe, its members, animals and factions
 

@@ -1,17 +1,18 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace RALVALOR.Core.Maps
 {
     /// <summary>
-    /// A map laid out tile by tile.
+    /// A map laid out by hand, quadrant by quadrant.
     /// </summary>
     [Serializable]
     public class MapLayout
     {
-        [SerializeField] private List<MapTile> tiles = new();
+        [SerializeField] private List<QuadrantLayout> quadrants = new();
 
-        public IReadOnlyList<MapTile> Tiles => tiles;
+        public IReadOnlyList<MapTile> Tiles => quadrants.SelectMany(quadrant => quadrant.Tiles).ToList();
     }
 }

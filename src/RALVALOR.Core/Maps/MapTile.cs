@@ -1,41 +1,30 @@
-using System;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.Tiles;
-using UnityEngine;
 
 namespace RALVALOR.Core.Maps
 {
     /// <summary>
     /// One tile of a map as it is laid out: where it lies, what it is and which quadrant it belongs to.
     /// </summary>
-    [Serializable]
     public class MapTile
     {
-        [SerializeField] private int q;
-        [SerializeField] private int r;
-        [SerializeField] private TileType type;
-        [SerializeField] private QuadrantId quadrant;
-        [SerializeField] private Biome biome;
-        [SerializeField] private TileStyle style;
-
-        public MapTile(Position position, TileType type, QuadrantId quadrant, Biome biome, TileStyle style)
+        public MapTile(Position position, TileType type, QuadrantId quadrantId, Biome biome, TileStyle style)
         {
-            q = position.Q;
-            r = position.R;
-            this.type = type;
-            this.quadrant = quadrant;
-            this.biome = biome;
-            this.style = style;
+            Position = position;
+            Type = type;
+            QuadrantId = quadrantId;
+            Biome = biome;
+            Style = style;
         }
 
-        public Position Position => new(q, r);
+        public Position Position { get; }
 
-        public TileType Type => type;
+        public TileType Type { get; }
 
-        public QuadrantId QuadrantId => quadrant;
+        public QuadrantId QuadrantId { get; }
 
-        public Biome Biome => biome;
+        public Biome Biome { get; }
 
-        public TileStyle Style => style;
+        public TileStyle Style { get; }
     }
 }

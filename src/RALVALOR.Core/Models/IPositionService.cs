@@ -23,5 +23,10 @@ namespace RALVALOR.Core.Models
         void Focus(Position position);
 
         IObservable<Position> OnPositionHoveredAsObservable();
+
+        /// <summary>
+        /// Each new tile in the middle of the camera's view.
+        /// </summary>
+        IObservable<Position> OnPositionFocusedAsObservable();
     }
 }

@@ -1,3 +1,5 @@
+using System.Linq;
+using RALVALOR.Core.Models.Disasters;
 using RALVALOR.Core.Models.Graphics.Profiles;
 using RALVALOR.Core.Models.Light;
 using UniRx;
@@ -5,14 +7,20 @@ using UniRx;
 namespace RALVALOR.Core.Models.Graphics
 {
     /// <summary>
-    /// Puts the night profile in effect at night and the day profile at the other times of day.
+    /// Puts the profile of the disaster that lasts in effect, if it has one; else the night profile at night and the
+    /// day profile at the other times of day.
     /// </summary>
     public class GraphicsProfilesService : IGraphicsProfilesService
     {
-        public GraphicsProfilesService(GraphicsProfilesData data, ISunlightService sunlightService)
+        public GraphicsProfilesService(GraphicsProfilesData data, ISunlightService sunlightService, IDisasterService disasterService)
         {
             sunlightService.OnTimeOfDayChangedAsObservable()
-                .Subscribe(timeOfDay => EffectiveProfile.Apply(timeOfDay == TimeOfDay.Night ? data.Night : data.Day));
+                .CombineLatest(disasterService.OnDisasterStateChangedAsObservable().StartWith((Type: default(DisasterType), IsActive: false)),
+                    (timeOfDay, disaster) => disaster.IsActive && data.Disasters.FirstOrDefault(entry => entry.Disaster == disaster.Type) is { } profile
+                        ? profile.Profile
+                        : timeOfDay == TimeOfDay.Night ? data.Night : data.Day)
+                .DistinctUntilChanged()
+                .Subscribe(EffectiveProfile.Apply);
         }
 
         public EffectiveGraphicsProfile EffectiveProfile { get; } = new();

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using RALVALOR.Core.Modifications;
 
 namespace RALVALOR.Core.Models.Light
@@ -16,7 +15,10 @@ namespace RALVALOR.Core.Models.Light
         /// </summary>
         float SunAngleY { get; }
 
-        IReadOnlyList<Modification> LightIntensityModifications { get; }
+        /// <summary>
+        /// What changes the light of the sun on the tiles.
+        /// </summary>
+        IModifications LightIntensityModifications { get; }
 
         TimeOfDay GetTimeOfDay(int hour);
 

@@ -1,29 +1,37 @@
 using System;
-using System.Collections.Generic;
+using RALVALOR.Core.Models.Disasters;
 using RALVALOR.Core.Modifications;
+using RALVALOR.Core.Time;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Light
 {
     /// <summary>
-    /// The time of day follows the tick: a day has 24 hours of 20 ticks; dawn at 5 and 6 o'clock, noon at 12 and 13,
-    /// dusk at 19 and 20, night from 21 to 4.
+    /// The time of day follows the tick: dawn at 5 and 6 o'clock, noon at 12 and 13, dusk at 19 and 20, night from 21
+    /// to 4. While an eclipse lasts, it darkens every hour.
     /// </summary>
-    public class SunlightService : ISunlightService
+    public class SunlightService : ISunlightService, ITimeDependent
     {
-        public const int TicksPerHour = 20;
-        public const int HoursPerDay = 24;
         private const int SunriseHour = 5;
         private const int SunsetHour = 21;
 
-        private readonly ReactiveProperty<TimeOfDay> _timeOfDay = new(TimeOfDay.Night);
+        private readonly ReactiveProperty<TimeOfDay> _timeOfDay;
+        private readonly ITickService _tickService;
+        private readonly IDisasterService _disasterService;
+
+        public SunlightService(ITickService tickService, IDisasterService disasterService)
+        {
+            _tickService = tickService;
+            _disasterService = disasterService;
+            _timeOfDay = new ReactiveProperty<TimeOfDay>(GetTimeOfDay(tickService.Tick.Hours));
+        }
 
         public TimeOfDay TimeOfDay => _timeOfDay.Value;
 
-        public float SunAngleY { get; private set; }
+        public float SunAngleY =>
+            Math.Clamp((_tickService.Tick.RoundWithFraction / Tick.RoundsPerHour % Tick.HoursPerDay - SunriseHour) / (SunsetHour - SunriseHour), 0f, 1f);
 
-        public IReadOnlyList<Modification> LightIntensityModifications =>
-            throw new NotImplementedException("waits for: the modifiers of the light intensity (issue 12)");
+        public IModifications LightIntensityModifications { get; } = new ModificationCollection();
 
         public TimeOfDay GetTimeOfDay(int hour)
         {
@@ -42,14 +50,11 @@ namespace RALVALOR.Core.Models.Light
             return _timeOfDay;
         }
 
-        /// <summary>
-        /// The clock stands at the tick (with the fraction of the tick passed).
-        /// </summary>
-        public void SetTime(float round)
+        public void DoTick(Tick tick)
         {
-            float hour = round / TicksPerHour % HoursPerDay;
-            SunAngleY = Math.Clamp((hour - SunriseHour) / (SunsetHour - SunriseHour), 0f, 1f);
-            _timeOfDay.Value = GetTimeOfDay((int)hour);
+            _timeOfDay.Value = _disasterService.CurrentDisaster is { IsPresent: true, Value: DisasterType.Eclipse }
+                ? TimeOfDay.EclipsePenalty
+                : GetTimeOfDay(tick.Hours);
         }
     }
 }

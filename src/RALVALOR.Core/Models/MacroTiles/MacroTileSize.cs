@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 namespace RALVALOR.Core.Models.MacroTiles
@@ -28,9 +27,9 @@ namespace RALVALOR.Core.Models.MacroTiles
         {
             return size switch
             {
-                MacroTileSize.Enormous => Around(center, 3),
-                MacroTileSize.Huge => Around(center, 2),
-                MacroTileSize.Large => Around(center, 1),
+                MacroTileSize.Enormous => center.Hexagon(3),
+                MacroTileSize.Huge => center.Hexagon(2),
+                MacroTileSize.Large => center.Hexagon(1),
                 MacroTileSize.LargeRoad => new[] { center.Left, center, center.Right },
                 MacroTileSize.MediumTriangle => new[] { center, center.Right, center.UpRight },
                 MacroTileSize.Medium => new[] { center, center.Right },
@@ -52,11 +51,6 @@ namespace RALVALOR.Core.Models.MacroTiles
                 MacroTileSize.Small => Color.white,
                 _ => throw new ArgumentOutOfRangeException(nameof(size), size, null)
             };
-        }
-
-        private static IEnumerable<Position> Around(Position center, int radius)
-        {
-            return Enumerable.Range(0, radius + 1).SelectMany(center.AtDistance);
         }
     }
 }

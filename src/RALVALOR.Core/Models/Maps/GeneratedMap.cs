@@ -1,9 +1,7 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Maps;
 using RALVALOR.Core.Maps.Generators.Parameters;
-using RALVALOR.Core.Models.Journeys.Events.Options.Conditions;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Util.Randomness;
@@ -49,7 +47,7 @@ namespace RALVALOR.Core.Models.Maps
             }
 
             return centers
-                .SelectMany(quadrant => Hexagon(quadrant.Item2, radius).Select(position => DrawTile(parameter, random, position, quadrant.Item1)))
+                .SelectMany(quadrant => quadrant.Item2.Hexagon(radius).Select(position => DrawTile(parameter, random, position, quadrant.Item1)))
                 .ToList();
         }
 
@@ -59,17 +57,6 @@ namespace RALVALOR.Core.Models.Maps
             TileTypeWeight drawn = parameter.TileTypes.First(tileType => (draw -= tileType.Weight) < 0 || tileType == parameter.TileTypes[^1]);
             var style = (TileStyle)random.Next(drawn.Styles);
             return new MapTile(position, drawn.Type, quadrantId, Biome.Fertile, style);
-        }
-
-        private static IEnumerable<Position> Hexagon(Position center, int radius)
-        {
-            for (int q = -radius; q <= radius; q++)
-            {
-                for (int r = Math.Max(-radius, -q - radius); r <= Math.Min(radius, -q + radius); r++)
-                {
-                    yield return new Position(center.Q + q, center.R + r);
-                }
-            }
         }
     }
 }

@@ -9,9 +9,10 @@ namespace RALVALOR.Core.Models.Quadrants
         private readonly ReactiveProperty<QuadrantId> _currentQuadrantId = new(QuadrantIdRegister.Main);
         private readonly ITileService _tileService;
 
-        public CurrentQuadrantService(ITileService tileService)
+        public CurrentQuadrantService(ITileService tileService, IPositionService positionService)
         {
             _tileService = tileService;
+            positionService.OnPositionFocusedAsObservable().Subscribe(Focus);
         }
 
         public QuadrantId CurrentQuadrantId => _currentQuadrantId.Value;
@@ -21,7 +22,7 @@ namespace RALVALOR.Core.Models.Quadrants
             return _currentQuadrantId;
         }
 
-        public void Focus(Position position)
+        private void Focus(Position position)
         {
             if (_tileService.Exists(position))
             {

@@ -3,7 +3,7 @@ using System;
 namespace RALVALOR.Core.Models.Quadrants
 {
     /// <summary>
-    /// The quadrant the camera looks at.
+    /// The quadrant the camera looks at: the one of the tile in the middle of its view, while that is on the map.
     /// </summary>
     public interface ICurrentQuadrantService
     {
@@ -13,10 +13,5 @@ namespace RALVALOR.Core.Models.Quadrants
         /// The current quadrant at once on subscription, then at each change.
         /// </summary>
         IObservable<QuadrantId> OnCurrentQuadrantIdChangedAsObservable();
-
-        /// <summary>
-        /// The camera looks at the position: its quadrant, if it is on the map, becomes the current one.
-        /// </summary>
-        void Focus(Position position);
     }
 }

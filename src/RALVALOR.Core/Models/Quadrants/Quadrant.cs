@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.Maps;
 using RALVALOR.Core.Models.ResourceClusters;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Sectors;
@@ -15,16 +16,18 @@ namespace RALVALOR.Core.Models.Quadrants
         private readonly QuadrantsBalancing _balancing;
         private readonly ISectorExplorationService _sectorExplorationService;
         private readonly IResourceClusterService _resourceClusterService;
+        private readonly IResourceAccountService _resourceAccountService;
         private bool _outpostCaravanSent;
 
-        public Quadrant(QuadrantId id, QuadrantStatus status, QuadrantsBalancing balancing,
-            ISectorExplorationService sectorExplorationService, IResourceClusterService resourceClusterService)
+        public Quadrant(QuadrantId id, QuadrantStatus status, QuadrantsBalancing balancing, ISectorExplorationService sectorExplorationService,
+            IResourceClusterService resourceClusterService, IResourceAccountService resourceAccountService)
         {
             Id = id;
             Status = status;
             _balancing = balancing;
             _sectorExplorationService = sectorExplorationService;
             _resourceClusterService = resourceClusterService;
+            _resourceAccountService = resourceAccountService;
         }
 
         public QuadrantId Id { get; }
@@ -95,6 +98,17 @@ namespace RALVALOR.Core.Models.Quadrants
             SetStatus(QuadrantStatus.Destroyed);
         }
 
+        internal QuadrantData ToData()
+        {
+            return new QuadrantData { id = Id, status = Status, outpostCaravanSent = _outpostCaravanSent };
+        }
+
+        internal void Restore(QuadrantData data)
+        {
+            _outpostCaravanSent = data.outpostCaravanSent;
+            SetStatus(data.status);
+        }
+
         internal void NotifyChanged()
         {
             _changed.OnNext(this);
@@ -111,14 +125,19 @@ namespace RALVALOR.Core.Models.Quadrants
             NotifyChanged();
         }
 
+        /// <summary>
+        /// The cost is the outpost caravan's resources and the influence to send it, from the home's account.
+        /// </summary>
         private bool CanPayCost()
         {
-            throw new NotImplementedException("waits for: IResourceAccountService.Center and IResourceStorage.Has (issue 12)");
+            return _resourceAccountService.Center.Has(ResourcesForOutpostCaravan) &&
+                   _resourceAccountService.Center.Has(ResourceType.Influence, InfluenceToSendOutpostCaravan);
         }
 
         private void PayCost()
         {
-            throw new NotImplementedException("waits for: IResourceAccountService.Center and IResourceStorage.Remove (issue 12)");
+            _resourceAccountService.Center.Remove(ResourcesForOutpostCaravan);
+            _resourceAccountService.Center.Remove(ResourceType.Influence, InfluenceToSendOutpostCaravan);
         }
     }
 }

@@ -11,8 +11,8 @@ namespace RALVALOR.Core.Models.Quadrants
     [Serializable]
     public class QuadrantsBalancing
     {
-        [SerializeField] private float explorationRateToSetupOutpost;
-        [SerializeField] private int influenceToSendOutpostCaravan;
+        [SerializeField] private float explorationRateToSetupOutpost = 0.5f;
+        [SerializeField] private int influenceToSendOutpostCaravan = 10;
         [SerializeField] private Resources resourcesForOutpostCaravan = new();
         [SerializeField] private List<TileTypeResource> discoverableResources = new();
 

@@ -3,11 +3,12 @@ using System.Linq;
 using RALVALOR.Core.Models.Perks.Definitions;
 using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Water;
+using RALVALOR.Core.Persistence;
 using UniRx;
 
 namespace RALVALOR.Core.Models.StayOutOfWater
 {
-    public class StayOutOfWaterService : IStayOutOfWaterService
+    public class StayOutOfWaterService : IStayOutOfWaterService, IPersistentService
     {
         private readonly Subject<(StayOutOfWaterStatus, StayOutOfWaterStatusChangeCause)> _statusChanged = new();
         private readonly ITileService _tileService;
@@ -26,7 +27,7 @@ namespace RALVALOR.Core.Models.StayOutOfWater
 
         public StayOutOfWaterStatus Status { get; private set; } = StayOutOfWaterStatus.Warning;
 
-        public PerkType PerkType => throw new NotImplementedException("waits for: the perk type of the stay-out-of-water order (issue 13)");
+        public PerkType PerkType => PerkType.StayOutOfWater;
 
         private StayOutOfWaterStatus WaterStatus => _tileService.Tiles.Any(tile => tile.TileWater.WaterLevel >= WaterLevel.Underwater)
             ? StayOutOfWaterStatus.Danger
@@ -40,6 +41,16 @@ namespace RALVALOR.Core.Models.StayOutOfWater
         public IObservable<(StayOutOfWaterStatus Status, StayOutOfWaterStatusChangeCause Cause)> OnStayOutOfWaterStatusChangedAsObservable()
         {
             return _statusChanged;
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            gameData.map.stayOutOfWater = Status == StayOutOfWaterStatus.Active;
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            Change(gameData.map.stayOutOfWater ? StayOutOfWaterStatus.Active : WaterStatus, StayOutOfWaterStatusChangeCause.Toggled);
         }
 
         private void Change(StayOutOfWaterStatus status, StayOutOfWaterStatusChangeCause cause)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using RALVALOR.Core.BehaviourTree;
 using RALVALOR.Core.Maps;
 using RALVALOR.Core.Models.Area;
 using RALVALOR.Core.Models.Buildings;
@@ -16,7 +17,10 @@ using UniRx;
 
 namespace RALVALOR.Core.Models.Tiles
 {
-    public abstract class AbstractTile : ITile
+    /// <summary>
+    /// A tile; moving away from it takes a member's step.
+    /// </summary>
+    public abstract class AbstractTile : ITile, IMovementCosts
     {
         private readonly Subject<IBuilding> _buildingPlaced = new();
         private readonly Subject<Unit> _holeMade = new();
@@ -51,7 +55,9 @@ namespace RALVALOR.Core.Models.Tiles
 
         public ITileWater TileWater => _tileWater;
 
-        public IMovementCosts MovementCosts => throw new NotImplementedException("waits for: the movement costs of the pathfinding (issue 11)");
+        public IMovementCosts MovementCosts => this;
+
+        public float MoveAwayFromTicks => AgentBehaviourTree.StepDurationInTicks;
 
         public TileResources Resources { get; }
 
@@ -73,8 +79,9 @@ namespace RALVALOR.Core.Models.Tiles
 
         ICanShowBuildingArea ITile.BuildingArea => BuildingArea;
 
-        public ICanShowIfBuildingCanBePlaced BuildingCanBePlaced =>
-            throw new NotImplementedException("waits for: an ICanShowIfBuildingCanBePlaced of the building placement (issue 12)");
+        public BuildingCanBePlacedIndicator BuildingCanBePlaced { get; } = new();
+
+        ICanShowIfBuildingCanBePlaced ITile.BuildingCanBePlaced => BuildingCanBePlaced;
 
         internal TileExploration ExplorationState => _exploration;
 
@@ -90,9 +97,13 @@ namespace RALVALOR.Core.Models.Tiles
             return _holeMade;
         }
 
-        public void PlaceBuilding(IBuilding building)
+        /// <summary>
+        /// The building stands on the tile until it is destroyed.
+        /// </summary>
+        internal void PlaceBuilding(IBuilding building)
         {
             Building = Optional<IBuilding>.Of(building);
+            building.OnDestroyedAsObservable().Subscribe(_ => Building = Optional<IBuilding>.Empty);
             _buildingPlaced.OnNext(building);
         }
 
@@ -100,6 +111,26 @@ namespace RALVALOR.Core.Models.Tiles
         {
             HoleState = TileHoleState.Hole;
             _holeMade.OnNext(Unit.Default);
+        }
+
+        internal TileData ToData()
+        {
+            return new TileData
+            {
+                q = Position.Q, r = Position.R, exploration = _exploration.Status, water = _tileWater.WaterLevel,
+                resources = Resources.Count, hole = HoleState == TileHoleState.Hole
+            };
+        }
+
+        /// <summary>
+        /// Takes over the saved state, before the tiles count as placed.
+        /// </summary>
+        internal void Restore(TileData data)
+        {
+            _exploration.Change(data.exploration);
+            _tileWater.Change(data.water);
+            Resources.Restore(data.resources);
+            HoleState = data.hole ? TileHoleState.Hole : TileHoleState.Filled;
         }
     }
 }

@@ -2,13 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Maps;
+using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Maps;
 using RALVALOR.Core.Models.Tiles.GrowingResources;
+using RALVALOR.Core.Persistence;
+using RALVALOR.Core.Time;
+using RALVALOR.Core.Util.Zenject;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Tiles
 {
-    public class TileService : ITileService
+    /// <summary>
+    /// The tiles of the map: placed once at the run's start, then their resources grow with each tick. Each tile
+    /// knows whether the mouse pointer rests on it and the building standing on it.
+    /// </summary>
+    public class TileService : ITileService, ITimeDependent, IPersistentService
     {
         private readonly Dictionary<Position, AbstractTile> _tiles = new();
         private readonly List<ITile> _tileList = new();
@@ -16,11 +24,16 @@ namespace RALVALOR.Core.Models.Tiles
         private readonly Subject<IReadOnlyCollection<Position>> _tilesPunched = new();
         private readonly IMap _map;
         private readonly GrowingResourcesBalancing _balancing;
+        private readonly IPositionService _positionService;
+        private readonly ILazyInject<IBuildingService> _buildingService;
 
-        public TileService(IMap map, GrowingResourcesBalancing balancing)
+        public TileService(IMap map, GrowingResourcesBalancing balancing, IPositionService positionService,
+            ILazyInject<IBuildingService> buildingService)
         {
             _map = map;
             _balancing = balancing;
+            _positionService = positionService;
+            _buildingService = buildingService;
         }
 
         public IReadOnlyList<ITile> Tiles => _tileList;
@@ -51,26 +64,12 @@ namespace RALVALOR.Core.Models.Tiles
         }
 
         /// <summary>
-        /// Places the tiles of the map and joins each to its neighbours.
+        /// Places the tiles of the map, fresh: the first thing of a new run.
         /// </summary>
         public void PlaceTiles()
         {
-            foreach (MapTile mapTile in _map.Tiles)
-            {
-                AbstractTile tile = Create(mapTile, new TileResources(mapTile.Type, _balancing));
-                _tiles.Add(tile.Position, tile);
-                _tileList.Add(tile);
-            }
-
-            foreach (AbstractTile tile in _tiles.Values)
-            {
-                tile.NeighbouringTilesExclusive = tile.Position.NeighbouringPositions
-                    .Where(Exists)
-                    .Select(Get)
-                    .ToList();
-            }
-
-            _allTilesPlaced.Value = true;
+            Create();
+            Placed();
         }
 
         /// <summary>
@@ -84,14 +83,76 @@ namespace RALVALOR.Core.Models.Tiles
         }
 
         /// <summary>
-        /// One tick: the resources of the tiles grow.
+        /// The resources of the tiles grow.
         /// </summary>
-        public void OnTick()
+        public void DoTick(Tick tick)
         {
             foreach (AbstractTile tile in _tiles.Values)
             {
                 tile.Resources.Grow();
             }
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            gameData.map.tiles = _tiles.Values.Select(tile => tile.ToData()).ToList();
+        }
+
+        /// <summary>
+        /// Places the tiles of the map as they were saved.
+        /// </summary>
+        public void ReadFrom(GameData gameData)
+        {
+            Create();
+            foreach (TileData data in gameData.map.tiles)
+            {
+                _tiles[new Position(data.q, data.r)].Restore(data);
+            }
+
+            Placed();
+        }
+
+        private void Create()
+        {
+            foreach (MapTile mapTile in _map.Tiles)
+            {
+                AbstractTile tile = Create(mapTile, new TileResources(mapTile.Type, _balancing));
+                _tiles.Add(tile.Position, tile);
+                _tileList.Add(tile);
+            }
+
+            foreach (AbstractTile tile in _tiles.Values)
+            {
+                tile.NeighbouringTilesExclusive = tile.Position.NeighbouringPositions.Where(Exists).Select(Get).ToList();
+            }
+        }
+
+        private void Placed()
+        {
+            _positionService.OnPositionHoveredAsObservable()
+                .Select(position => _tiles.GetValueOrDefault(position))
+                .StartWith((AbstractTile)null)
+                .Pairwise()
+                .Subscribe(pair =>
+                {
+                    if (pair.Previous != null)
+                    {
+                        pair.Previous.Hoverable.Hovered = false;
+                    }
+
+                    if (pair.Current != null)
+                    {
+                        pair.Current.Hoverable.Hovered = true;
+                    }
+                });
+            _buildingService.Value.OnBuildingPlacedAsObservable().Subscribe(building =>
+            {
+                foreach (Position position in building.Positions.Where(Exists))
+                {
+                    _tiles[position].PlaceBuilding(building);
+                }
+            });
+            _allTilesPlaced.Value = true;
         }
 
         private static AbstractTile Create(MapTile tile, TileResources resources)

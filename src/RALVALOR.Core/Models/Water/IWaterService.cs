@@ -16,14 +16,14 @@ namespace RALVALOR.Core.Models.Water
         IReadOnlyList<TileCluster> WaterClusters { get; }
 
         /// <summary>
-        /// Each tile not at the highest level rises one level, with the given chance from 0 to 1.
+        /// Each tile below the highest level rises one level, with the given chance from 0 to 1.
         /// </summary>
-        void RaiseWaterLevels(float chance);
+        void RaiseWaterLevels(float chance, WaterLevel highest = WaterLevel.High);
 
         /// <summary>
-        /// Each tile in water sinks one level.
+        /// Each tile above the lowest level sinks one level.
         /// </summary>
-        void LowerWaterLevels();
+        void LowerWaterLevels(WaterLevel lowest = WaterLevel.None);
 
         IObservable<WaterLevelChangeMode> OnWaterLevelChangedAsObservable();
 

@@ -16,6 +16,7 @@ namespace RALVALOR.Core.Models.Water
         public WaterService(ITileService tileService)
         {
             _tileService = tileService;
+            tileService.OnAllTilesPlacedAObservable().Subscribe(_ => UpdateClusters());
         }
 
         public IReadOnlyList<TileCluster> WaterClusters { get; private set; } = Array.Empty<TileCluster>();
@@ -30,11 +31,11 @@ namespace RALVALOR.Core.Models.Water
             return _waterClusterChanged;
         }
 
-        public void RaiseWaterLevels(float chance)
+        public void RaiseWaterLevels(float chance, WaterLevel highest = WaterLevel.High)
         {
             foreach (AbstractTile tile in _tileService.Tiles.Cast<AbstractTile>())
             {
-                if (tile.TileWater.WaterLevel < WaterLevel.High && Random.Range(0f, 1f) < chance)
+                if (tile.TileWater.WaterLevel < highest && Random.Range(0f, 1f) < chance)
                 {
                     tile.Water.Change(tile.TileWater.WaterLevel + 1);
                 }
@@ -43,9 +44,9 @@ namespace RALVALOR.Core.Models.Water
             Changed(WaterLevelChangeMode.Raised);
         }
 
-        public void LowerWaterLevels()
+        public void LowerWaterLevels(WaterLevel lowest = WaterLevel.None)
         {
-            foreach (AbstractTile tile in _tileService.Tiles.Cast<AbstractTile>().Where(tile => tile.TileWater.WaterLevel > WaterLevel.None))
+            foreach (AbstractTile tile in _tileService.Tiles.Cast<AbstractTile>().Where(tile => tile.TileWater.WaterLevel > lowest))
             {
                 tile.Water.Change(tile.TileWater.WaterLevel - 1);
             }
@@ -55,8 +56,13 @@ namespace RALVALOR.Core.Models.Water
 
         private void Changed(WaterLevelChangeMode mode)
         {
-            WaterClusters = FindClusters();
             _waterLevelChanged.OnNext(mode);
+            UpdateClusters();
+        }
+
+        private void UpdateClusters()
+        {
+            WaterClusters = FindClusters();
             _waterClusterChanged.OnNext(Unit.Default);
         }
 

@@ -1,9 +1,14 @@
 using System;
+using RALVALOR.Core.Persistence;
+using RALVALOR.Core.Time;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Weather
 {
-    public class WeatherService : IWeatherService
+    /// <summary>
+    /// A weather's intensity falls by one at the end of each day; at none, the weather stops by itself.
+    /// </summary>
+    public class WeatherService : IWeatherService, ITimeDependent, IPersistentService
     {
         private readonly Subject<(WeatherType, WeatherType, WeatherStatus, bool)> _weatherChanged = new();
         private readonly Subject<float> _intensityChanged = new();
@@ -63,6 +68,44 @@ namespace RALVALOR.Core.Models.Weather
             Current = WeatherType.Clear;
             _weatherChanged.OnNext((previous, WeatherType.Clear, WeatherStatus.Stop, !forced));
             SetIntensity(0f);
+        }
+
+        public void DoTick(Tick tick)
+        {
+            if (!tick.IsEndOfDay || Current == WeatherType.Clear)
+            {
+                return;
+            }
+
+            if (Intensity > 1f)
+            {
+                SetIntensity(Intensity - 1f);
+            }
+            else
+            {
+                Stop(false);
+            }
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            gameData.map.weather = Current;
+            gameData.map.weatherIntensity = Intensity;
+        }
+
+        /// <summary>
+        /// A saved weather is there at once, without a transition.
+        /// </summary>
+        public void ReadFrom(GameData gameData)
+        {
+            if (gameData.map.weather == WeatherType.Clear)
+            {
+                return;
+            }
+
+            Current = gameData.map.weather;
+            _weatherChanged.OnNext((WeatherType.Clear, Current, WeatherStatus.Persisting, false));
+            SetIntensity(gameData.map.weatherIntensity);
         }
 
         private void SetIntensity(float intensity)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.Camera;
 using RALVALOR.Core.Models.Maps;
 using UniRx;
 using UnityEngine;
@@ -12,12 +13,15 @@ namespace RALVALOR.Core.Models.Quadrants.Focusing
         private readonly IQuadrantService _quadrantService;
         private readonly ICurrentQuadrantService _currentQuadrantService;
         private readonly IMapShapeService _mapShapeService;
+        private readonly ICameraRepositionService _cameraRepositionService;
 
-        public QuadrantFocusService(IQuadrantService quadrantService, ICurrentQuadrantService currentQuadrantService, IMapShapeService mapShapeService)
+        public QuadrantFocusService(IQuadrantService quadrantService, ICurrentQuadrantService currentQuadrantService, IMapShapeService mapShapeService,
+            ICameraRepositionService cameraRepositionService)
         {
             _quadrantService = quadrantService;
             _currentQuadrantService = currentQuadrantService;
             _mapShapeService = mapShapeService;
+            _cameraRepositionService = cameraRepositionService;
         }
 
         public bool FocusingPossible => _quadrantService.UnlockedQuadrants.Count() > 1;
@@ -55,12 +59,7 @@ namespace RALVALOR.Core.Models.Quadrants.Focusing
 
             int current = unlocked.IndexOf(_currentQuadrantService.CurrentQuadrantId);
             QuadrantId target = unlocked[((current < 0 ? 0 : current + steps) % unlocked.Count + unlocked.Count) % unlocked.Count];
-            RepositionCamera(_mapShapeService.Shape.GetQuadrant(target).Center);
-        }
-
-        private static void RepositionCamera(Position position)
-        {
-            throw new NotImplementedException("waits for: a request to ICameraRepositionService to move the camera (issue 9)");
+            _cameraRepositionService.RepositionSlow(_mapShapeService.Shape.GetQuadrant(target).Center);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using RALVALOR.Core.Models.Quadrants;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Tiles.Exploration
@@ -38,5 +39,10 @@ namespace RALVALOR.Core.Models.Tiles.Exploration
         /// Gives the tiles at the positions a status; the view animates the uncovering if asked to.
         /// </summary>
         void SetStatus(IEnumerable<Position> positions, TileExplorationStatus status, bool animateUncover = false);
+
+        /// <summary>
+        /// Reveals every tile of the quadrant (the home's at the run's start).
+        /// </summary>
+        void Reveal(QuadrantId quadrantId);
     }
 }

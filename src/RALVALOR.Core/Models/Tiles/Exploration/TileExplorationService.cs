@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.Models.Quadrants;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Tiles.Exploration
@@ -63,6 +64,12 @@ namespace RALVALOR.Core.Models.Tiles.Exploration
                 _positions[status].Add(position);
                 _positionExplored.OnNext(new ExplorationStatusChangedResult(position, from, status, animateUncover));
             }
+        }
+
+        public void Reveal(QuadrantId quadrantId)
+        {
+            SetStatus(_tileService.Tiles.Where(tile => tile.QuadrantId == quadrantId).Select(tile => tile.Position).ToList(),
+                TileExplorationStatus.Revealed);
         }
 
         private void Initialize()

@@ -63,6 +63,15 @@ namespace RALVALOR.Core.Models.Tiles.GrowingResources
         }
 
         /// <summary>
+        /// Back to the given number, as saved: the first places grown, none harvested.
+        /// </summary>
+        internal void Restore(int count)
+        {
+            _resources.Clear();
+            _resources.AddRange(Enumerable.Range(0, Math.Min(count, _balancing.Maximum)).Select(_create));
+        }
+
+        /// <summary>
         /// One tick of growth: below the maximum, a new one grows in the first free place every few ticks.
         /// </summary>
         public void Grow()

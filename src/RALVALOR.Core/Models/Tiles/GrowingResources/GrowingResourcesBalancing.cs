@@ -9,10 +9,10 @@ namespace RALVALOR.Core.Models.Tiles.GrowingResources
     [Serializable]
     public class GrowingResourcesBalancing
     {
-        [SerializeField] private GrowingResourceBalancing trees;
-        [SerializeField] private GrowingResourceBalancing mushrooms;
-        [SerializeField] private GrowingResourceBalancing poppies;
-        [SerializeField] private GrowingResourceBalancing toads;
+        [SerializeField] private GrowingResourceBalancing trees = new(4, 240);
+        [SerializeField] private GrowingResourceBalancing mushrooms = new(3, 120);
+        [SerializeField] private GrowingResourceBalancing poppies = new(3, 120);
+        [SerializeField] private GrowingResourceBalancing toads = new(2, 240);
 
         public GrowingResourceBalancing Trees => trees;
 

@@ -29,12 +29,25 @@ namespace RALVALOR.Core.Models.Tiles.GrowingResources
 
         public GrowingResources<Toad> Toads { get; }
 
+        /// <summary>
+        /// How many grow on the tile now, of its one kind.
+        /// </summary>
+        public int Count => Trees.Count + Mushrooms.Count + Poppies.Count + Toads.Count;
+
         public void Grow()
         {
             Trees.Grow();
             Mushrooms.Grow();
             Poppies.Grow();
             Toads.Grow();
+        }
+
+        internal void Restore(int count)
+        {
+            Trees.Restore(count);
+            Mushrooms.Restore(count);
+            Poppies.Restore(count);
+            Toads.Restore(count);
         }
     }
 }
