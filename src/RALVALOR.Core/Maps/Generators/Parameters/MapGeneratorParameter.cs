@@ -11,7 +11,7 @@ namespace RALVALOR.Core.Maps.Generators.Parameters
     [Serializable]
     public class MapGeneratorParameter
     {
-        [SerializeField] private int quadrantRadius = 8;
+        [SerializeField] private int quadrantRadius = 3;
         [SerializeField] private List<TileTypeWeight> tileTypes = new();
 
         public int QuadrantRadius => quadrantRadius;
