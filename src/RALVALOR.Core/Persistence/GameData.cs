@@ -1,4 +1,5 @@
 using System;
+using RALVALOR.Core.Maps;
 using RALVALOR.Core.Time;
 
 namespace RALVALOR.Core.Persistence
@@ -12,5 +13,6 @@ namespace RALVALOR.Core.Persistence
     {
         public Tick tick;
         public RunData run = new();
+        public MapData map = new();
     }
 }
