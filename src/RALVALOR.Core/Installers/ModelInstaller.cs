@@ -3,7 +3,12 @@ using RALVALOR.Core.Camera;
 using RALVALOR.Core.Models;
 using RALVALOR.Core.Models.Acts;
 using RALVALOR.Core.Models.CutScenes.Intro;
+using RALVALOR.Core.Models.Disasters;
 using RALVALOR.Core.Models.Game;
+using RALVALOR.Core.Models.Locust.Hives;
+using RALVALOR.Core.Models.Locust.Selection;
+using RALVALOR.Core.Models.Messages.Events;
+using RALVALOR.Core.Models.Messages.Notifications;
 using RALVALOR.Core.Models.Run;
 using RALVALOR.Core.Models.Tiers;
 using RALVALOR.Core.Models.Timeline;
@@ -55,6 +60,11 @@ namespace RALVALOR.Core.Installers
             // Journeys, caravans, trade routes, perks, spiritual upgrades, starting choices and philosophies
 
             // Events, notifications and disasters
+            container.BindInterfacesAndSelfTo<NotificationService>().AsSingle();
+            container.BindInterfacesAndSelfTo<EventService>().AsSingle();
+            container.BindInterfacesAndSelfTo<LocustHiveService>().AsSingle();
+            container.BindInterfacesAndSelfTo<SelectedLocustHiveService>().AsSingle();
+            container.BindInterfacesAndSelfTo<DisasterService>().AsSingle();
         }
     }
 }

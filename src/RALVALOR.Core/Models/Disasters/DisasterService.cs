@@ -6,35 +6,56 @@ using RALVALOR.Core.Models.Disasters.Definitions.Flood.Stages;
 using RALVALOR.Core.Models.Disasters.Definitions.Locust.Stages;
 using RALVALOR.Core.Models.Disasters.Definitions.Plague.Stages;
 using RALVALOR.Core.Models.Locust.Hives;
+using RALVALOR.Core.Models.Locust.Selection;
+using RALVALOR.Core.Models.Messages.Notifications;
+using RALVALOR.Core.Models.Messages.Notifications.Definitions;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Water;
+using RALVALOR.Core.Persistence;
+using RALVALOR.Core.Time;
 using RALVALOR.Core.Util;
+using RALVALOR.Core.Util.Randomness;
+using UnityEngine;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Disasters
 {
-    public class DisasterService : IDisasterService
+    public class DisasterService : IDisasterService, ITimeDependent, IPersistentService
     {
         private readonly DisasterDefinitions _definitions;
         private readonly ILocustHiveService _locustHiveService;
         private readonly IWaterService _waterService;
         private readonly IAgentService _agentService;
         private readonly IResourceAccountService _resourceAccountService;
+        private readonly INotificationService _notificationService;
+        private readonly ISelectedLocustHiveService _selectedLocustHiveService;
         private readonly Subject<DisasterDefinition> _triggered = new();
         private readonly Subject<DisasterDefinition> _ended = new();
         private readonly Subject<(DisasterType Type, bool IsActive)> _stateChanged = new();
         private readonly ReactiveProperty<DisasterStage> _stage = new();
         private DisasterDefinition _disaster;
         private int _stageIndex;
+        private INotification _disasterNotification;
+        private INotification _hivesNotification;
 
         public DisasterService(DisasterDefinitions definitions, ILocustHiveService locustHiveService, IWaterService waterService,
-            IAgentService agentService, IResourceAccountService resourceAccountService)
+            IAgentService agentService, IResourceAccountService resourceAccountService, INotificationService notificationService,
+            ISelectedLocustHiveService selectedLocustHiveService)
         {
             _definitions = definitions;
             _locustHiveService = locustHiveService;
             _waterService = waterService;
             _agentService = agentService;
             _resourceAccountService = resourceAccountService;
+            _notificationService = notificationService;
+            _selectedLocustHiveService = selectedLocustHiveService;
+            locustHiveService.OnCountChangedAsObservable()
+                .Where(count => count == 0 && _hivesNotification != null)
+                .Subscribe(_ =>
+                {
+                    _notificationService.Remove(_hivesNotification);
+                    _hivesNotification = null;
+                });
         }
 
         public Optional<DisasterType> CurrentDisaster =>
@@ -44,7 +65,7 @@ namespace RALVALOR.Core.Models.Disasters
 
         public Optional<DisasterType> GetDisasterAt(int round)
         {
-            DisasterDefinition disaster = _definitions.Disasters.FirstOrDefault(definition => definition.StartRound <= round && round < definition.EndRound);
+            DisasterDefinition disaster = Find(round);
             return disaster == null ? Optional<DisasterType>.Empty : Optional.Of(disaster.DisasterType);
         }
 
@@ -72,7 +93,7 @@ namespace RALVALOR.Core.Models.Disasters
         /// Advances the current disaster by a tick, goes to its next stage or ends it when its stage is over, and
         /// starts the disaster that starts at the round.
         /// </summary>
-        public void DoTick(int round)
+        public void DoTick(Tick tick)
         {
             if (_disaster != null)
             {
@@ -90,61 +111,117 @@ namespace RALVALOR.Core.Models.Disasters
                 }
             }
 
-            DisasterDefinition next = _definitions.Disasters.FirstOrDefault(definition => definition.StartRound == round);
+            DisasterDefinition next = _definitions.Disasters.FirstOrDefault(definition => definition.StartRound == tick.Round);
             if (_disaster == null && next != null)
             {
-                _disaster = next;
-                _triggered.OnNext(next);
-                _stateChanged.OnNext((next.DisasterType, true));
+                Begin(next);
                 StartStage(0);
             }
         }
 
-        private void StartStage(int index)
+        /// <summary>
+        /// Nothing to write: the current disaster and its stage follow from the round.
+        /// </summary>
+        public void WriteTo(GameData gameData)
+        {
+        }
+
+        /// <summary>
+        /// Takes up the disaster and stage the saved round is in, without doing again what its stages did.
+        /// </summary>
+        public void ReadFrom(GameData gameData)
+        {
+            DisasterDefinition disaster = Find(gameData.tick.Round);
+            if (disaster == null)
+            {
+                return;
+            }
+
+            int elapsed = gameData.tick.Round - disaster.StartRound;
+            var index = 0;
+            while (elapsed >= disaster.Stages[index].DurationInTicks)
+            {
+                elapsed -= disaster.Stages[index++].DurationInTicks;
+            }
+
+            Begin(disaster);
+            SetStage(index, elapsed);
+        }
+
+        private DisasterDefinition Find(int round)
+        {
+            return _definitions.Disasters.FirstOrDefault(definition => definition.StartRound <= round && round < definition.EndRound);
+        }
+
+        private void Begin(DisasterDefinition disaster)
+        {
+            _disaster = disaster;
+            _disasterNotification = _notificationService.Add(NotificationId.DisasterTriggered, disaster.DisasterType);
+            _triggered.OnNext(disaster);
+            _stateChanged.OnNext((disaster.DisasterType, true));
+        }
+
+        private void SetStage(int index, int elapsedTicks)
         {
             _stageIndex = index;
-            DisasterStageDefinition definition = _disaster.Stages[index];
-            _stage.Value = new DisasterStage(definition);
-            switch (definition)
+            _stage.Value = new DisasterStage(_disaster.Stages[index], elapsedTicks);
+        }
+
+        private void StartStage(int index)
+        {
+            SetStage(index, 0);
+            switch (_disaster.Stages[index])
             {
                 case SpawnHivesLocustDisasterStageDefinition spawnHives:
                     _locustHiveService.SpawnHives(spawnHives.NumberOfHives, spawnHives.QuadrantId);
+                    if (_locustHiveService.Count > 0 && _hivesNotification == null)
+                    {
+                        _hivesNotification = _notificationService.Add(NotificationId.LocustHivesSpawned, _locustHiveService.Count,
+                            _selectedLocustHiveService.SelectNext);
+                    }
+
                     break;
                 case WaveLocustDisasterStageDefinition wave:
-                    LoseFood(wave.CalculateFoodLossFraction(_locustHiveService.Count));
+                    IResourceStorage center = _resourceAccountService.Center;
+                    center.RemoveUpTo(ResourceType.Food, center.Amount(ResourceType.Food) * wave.CalculateFoodLossFraction(_locustHiveService.Count));
                     _locustHiveService.ClearAllHives();
                     break;
-                case IWaterLevelChangingDisasterStageDefinition waterLevelChanging:
-                    ChangeWaterLevels(waterLevelChanging.HighestWaterLevel);
+                case RaiseWaterLevelsFloodDisasterStageDefinition raise:
+                    _waterService.RaiseWaterLevels(raise.Chance);
+                    break;
+                case LowerWaterLevelsFloodDisasterStageDefinition:
+                    _waterService.LowerWaterLevels();
                     break;
                 case InfectTribeDisasterStageDefinition infectTribe:
-                    Infect(infectTribe.RatioToInfect);
+                    int count = Mathf.RoundToInt(infectTribe.RatioToInfect * _agentService.ActiveAgents.Count);
+                    foreach (Agent agent in _agentService.ActiveAgents.Where(agent => !agent.HasCondition(AgentCondition.Sick)).TakeRandom(count))
+                    {
+                        agent.SetCondition(AgentCondition.Sick, true);
+                    }
+
                     break;
             }
         }
 
+        /// <summary>
+        /// Ends the current disaster; with the plague, its sickness ends.
+        /// </summary>
         private void End()
         {
             DisasterDefinition disaster = _disaster;
             _disaster = null;
             _stage.Value = null;
+            if (disaster.DisasterType == DisasterType.Plague)
+            {
+                foreach (Agent agent in _agentService.AliveAgents)
+                {
+                    agent.SetCondition(AgentCondition.Sick, false);
+                }
+            }
+
+            _notificationService.Remove(_disasterNotification);
             _stateChanged.OnNext((disaster.DisasterType, false));
             _ended.OnNext(disaster);
-        }
-
-        private void LoseFood(float fraction)
-        {
-            throw new NotImplementedException("waits for: IResourceAccountService's food amount and removal (issue 12)");
-        }
-
-        private void ChangeWaterLevels(WaterLevel highestWaterLevel)
-        {
-            throw new NotImplementedException("waits for: IWaterService raising and lowering the water to a level (issue 10)");
-        }
-
-        private void Infect(float ratioToInfect)
-        {
-            throw new NotImplementedException("waits for: IAgentService's active agents falling sick (issue 11)");
         }
     }
 }

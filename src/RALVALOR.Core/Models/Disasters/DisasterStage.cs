@@ -9,9 +9,10 @@ namespace RALVALOR.Core.Models.Disasters
         private readonly Subject<IDisasterStage> _changed = new();
         private int _elapsedTicks;
 
-        public DisasterStage(IDisasterStageDefinition definition)
+        public DisasterStage(IDisasterStageDefinition definition, int elapsedTicks = 0)
         {
             Definition = definition;
+            _elapsedTicks = elapsedTicks;
         }
 
         public IDisasterStageDefinition Definition { get; }

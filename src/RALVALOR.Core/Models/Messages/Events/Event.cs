@@ -26,11 +26,14 @@ namespace RALVALOR.Core.Models.Messages.Events
 
         public EventChainContext EventChainContext { get; }
 
-        public bool HasTriggered { get; private set; }
+        public bool HasTriggered { get; internal set; }
 
         public bool ConditionsFulfilled => EventDefinition.Conditions.All(_eventService.IsFulfilled);
 
-        public bool HasAgentsStage => throw new NotImplementedException("waits for: BackgroundId.SupportsAgentStage (issue 11)");
+        /// <summary>
+        /// Whether the event is about members to show; whether its background can show them is the view's to say.
+        /// </summary>
+        public bool HasAgentsStage => Context.AllAgents.Count > 0;
 
         public EventOptionConditionEvaluationResult EvaluateOptionCondition(EventOption option)
         {

@@ -6,12 +6,15 @@ using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Messages.Events.Definitions;
 using RALVALOR.Core.Models.Messages.Events.Definitions.Effects;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Persistence;
+using RALVALOR.Core.Time;
+using RALVALOR.Core.Util.Randomness;
 using UniRx;
 using Random = RALVALOR.Core.Util.Randomness.Random;
 
 namespace RALVALOR.Core.Models.Messages.Events
 {
-    public class EventService : IEventService
+    public class EventService : IEventService, ITimeDependent, IPersistentService
     {
         private readonly IEventsBalancing _eventsBalancing;
         private readonly IAgentService _agentService;
@@ -44,17 +47,43 @@ namespace RALVALOR.Core.Models.Messages.Events
         }
 
         /// <summary>
+        /// A day starts with the first round and with each end of a day.
+        /// </summary>
+        public void DoTick(Tick tick)
+        {
+            if (tick.Round == 1 || tick.IsEndOfDay)
+            {
+                StartDay(tick.Days);
+            }
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            gameData.eventsAndDisasters.triggeredEvents = _events.Where(evt => evt.HasTriggered)
+                .Select(evt => evt.EventDefinition.Id.ToString())
+                .ToList();
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            foreach (Event evt in _events)
+            {
+                evt.HasTriggered = gameData.eventsAndDisasters.triggeredEvents.Contains(evt.EventDefinition.Id.ToString());
+            }
+        }
+
+        /// <summary>
         /// Triggers the events whose day has come and whose conditions hold, and on the days the balancing gives,
         /// one weighted event drawn by weight.
         /// </summary>
-        public void StartDay(int day)
+        private void StartDay(int day)
         {
             foreach (Event evt in _events.Where(evt => evt.EventDefinition is not WeightedEventDefinition && CanTrigger(evt, day)).ToList())
             {
                 Trigger(evt);
             }
 
-            if (day % DaysBetweenWeightedEvents == 0)
+            if (day % _eventsBalancing.DaysBetweenWeightedEvents == 0)
             {
                 TriggerWeightedEvent(day);
             }
@@ -150,24 +179,28 @@ namespace RALVALOR.Core.Models.Messages.Events
             chainContext.Agents = context.Agents;
         }
 
-        private int DaysBetweenWeightedEvents =>
-            throw new NotImplementedException("waits for: IEventsBalancing.DaysBetweenWeightedEvents (issue 9)");
-
-        private int ActiveAgentCount => throw new NotImplementedException("waits for: IAgentService.ActiveAgents (issue 11)");
+        private int ActiveAgentCount => _agentService.ActiveAgents.Count;
 
         private IEnumerable<Agent> DrawActiveAgents(int count)
         {
-            throw new NotImplementedException("waits for: IAgentService.ActiveAgents and TakeRandom (issues 11, 9)");
+            return _agentService.ActiveAgents.TakeRandom(count);
         }
 
         private int GetResourceAmount(ResourceType resourceType)
         {
-            throw new NotImplementedException("waits for: IResourceAccountService's amounts (issue 12)");
+            return (int)_resourceAccountService.Center.Amount(resourceType);
         }
 
         private void ChangeResource(ResourceType resourceType, int amount)
         {
-            throw new NotImplementedException("waits for: IResourceAccountService's add and remove (issue 12)");
+            if (amount >= 0)
+            {
+                _resourceAccountService.Center.Add(resourceType, amount);
+            }
+            else
+            {
+                _resourceAccountService.Center.RemoveUpTo(resourceType, -amount);
+            }
         }
     }
 }

@@ -8,6 +8,16 @@ namespace RALVALOR.Core.Models.Messages.Notifications.Definitions
     /// </summary>
     public enum NotificationId
     {
+        /// <summary>
+        /// A disaster has come (its context is the disaster's type); it goes when the disaster ends.
+        /// </summary>
+        DisasterTriggered,
+
+        /// <summary>
+        /// Locust hives have spawned (its context is their number): a click selects the next hive; it goes when
+        /// no hive is left.
+        /// </summary>
+        LocustHivesSpawned
     }
 
     public static class NotificationIdExtensions

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace RALVALOR.Core.Models.Disasters.Definitions.Flood.Stages
 {
     /// <summary>
-    /// A flood stage that lowers the water down to its level.
+    /// A flood stage that lowers the water on each tile by a level when it starts; the highest level is the one left.
     /// </summary>
     [Serializable]
     public class LowerWaterLevelsFloodDisasterStageDefinition : DisasterStageDefinition, IWaterLevelChangingDisasterStageDefinition
