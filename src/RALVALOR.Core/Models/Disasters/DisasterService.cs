@@ -146,6 +146,7 @@ namespace RALVALOR.Core.Models.Disasters
 
             Begin(disaster);
             SetStage(index, elapsed);
+            NotifyHives();
         }
 
         private DisasterDefinition Find(int round)
@@ -174,12 +175,7 @@ namespace RALVALOR.Core.Models.Disasters
             {
                 case SpawnHivesLocustDisasterStageDefinition spawnHives:
                     _locustHiveService.SpawnHives(spawnHives.NumberOfHives, spawnHives.QuadrantId);
-                    if (_locustHiveService.Count > 0 && _hivesNotification == null)
-                    {
-                        _hivesNotification = _notificationService.Add(NotificationId.LocustHivesSpawned, _locustHiveService.Count,
-                            _selectedLocustHiveService.SelectNext);
-                    }
-
+                    NotifyHives();
                     break;
                 case WaveLocustDisasterStageDefinition wave:
                     IResourceStorage center = _resourceAccountService.Center;
@@ -200,6 +196,15 @@ namespace RALVALOR.Core.Models.Disasters
                     }
 
                     break;
+            }
+        }
+
+        private void NotifyHives()
+        {
+            if (_locustHiveService.Count > 0 && _hivesNotification == null)
+            {
+                _hivesNotification = _notificationService.Add(NotificationId.LocustHivesSpawned, _locustHiveService.Count,
+                    _selectedLocustHiveService.SelectNext);
             }
         }
 
