@@ -11,6 +11,7 @@ using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Disasters;
 using RALVALOR.Core.Models.Disasters.Definitions;
 using RALVALOR.Core.Models.Light;
+using RALVALOR.Core.Models.Locust.Hives;
 using RALVALOR.Core.Models.Maps;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceClusters;
@@ -40,13 +41,6 @@ namespace RALVALOR.Tests
         private const string Home = "{\"quadrant\": \"Center\", \"q\": 0, \"r\": 0, \"rows\": [\"PF\", \"PPP\", \"FP\"]}";
         private const string North = "{\"quadrant\": \"North\", \"q\": -1, \"r\": 3, \"rows\": [\"RP\", \"PCP\", \"PP\"]}";
         private const string West = "{\"quadrant\": \"West\", \"q\": -2, \"r\": -1, \"rows\": [\"MP\", \"PTP\", \"PP\"]}";
-
-        private class Given<T> : ILazyInject<T>
-        {
-            public Given(T value) => Value = value;
-
-            public T Value { get; }
-        }
 
         private static T Data<T>(string file) where T : ScriptableObject
         {
@@ -250,7 +244,7 @@ namespace RALVALOR.Tests
         [Fact]
         public void TheTimeOfDayFollowsTheTick()
         {
-            var sunlight = new SunlightService(new TickService(), new DisasterService(new DisasterDefinitions(), null, null, null, null));
+            var sunlight = new SunlightService(new TickService(), new DisasterService(new DisasterDefinitions(), new LocustHiveService(null, new DisasterDefinitions()), null, null, null, null, null));
             var times = new List<TimeOfDay>();
             sunlight.OnTimeOfDayChangedAsObservable().Subscribe(times.Add);
 

@@ -1,5 +1,6 @@
 using System;
 using RALVALOR.Core.Maps;
+using RALVALOR.Core.Models.Disasters;
 using RALVALOR.Core.Time;
 
 namespace RALVALOR.Core.Persistence
@@ -14,5 +15,6 @@ namespace RALVALOR.Core.Persistence
         public Tick tick;
         public RunData run = new();
         public MapData map = new();
+        public EventsAndDisastersData eventsAndDisasters = new();
     }
 }
