@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -12,11 +13,13 @@ namespace RALVALOR.Host
 {
     /// <summary>
     /// Fills the serialized fields of the scene objects from the assets folder, by field name: views from
-    /// ui/&lt;field&gt;.uxml, ScriptableObjects and the audio mixer from data/&lt;field&gt;.json, plain values from
-    /// components/&lt;Component&gt;.json, prefabs the host made, and blank placeholders for art.
+    /// ui/&lt;field&gt;.uxml, ScriptableObjects, text assets and the audio mixer from data/&lt;field&gt;.json, plain
+    /// values from components/&lt;Component&gt;.json, prefabs the host made, and blank placeholders for art.
     /// </summary>
     public class Assets
     {
+        private const int MaxDepth = 10;
+
         private readonly string _root;
         private readonly Dictionary<string, VisualTreeAsset> _views = new();
         private readonly Dictionary<string, GameObject> _prefabs = new();
@@ -57,20 +60,94 @@ namespace RALVALOR.Host
                 JsonUtility.FromJsonOverwrite(File.ReadAllText(values), target);
             }
 
+            FillFields(target, 0, new HashSet<Type>());
+        }
+
+        /// <summary>
+        /// As Unity leaves no serialized field empty: a missing reference is resolved by field name, a missing
+        /// array or list is made empty, a missing plain serializable object is made with its defaults, and what
+        /// they hold is filled in turn (inside them only prefabs and art are resolved).
+        /// </summary>
+        private void FillFields(object target, int depth, HashSet<Type> path)
+        {
             foreach (FieldInfo field in SerializedFields(target.GetType()))
             {
-                object current = field.GetValue(target);
-                if (current is Object unityObject ? unityObject != null : current != null)
+                object value = field.GetValue(target);
+                object filled = FillValue(field.FieldType, field.Name, value, depth, path);
+                if (!ReferenceEquals(filled, value) || field.FieldType.IsValueType)
                 {
-                    continue;
-                }
-
-                object value = Resolve(field.FieldType, field.Name);
-                if (value != null)
-                {
-                    field.SetValue(target, value);
+                    field.SetValue(target, filled);
                 }
             }
+        }
+
+        private object FillValue(Type type, string name, object value, int depth, HashSet<Type> path)
+        {
+            if (typeof(Object).IsAssignableFrom(type))
+            {
+                bool missing = value is Object unityObject ? unityObject == null : value == null;
+                bool asset = typeof(ScriptableObject).IsAssignableFrom(type) || type == typeof(TextAsset) || type == typeof(AudioMixer);
+                return missing && (depth == 0 || !asset) ? Resolve(type, name) ?? value : value;
+            }
+
+            if (depth >= MaxDepth)
+            {
+                return value;
+            }
+
+            if (type.IsArray && type.GetArrayRank() == 1)
+            {
+                var array = (Array)value ?? Array.CreateInstance(type.GetElementType(), 0);
+                for (int i = 0; i < array.Length; i++)
+                {
+                    array.SetValue(FillValue(type.GetElementType(), name, array.GetValue(i), depth + 1, path), i);
+                }
+
+                return array;
+            }
+
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var list = (IList)(value ?? Activator.CreateInstance(type));
+                for (int i = 0; i < list.Count; i++)
+                {
+                    list[i] = FillValue(type.GetGenericArguments()[0], name, list[i], depth + 1, path);
+                }
+
+                return list;
+            }
+
+            if (!IsPlainSerializable(type))
+            {
+                return value;
+            }
+
+            if (value == null)
+            {
+                // A type inside itself is left empty (Unity would nest it down to its depth limit).
+                if (path.Contains(type) || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) == null)
+                {
+                    return null;
+                }
+
+                value = Activator.CreateInstance(type, true);
+            }
+
+            bool entered = path.Add(type);
+            FillFields(value, depth + 1, path);
+            if (entered)
+            {
+                path.Remove(type);
+            }
+
+            return value;
+        }
+
+        private static bool IsPlainSerializable(Type type)
+        {
+            string space = type.Namespace ?? "";
+            return type.IsDefined(typeof(SerializableAttribute), false) && !type.IsAbstract && !type.IsPrimitive && !type.IsEnum
+                   && !space.StartsWith("System") && !space.StartsWith("UnityEngine") && !typeof(Delegate).IsAssignableFrom(type);
         }
 
         private object Resolve(Type type, string name)
@@ -93,6 +170,18 @@ namespace RALVALOR.Host
             if (type == typeof(GameObject))
             {
                 return _prefabs.GetValueOrDefault(name);
+            }
+
+            if (type == typeof(TextAsset))
+            {
+                string text = PathOf("data", name + ".json");
+                if (!File.Exists(text))
+                {
+                    Debug.LogError($"The text asset '{name}' is missing: no {text}");
+                    return null;
+                }
+
+                return new TextAsset(File.ReadAllText(text)) { name = name };
             }
 
             if (type == typeof(AudioMixer))
@@ -121,7 +210,8 @@ namespace RALVALOR.Host
                 Object placeholder = Blank(type);
                 if (placeholder != null)
                 {
-                    placeholder.name = name;
+                    // An auto-property's field is named <name>k__BackingField.
+                    placeholder.name = name.StartsWith("<") ? name[1..name.IndexOf('>')] : name;
                 }
 
                 return placeholder;
@@ -163,11 +253,11 @@ namespace RALVALOR.Host
 
         private static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
-            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject) && t != typeof(object); t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject) && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
             {
                 foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsPublic || field.IsDefined(typeof(SerializeField)))
+                    if ((field.IsPublic || field.IsDefined(typeof(SerializeField))) && !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute)))
                     {
                         yield return field;
                     }

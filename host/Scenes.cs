@@ -10,9 +10,10 @@ using Zenject;
 namespace RALVALOR.Host
 {
     /// <summary>
-    /// Unity's part of the game: the ProjectContext prefab and the scenes with the objects each holds.
+    /// Unity's part of the game: the ProjectContext prefab and the scenes with the objects each holds (the Main
+    /// scene in MainScene.cs).
     /// </summary>
-    public class Scenes
+    public partial class Scenes
     {
         private readonly Assets _assets;
 
@@ -28,6 +29,7 @@ namespace RALVALOR.Host
             SceneManager.AddScene("Fabric", Fabric);
             SceneManager.AddScene("Intro", Intro);
             SceneManager.AddScene("MainMenu", MainMenu);
+            SceneManager.AddScene("Main", Main);
         }
 
         private GameObject CursorEffectPrefab()
@@ -114,10 +116,11 @@ namespace RALVALOR.Host
             return installer;
         }
 
-        private static void Camera()
+        private static GameObject Camera()
         {
             var camera = new GameObject("Main Camera");
             camera.AddComponent<Camera>();
+            return camera;
         }
 
         private static SpriteRenderer Logo(GameObject parent, string name)
@@ -132,7 +135,7 @@ namespace RALVALOR.Host
         /// <summary>
         /// Sets a serialized field that refers to another object of the scene.
         /// </summary>
-        private static void Set(object target, string field, object value)
+        internal static void Set(object target, string field, object value)
         {
             for (var type = target.GetType(); type != null; type = type.BaseType)
             {
