@@ -1,74 +1,125 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Attributes;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Buildings;
+using RALVALOR.Core.Models.Buildings.Types;
+using RALVALOR.Core.Models.Light;
+using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Models.Rituals;
+using RALVALOR.Core.Models.Tiles;
+using RALVALOR.Core.Models.Tribe;
 using RALVALOR.Core.Pathfinding;
+using RALVALOR.Core.Persistence;
+using RALVALOR.Core.Time;
 using RALVALOR.Core.Util.Randomness;
+using UniRx;
 
 namespace RALVALOR.Core.BehaviourTree
 {
     /// <summary>
-    /// Drives the members tick by tick: their needs run low over time; a member whose need runs low goes to satisfy
-    /// it until it is fully met, otherwise it works where it is assigned or idles. Members that panic or riot run
-    /// about until that ends.
+    /// Drives the active members tick by tick. Their needs run low over time. A member whose need has run low (below
+    /// 0) goes to meet it until it is fully met: it eats at a granary of its quadrant (a food of the quadrant each
+    /// step), sleeps in its bed (or where it stands) and attends a ritual a spirit lodge calls for; a need it cannot
+    /// meet fails. Otherwise it works where it is assigned or idles; a free member takes a free place at a building
+    /// that takes workers by itself. Members walk the quickest way (<see cref="Pathfinder"/>) to where they act.
+    /// Members that panic or riot run about until that ends. In the dark of the night a member's fear rises, in the
+    /// light it calms down.
     /// </summary>
-    public class AgentBehaviourTree
+    public class AgentBehaviourTree : ITimeDependent, IPersistentService
     {
-        /// <summary>
-        /// Every this many ticks each enabled need that is not being satisfied falls by one.
-        /// </summary>
-        public const int NeedDecreaseIntervalInTicks = 240;
+        private readonly IAgentService _agentService;
+        private readonly IBuildingService _buildingService;
+        private readonly IResourceAccountService _resourceAccountService;
+        private readonly ITileService _tileService;
+        private readonly ISunlightService _sunlightService;
+        private readonly TribeBalancing _balancing;
+        private readonly Pathfinder _pathfinder;
+        private readonly List<AgentData> _assignmentsToRestore = new();
 
-        /// <summary>
-        /// Every this many ticks the need being satisfied rises by one.
-        /// </summary>
-        public const int NeedSatisfactionIntervalInTicks = 20;
-
-        public const int StepDurationInTicks = 10;
-
-        private long _tick;
-
-        public void DoTick(IAgentService agentService)
+        public AgentBehaviourTree(IAgentService agentService, IBuildingService buildingService,
+            IResourceAccountService resourceAccountService, ITileService tileService, ISunlightService sunlightService,
+            TribeBalancing balancing)
         {
-            _tick++;
-            foreach (Agent agent in agentService.ActiveAgentsSnapshot)
+            _agentService = agentService;
+            _buildingService = buildingService;
+            _resourceAccountService = resourceAccountService;
+            _tileService = tileService;
+            _sunlightService = sunlightService;
+            _balancing = balancing;
+            _pathfinder = new Pathfinder(tileService);
+            agentService.AliveAgents.ObserveRemove().Subscribe(removed => LeaveBeds(removed.Value));
+        }
+
+        public void DoTick(Tick tick)
+        {
+            IReadOnlyList<IBuilding> buildings = _buildingService.Buildings;
+            RestoreAssignments(buildings);
+            bool night = _sunlightService.GetTimeOfDay(tick.Hours) == TimeOfDay.Night;
+            foreach (Agent agent in _agentService.ActiveAgentsSnapshot.Where(agent => !agent.IsOnJourney))
             {
-                DoTick(agent);
+                DoTick(agent, buildings, night);
             }
         }
 
-        private void DoTick(Agent agent)
+        /// <summary>
+        /// Writes where the members are assigned (by the centre of the building) into their data.
+        /// </summary>
+        public void WriteTo(GameData gameData)
+        {
+            foreach (AgentData data in gameData.tribe.agents)
+            {
+                Agent agent = _agentService.FindById(data.id).Value;
+                data.assigned = agent.IsAssignedToABuilding;
+                if (data.assigned)
+                {
+                    data.assignmentType = agent.AssignmentType;
+                    data.buildingQ = agent.AssignedBuilding.Value.Center.Q;
+                    data.buildingR = agent.AssignedBuilding.Value.Center.R;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The assignments are restored at the first tick, when the buildings stand again.
+        /// </summary>
+        public void ReadFrom(GameData gameData)
+        {
+            _assignmentsToRestore.AddRange(gameData.tribe.agents.Where(data => data.assigned));
+        }
+
+        private void DoTick(Agent agent, IReadOnlyList<IBuilding> buildings, bool night)
         {
             agent.ContinueMovement();
-            agent.Fear.DoTick();
-            UpdateNeeds(agent);
-            agent.ChangeBehaviourType(ChooseBehaviour(agent));
-            if (agent.CurrentBehaviourType is BehaviourType.Panicking or BehaviourType.Rioting)
+            if (agent.IsAssignedToABuilding && !buildings.Contains(agent.AssignedBuilding.Value))
             {
-                RunAbout(agent);
+                agent.UnassignFromBuilding();
             }
+
+            if (!agent.IsAssignedToABuilding)
+            {
+                TakeFreeWork(agent, buildings);
+            }
+
+            agent.ChangeBehaviourType(ChooseBehaviour(agent, buildings));
+            bool arrived = Act(agent, buildings);
+            UpdateNeeds(agent, arrived, buildings);
+            UpdateFear(agent, night);
         }
 
-        private void UpdateNeeds(Agent agent)
+        private void TakeFreeWork(Agent agent, IReadOnlyList<IBuilding> buildings)
         {
-            foreach (Need need in agent.Needs.GetEnabledNeeds())
+            IWorkersBuilding building = buildings.OfType<IWorkersBuilding>().FirstOrDefault(candidate =>
+                candidate.QuadrantId == agent.QuadrantId && candidate.Workers.IsAutoRegister &&
+                candidate.Workers.CapacityLeft > 0);
+            if (building != null && agent.CanBeAssignedToBuilding(building))
             {
-                if (agent.CurrentBehaviourType == need.Type.ToBehaviourType())
-                {
-                    if (_tick % NeedSatisfactionIntervalInTicks == 0)
-                    {
-                        need.Set(need.Value + 1);
-                    }
-                }
-                else if (_tick % NeedDecreaseIntervalInTicks == 0)
-                {
-                    need.Set(need.Value - 1);
-                }
+                agent.AssignToBuilding(building);
             }
         }
 
-        private static BehaviourType ChooseBehaviour(Agent agent)
+        private BehaviourType ChooseBehaviour(Agent agent, IReadOnlyList<IBuilding> buildings)
         {
             if (agent.CurrentBehaviourCannotBeInterrupted)
             {
@@ -77,13 +128,13 @@ namespace RALVALOR.Core.BehaviourTree
 
             Need satisfying = agent.Needs.GetEnabledNeeds()
                 .FirstOrDefault(need => need.Type.ToBehaviourType() == agent.CurrentBehaviourType);
-            if (satisfying is { IsFullySatisfied: false })
+            if (satisfying is { IsFullySatisfied: false } && CanMeet(agent, satisfying.Type, buildings))
             {
                 return agent.CurrentBehaviourType;
             }
 
-            Need lowest = agent.Needs.GetEnabledNeeds().Where(need => need.Value < 0).OrderBy(need => need.Value)
-                .FirstOrDefault();
+            Need lowest = agent.Needs.GetEnabledNeeds().Where(need => need.Value < 0)
+                .Where(need => CanMeet(agent, need.Type, buildings)).OrderBy(need => need.Value).FirstOrDefault();
             if (lowest != null)
             {
                 return lowest.Type.ToBehaviourType();
@@ -99,21 +150,193 @@ namespace RALVALOR.Core.BehaviourTree
                 : ToWorkBehaviour(agent.AssignedBuilding.Value);
         }
 
+        /// <summary>
+        /// The work at a building is the behaviour of the building type's name (the hunters hunt).
+        /// </summary>
         private static BehaviourType ToWorkBehaviour(IBuilding building)
         {
-            throw new NotImplementedException("waits for: IBuilding.Type (issue 12)");
+            return building.Type == BuildingType.HuntersHall ? BehaviourType.HuntersHallHuntingAnimals
+                : Enum.TryParse(building.Type.ToString(), out BehaviourType work) ? work
+                : BehaviourType.Idle;
+        }
+
+        private bool CanMeet(Agent agent, NeedType type, IReadOnlyList<IBuilding> buildings)
+        {
+            return type switch
+            {
+                NeedType.Food => _resourceAccountService.GetAccount(agent.QuadrantId).Has(ResourceType.Food, 1f),
+                NeedType.Sleep => true,
+                _ => RitualBuildingFor(agent, buildings) != null
+            };
+        }
+
+        /// <summary>
+        /// Walks to where the behaviour is carried out; returns whether the member is there.
+        /// </summary>
+        private bool Act(Agent agent, IReadOnlyList<IBuilding> buildings)
+        {
+            if (agent.CurrentBehaviourType is BehaviourType.Panicking or BehaviourType.Rioting)
+            {
+                RunAbout(agent);
+                return false;
+            }
+
+            if (agent.CurrentMovement != null)
+            {
+                return false;
+            }
+
+            IBuilding place = PlaceOf(agent, buildings);
+            Position next = place == null ? null : _pathfinder.NextStep(agent.CurrentPosition, place.Center);
+            if (next == null)
+            {
+                Animate(agent, AgentAnimation.Idle);
+                return true;
+            }
+
+            Walk(agent, next);
+            return false;
+        }
+
+        private IBuilding PlaceOf(Agent agent, IReadOnlyList<IBuilding> buildings)
+        {
+            switch (agent.CurrentBehaviourType)
+            {
+                case BehaviourType.Eat:
+                    return buildings.OfType<Granary>().FirstOrDefault(granary => granary.QuadrantId == agent.QuadrantId);
+                case BehaviourType.Sleep:
+                    return BedOf(agent, buildings);
+                case BehaviourType.AttendRitual:
+                    IRitualBuilding lodge = RitualBuildingFor(agent, buildings);
+                    lodge?.Ritual.Attend(agent);
+                    return lodge;
+                case BehaviourType.Idle:
+                    return null;
+                default:
+                    return agent.AssignedBuilding.IsPresent ? agent.AssignedBuilding.Value : null;
+            }
+        }
+
+        /// <summary>
+        /// The beds building the member sleeps in; a member without a bed takes a free one in its quadrant.
+        /// </summary>
+        private static IBedsBuilding BedOf(Agent agent, IReadOnlyList<IBuilding> buildings)
+        {
+            List<IBedsBuilding> bedsBuildings = buildings.OfType<IBedsBuilding>().ToList();
+            IBedsBuilding bed = bedsBuildings.FirstOrDefault(building => building.Beds.IsRegistered(agent)) ??
+                                bedsBuildings.FirstOrDefault(building =>
+                                    building.QuadrantId == agent.QuadrantId && building.Beds.CapacityLeft > 0);
+            bed?.Beds.Register(agent);
+            return bed;
+        }
+
+        /// <summary>
+        /// The spirit lodge whose ritual the member attends, or one whose ritual calls for attendees.
+        /// </summary>
+        private static IRitualBuilding RitualBuildingFor(Agent agent, IReadOnlyList<IBuilding> buildings)
+        {
+            List<IRitualBuilding> lodges = buildings.OfType<IRitualBuilding>().ToList();
+            return lodges.FirstOrDefault(lodge =>
+                       lodge.Ritual.Status != RitualStatus.Ready && lodge.Ritual.Attendees.Contains(agent)) ??
+                   lodges.FirstOrDefault(lodge => lodge.Ritual.Status == RitualStatus.ForWhichAttendeesAreBeingRequested);
+        }
+
+        /// <summary>
+        /// Every need that is not being met runs low; the one being met where it is met rises (eating takes a food
+        /// of the quadrant for each step).
+        /// </summary>
+        private void UpdateNeeds(Agent agent, bool arrived, IReadOnlyList<IBuilding> buildings)
+        {
+            foreach (Need need in agent.Needs.GetEnabledNeeds())
+            {
+                if (need.IsFullySatisfiedModification.IsEnabled)
+                {
+                    need.Set(AttributeColorizeExtensions.MaxNeed);
+                }
+                else if (agent.CurrentBehaviourType == need.Type.ToBehaviourType())
+                {
+                    if (arrived && CanMeet(agent, need.Type, buildings))
+                    {
+                        Meet(agent, need);
+                    }
+                }
+                else
+                {
+                    int before = need.Value;
+                    need.Change(-(1f + need.NeedIncreaseModifications.Sum()) / _balancing.NeedDecreaseIntervalInTicks);
+                    if (need.Value < before && need.Value < 0 && !CanMeet(agent, need.Type, buildings))
+                    {
+                        agent.FailBehaviour(need.Type.ToBehaviourType());
+                    }
+                }
+            }
+        }
+
+        private void Meet(Agent agent, Need need)
+        {
+            int before = need.Value;
+            need.Change((1f + need.NeedSatisfactionModifications.Sum()) / _balancing.NeedSatisfactionIntervalInTicks);
+            if (need.Type == NeedType.Food && need.Value > before)
+            {
+                _resourceAccountService.GetAccount(agent.QuadrantId).Remove(ResourceType.Food, need.Value - before);
+            }
+        }
+
+        private void UpdateFear(Agent agent, bool night)
+        {
+            bool inTheDark = night && _tileService.Exists(agent.CurrentPosition) &&
+                             _tileService.Get(agent.CurrentPosition).Lightable.LightIntensity == 0;
+            agent.Fear.Change = inTheDark ? _balancing.FearGainPerTickInDark : -_balancing.FearLossPerTick;
+            agent.Fear.DoTick();
         }
 
         /// <summary>
         /// Starts a step to a random neighbouring tile once the last one is done.
         /// </summary>
-        private static void RunAbout(Agent agent)
+        private void RunAbout(Agent agent)
         {
-            if (agent.CurrentMovement == null)
+            if (agent.CurrentMovement == null && _tileService.Exists(agent.CurrentPosition))
             {
-                Position to = agent.CurrentPosition.NeighbouringPositions.TakeRandomOne();
-                agent.Move(new Movement(agent.CurrentPosition, to, StepDurationInTicks));
+                Walk(agent, _tileService.Get(agent.CurrentPosition).NeighbouringTilesExclusive.TakeRandomOne().Position);
             }
+        }
+
+        private void Walk(Agent agent, Position to)
+        {
+            int ticks = (int)Math.Ceiling(_tileService.Get(agent.CurrentPosition).MovementCosts.MoveAwayFromTicks);
+            agent.Move(new Movement(agent.CurrentPosition, to, ticks));
+            Animate(agent, AgentAnimation.Walk);
+        }
+
+        private static void Animate(Agent agent, AgentAnimation animation)
+        {
+            if (agent.CurrentAnimation != animation)
+            {
+                agent.Animate(animation);
+            }
+        }
+
+        private void LeaveBeds(Agent agent)
+        {
+            foreach (IBedsBuilding building in _buildingService.GetBuildingsOfType<IBedsBuilding>())
+            {
+                building.Beds.Unregister(agent);
+            }
+        }
+
+        private void RestoreAssignments(IReadOnlyList<IBuilding> buildings)
+        {
+            foreach (AgentData data in _assignmentsToRestore)
+            {
+                IBuilding building = buildings.FirstOrDefault(candidate =>
+                    candidate.Center.Q == data.buildingQ && candidate.Center.R == data.buildingR);
+                if (building != null && _agentService.FindById(data.id).IsPresent)
+                {
+                    _agentService.FindById(data.id).Value.Assign(building, data.assignmentType);
+                }
+            }
+
+            _assignmentsToRestore.Clear();
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using RALVALOR.Core.Models.Tiers;
+using RALVALOR.Core.Models.Tribe;
 using RALVALOR.Core.Time;
 
 namespace RALVALOR.Core.Persistence
@@ -16,5 +17,6 @@ namespace RALVALOR.Core.Persistence
         public List<TierId> unlockedTiers = new();
         public int tutorialIndex;
         public int tutorialStepIndex;
+        public TribeData tribe = new();
     }
 }

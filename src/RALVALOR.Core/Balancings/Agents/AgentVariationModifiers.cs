@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Modifications;
+using RALVALOR.Core.Util;
+using UniRx;
 
 namespace RALVALOR.Core.Balancings.Agents
 {
@@ -10,14 +14,30 @@ namespace RALVALOR.Core.Balancings.Agents
     [Serializable]
     public class AgentVariationModifiers
     {
+        private readonly Dictionary<AgentAugmentation, BoolModifications> _augmentations =
+            Enums.GetValues<AgentAugmentation>().ToDictionary(value => value, _ => new BoolModifications());
+
+        private readonly Dictionary<AgentBodyReplacement, BoolModifications> _bodyReplacements =
+            Enums.GetValues<AgentBodyReplacement>().ToDictionary(value => value, _ => new BoolModifications());
+
         public IBoolModifications GetAugmentation(AgentAugmentation augmentation)
         {
-            throw new NotImplementedException($"waits for: the serializable bool modifications (issue 12) of {augmentation} (issue 11)");
+            return _augmentations[augmentation];
         }
 
         public IBoolModifications GetBodyReplacement(AgentBodyReplacement bodyReplacement)
         {
-            throw new NotImplementedException($"waits for: the serializable bool modifications (issue 12) of {bodyReplacement} (issue 11)");
+            return _bodyReplacements[bodyReplacement];
+        }
+
+        /// <summary>
+        /// Now, then after each change of any of them.
+        /// </summary>
+        public IObservable<Unit> OnChangedAsObservable()
+        {
+            return _augmentations.Values.Concat<IModifications>(_bodyReplacements.Values)
+                .Select(modifications => modifications.OnChangedAsObservable().Skip(1).AsUnitObservable())
+                .Merge().StartWith(Unit.Default);
         }
     }
 }

@@ -6,6 +6,7 @@ using RALVALOR.Core.Models.Agents.Equipment;
 using RALVALOR.Core.Models.Agents.Opinions;
 using RALVALOR.Core.Models.Agents.Variations;
 using RALVALOR.Core.Models.Buildings;
+using RALVALOR.Core.Models.Buildings.Registrations;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Visibility;
@@ -53,7 +54,8 @@ namespace RALVALOR.Core.Models.Agents
             _spriteLibrary = new ReactiveProperty<AgentSpriteLibraryChange>(variation.ToSpriteLibraryChange());
             Visibility = new SubjectVisibility(visibility);
             IsLoadedFromSave = isLoadedFromSave;
-            Needs.OnAnyChangedAsObservable().Subscribe(_ => Discontent.Update(Needs));
+            Needs.OnAnyChangedAsObservable().Merge(Discontent.Modifications.OnChangedAsObservable().AsUnitObservable())
+                .Subscribe(_ => Discontent.Update(Needs));
         }
 
         public int Id { get; }
@@ -190,15 +192,29 @@ namespace RALVALOR.Core.Models.Agents
             Assign((IBuilding)building, assignmentType);
         }
 
+        /// <summary>
+        /// Registers the agent at the building (as worker, or as explorer of its journey) in place of its former
+        /// assignment; a building without room keeps it out.
+        /// </summary>
         public void Assign(IBuilding building, AgentBuildingAssignmentType assignmentType)
         {
+            UnassignFromBuilding();
+            if (RegistrationAt(building, assignmentType)?.Register(this) == false)
+            {
+                return;
+            }
+
             AssignmentType = assignmentType;
             _assignedBuilding.Value = Optional.Of(building);
         }
 
         public void UnassignFromBuilding()
         {
-            _assignedBuilding.Value = Optional<IBuilding>.Empty;
+            if (AssignedBuilding.IsPresent)
+            {
+                RegistrationAt(AssignedBuilding.Value, AssignmentType)?.Unregister(this);
+                _assignedBuilding.Value = Optional<IBuilding>.Empty;
+            }
         }
 
         /// <summary>
@@ -323,12 +339,14 @@ namespace RALVALOR.Core.Models.Agents
         public void Disappear(DisappearingReason reason)
         {
             DisappearingReason = reason;
+            UnassignFromBuilding();
             _disappeared.OnNext(Unit.Default);
         }
 
         public void Die()
         {
             IsDead = true;
+            UnassignFromBuilding();
             _disappeared.OnNext(Unit.Default);
         }
 
@@ -437,6 +455,13 @@ namespace RALVALOR.Core.Models.Agents
         public IObservable<Unit> OnReturnedFromJourneyAsObservable() => _returnedFromJourney;
 
         public IObservable<Unit> OnBeforeSaveAsObservable() => _beforeSave;
+
+        private static IRegistration<Agent> RegistrationAt(IBuilding building, AgentBuildingAssignmentType assignmentType)
+        {
+            return assignmentType == AgentBuildingAssignmentType.Explorer
+                ? (building as IJourneyBuilding)?.Journey.Explorers.Registration
+                : (building as IWorkersBuilding)?.Workers;
+        }
 
         public override string ToString()
         {

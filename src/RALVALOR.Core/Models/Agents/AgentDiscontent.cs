@@ -3,11 +3,12 @@ using System.Linq;
 using RALVALOR.Core.Attributes;
 using RALVALOR.Core.Modifications;
 using UniRx;
+using UnityEngine;
 
 namespace RALVALOR.Core.Models.Agents
 {
     /// <summary>
-    /// How discontented an agent is, from 0 to 100: the sum of what its unmet needs bring.
+    /// How discontented an agent is, from 0 to 100: the sum of what its unmet needs bring and of its modifications.
     /// </summary>
     public class AgentDiscontent
     {
@@ -15,12 +16,13 @@ namespace RALVALOR.Core.Models.Agents
 
         public float Value => _value.Value;
 
-        public IModifications Modifications { get; set; }
+        public IModifications Modifications { get; } = new ModificationCollection();
 
         public void Update(AgentNeeds needs)
         {
             int enabledNeeds = needs.EnabledNeeds;
-            _value.Value = needs.GetEnabledNeeds().Sum(need => need.Value.NeedToDiscontentFraction(enabledNeeds));
+            float fromNeeds = needs.GetEnabledNeeds().Sum(need => need.Value.NeedToDiscontentFraction(enabledNeeds));
+            _value.Value = Mathf.Clamp(fromNeeds + Modifications.Sum(), 0f, 100f);
         }
 
         /// <summary>

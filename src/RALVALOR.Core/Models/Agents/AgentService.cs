@@ -1,11 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using RALVALOR.Core.BehaviourTree;
+using RALVALOR.Core.Attributes;
+using RALVALOR.Core.Balancings;
+using RALVALOR.Core.Balancings.Agents;
 using RALVALOR.Core.Models.Agents.Variations;
+using RALVALOR.Core.Models.Factions;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Models.Tribe;
 using RALVALOR.Core.Models.Visibility;
+using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Util;
 using RALVALOR.Core.Util.Randomness;
 using RALVALOR.Core.Util.Randomness.RandomNameGenerator;
@@ -14,10 +19,16 @@ using Random = RALVALOR.Core.Util.Randomness.Random;
 
 namespace RALVALOR.Core.Models.Agents
 {
-    public class AgentService : IAgentService
+    /// <summary>
+    /// Keeps the members of the tribe. A new member gets a name from the name list, a random look and traits, and
+    /// the tribe's base fear; the members all show the augmentations and body replacements switched on.
+    /// </summary>
+    public class AgentService : IAgentService, IPersistentService
     {
         private readonly RandomNameGenerator _nameGenerator;
-        private readonly AgentBehaviourTree _behaviourTree = new();
+        private readonly BasicTraitsBalancing _traitsBalancing;
+        private readonly TribeBalancing _balancing;
+        private readonly AgentVariationModifiers _variationModifiers;
         private readonly ReactiveCollection<Agent> _activeAgents = new();
         private readonly ReactiveCollection<Agent> _aliveAgents = new();
         private readonly List<Agent> _toSpawn = new();
@@ -26,9 +37,20 @@ namespace RALVALOR.Core.Models.Agents
         private readonly Subject<(Agent Agent, Position Position)> _reappeared = new();
         private int _nextId = 1;
 
-        public AgentService(RandomNameGenerator nameGenerator)
+        public AgentService(RandomNameGenerator nameGenerator, BasicTraitsBalancing traitsBalancing,
+            TribeBalancing balancing, Modifiers modifiers)
         {
             _nameGenerator = nameGenerator;
+            _traitsBalancing = traitsBalancing;
+            _balancing = balancing;
+            _variationModifiers = modifiers.Agent.Variation;
+            _variationModifiers.OnChangedAsObservable().Skip(1).Subscribe(_ =>
+            {
+                foreach (Agent agent in _aliveAgents.ToList())
+                {
+                    agent.ChangeSpriteLibrary(agent.Variation.ToSpriteLibraryChange(_variationModifiers));
+                }
+            });
         }
 
         public IReadOnlyReactiveCollection<Agent> ActiveAgents => _activeAgents;
@@ -38,11 +60,11 @@ namespace RALVALOR.Core.Models.Agents
         public IReadOnlyReactiveCollection<Agent> AliveAgents => _aliveAgents;
 
         public IEnumerable<Agent> SafeAgentsToDisappear =>
-            _activeAgents.Where(agent => !agent.CurrentBehaviourCannotBeInterrupted);
+            _activeAgents.Where(agent => !agent.CurrentBehaviourCannotBeInterrupted).ToList();
 
         public bool Exists(int id)
         {
-            return _aliveAgents.Any(agent => agent.Id == id);
+            return FindById(id).IsPresent;
         }
 
         public Optional<Agent> FindById(int id)
@@ -53,25 +75,32 @@ namespace RALVALOR.Core.Models.Agents
 
         public void SpawnAgent(Position position, QuadrantId quadrantId)
         {
-            var agent = new Agent(_nextId++, _nameGenerator.Generate(), AgentVariation.CreateRandom(), position,
-                quadrantId, VisibilityStatus.Visible);
+            Agent agent = Create(_nextId++, _nameGenerator.Generate(), AgentVariation.CreateRandom(), position,
+                quadrantId, false);
             foreach (BasicTrait trait in agent.BasicTraits.All)
             {
-                trait.Set(Random.Range(BasicTrait.MinValue, BasicTrait.MaxValue + 1));
+                trait.Set(Random.Range(_traitsBalancing.MinStartingValue, _traitsBalancing.MaxStartingValue + 1));
             }
 
+            agent.Fear.Initialize(_balancing.AgentBaseFear, _balancing.AgentBaseFear);
             _toSpawn.Add(agent);
+        }
+
+        public void SpawnStartingTribe(Position position, QuadrantId quadrantId)
+        {
+            for (int i = 0; i < _balancing.StartingAgentCount; i++)
+            {
+                SpawnAgent(position, quadrantId);
+            }
+
+            Commit();
         }
 
         public void Commit()
         {
             foreach (Agent agent in _toSpawn)
             {
-                agent.OnFocusedAsObservable().Subscribe(_focused.OnNext);
-                agent.OnDisappearedAsObservable().Subscribe(_ => Remove(agent));
-                _aliveAgents.Add(agent);
-                _activeAgents.Add(agent);
-                _spawned.OnNext(agent);
+                Add(agent, true);
             }
 
             _toSpawn.Clear();
@@ -102,14 +131,6 @@ namespace RALVALOR.Core.Models.Agents
             _reappeared.OnNext((agent, position));
         }
 
-        /// <summary>
-        /// A tick passes for every active member.
-        /// </summary>
-        public void DoTick()
-        {
-            _behaviourTree.DoTick(this);
-        }
-
         public IObservable<int> OnAgentCountChangedAsObservable()
         {
             return _activeAgents.ObserveCountChanged(true);
@@ -128,6 +149,41 @@ namespace RALVALOR.Core.Models.Agents
 
         public IObservable<(Agent Agent, Position Position)> OnAgentReappearedAsObservable() => _reappeared;
 
+        public void WriteTo(GameData gameData)
+        {
+            gameData.tribe.nextAgentId = _nextId;
+            gameData.tribe.agents = _aliveAgents.Select(ToData).ToList();
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            _nextId = gameData.tribe.nextAgentId;
+            foreach (AgentData data in gameData.tribe.agents)
+            {
+                Add(FromData(data), data.active);
+            }
+        }
+
+        private Agent Create(int id, string name, AgentVariation variation, Position position, QuadrantId quadrantId,
+            bool isLoadedFromSave)
+        {
+            var agent = new Agent(id, name, variation, position, quadrantId, VisibilityStatus.Visible, isLoadedFromSave);
+            agent.ChangeSpriteLibrary(variation.ToSpriteLibraryChange(_variationModifiers));
+            return agent;
+        }
+
+        private void Add(Agent agent, bool active)
+        {
+            agent.OnFocusedAsObservable().Subscribe(_focused.OnNext);
+            agent.OnDisappearedAsObservable().Subscribe(_ => Remove(agent));
+            _aliveAgents.Add(agent);
+            if (active)
+            {
+                _activeAgents.Add(agent);
+                _spawned.OnNext(agent);
+            }
+        }
+
         private void Remove(Agent agent)
         {
             _activeAgents.Remove(agent);
@@ -136,6 +192,59 @@ namespace RALVALOR.Core.Models.Agents
             {
                 other.Opinions.Forget(agent.Id);
             }
+        }
+
+        private AgentData ToData(Agent agent)
+        {
+            agent.PrepareSave();
+            return new AgentData
+            {
+                id = agent.Id,
+                name = agent.Name,
+                gender = agent.Variation.Gender,
+                body = agent.Variation.Body,
+                hair = agent.Variation.Hair,
+                clothing = agent.Variation.Clothing,
+                q = agent.CurrentPosition.Q,
+                r = agent.CurrentPosition.R,
+                quadrantId = agent.QuadrantId,
+                active = _activeAgents.Contains(agent),
+                needs = agent.Needs.All.Select(need => need.Value).ToList(),
+                fear = agent.Fear.Value,
+                baseFear = agent.Fear.BaseValue,
+                traits = agent.BasicTraits.All.Select(trait => trait.BaseValue).ToList(),
+                factionOpinions = agent.Opinions.Factions
+                    .Select(pair => new AgentData.Opinion { key = (int)pair.Key, value = pair.Value }).ToList(),
+                agentOpinions = agent.Opinions.Agents
+                    .Select(pair => new AgentData.Opinion { key = pair.Key, value = pair.Value }).ToList(),
+                positionOffset = agent.EntityData.GridPositionOffset,
+                facingDirection = agent.EntityData.FacingDirection,
+                animationProgress = agent.EntityData.AnimationProgress
+            };
+        }
+
+        private Agent FromData(AgentData data)
+        {
+            Agent agent = Create(data.id, data.name,
+                new AgentVariation(data.gender, data.body, data.hair, data.clothing), new Position(data.q, data.r),
+                data.quadrantId, true);
+            foreach ((Need need, int value) in agent.Needs.All.Zip(data.needs))
+            {
+                need.Set(value);
+            }
+
+            foreach ((BasicTrait trait, int value) in agent.BasicTraits.All.Zip(data.traits))
+            {
+                trait.Set(value);
+            }
+
+            agent.Fear.Initialize(data.baseFear, data.fear);
+            data.factionOpinions.ForEach(opinion => agent.Opinions.ChangeOpinion((FactionType)opinion.key, opinion.value));
+            data.agentOpinions.ForEach(opinion => agent.Opinions.ChangeOpinion(opinion.key, opinion.value));
+            agent.EntityData.GridPositionOffset = data.positionOffset;
+            agent.EntityData.FacingDirection = data.facingDirection;
+            agent.EntityData.AnimationProgress = data.animationProgress;
+            return agent;
         }
     }
 }

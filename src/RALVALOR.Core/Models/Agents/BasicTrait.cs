@@ -7,8 +7,8 @@ using UniRx;
 namespace RALVALOR.Core.Models.Agents
 {
     /// <summary>
-    /// A trait of an agent's personality, a value from <see cref="MinValue"/> to <see cref="MaxValue"/> drawn when
-    /// the agent is born.
+    /// A trait of an agent's personality: a base value drawn when the agent is born, with its modifications, from
+    /// <see cref="MinValue"/> to <see cref="MaxValue"/>.
     /// </summary>
     public class BasicTrait : IBasicTrait
     {
@@ -21,17 +21,20 @@ namespace RALVALOR.Core.Models.Agents
         public BasicTrait(BasicTraitType type)
         {
             Type = type;
+            Modifications.OnChangedAsObservable().Subscribe(_ => _changed.OnNext(this));
         }
 
         public BasicTraitType Type { get; }
 
-        public int Value { get; private set; } = MinValue;
+        public int BaseValue { get; private set; } = MinValue;
 
-        public IModifications Modifications { get; set; }
+        public int Value => Math.Clamp(BaseValue + (int)Modifications.Sum(), MinValue, MaxValue);
 
-        public void Set(int value)
+        public IModifications Modifications { get; } = new ModificationCollection();
+
+        public void Set(int baseValue)
         {
-            Value = Math.Clamp(value, MinValue, MaxValue);
+            BaseValue = Math.Clamp(baseValue, MinValue, MaxValue);
             _changed.OnNext(this);
         }
 

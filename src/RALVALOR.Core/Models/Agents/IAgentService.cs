@@ -36,6 +36,11 @@ namespace RALVALOR.Core.Models.Agents
         void SpawnAgent(Position position, QuadrantId quadrantId);
 
         /// <summary>
+        /// The tribe a run starts with joins at the position (as many members as the balancing says).
+        /// </summary>
+        void SpawnStartingTribe(Position position, QuadrantId quadrantId);
+
+        /// <summary>
         /// Carries out the spawns asked for since the last commit.
         /// </summary>
         void Commit();

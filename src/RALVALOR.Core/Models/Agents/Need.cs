@@ -15,6 +15,7 @@ namespace RALVALOR.Core.Models.Agents
     {
         private readonly ReactiveProperty<int> _value = new(AttributeColorizeExtensions.MaxNeed);
         private bool _enabled = true;
+        private float _fraction;
 
         public Need(NeedType type)
         {
@@ -37,15 +38,40 @@ namespace RALVALOR.Core.Models.Agents
 
         public bool IsFullySatisfied => Value >= AttributeColorizeExtensions.MaxNeed;
 
-        public IModifications NeedIncreaseModifications { get; set; }
+        /// <summary>
+        /// How much faster the need runs low (a fraction of the normal pace).
+        /// </summary>
+        public IModifications NeedIncreaseModifications { get; } = new ModificationCollection();
 
-        public IModifications NeedSatisfactionModifications { get; set; }
+        /// <summary>
+        /// How much faster the need is met (a fraction of the normal pace).
+        /// </summary>
+        public IModifications NeedSatisfactionModifications { get; } = new ModificationCollection();
 
-        public IBoolModifications IsFullySatisfiedModification { get; set; }
+        /// <summary>
+        /// While it is on, the need stays fully met.
+        /// </summary>
+        public IBoolModifications IsFullySatisfiedModification { get; } = new BoolModifications();
 
         public void Set(int value)
         {
+            _fraction = 0f;
             _value.Value = Mathf.Clamp(value, AttributeColorizeExtensions.MinNeed, AttributeColorizeExtensions.MaxNeed);
+        }
+
+        /// <summary>
+        /// Changes the need by a part of a step; the parts add up until they make whole steps.
+        /// </summary>
+        public void Change(float steps)
+        {
+            float total = _fraction + steps;
+            int whole = (int)total;
+            if (whole != 0)
+            {
+                Set(Value + whole);
+            }
+
+            _fraction = total - whole;
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace RALVALOR.Core.Models.Tiles
 
         public ITileWater TileWater => _tileWater;
 
-        public IMovementCosts MovementCosts => throw new NotImplementedException("waits for: the movement costs of the pathfinding (issue 11)");
+        public IMovementCosts MovementCosts => TileMovementCosts.Of(Type);
 
         public TileResources Resources { get; }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using RALVALOR.Core.Balancings.Agents;
 using RALVALOR.Core.Util.Randomness;
 
 namespace RALVALOR.Core.Models.Agents.Variations
@@ -37,7 +38,12 @@ namespace RALVALOR.Core.Models.Agents.Variations
             return new AgentVariation(gender, bodies.TakeRandomOne(), Hairs.TakeRandomOne(), Clothes.TakeRandomOne());
         }
 
-        public AgentSpriteLibraryChange ToSpriteLibraryChange()
+        /// <summary>
+        /// The looks of the variation with the augmentations and body replacements the tribe's members have now:
+        /// glowing eyes light up the head, poisoned skin shows poison, a wooden arm replaces the front arm (none
+        /// without modifiers).
+        /// </summary>
+        public AgentSpriteLibraryChange ToSpriteLibraryChange(AgentVariationModifiers modifiers = null)
         {
             var labels = new Dictionary<AgentSpriteCategory, string>
             {
@@ -48,8 +54,19 @@ namespace RALVALOR.Core.Models.Agents.Variations
                 { AgentSpriteCategory.Hair, Hair },
                 { AgentSpriteCategory.Clothing, Clothing }
             };
-            return new AgentSpriteLibraryChange(labels, new Dictionary<AgentSpriteCategory, AgentEmissionColor>(),
-                false, 0f, Gender);
+            if (modifiers?.GetBodyReplacement(AgentBodyReplacement.Wooden_Arm).IsEnabled == true)
+            {
+                labels[AgentSpriteCategory.FrontArm] = "WoodenArm";
+            }
+
+            var emissionColors = new Dictionary<AgentSpriteCategory, AgentEmissionColor>();
+            if (modifiers?.GetAugmentation(AgentAugmentation.Glowing_Eyes).IsEnabled == true)
+            {
+                emissionColors[AgentSpriteCategory.Head] = AgentEmissionColor.Yellow;
+            }
+
+            return new AgentSpriteLibraryChange(labels, emissionColors,
+                modifiers?.GetAugmentation(AgentAugmentation.Poisoned_Skin).IsEnabled == true, 0f, Gender);
         }
     }
 }
