@@ -49,6 +49,29 @@ namespace RALVALOR.Core.Installers
             // The map, tiles and the world they hold
 
             // The tribe, its members, animals and factions
+            container.Bind<Models.Tribe.TribeModifiers>().AsSingle();
+            container.Bind<Models.Cohesion.CohesionModifiers>().AsSingle();
+            container.Bind<Models.Tribe.TribeBalancing>()
+                .FromMethod(context => context.Container.Resolve<Balancings.Balancing>().Tribe).AsSingle();
+            container.BindInterfacesAndSelfTo<Models.Agents.AgentService>().AsSingle();
+            container.BindInterfacesAndSelfTo<BehaviourTree.AgentBehaviourTree>().AsSingle();
+            container.BindInterfacesAndSelfTo<AgentBehaviour.StopAgentInteractions.StopInteractionsService>().AsSingle();
+            container.BindInterfacesAndSelfTo<AgentBehaviour.Interactions.AgentInteractionService>().AsSingle();
+            container.BindInterfacesAndSelfTo<Models.Agents.AgentStatsService>().AsSingle();
+            container.BindInterfacesAndSelfTo<Models.Agents.SelectedAgentService>().AsSingle();
+            container.BindInterfacesAndSelfTo<Models.Death.DeathService>().AsSingle();
+            container.BindInterfacesAndSelfTo<Models.Tribe.Fear.TribeFearService>().AsSingle();
+            container.BindInterfacesAndSelfTo<Models.Tribe.Discontent.TribeDiscontentService>().AsSingle();
+            container.BindInterfacesAndSelfTo<Models.Tribe.Stability.StabilityService>().AsSingle();
+            container.BindInterfacesAndSelfTo<Models.Tribe.Tolerance.ToleranceService>().AsSingle();
+            container.BindInterfacesAndSelfTo<Models.Tribe.Panic.TribePanicService>().AsSingle();
+            container.BindInterfacesAndSelfTo<Models.Tribe.Riot.TribeRiotService>().AsSingle();
+            container.BindInterfacesAndSelfTo<Models.Tribe.InfluenceGain.InfluenceGainService>().AsSingle();
+            container.BindInterfacesAndSelfTo<Models.Tribe.Growth.TribeGrowthService>().AsSingle();
+            container.BindInterfacesAndSelfTo<Models.Factions.FactionService>().AsSingle();
+            container.BindInterfacesAndSelfTo<Models.Cohesion.CohesionService>().AsSingle();
+            container.BindInterfacesAndSelfTo<Models.InnerConflict.InnerConflictService>().AsSingle();
+            container.BindInterfacesAndSelfTo<Models.Animals.AnimalService>().AsSingle();
 
             // Buildings, resources, upgrades and the monument
 

@@ -4,6 +4,7 @@ using RALVALOR.Core.AgentBehaviour.StopAgentInteractions;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Tribe;
 using RALVALOR.Core.Models.Tribe.Tolerance;
+using RALVALOR.Core.Time;
 using RALVALOR.Core.Util.Randomness;
 
 namespace RALVALOR.Core.AgentBehaviour.Interactions
@@ -14,7 +15,7 @@ namespace RALVALOR.Core.AgentBehaviour.Interactions
     /// neutrally or badly with equal chances; each one's opinion of the other changes by
     /// <see cref="OpinionChange"/> accordingly.
     /// </summary>
-    public class AgentInteractionService : IAgentInteractionService
+    public class AgentInteractionService : IAgentInteractionService, ITimeDependent
     {
         public const int IntervalInTicks = 60;
 
@@ -23,7 +24,6 @@ namespace RALVALOR.Core.AgentBehaviour.Interactions
         private readonly IAgentService _agentService;
         private readonly IToleranceService _toleranceService;
         private readonly IStopInteractionsService _stopInteractionsService;
-        private long _tick;
 
         public AgentInteractionService(IAgentService agentService, IToleranceService toleranceService,
             IStopInteractionsService stopInteractionsService)
@@ -36,9 +36,9 @@ namespace RALVALOR.Core.AgentBehaviour.Interactions
         public float ToleranceBaseValue => (float)(_toleranceService.Tolerance.Value - TribeScaleValue.MinValue) /
                                            (TribeScaleValue.MaxValue - TribeScaleValue.MinValue);
 
-        public void DoTick()
+        public void DoTick(Tick tick)
         {
-            if (++_tick % IntervalInTicks != 0)
+            if (tick.Round % IntervalInTicks != 0)
             {
                 return;
             }

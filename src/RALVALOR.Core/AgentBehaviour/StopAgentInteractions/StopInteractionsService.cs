@@ -1,9 +1,12 @@
 using System;
+using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Persistence;
+using RALVALOR.Core.Time;
 using UniRx;
 
 namespace RALVALOR.Core.AgentBehaviour.StopAgentInteractions
 {
-    public class StopInteractionsService : IStopInteractionsService
+    public class StopInteractionsService : IStopInteractionsService, ITimeDependent, IPersistentService
     {
         public const int ActiveDurationInTicks = 480;
 
@@ -11,7 +14,14 @@ namespace RALVALOR.Core.AgentBehaviour.StopAgentInteractions
 
         public const int Costs = 20;
 
-        private readonly Order _order = new();
+        private readonly IResourceAccountService _resourceAccountService;
+        private readonly Order _order;
+
+        public StopInteractionsService(IResourceAccountService resourceAccountService)
+        {
+            _resourceAccountService = resourceAccountService;
+            _order = new Order(resourceAccountService);
+        }
 
         public IStopInteractions StopInteractions => _order;
 
@@ -25,10 +35,14 @@ namespace RALVALOR.Core.AgentBehaviour.StopAgentInteractions
 
         public void RemoveInfluenceAndActivate()
         {
-            throw new NotImplementedException("waits for: paying influence from IResourceAccountService.Center (issue 12)");
+            if (_order.CanBeActivated)
+            {
+                _resourceAccountService.Center.Remove(ResourceType.Influence, Costs);
+                Activate(true);
+            }
         }
 
-        public void DoTick()
+        public void DoTick(Tick tick)
         {
             if (_order.Status == StopInteractionsStatus.Available || --_order.TicksLeft > 0)
             {
@@ -45,15 +59,36 @@ namespace RALVALOR.Core.AgentBehaviour.StopAgentInteractions
             }
         }
 
+        public void WriteTo(GameData gameData)
+        {
+            gameData.tribe.stopInteractions = _order.Status;
+            gameData.tribe.stopInteractionsTicksLeft = _order.TicksLeft;
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            _order.Set(gameData.tribe.stopInteractions, gameData.tribe.stopInteractionsTicksLeft);
+        }
+
         private class Order : IStopInteractions
         {
+            private readonly IResourceAccountService _resourceAccountService;
             private readonly Subject<IStopInteractions> _changed = new();
+
+            public Order(IResourceAccountService resourceAccountService)
+            {
+                _resourceAccountService = resourceAccountService;
+            }
 
             public StopInteractionsStatus Status { get; private set; }
 
             public int TicksLeft { get; set; }
 
-            public bool CanBeActivated => Status == StopInteractionsStatus.Available;
+            /// <summary>
+            /// Whether the order is available and the centre has the influence to pay it.
+            /// </summary>
+            public bool CanBeActivated => Status == StopInteractionsStatus.Available &&
+                                          _resourceAccountService.Center.Has(ResourceType.Influence, Costs);
 
             public int InfluenceCosts => Costs;
 

@@ -1,11 +1,12 @@
 using System;
 using System.Linq;
 using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Time;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Agents
 {
-    public class AgentStatsService : IAgentStatsService
+    public class AgentStatsService : IAgentStatsService, ITimeDependent
     {
         private readonly IAgentService _agentService;
         private readonly ReactiveProperty<int> _inDanger = new(0);
@@ -34,7 +35,7 @@ namespace RALVALOR.Core.Models.Agents
         /// <summary>
         /// Counts the members again (their conditions and employment change as they live).
         /// </summary>
-        public void DoTick()
+        public void DoTick(Tick tick)
         {
             Update();
         }

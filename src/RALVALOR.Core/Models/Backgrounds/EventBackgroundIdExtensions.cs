@@ -10,6 +10,14 @@ namespace RALVALOR.Core.Models.Backgrounds
         }
 
         /// <summary>
+        /// Whether the members are shown on the background (every background but none).
+        /// </summary>
+        public static bool SupportsAgentStage(this BackgroundId value)
+        {
+            return value != BackgroundId.Nothing;
+        }
+
+        /// <summary>
         /// The sound theme of a journey event shown on the background; null for a background no journey shows.
         /// </summary>
         public static JourneyBackgroundTheme? ToJourneyTheme(this BackgroundId value)

@@ -16,9 +16,12 @@ namespace RALVALOR.Core.Models.Backgrounds
 
     public static class JourneyBackgroundThemeExtensions
     {
+        /// <summary>
+        /// The theme's event: JourneyTheme and the theme's name.
+        /// </summary>
         public static FabricEventName ToFabricEventName(this JourneyBackgroundTheme value)
         {
-            throw new NotImplementedException("waits for: the journey theme events of FabricEventName (issue 9)");
+            return Enum.Parse<FabricEventName>($"JourneyTheme{value}");
         }
     }
 }

@@ -66,6 +66,14 @@ namespace RALVALOR.Core.Models.ChangingValue
         }
 
         /// <summary>
+        /// Takes over a saved value.
+        /// </summary>
+        public void Restore(float value)
+        {
+            Value = Mathf.Clamp(value, MinValue, MaxValue);
+        }
+
+        /// <summary>
         /// Each time the value fills up.
         /// </summary>
         public IObservable<Unit> OnReachedMaxAsObservable() => _reachedMax;

@@ -4,12 +4,12 @@ namespace RALVALOR.Core.Models.Cohesion
 {
     public class CohesionModifiers
     {
-        public IModifications CohesionMultiplierModifications { get; init; }
+        public IModifications CohesionMultiplierModifications { get; } = new ModificationCollection();
 
-        public IModifications CohesionOffsetModifications { get; init; }
+        public IModifications CohesionOffsetModifications { get; } = new ModificationCollection();
 
-        public IModifications CohesionThresholdMultiplierModifications { get; init; }
+        public IModifications CohesionThresholdMultiplierModifications { get; } = new ModificationCollection();
 
-        public IModifications CohesionThresholdOffsetModifications { get; init; }
+        public IModifications CohesionThresholdOffsetModifications { get; } = new ModificationCollection();
     }
 }

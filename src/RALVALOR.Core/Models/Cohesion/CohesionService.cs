@@ -1,31 +1,32 @@
 using System;
 using System.Linq;
 using RALVALOR.Core.Models.Agents;
+using RALVALOR.Core.Models.Tribe;
 using RALVALOR.Core.Models.Tribe.Fear;
+using RALVALOR.Core.Time;
 using UniRx;
 using UnityEngine;
 
 namespace RALVALOR.Core.Models.Cohesion
 {
-    public class CohesionService : ICohesionService
+    /// <summary>
+    /// The threshold is its base, fear and outpost components times one plus the threshold multiplier
+    /// modifications, plus the threshold offset modifications; the cohesion is the threshold less the members,
+    /// modified the same way by its own multiplier and offset modifications.
+    /// </summary>
+    public class CohesionService : ICohesionService, ITimeDependent
     {
-        public const float BaseThreshold = 20f;
-
-        /// <summary>
-        /// The threshold falls by a tenth of the tribe's fear.
-        /// </summary>
-        public const float ThresholdPerFear = -0.1f;
-
-        public const float ThresholdPerOutpost = 10f;
-
         private readonly IAgentService _agentService;
         private readonly ITribeFearService _fearService;
+        private readonly TribeBalancing _balancing;
         private readonly ReactiveProperty<float> _cohesion = new(0f);
 
-        public CohesionService(IAgentService agentService, ITribeFearService fearService, CohesionModifiers modifiers)
+        public CohesionService(IAgentService agentService, ITribeFearService fearService, TribeBalancing balancing,
+            CohesionModifiers modifiers)
         {
             _agentService = agentService;
             _fearService = fearService;
+            _balancing = balancing;
             Modifiers = modifiers;
             Update();
         }
@@ -34,21 +35,23 @@ namespace RALVALOR.Core.Models.Cohesion
 
         public int AgentCount => _agentService.AliveAgents.Count;
 
-        public float Threshold => ThresholdBaseValue + ThresholdFearComponent + ThresholdOutpostComponent;
+        public float Threshold => (ThresholdBaseValue + ThresholdFearComponent + ThresholdOutpostComponent) *
+                                  (1f + Modifiers.CohesionThresholdMultiplierModifications.Sum()) +
+                                  Modifiers.CohesionThresholdOffsetModifications.Sum();
 
-        public float ThresholdBaseValue => BaseThreshold;
+        public float ThresholdBaseValue => _balancing.CohesionThreshold;
 
-        public float ThresholdFearComponent => ThresholdPerFear * _fearService.Fear.Fear;
+        public float ThresholdFearComponent => _balancing.CohesionThresholdPerFear * _fearService.Fear.Fear;
 
         /// <summary>
         /// What the quadrants the active members live in beyond the first add.
         /// </summary>
-        public float ThresholdOutpostComponent =>
-            ThresholdPerOutpost * Math.Max(0, _agentService.ActiveAgents.Select(agent => agent.QuadrantId).Distinct().Count() - 1);
+        public float ThresholdOutpostComponent => _balancing.CohesionThresholdPerOutpost *
+            Math.Max(0, _agentService.ActiveAgentsSnapshot.Select(agent => agent.QuadrantId).Distinct().Count() - 1);
 
         public CohesionModifiers Modifiers { get; }
 
-        public void DoTick()
+        public void DoTick(Tick tick)
         {
             Update();
         }
@@ -57,7 +60,9 @@ namespace RALVALOR.Core.Models.Cohesion
 
         private void Update()
         {
-            _cohesion.Value = Mathf.Clamp(Threshold - AgentCount, -100f, 100f);
+            float cohesion = (Threshold - AgentCount) * (1f + Modifiers.CohesionMultiplierModifications.Sum()) +
+                             Modifiers.CohesionOffsetModifications.Sum();
+            _cohesion.Value = Mathf.Clamp(cohesion, -100f, 100f);
         }
     }
 }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Agents.Opinions;
+using RALVALOR.Core.Persistence;
+using RALVALOR.Core.Time;
 using RALVALOR.Core.Util;
 using UniRx;
 
@@ -13,7 +15,7 @@ namespace RALVALOR.Core.Models.Factions
     /// faction with members becomes visible. The members form an opinion (neutral) of a faction when it is activated
     /// and when they join the tribe.
     /// </summary>
-    public class FactionService : IFactionService
+    public class FactionService : IFactionService, ITimeDependent, IPersistentService
     {
         private readonly IAgentService _agentService;
         private readonly IReadOnlyDictionary<FactionType, Faction> _factions;
@@ -32,12 +34,25 @@ namespace RALVALOR.Core.Models.Factions
             return _factions[type];
         }
 
-        public void DoTick()
+        public void DoTick(Tick tick)
         {
             IReadOnlyList<Agent> agents = _agentService.AliveAgents.ToList();
             foreach (Faction faction in _factions.Values.Where(faction => faction.Status != FactionStatus.Inactive))
             {
                 faction.Update(agents);
+            }
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            gameData.tribe.factions = _factions.Values.Select(faction => faction.Status).ToList();
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            foreach ((Faction faction, FactionStatus status) in _factions.Values.Zip(gameData.tribe.factions))
+            {
+                faction.Status = status;
             }
         }
 

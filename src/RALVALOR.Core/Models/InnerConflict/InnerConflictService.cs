@@ -4,6 +4,9 @@ using System.Linq;
 using RALVALOR.Core.Models.Cohesion;
 using RALVALOR.Core.Models.Factions;
 using RALVALOR.Core.Models.InnerConflict.Definitions;
+using RALVALOR.Core.Models.Tribe;
+using RALVALOR.Core.Persistence;
+using RALVALOR.Core.Time;
 using UniRx;
 using UnityEngine;
 
@@ -14,7 +17,7 @@ namespace RALVALOR.Core.Models.InnerConflict
     /// the tribe's cohesion is below 0 and breaks out when its progress is full; then it runs its time, paused while
     /// the cohesion holds, and finishes.
     /// </summary>
-    public class InnerConflictService : IInnerConflictService
+    public class InnerConflictService : IInnerConflictService, ITimeDependent, IPersistentService
     {
         private readonly ICohesionService _cohesionService;
         private readonly List<Conflict> _conflicts;
@@ -31,13 +34,31 @@ namespace RALVALOR.Core.Models.InnerConflict
 
         public IEnumerable<IInnerConflict> InnerConflicts => _conflicts;
 
-        public void DoTick()
+        public void DoTick(Tick tick)
         {
             bool cohesionHolds = _cohesionService.Cohesion >= 0f;
             foreach (Conflict conflict in _conflicts)
             {
                 conflict.DoTick(cohesionHolds);
             }
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            gameData.tribe.innerConflicts = _conflicts.Select(conflict => conflict.Status).ToList();
+            gameData.tribe.innerConflictProgress = _conflicts.Select(conflict => conflict.Progress).ToList();
+            gameData.tribe.innerConflictTicksLeft = _conflicts.Select(conflict => conflict.TicksLeft).ToList();
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            TribeData data = gameData.tribe;
+            for (int i = 0; i < Math.Min(_conflicts.Count, data.innerConflicts.Count); i++)
+            {
+                _conflicts[i].Restore(data.innerConflicts[i], data.innerConflictProgress[i], data.innerConflictTicksLeft[i]);
+            }
+
+            _statusChanged.OnNext(Unit.Default);
         }
 
         public IObservable<bool> OnAnyInnerConflictStatusHasStatusAsObservable(params InnerConflictStatus[] statuses)
@@ -90,6 +111,13 @@ namespace RALVALOR.Core.Models.InnerConflict
                     Progress = Definition.ProgressDurationInTicks;
                     Start();
                 }
+            }
+
+            public void Restore(InnerConflictStatus status, float progress, float ticksLeft)
+            {
+                Status = status;
+                Progress = progress;
+                TicksLeft = ticksLeft;
             }
 
             public void DoTick(bool cohesionHolds)

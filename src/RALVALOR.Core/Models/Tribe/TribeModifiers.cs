@@ -7,38 +7,38 @@ namespace RALVALOR.Core.Models.Tribe
     /// </summary>
     public class TribeModifiers
     {
-        public IModifications FearModifications { get; init; }
+        public IModifications FearModifications { get; } = new ModificationCollection();
 
-        public IModifications DiscontentModifications { get; init; }
+        public IModifications DiscontentModifications { get; } = new ModificationCollection();
 
-        public IModifications GrowthModifications { get; init; }
+        public IModifications GrowthModifications { get; } = new ModificationCollection();
 
-        public IModifications GrowthOffsetPerFireRadiusAboveOneModifications { get; init; }
+        public IModifications GrowthOffsetPerFireRadiusAboveOneModifications { get; } = new ModificationCollection();
 
-        public IModifications UnlimitedCapacityModifications { get; init; }
+        public IModifications UnlimitedCapacityModifications { get; } = new BoolModifications();
 
-        public IModifications InfluenceGainModifications { get; init; }
+        public IModifications InfluenceGainModifications { get; } = new ModificationCollection();
 
-        public IModifications PanicThresholdModifications { get; init; }
+        public IModifications PanicThresholdModifications { get; } = new ModificationCollection();
 
-        public IModifications RiotThresholdModifications { get; init; }
+        public IModifications RiotThresholdModifications { get; } = new ModificationCollection();
 
-        public IModifications RiotPositiveChangeModifications { get; init; }
+        public IModifications RiotPositiveChangeModifications { get; } = new ModificationCollection();
 
-        public IModifications RiotNegativeChangeModifications { get; init; }
+        public IModifications RiotNegativeChangeModifications { get; } = new ModificationCollection();
 
-        public IModifications StabilityValueModifications { get; init; }
+        public IModifications StabilityValueModifications { get; } = new ModificationCollection();
 
-        public IModifications StabilityCannotBecomeNegativeModifications { get; init; }
+        public IModifications StabilityCannotBecomeNegativeModifications { get; } = new BoolModifications();
 
-        public IModifications StabilityChangeCostsModifications { get; init; }
+        public IModifications StabilityChangeCostsModifications { get; } = new ModificationCollection();
 
-        public IModifications StabilityChangeCostsAgentLossModifications { get; init; }
+        public IModifications StabilityChangeCostsAgentLossModifications { get; } = new BoolModifications();
 
-        public IModifications ToleranceValueModifications { get; init; }
+        public IModifications ToleranceValueModifications { get; } = new ModificationCollection();
 
-        public IModifications ToleranceCannotBecomeNegativeModifications { get; init; }
+        public IModifications ToleranceCannotBecomeNegativeModifications { get; } = new BoolModifications();
 
-        public IModifications ToleranceChangeCostsModifications { get; init; }
+        public IModifications ToleranceChangeCostsModifications { get; } = new ModificationCollection();
     }
 }

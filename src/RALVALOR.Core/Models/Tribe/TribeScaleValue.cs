@@ -2,16 +2,18 @@ using System;
 using System.Linq;
 using RALVALOR.Core.Localization;
 using RALVALOR.Core.Models.Agents;
+using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Modifications;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Tribe
 {
     /// <summary>
-    /// A value of the tribe from <see cref="MinValue"/> to <see cref="MaxValue"/> that the player raises or lowers
-    /// one step at a time. A step costs <see cref="ChangeCosts"/> influence or, while
+    /// A value of the tribe from <see cref="MinValue"/> to <see cref="MaxValue"/> (from 0 while it cannot become
+    /// negative): the steps the player took plus its value modifications. The player raises or lowers it one step
+    /// at a time; a step costs <see cref="ChangeCosts"/> influence of the centre or, while
     /// <see cref="ChangeCostsAgentLoss"/>, <see cref="AgentLossCount"/> members (a tenth of the tribe), which only
-    /// members that can safely leave can pay.
+    /// members that can safely leave can pay. The intents pay, then take the step.
     /// </summary>
     public abstract class TribeScaleValue
     {
@@ -19,27 +21,40 @@ namespace RALVALOR.Core.Models.Tribe
 
         public const int MaxValue = 3;
 
-        public const int BaseChangeCosts = 10;
-
         public const float AgentLossFraction = 0.1f;
 
         private readonly IAgentService _agentService;
+        private readonly IResourceAccountService _resourceAccountService;
+        private readonly TribeBalancing _balancing;
         private readonly string _name;
         private bool _changeCostsAgentLoss;
         private bool _canBeIncremented;
         private bool _canBeDecremented;
 
-        protected TribeScaleValue(IAgentService agentService, string name, IModifications valueModifications,
-            IModifications cannotBecomeNegativeModifications, IModifications changeCostsModifications)
+        protected TribeScaleValue(IAgentService agentService, IResourceAccountService resourceAccountService,
+            TribeBalancing balancing, string name, IModifications valueModifications,
+            IModifications cannotBecomeNegativeModifications, IModifications changeCostsModifications,
+            IModifications changeCostsAgentLossModifications)
         {
             _agentService = agentService;
+            _resourceAccountService = resourceAccountService;
+            _balancing = balancing;
             _name = name;
             ValueModifications = valueModifications;
             CannotBecomeNegativeModifications = cannotBecomeNegativeModifications;
             ChangeCostsModifications = changeCostsModifications;
+            ChangeCostsAgentLossModifications = changeCostsAgentLossModifications;
+            new[] { valueModifications, cannotBecomeNegativeModifications, changeCostsModifications, changeCostsAgentLossModifications }
+                .Select(modifications => modifications.OnChangedAsObservable().Skip(1)).Merge()
+                .Subscribe(_ => Changed.OnNext(Unit.Default));
         }
 
-        public int Value { get; private set; }
+        /// <summary>
+        /// The steps the player took.
+        /// </summary>
+        public int BaseValue { get; set; }
+
+        public int Value => Math.Clamp(BaseValue + (int)ValueModifications.Sum(), LowestValue, MaxValue);
 
         public IModifications ValueModifications { get; }
 
@@ -47,13 +62,18 @@ namespace RALVALOR.Core.Models.Tribe
 
         public IModifications ChangeCostsModifications { get; }
 
-        public float ChangeCosts => BaseChangeCosts;
+        /// <summary>
+        /// While any is present, a step costs members.
+        /// </summary>
+        public IModifications ChangeCostsAgentLossModifications { get; }
+
+        public float ChangeCosts => _balancing.ValueChangeCosts * (1f + ChangeCostsModifications.Sum());
 
         public int AgentLossCount => (int)Math.Ceiling(_agentService.AliveAgents.Count * AgentLossFraction);
 
         public bool ChangeCostsAgentLoss
         {
-            get => _changeCostsAgentLoss;
+            get => _changeCostsAgentLoss || ChangeCostsAgentLossModifications.Any();
             set
             {
                 _changeCostsAgentLoss = value;
@@ -63,26 +83,30 @@ namespace RALVALOR.Core.Models.Tribe
 
         public bool CanBeIncremented => Value < MaxValue && CanPay;
 
-        public bool CanBeDecremented => Value > MinValue && CanPay;
+        public bool CanBeDecremented => Value > LowestValue && CanPay;
 
         protected Subject<Unit> Changed { get; } = new();
 
-        private bool CanPay => !ChangeCostsAgentLoss || _agentService.SafeAgentsToDisappear.Count() >= AgentLossCount;
+        private int LowestValue => CannotBecomeNegativeModifications.Any() ? 0 : MinValue;
+
+        private bool CanPay => ChangeCostsAgentLoss
+            ? _agentService.SafeAgentsToDisappear.Count() >= AgentLossCount
+            : _resourceAccountService.Center.Has(ResourceType.Influence, ChangeCosts);
 
         public void Increment()
         {
-            if (CanBeIncremented)
+            if (Value < MaxValue)
             {
-                Value++;
+                BaseValue = Value + 1 - (int)ValueModifications.Sum();
                 Changed.OnNext(Unit.Default);
             }
         }
 
         public void Decrement()
         {
-            if (CanBeDecremented)
+            if (Value > LowestValue)
             {
-                Value--;
+                BaseValue = Value - 1 - (int)ValueModifications.Sum();
                 Changed.OnNext(Unit.Default);
             }
         }
@@ -96,7 +120,8 @@ namespace RALVALOR.Core.Models.Tribe
         }
 
         /// <summary>
-        /// Tells of a change of whether the value can be changed (the tribe's members change as it lives).
+        /// Tells of a change of whether the value can be changed (the influence and the members change as the tribe
+        /// lives).
         /// </summary>
         public void Refresh()
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.Models.Backgrounds;
 using RALVALOR.Core.Models.Messages.Events.Definitions;
 using RALVALOR.Core.Models.Messages.Events.Definitions.Effects;
 using UniRx;
@@ -30,7 +31,7 @@ namespace RALVALOR.Core.Models.Messages.Events
 
         public bool ConditionsFulfilled => EventDefinition.Conditions.All(_eventService.IsFulfilled);
 
-        public bool HasAgentsStage => throw new NotImplementedException("waits for: BackgroundId.SupportsAgentStage (issue 11)");
+        public bool HasAgentsStage => EventDefinition.BackgroundId.SupportsAgentStage();
 
         public EventOptionConditionEvaluationResult EvaluateOptionCondition(EventOption option)
         {

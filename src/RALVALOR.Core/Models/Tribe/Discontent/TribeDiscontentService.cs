@@ -4,12 +4,14 @@ using System.Linq;
 using RALVALOR.Core.Attributes;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Modifications;
+using RALVALOR.Core.Time;
 using RALVALOR.Core.Util;
 using UniRx;
+using UnityEngine;
 
 namespace RALVALOR.Core.Models.Tribe.Discontent
 {
-    public class TribeDiscontentService : ITribeDiscontentService
+    public class TribeDiscontentService : ITribeDiscontentService, ITimeDependent
     {
         private readonly IAgentService _agentService;
         private readonly TribeDiscontent _discontent;
@@ -22,7 +24,7 @@ namespace RALVALOR.Core.Models.Tribe.Discontent
 
         public ITribeDiscontent Discontent => _discontent;
 
-        public void DoTick()
+        public void DoTick(Tick tick)
         {
             _discontent.Update(_agentService.ActiveAgentsSnapshot);
         }
@@ -31,13 +33,18 @@ namespace RALVALOR.Core.Models.Tribe.Discontent
         {
             private readonly Subject<ITribeDiscontent> _changed = new();
             private Dictionary<NeedType, float> _needs = new();
+            private float _average;
 
             public TribeDiscontent(IModifications modifications)
             {
                 Modifications = modifications;
+                modifications.OnChangedAsObservable().Skip(1).Subscribe(_ => _changed.OnNext(this));
             }
 
-            public float Discontent { get; private set; }
+            /// <summary>
+            /// The members' average with the modifications.
+            /// </summary>
+            public float Discontent => Mathf.Clamp(_average + Modifications.Sum(), 0f, 100f);
 
             public int EnabledNeeds => _needs.Count;
 
@@ -57,13 +64,13 @@ namespace RALVALOR.Core.Models.Tribe.Discontent
                     .Select(type => agents.Select(agent => agent.Needs.ByType(type)).Where(need => need.Enabled).ToList())
                     .Where(needs => needs.Count > 0)
                     .ToDictionary(needs => needs[0].Type, needs => (float)needs.Average(need => need.Value));
-                if (discontent.Equals(Discontent) && needs.Count == _needs.Count &&
+                if (discontent.Equals(_average) && needs.Count == _needs.Count &&
                     needs.All(pair => _needs.TryGetValue(pair.Key, out float value) && value.Equals(pair.Value)))
                 {
                     return;
                 }
 
-                Discontent = discontent;
+                _average = discontent;
                 _needs = needs;
                 _changed.OnNext(this);
             }

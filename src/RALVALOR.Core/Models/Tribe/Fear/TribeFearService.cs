@@ -2,12 +2,13 @@ using System;
 using System.Linq;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Modifications;
+using RALVALOR.Core.Time;
 using UniRx;
 using UnityEngine;
 
 namespace RALVALOR.Core.Models.Tribe.Fear
 {
-    public class TribeFearService : ITribeFearService
+    public class TribeFearService : ITribeFearService, ITimeDependent
     {
         private readonly IAgentService _agentService;
         private readonly TribeFear _fear;
@@ -20,9 +21,9 @@ namespace RALVALOR.Core.Models.Tribe.Fear
 
         public ITribeFear Fear => _fear;
 
-        public void DoTick()
+        public void DoTick(Tick tick)
         {
-            _fear.Set(_agentService.ActiveAgents.Select(agent => agent.Fear.Value).DefaultIfEmpty(0f).Average());
+            _fear.Set(_agentService.ActiveAgentsSnapshot.Select(agent => agent.Fear.Value).DefaultIfEmpty(0f).Average());
         }
 
         private class TribeFear : ITribeFear
@@ -32,9 +33,13 @@ namespace RALVALOR.Core.Models.Tribe.Fear
             public TribeFear(IModifications modifications)
             {
                 Modifications = modifications;
+                modifications.OnChangedAsObservable().Skip(1).Subscribe(_ => _changed.OnNext(this));
             }
 
-            public float Fear => FearBase;
+            /// <summary>
+            /// The fear base with its modifications.
+            /// </summary>
+            public float Fear => Mathf.Clamp(FearBase + Modifications.Sum(), 0f, AgentFear.MaxValue);
 
             public float FearBase { get; private set; }
 

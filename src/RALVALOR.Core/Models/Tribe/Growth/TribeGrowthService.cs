@@ -1,57 +1,55 @@
 using System;
+using System.Linq;
 using RALVALOR.Core.Models.Agents;
+using RALVALOR.Core.Models.Buildings;
+using RALVALOR.Core.Models.Buildings.Types;
 using RALVALOR.Core.Models.ChangingValue;
 using RALVALOR.Core.Models.Tribe.Discontent;
 using RALVALOR.Core.Modifications;
+using RALVALOR.Core.Persistence;
+using RALVALOR.Core.Time;
 using RALVALOR.Core.Util.Randomness;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Tribe.Growth
 {
-    public class TribeGrowthService : ITribeGrowthService
+    /// <summary>
+    /// The growth charges up each tick by the balancing's growth, less a share of it as large as the tribe's
+    /// discontent, plus the growth modifications and the offset for each step of the fire's radius above one
+    /// (both per hour). When it is full and the tribe has room (a bed for each member, unless the capacity is
+    /// unlimited), a new member joins next to a member and the growth starts again.
+    /// </summary>
+    public class TribeGrowthService : ITribeGrowthService, ITimeDependent, IPersistentService
     {
-        /// <summary>
-        /// The growth of a content tribe each tick: a new member every two days.
-        /// </summary>
-        public const float BaseGrowthPerTick = 100f / 960f;
-
         private readonly IAgentService _agentService;
         private readonly ITribeDiscontentService _discontentService;
+        private readonly TribeBalancing _balancing;
         private readonly TribeGrowth _growth;
 
         public TribeGrowthService(IAgentService agentService, ITribeDiscontentService discontentService,
-            TribeModifiers modifiers)
+            IBuildingService buildingService, TribeBalancing balancing, TribeModifiers modifiers)
         {
             _agentService = agentService;
             _discontentService = discontentService;
-            _growth = new TribeGrowth(agentService, modifiers);
+            _balancing = balancing;
+            _growth = new TribeGrowth(agentService, buildingService, modifiers);
             agentService.OnAgentCountChangedAsObservable().Subscribe(_ => _growth.Changed.OnNext(Unit.Default));
         }
 
         public ITribeGrowth Growth => _growth;
 
-        /// <summary>
-        /// How many members the tribe has room for (int.MaxValue: no limit).
-        /// </summary>
-        public int AgentCapacity
+        public void DoTick(Tick tick)
         {
-            get => _growth.AgentCapacity;
-            set
-            {
-                _growth.AgentCapacity = value;
-                _growth.Changed.OnNext(Unit.Default);
-            }
-        }
-
-        public void DoTick()
-        {
-            _growth.PerTickDiscontentChange = -BaseGrowthPerTick * _discontentService.Discontent.Discontent / 100f;
-            _growth.ChargingValue.Change = BaseGrowthPerTick + _growth.PerTickDiscontentChange;
+            float baseGrowth = _balancing.GrowthPerDay / Tick.RoundsPerDay;
+            _growth.PerTickDiscontentChange = -baseGrowth * _discontentService.Discontent.Discontent / 100f;
+            float modifications = _growth.GrowthModifications.Sum() + _growth.TheFireRadiusAboveOneEffectiveRadius *
+                _growth.GrowthOffsetPerFireRadiusAboveOneModifications.Sum();
+            _growth.ChargingValue.Change = baseGrowth + _growth.PerTickDiscontentChange + modifications / Tick.RoundsPerHour;
             _growth.ChargingValue.DoTick();
             if (_growth.ChargingValue.IsAtMax && _growth.AgentCount < _growth.AgentCapacity &&
                 _agentService.ActiveAgents.Count > 0)
             {
-                Agent parent = _agentService.ActiveAgents.TakeRandomOne();
+                Agent parent = _agentService.ActiveAgentsSnapshot.TakeRandomOne();
                 _agentService.SpawnAgent(parent.CurrentPosition, parent.QuadrantId);
                 _agentService.Commit();
                 _growth.ChargingValue.Reset();
@@ -60,13 +58,25 @@ namespace RALVALOR.Core.Models.Tribe.Growth
             _growth.Changed.OnNext(Unit.Default);
         }
 
+        public void WriteTo(GameData gameData)
+        {
+            gameData.tribe.growth = _growth.Value.Value;
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            _growth.ChargingValue.Restore(gameData.tribe.growth);
+        }
+
         private class TribeGrowth : ITribeGrowth
         {
             private readonly IAgentService _agentService;
+            private readonly IBuildingService _buildingService;
 
-            public TribeGrowth(IAgentService agentService, TribeModifiers modifiers)
+            public TribeGrowth(IAgentService agentService, IBuildingService buildingService, TribeModifiers modifiers)
             {
                 _agentService = agentService;
+                _buildingService = buildingService;
                 GrowthModifications = modifiers.GrowthModifications;
                 GrowthOffsetPerFireRadiusAboveOneModifications = modifiers.GrowthOffsetPerFireRadiusAboveOneModifications;
                 UnlimitedCapacityModifications = modifiers.UnlimitedCapacityModifications;
@@ -82,10 +92,12 @@ namespace RALVALOR.Core.Models.Tribe.Growth
 
             public int AgentCount => _agentService.AliveAgents.Count;
 
-            public int AgentCapacity { get; set; } = int.MaxValue;
+            public int AgentCapacity => UnlimitedCapacityModifications.Any()
+                ? int.MaxValue
+                : _buildingService.GetBuildingsOfType<IBedsBuilding>().Sum(building => building.Beds.Capacity);
 
             public int TheFireRadiusAboveOneEffectiveRadius =>
-                throw new NotImplementedException("waits for: the fire's radius (ITheFireService, issue 12)");
+                Math.Max(0, (_buildingService.GetBuildingsOfType<TheFire>().FirstOrDefault()?.Light.EffectiveRadius ?? 0) - 1);
 
             public IModifications GrowthModifications { get; }
 

@@ -3,26 +3,37 @@ using RALVALOR.Core.BehaviourTree;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Tribe.Fear;
 using RALVALOR.Core.Models.Tribe.Stability;
-using RALVALOR.Core.Modifications;
+using RALVALOR.Core.Persistence;
+using RALVALOR.Core.Time;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Tribe.Panic
 {
-    public class TribePanicService : ITribePanicService
+    public class TribePanicService : ITribePanicService, ITimeDependent, IPersistentService
     {
         private readonly TribePanic _panic;
 
         public TribePanicService(IAgentService agentService, IStabilityService stabilityService,
-            ITribeFearService fearService, TribeModifiers modifiers)
+            ITribeFearService fearService, TribeBalancing balancing, TribeModifiers modifiers)
         {
-            _panic = new TribePanic(agentService, stabilityService, fearService, modifiers);
+            _panic = new TribePanic(agentService, stabilityService, fearService, balancing, modifiers);
         }
 
         public ITribePanic Panic => _panic;
 
-        public void DoTick()
+        public void DoTick(Tick tick)
         {
             _panic.DoTick();
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            gameData.tribe.panic = _panic.Value.Value;
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            _panic.ChargingValue.Restore(gameData.tribe.panic);
         }
 
         private class TribePanic : TribeUnrest, ITribePanic
@@ -30,14 +41,12 @@ namespace RALVALOR.Core.Models.Tribe.Panic
             private readonly ITribeFearService _fearService;
 
             public TribePanic(IAgentService agentService, IStabilityService stabilityService,
-                ITribeFearService fearService, TribeModifiers modifiers)
-                : base(agentService, stabilityService, BehaviourType.Panicking)
+                ITribeFearService fearService, TribeBalancing balancing, TribeModifiers modifiers)
+                : base(agentService, stabilityService, balancing, BehaviourType.Panicking,
+                    modifiers.PanicThresholdModifications)
             {
                 _fearService = fearService;
-                ThresholdModifications = modifiers.PanicThresholdModifications;
             }
-
-            public IModifications ThresholdModifications { get; }
 
             protected override float Cause => _fearService.Fear.Fear;
 

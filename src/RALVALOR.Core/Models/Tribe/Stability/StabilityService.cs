@@ -1,36 +1,48 @@
 using System;
 using RALVALOR.Core.Models.Agents;
-using RALVALOR.Core.Modifications;
+using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Persistence;
+using RALVALOR.Core.Time;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Tribe.Stability
 {
-    public class StabilityService : IStabilityService
+    public class StabilityService : IStabilityService, ITimeDependent, IPersistentService
     {
         private readonly TribeStability _stability;
 
-        public StabilityService(IAgentService agentService, TribeModifiers modifiers)
+        public StabilityService(IAgentService agentService, IResourceAccountService resourceAccountService,
+            TribeBalancing balancing, TribeModifiers modifiers)
         {
-            _stability = new TribeStability(agentService, modifiers);
+            _stability = new TribeStability(agentService, resourceAccountService, balancing, modifiers);
         }
 
         public IStability Stability => _stability;
 
-        public void DoTick()
+        public void DoTick(Tick tick)
         {
             _stability.Refresh();
         }
 
+        public void WriteTo(GameData gameData)
+        {
+            gameData.tribe.stability = _stability.BaseValue;
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            _stability.BaseValue = gameData.tribe.stability;
+        }
+
         private class TribeStability : TribeScaleValue, IStability
         {
-            public TribeStability(IAgentService agentService, TribeModifiers modifiers)
-                : base(agentService, "stability", modifiers.StabilityValueModifications,
-                    modifiers.StabilityCannotBecomeNegativeModifications, modifiers.StabilityChangeCostsModifications)
+            public TribeStability(IAgentService agentService, IResourceAccountService resourceAccountService,
+                TribeBalancing balancing, TribeModifiers modifiers)
+                : base(agentService, resourceAccountService, balancing, "stability", modifiers.StabilityValueModifications,
+                    modifiers.StabilityCannotBecomeNegativeModifications, modifiers.StabilityChangeCostsModifications,
+                    modifiers.StabilityChangeCostsAgentLossModifications)
             {
-                ChangeCostsAgentLossModifications = modifiers.StabilityChangeCostsAgentLossModifications;
             }
-
-            public IModifications ChangeCostsAgentLossModifications { get; }
 
             public IObservable<IStability> OnChangedAsObservable() =>
                 Changed.Select(_ => (IStability)this).StartWith(this);

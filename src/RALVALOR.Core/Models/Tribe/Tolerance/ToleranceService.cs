@@ -1,30 +1,47 @@
 using System;
 using RALVALOR.Core.Models.Agents;
+using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Modifications;
+using RALVALOR.Core.Persistence;
+using RALVALOR.Core.Time;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Tribe.Tolerance
 {
-    public class ToleranceService : IToleranceService
+    public class ToleranceService : IToleranceService, ITimeDependent, IPersistentService
     {
         private readonly TribeTolerance _tolerance;
 
-        public ToleranceService(IAgentService agentService, TribeModifiers modifiers)
+        public ToleranceService(IAgentService agentService, IResourceAccountService resourceAccountService,
+            TribeBalancing balancing, TribeModifiers modifiers)
         {
-            _tolerance = new TribeTolerance(agentService, modifiers);
+            _tolerance = new TribeTolerance(agentService, resourceAccountService, balancing, modifiers);
         }
 
         public ITolerance Tolerance => _tolerance;
 
-        public void DoTick()
+        public void DoTick(Tick tick)
         {
             _tolerance.Refresh();
         }
 
+        public void WriteTo(GameData gameData)
+        {
+            gameData.tribe.tolerance = _tolerance.BaseValue;
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            _tolerance.BaseValue = gameData.tribe.tolerance;
+        }
+
         private class TribeTolerance : TribeScaleValue, ITolerance
         {
-            public TribeTolerance(IAgentService agentService, TribeModifiers modifiers)
-                : base(agentService, "tolerance", modifiers.ToleranceValueModifications,
-                    modifiers.ToleranceCannotBecomeNegativeModifications, modifiers.ToleranceChangeCostsModifications)
+            public TribeTolerance(IAgentService agentService, IResourceAccountService resourceAccountService,
+                TribeBalancing balancing, TribeModifiers modifiers)
+                : base(agentService, resourceAccountService, balancing, "tolerance", modifiers.ToleranceValueModifications,
+                    modifiers.ToleranceCannotBecomeNegativeModifications, modifiers.ToleranceChangeCostsModifications,
+                    new BoolModifications())
             {
             }
 

@@ -30,11 +30,6 @@ namespace RALVALOR.Game.UI.AgentsStage
 
     public static class AgentsStageBackgroundIdExtensions
     {
-        public static bool SupportsAgentStage(this BackgroundId backgroundId)
-        {
-            return backgroundId != BackgroundId.Nothing;
-        }
-
         public static GameObject GetAgentsStagePrefab(this BackgroundId backgroundId, AgentsStagePrefabVariants prefabVariants)
         {
             return prefabVariants.Get(backgroundId);
