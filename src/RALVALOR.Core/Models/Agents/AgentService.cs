@@ -62,6 +62,8 @@ namespace RALVALOR.Core.Models.Agents
         public IEnumerable<Agent> SafeAgentsToDisappear =>
             _activeAgents.Where(agent => !agent.CurrentBehaviourCannotBeInterrupted).ToList();
 
+        public int SpawnedAgentCount => _nextId - 1;
+
         public bool Exists(int id)
         {
             return FindById(id).IsPresent;

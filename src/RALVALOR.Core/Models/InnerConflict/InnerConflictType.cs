@@ -2,9 +2,13 @@ using RALVALOR.Core.Localization;
 
 namespace RALVALOR.Core.Models.InnerConflict
 {
+    /// <summary>
+    /// The inner conflicts: the faiths' schism and the dispute of the philosophies.
+    /// </summary>
     public enum InnerConflictType
     {
-        ReligiousSchism
+        ReligiousSchism,
+        PhilosophicalSchism
     }
 
     public static class InnerConflictTypeExtensions

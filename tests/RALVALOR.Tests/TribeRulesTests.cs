@@ -1,0 +1,269 @@
+using System.Collections.Generic;
+using System.Linq;
+using RALVALOR.Core;
+using RALVALOR.Core.BehaviourTree;
+using RALVALOR.Core.Balancings;
+using RALVALOR.Core.Maps;
+using RALVALOR.Core.Models;
+using RALVALOR.Core.Models.Agents;
+using RALVALOR.Core.Models.Buildings;
+using RALVALOR.Core.Models.Buildings.Types;
+using RALVALOR.Core.Models.Cohesion;
+using RALVALOR.Core.Models.Death;
+using RALVALOR.Core.Models.Factions;
+using RALVALOR.Core.Models.InnerConflict;
+using RALVALOR.Core.Models.InnerConflict.Definitions;
+using RALVALOR.Core.Models.Light;
+using RALVALOR.Core.Models.Maps;
+using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Models.Tiles;
+using RALVALOR.Core.Models.Tiles.GrowingResources;
+using RALVALOR.Core.Models.Tiles.Water;
+using RALVALOR.Core.Models.Tribe;
+using RALVALOR.Core.Models.Tribe.Discontent;
+using RALVALOR.Core.Models.Tribe.Fear;
+using RALVALOR.Core.Models.Tribe.Growth;
+using RALVALOR.Core.Models.Tribe.Stability;
+using RALVALOR.Core.Models.Tribe.Tolerance;
+using RALVALOR.Core.Modifications;
+using RALVALOR.Core.Time;
+using RALVALOR.Core.Util.Randomness.RandomNameGenerator;
+using RALVALOR.Game.UI.Tribe.Stability;
+using RALVALOR.Game.UI.Tribe.Tolerance;
+using UniRx;
+using UnityEngine;
+using Xunit;
+
+namespace RALVALOR.Tests
+{
+    /// <summary>
+    /// The rules of the tribe: its members, their needs and death, its growth, values, cohesion and inner conflicts.
+    /// </summary>
+    public class TribeRulesTests
+    {
+        private static readonly Position Home = new(0, 0);
+
+        private readonly TribeBalancing _balancing = new();
+        private readonly TribeModifiers _modifiers = new();
+        private readonly ResourceAccountService _accounts = new();
+        private readonly AgentService _agents;
+
+        public TribeRulesTests()
+        {
+            var names = JsonUtility.FromJson<NameList>("{\"names\": [\"Aila\", \"Bram\", \"Cedda\"]}");
+            _agents = new AgentService(new RandomNameGenerator(names), new BasicTraitsBalancing(), _balancing, new Modifiers());
+        }
+
+        private List<Agent> Spawn(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                _agents.SpawnAgent(Home, QuadrantId.Center);
+            }
+
+            _agents.Commit();
+            return _agents.ActiveAgents.ToList();
+        }
+
+        private static void Run(ITimeDependent service, int ticks, Tick tick)
+        {
+            for (int i = 0; i < ticks; i++)
+            {
+                tick.Increment();
+                service.DoTick(tick);
+            }
+        }
+
+        [Fact]
+        public void ASpawnedMemberIsNamedFromTheNameListOnceTheSpawnsAreCommitted()
+        {
+            var spawned = new List<Agent>();
+            _agents.OnAgentSpawnedAsObservable().Subscribe(spawned.Add);
+
+            _agents.SpawnAgent(Home, QuadrantId.Center);
+            _agents.SpawnAgent(Home, QuadrantId.Center);
+            Assert.Empty(spawned);
+            _agents.Commit();
+
+            Assert.Equal(2, spawned.Count);
+            Assert.All(spawned, agent => Assert.Contains(agent.Name, new[] { "Aila", "Bram", "Cedda" }));
+            Assert.NotEqual(spawned[0].Name, spawned[1].Name);
+            Assert.Equal(spawned, _agents.ActiveAgents);
+        }
+
+        [Fact]
+        public void SelectionGoesRoundTheLivingMembers()
+        {
+            List<Agent> agents = Spawn(3);
+            var selection = new SelectedAgentService(_agents);
+
+            selection.SelectPrevious();
+            Assert.Same(agents[0], selection.SelectedAgent.Value);
+            selection.SelectPrevious();
+            Assert.Same(agents[2], selection.SelectedAgent.Value);
+
+            new DeathService().Kill(agents[1], DeathType.Shadow);
+            selection.SelectNext();
+            Assert.Same(agents[0], selection.SelectedAgent.Value);
+            selection.SelectNext();
+            Assert.Same(agents[2], selection.SelectedAgent.Value);
+            Assert.False(agents[0].Tags.Contains(Tag.Selected));
+        }
+
+        [Fact]
+        public void DeathRemovesTheMemberFromTheTribeWhereItDied()
+        {
+            List<Agent> agents = Spawn(2);
+            agents[0].Opinions.ChangeOpinion(agents[1].Id, 30);
+            var deaths = new List<(DeathType DeathType, Agent Agent, Position Position)>();
+            var death = new DeathService();
+            death.OnDeathAppearedAsObservable().Subscribe(deaths.Add);
+
+            death.Kill(agents[1], DeathType.Water);
+
+            Assert.Equal((DeathType.Water, agents[1], Home), deaths.Single());
+            Assert.True(agents[1].IsDead);
+            Assert.Equal(new[] { agents[0] }, _agents.ActiveAgents);
+            Assert.Equal(new[] { agents[0] }, _agents.AliveAgents);
+            Assert.Empty(agents[0].Opinions.Agents);
+        }
+
+        [Fact]
+        public void AMemberWhoseNeedRunsLowGoesToMeetItWhileItCan()
+        {
+            Agent agent = Spawn(1)[0];
+            var tiles = new TileService(new NoMap(), new GrowingResourcesBalancing());
+            var tree = new AgentBehaviourTree(_agents, new BuildingService(_accounts), _accounts, tiles,
+                new SunlightService(), _balancing);
+            var tick = new Tick();
+            IResourceStorage food = _accounts.GetAccount(QuadrantId.Center);
+            var failed = new List<BehaviourType>();
+            agent.OnBehaviourFailedAsObservable().Subscribe(failed.Add);
+
+            agent.Needs.Food.Set(0);
+            Run(tree, _balancing.NeedDecreaseIntervalInTicks + 1, tick);
+            Assert.Equal(-1, agent.Needs.Food.Value);
+            Assert.Equal(BehaviourType.Idle, agent.CurrentBehaviourType);
+            Assert.Equal(new[] { BehaviourType.Eat }, failed);
+
+            food.Add(ResourceType.Food, 10f);
+            Run(tree, 1, tick);
+            Assert.Equal(BehaviourType.Eat, agent.CurrentBehaviourType);
+            Run(tree, 4 * _balancing.NeedSatisfactionIntervalInTicks + 1, tick);
+            Assert.True(agent.Needs.Food.IsFullySatisfied);
+            Assert.Equal(6f, food.Amount(ResourceType.Food));
+            Assert.Equal(BehaviourType.Idle, agent.CurrentBehaviourType);
+        }
+
+        [Fact]
+        public void TheTribeGrowsWhenTheGrowthIsFullAndABedIsFree()
+        {
+            Spawn(1);
+            var buildings = new BuildingService(_accounts);
+            buildings.PlaceBuilding(new BedsBuilding(BuildingType.Tent, Home, QuadrantId.Center, new TileWater(), 2), false);
+            var growth = new TribeGrowthService(_agents, new TribeDiscontentService(_agents, _modifiers), buildings,
+                _balancing, _modifiers);
+            var tick = new Tick();
+
+            growth.Growth.Value.SetValueToMax(false);
+            Run(growth, 1, tick);
+            Assert.Equal(2, _agents.AliveAgents.Count);
+            Assert.Equal(0f, growth.Growth.Value.Value);
+
+            growth.Growth.Value.SetValueToMax(false);
+            Run(growth, 1, tick);
+            Assert.Equal(2, _agents.AliveAgents.Count);
+            Assert.Equal(100f, growth.Growth.Value.Value);
+
+            _modifiers.UnlimitedCapacityModifications.Add(new Modification("test", null, 1f));
+            Run(growth, 1, tick);
+            Assert.Equal(3, _agents.AliveAgents.Count);
+        }
+
+        [Fact]
+        public void ToleranceAndStabilityStepsArePaidAndStayWithinTheScale()
+        {
+            Spawn(3);
+            var tolerance = new ToleranceService(_agents, _accounts, _balancing, _modifiers);
+            var stability = new StabilityService(_agents, _accounts, _balancing, _modifiers);
+            _accounts.Center.Add(ResourceType.Influence, 45f);
+
+            for (int i = 0; i < 4; i++)
+            {
+                new ToleranceIncrementIntent(tolerance, _accounts, _agents).Execute();
+            }
+
+            Assert.Equal(TribeScaleValue.MaxValue, tolerance.Tolerance.Value);
+            Assert.Equal(15f, _accounts.Center.Amount(ResourceType.Influence));
+
+            new StabilityDecrementIntent(stability, _accounts, _agents).Execute();
+            new StabilityDecrementIntent(stability, _accounts, _agents).Execute();
+            Assert.Equal(-1, stability.Stability.Value);
+            Assert.Equal(5f, _accounts.Center.Amount(ResourceType.Influence));
+
+            stability.Stability.ChangeCostsAgentLoss = true;
+            new StabilityDecrementIntent(stability, _accounts, _agents).Execute();
+            Assert.Equal(-2, stability.Stability.Value);
+            Assert.Equal(2, _agents.AliveAgents.Count);
+
+            _modifiers.StabilityCannotBecomeNegativeModifications.Add(new Modification("test", null, 1f));
+            Assert.Equal(0, stability.Stability.Value);
+            Assert.False(stability.Stability.CanBeDecremented);
+        }
+
+        [Fact]
+        public void CohesionFallsBelowZeroWhenTheMembersOutnumberTheThreshold()
+        {
+            Spawn(3);
+            var fear = new TribeFearService(_agents, _modifiers);
+            var cohesion = new CohesionService(_agents, fear, _balancing, new CohesionModifiers());
+            Assert.Equal(_balancing.CohesionThreshold - 3, cohesion.Cohesion);
+
+            Spawn(_balancing.StartingAgentCount * 4);
+            cohesion.DoTick(new Tick());
+            Assert.True(cohesion.Cohesion < 0f);
+
+            _agents.ActiveAgents[0].QuadrantId = QuadrantId.North;
+            cohesion.DoTick(new Tick());
+            Assert.Equal(_balancing.CohesionThreshold + _balancing.CohesionThresholdPerOutpost, cohesion.Threshold);
+        }
+
+        [Fact]
+        public void AnInnerConflictProgressesWhileCohesionFailsThenIsFoughtOut()
+        {
+            var definitions = JsonUtility.FromJson<ConflictDefinitions>(
+                "{\"definitions\": [{\"type\": 0, \"first\": 2, \"second\": 5, \"progressDurationInTicks\": 3, \"activeDurationInTicks\": 2}]}");
+            var factions = new FactionService(_agents);
+            var cohesionModifiers = new CohesionModifiers();
+            var cohesion = new CohesionService(_agents, new TribeFearService(_agents, _modifiers), _balancing, cohesionModifiers);
+            var conflicts = new InnerConflictService(definitions, factions, cohesion);
+            var active = new List<bool>();
+            conflicts.OnAnyInnerConflictStatusHasStatusAsObservable(InnerConflictStatus.Active).Subscribe(active.Add);
+            IInnerConflict conflict = conflicts.InnerConflicts.Single();
+            var tick = new Tick();
+
+            Run(conflicts, 2, tick);
+            Assert.Equal(InnerConflictStatus.Locked, conflict.Status);
+            factions.GetFaction(FactionType.GreenFaith).Status = FactionStatus.Visible;
+            factions.GetFaction(FactionType.YellowFaith).Status = FactionStatus.Visible;
+            Run(conflicts, 5, tick);
+            Assert.Equal(InnerConflictStatus.Progressing, conflict.Status);
+            Assert.Equal(0f, conflict.Progress);
+
+            cohesionModifiers.CohesionOffsetModifications.Add(new Modification("test", null, -100f));
+            cohesion.DoTick(tick);
+            Run(conflicts, 3, tick);
+            Assert.Equal(InnerConflictStatus.Active, conflict.Status);
+            Assert.Equal(2f, conflict.TicksLeft);
+            Run(conflicts, 2, tick);
+            Assert.Equal(InnerConflictStatus.Finished, conflict.Status);
+            Assert.Equal(new[] { false, true, false }, active);
+        }
+
+        private class NoMap : IMap
+        {
+            public IReadOnlyList<MapTile> Tiles { get; } = new List<MapTile>();
+        }
+    }
+}
