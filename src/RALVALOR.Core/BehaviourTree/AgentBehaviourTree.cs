@@ -22,10 +22,9 @@ namespace RALVALOR.Core.BehaviourTree
     /// Drives the active members tick by tick. Their needs run low over time. A member whose need has run low (below
     /// 0) goes to meet it until it is fully met: it eats at a granary of its quadrant (a food of the quadrant each
     /// step), sleeps in its bed (or where it stands) and attends a ritual a spirit lodge calls for; a need it cannot
-    /// meet fails. Otherwise it works where it is assigned or idles; a free member takes a free place at a building
-    /// that takes workers by itself. Members walk the quickest way (<see cref="Pathfinder"/>) to where they act.
-    /// Members that panic or riot run about until that ends. In the dark of the night a member's fear rises, in the
-    /// light it calms down.
+    /// meet fails. Otherwise it works where it is assigned or idles. Members walk the quickest way
+    /// (<see cref="Pathfinder"/>) to where they act. Members that panic or riot run about until that ends. In the dark
+    /// of the night a member's fear rises, in the light it calms down.
     /// </summary>
     public class AgentBehaviourTree : ITimeDependent, IPersistentService
     {
@@ -97,26 +96,10 @@ namespace RALVALOR.Core.BehaviourTree
                 agent.UnassignFromBuilding();
             }
 
-            if (!agent.IsAssignedToABuilding)
-            {
-                TakeFreeWork(agent, buildings);
-            }
-
             agent.ChangeBehaviourType(ChooseBehaviour(agent, buildings));
             bool arrived = Act(agent, buildings);
             UpdateNeeds(agent, arrived, buildings);
             UpdateFear(agent, night);
-        }
-
-        private void TakeFreeWork(Agent agent, IReadOnlyList<IBuilding> buildings)
-        {
-            IWorkersBuilding building = buildings.OfType<IWorkersBuilding>().FirstOrDefault(candidate =>
-                candidate.QuadrantId == agent.QuadrantId && candidate.Workers.IsAutoRegister &&
-                candidate.Workers.CapacityLeft > 0);
-            if (building != null && agent.CanBeAssignedToBuilding(building))
-            {
-                agent.AssignToBuilding(building);
-            }
         }
 
         private BehaviourType ChooseBehaviour(Agent agent, IReadOnlyList<IBuilding> buildings)
