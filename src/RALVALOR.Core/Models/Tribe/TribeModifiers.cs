@@ -3,7 +3,8 @@ using RALVALOR.Core.Modifications;
 namespace RALVALOR.Core.Models.Tribe
 {
     /// <summary>
-    /// The modifications of the tribe's attributes.
+    /// The modifications of the tribe's attributes; a switch (unlimited capacity, cannot become negative, steps cost
+    /// members) is on while any of its modifications is present.
     /// </summary>
     public class TribeModifiers
     {
