@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Cysharp.Threading.Tasks;
 using RALVALOR.Core;
+using RALVALOR.Core.Balancings;
 using RALVALOR.Core.Balancings.Buildings;
 using RALVALOR.Core.Balancings.Tiers;
 using RALVALOR.Core.Localization;
@@ -15,6 +16,7 @@ using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Run;
 using RALVALOR.Core.Models.Tiers;
+using RALVALOR.Core.Models.Tribe;
 using RALVALOR.Core.Models.Tutorials;
 using RALVALOR.Core.Models.Tutorials.Definitions;
 using RALVALOR.Core.Persistence;
@@ -69,7 +71,8 @@ namespace RALVALOR.Tests
             public readonly TickService Tick = new();
             public readonly RunService Run = new();
             public readonly ResourceAccountService Accounts = new();
-            public readonly AgentService Agents = new(new NameGenerator(JsonUtility.FromJson<NameList>("{\"names\":[\"Ayla\",\"Brann\"]}")));
+            public readonly AgentService Agents = new(new NameGenerator(JsonUtility.FromJson<NameList>("{\"names\":[\"Ayla\",\"Brann\"]}")),
+                new BasicTraitsBalancing(), new TribeBalancing(), new Modifiers());
             public readonly TierService Tiers;
             public readonly TutorialsService Tutorials;
             public readonly GameStatsService Stats;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core;
+using RALVALOR.Core.Balancings;
 using RALVALOR.Core.Balancings.Messages.Events;
 using RALVALOR.Core.Maps;
 using RALVALOR.Core.Models;
@@ -19,6 +20,7 @@ using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Tiles.GrowingResources;
+using RALVALOR.Core.Models.Tribe;
 using RALVALOR.Core.Models.Water;
 using RALVALOR.Core.Time;
 using UniRx;
@@ -56,7 +58,7 @@ namespace RALVALOR.Tests
         {
             var definitions = JsonUtility.FromJson<EventDefinitions>($"{{\"events\": [{events}]}}");
             var balancing = JsonUtility.FromJson<EventsBalancing>("{\"daysBetweenWeightedEvents\": 100}");
-            return new EventService(definitions.EnabledEvents, balancing, new AgentService(null), _accounts);
+            return new EventService(definitions.EnabledEvents, balancing, new AgentService(null, new BasicTraitsBalancing(), new TribeBalancing(), new Modifiers()), _accounts);
         }
 
         private LocustHiveService Hives()
@@ -72,7 +74,7 @@ namespace RALVALOR.Tests
                 "{\"notifications\": [{\"id\": \"DisasterTriggered\"}, {\"id\": \"LocustHivesSpawned\"}]}").Instances);
             var hives = new LocustHiveService(_tiles, definitions);
             var selection = new SelectedLocustHiveService(hives);
-            var disasters = new DisasterService(definitions, hives, new WaterService(_tiles), new AgentService(null), _accounts,
+            var disasters = new DisasterService(definitions, hives, new WaterService(_tiles), new AgentService(null, new BasicTraitsBalancing(), new TribeBalancing(), new Modifiers()), _accounts,
                 notifications, selection);
             return (disasters, notifications, selection, hives);
         }

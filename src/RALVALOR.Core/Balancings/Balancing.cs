@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using RALVALOR.Core.Balancings.Messages.Events;
 using RALVALOR.Core.Maps;
 using RALVALOR.Core.Models.Acts;
+using RALVALOR.Core.Models.Tribe;
 using UnityEngine;
 
 namespace RALVALOR.Core.Balancings
@@ -17,6 +18,7 @@ namespace RALVALOR.Core.Balancings
         [SerializeField] private BasicTraitsBalancing basicTraits = new();
         [SerializeField] private List<ActDefinition> acts = new();
         [SerializeField] private MapBalancing map = new();
+        [SerializeField] private TribeBalancing tribe = new();
 
         public IEventsBalancing Events => events;
 
@@ -28,5 +30,6 @@ namespace RALVALOR.Core.Balancings
         public IReadOnlyList<ActDefinition> Acts => acts;
 
         public MapBalancing Map => map;
+        public TribeBalancing Tribe => tribe;
     }
 }

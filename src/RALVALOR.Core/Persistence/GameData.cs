@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using RALVALOR.Core.Maps;
 using RALVALOR.Core.Models.Disasters;
+using RALVALOR.Core.Models.Tiers;
+using RALVALOR.Core.Models.Tribe;
 using RALVALOR.Core.Time;
 
 namespace RALVALOR.Core.Persistence
@@ -16,5 +19,6 @@ namespace RALVALOR.Core.Persistence
         public RunData run = new();
         public MapData map = new();
         public EventsAndDisastersData eventsAndDisasters = new();
+        public TribeData tribe = new();
     }
 }

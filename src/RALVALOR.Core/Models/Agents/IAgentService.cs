@@ -26,6 +26,11 @@ namespace RALVALOR.Core.Models.Agents
         /// </summary>
         IEnumerable<Agent> SafeAgentsToDisappear { get; }
 
+        /// <summary>
+        /// How many members the tribe has had in the run, the dead and gone with the living.
+        /// </summary>
+        int SpawnedAgentCount { get; }
+
         bool Exists(int id);
 
         Optional<Agent> FindById(int id);
@@ -34,6 +39,11 @@ namespace RALVALOR.Core.Models.Agents
         /// A new member with a generated name joins the tribe at the position once the changes are committed.
         /// </summary>
         void SpawnAgent(Position position, QuadrantId quadrantId);
+
+        /// <summary>
+        /// The tribe a run starts with joins at the position (as many members as the balancing says).
+        /// </summary>
+        void SpawnStartingTribe(Position position, QuadrantId quadrantId);
 
         /// <summary>
         /// Carries out the spawns asked for since the last commit.

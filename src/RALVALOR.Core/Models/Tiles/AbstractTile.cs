@@ -20,7 +20,7 @@ namespace RALVALOR.Core.Models.Tiles
     /// <summary>
     /// A tile; moving away from it takes a member's step.
     /// </summary>
-    public abstract class AbstractTile : ITile, IMovementCosts
+    public abstract class AbstractTile : ITile
     {
         private readonly Subject<IBuilding> _buildingPlaced = new();
         private readonly Subject<Unit> _holeMade = new();
@@ -55,9 +55,7 @@ namespace RALVALOR.Core.Models.Tiles
 
         public ITileWater TileWater => _tileWater;
 
-        public IMovementCosts MovementCosts => this;
-
-        public float MoveAwayFromTicks => AgentBehaviourTree.StepDurationInTicks;
+        public IMovementCosts MovementCosts => TileMovementCosts.Of(Type);
 
         public TileResources Resources { get; }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.Models.Backgrounds;
 using RALVALOR.Core.Models.Messages.Events.Definitions;
 using RALVALOR.Core.Models.Messages.Events.Definitions.Effects;
 using UniRx;
@@ -31,9 +32,9 @@ namespace RALVALOR.Core.Models.Messages.Events
         public bool ConditionsFulfilled => EventDefinition.Conditions.All(_eventService.IsFulfilled);
 
         /// <summary>
-        /// Whether the event is about members to show; whether its background can show them is the view's to say.
+        /// Whether the event has members to show on a background that can show them.
         /// </summary>
-        public bool HasAgentsStage => Context.AllAgents.Count > 0;
+        public bool HasAgentsStage => Context.AllAgents.Count > 0 && EventDefinition.BackgroundId.SupportsAgentStage();
 
         public EventOptionConditionEvaluationResult EvaluateOptionCondition(EventOption option)
         {
