@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using RALVALOR.Core.Balancings.Messages.Events;
 using RALVALOR.Core.Models.Acts;
+using RALVALOR.Core.Models.Caravan;
 using UnityEngine;
 
 namespace RALVALOR.Core.Balancings
@@ -15,6 +16,7 @@ namespace RALVALOR.Core.Balancings
         [SerializeField] private EventsBalancing events = new();
         [SerializeField] private BasicTraitsBalancing basicTraits = new();
         [SerializeField] private List<ActDefinition> acts = new();
+        [SerializeField] private CaravansBalancing caravans = new();
 
         public IEventsBalancing Events => events;
 
@@ -24,5 +26,7 @@ namespace RALVALOR.Core.Balancings
         /// The acts in the order of their start days.
         /// </summary>
         public IReadOnlyList<ActDefinition> Acts => acts;
+
+        public CaravansBalancing Caravans => caravans;
     }
 }

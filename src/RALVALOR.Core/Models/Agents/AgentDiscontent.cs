@@ -24,6 +24,14 @@ namespace RALVALOR.Core.Models.Agents
         }
 
         /// <summary>
+        /// A change from outside the needs (a journey event); the next change of a need sets the value anew.
+        /// </summary>
+        public void Add(float amount)
+        {
+            _value.Value = Math.Clamp(Value + amount, 0f, 100f);
+        }
+
+        /// <summary>
         /// The current value, then each new one.
         /// </summary>
         public IObservable<float> OnValueChangedAsObservable() => _value;

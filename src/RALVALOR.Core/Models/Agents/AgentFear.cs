@@ -36,6 +36,11 @@ namespace RALVALOR.Core.Models.Agents
             _value.Value = baseValue;
         }
 
+        public void Add(float amount)
+        {
+            _value.Value = Mathf.Clamp(Value + amount, 0f, MaxValue);
+        }
+
         public void DoTick()
         {
             _value.Value = Mathf.Clamp(Value + Change, 0f, MaxValue);

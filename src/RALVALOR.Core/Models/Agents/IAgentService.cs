@@ -43,6 +43,11 @@ namespace RALVALOR.Core.Models.Agents
         void LetRandomAgentDisappear(DisappearingReason reason);
 
         /// <summary>
+        /// A member leaves the world for a while (with a caravan); it stays part of the tribe.
+        /// </summary>
+        void SendAway(Agent agent);
+
+        /// <summary>
         /// A member that was away comes back into the world at the position.
         /// </summary>
         void Reappear(Agent agent, Position position);

@@ -1,56 +1,93 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.Balancings;
 using RALVALOR.Core.Models.Agents;
+using RALVALOR.Core.Models.Maps;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.TradeRoutes;
 using RALVALOR.Core.Pathfinding;
+using RALVALOR.Core.Time;
+using RALVALOR.Core.Util;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Caravan
 {
-    public class CaravanService : ICaravanService
+    /// <summary>
+    /// The caravans on their way: they take their cargo and members from a quadrant's centre (a trade post) to
+    /// another quadrant's centre, one tile after the other.
+    /// </summary>
+    public class CaravanService : ICaravanService, ITimeDependent
     {
+        private readonly CaravansBalancing _balancing;
+        private readonly IMapShapeService _mapShapeService;
+        private readonly IResourceAccountService _resourceAccountService;
+        private readonly IAgentService _agentService;
+        private readonly IQuadrantService _quadrantService;
         private readonly List<CaravanBase> _caravans = new();
         private readonly Subject<ICaravan> _caravanCreated = new();
         private int _nextId = 1;
 
-        /// <summary>
-        /// The cart takes three members.
-        /// </summary>
-        public int OutpostCaravanCapacity => 3;
+        public CaravanService(Balancing balancing, IMapShapeService mapShapeService, IResourceAccountService resourceAccountService,
+            IAgentService agentService, IQuadrantService quadrantService)
+        {
+            _balancing = balancing.Caravans;
+            _mapShapeService = mapShapeService;
+            _resourceAccountService = resourceAccountService;
+            _agentService = agentService;
+            _quadrantService = quadrantService;
+        }
+
+        public int OutpostCaravanCapacity => _balancing.OutpostCaravanCapacity;
 
         public IReadOnlyList<ICaravan> Caravans => _caravans;
 
+        /// <summary>
+        /// On arrival the members settle in the destination, the resources go to its account and the outpost is set up.
+        /// </summary>
         public IOutpostCaravan CreateOutpostCaravan(QuadrantId origin, QuadrantId destination, IReadOnlyList<Agent> agents, Resources resources)
         {
-            var caravan = new OutpostCaravan(_nextId++, destination, FindWay(origin, destination), Load(origin, resources), agents.ToList());
+            var caravan = new OutpostCaravan(_nextId++, destination, FindWay(CenterOf(origin), CenterOf(destination)),
+                Load(new ResourceStorage(), origin, resources), agents.ToList());
             caravan.OnStatusChangedAsObservable()
                 .Where(change => change.Status == CaravanStatus.Arrived)
                 .Subscribe(_ =>
                 {
-                    Deliver(caravan);
+                    Unload(caravan, destination);
+                    Settle(caravan.Agents, destination, caravan.CurrentPosition);
+                    _quadrantService.GetQuadrant(destination).Unlock();
                     caravan.Destroy();
                 });
-            Add(caravan);
+            Add(caravan, agents);
             return caravan;
         }
 
         public TradeCaravan CreateTradeCaravan(ITradeRoute tradeRoute, Trade trade)
         {
-            var cargo = new Resources();
-            foreach (var pair in trade.OutboundResources.Resources)
+            var caravan = new TradeCaravan(_nextId++, tradeRoute, trade, FindWay(tradeRoute.Building.Center, CenterOf(trade.Destination)),
+                Load(new ResourceStorage(), tradeRoute.Origin, trade.OutboundResources.ToResources()));
+            caravan.OnStatusChangedAsObservable().Subscribe(change =>
             {
-                cargo = cargo.With(pair.Key, pair.Value);
-            }
-
-            var caravan = new TradeCaravan(_nextId++, tradeRoute, trade, FindWay(tradeRoute.Origin, trade.Destination), Load(tradeRoute.Origin, cargo));
-            Add(caravan);
+                if (change.Status == CaravanStatus.Arrived)
+                {
+                    Unload(caravan, trade.Destination);
+                    Settle(trade.Passengers, trade.Destination, caravan.CurrentPosition);
+                    caravan.DropOffPassengers();
+                    Load(caravan.ResourceStorage, trade.Destination, trade.InboundResources.ToResources());
+                    caravan.TurnBack();
+                }
+                else
+                {
+                    Unload(caravan, tradeRoute.Origin);
+                    caravan.Destroy();
+                }
+            });
+            Add(caravan, trade.Passengers);
             return caravan;
         }
 
-        public void DoTick()
+        public void DoTick(Tick tick)
         {
             _caravans.RemoveAll(caravan => caravan.IsDestroyed);
             foreach (var caravan in _caravans.ToList())
@@ -64,31 +101,68 @@ namespace RALVALOR.Core.Models.Caravan
             return _caravanCreated;
         }
 
-        private void Add(CaravanBase caravan)
+        private void Add(CaravanBase caravan, IEnumerable<Agent> agents)
         {
+            foreach (var agent in agents)
+            {
+                _agentService.SendAway(agent);
+            }
+
             _caravans.Add(caravan);
             _caravanCreated.OnNext(caravan);
         }
 
-        private static IReadOnlyList<Movement> FindWay(QuadrantId origin, QuadrantId destination)
+        private Position CenterOf(QuadrantId quadrantId)
         {
-            throw new NotImplementedException("waits for: the quadrants' positions and the pathfinding between them (issues 10, 11)");
+            return _mapShapeService.Shape.GetQuadrant(quadrantId).Center;
         }
 
         /// <summary>
-        /// Takes the resources from the origin's account into the caravan's storage.
+        /// The plainest way over the map's positions: each step to the neighbouring tile nearest to the end.
         /// </summary>
-        private static IResourceStorage Load(QuadrantId origin, Resources resources)
+        private IReadOnlyList<Movement> FindWay(Position from, Position to)
         {
-            throw new NotImplementedException("waits for: IResourceAccountService and a resource storage (issue 12)");
+            var way = new List<Movement>();
+            while (from != to)
+            {
+                var next = from.NeighbouringPositions.OrderBy(neighbour => neighbour.DistanceTo(to)).First();
+                way.Add(new Movement(from, next, _balancing.TicksPerTile));
+                from = next;
+            }
+
+            return way;
         }
 
         /// <summary>
-        /// The members settle in the destination and the resources go to its account.
+        /// Takes the amounts, as far as the quadrant's account holds them, into the storage.
         /// </summary>
-        private static void Deliver(OutpostCaravan caravan)
+        private IResourceStorage Load(IResourceStorage storage, QuadrantId quadrantId, Resources resources)
         {
-            throw new NotImplementedException("waits for: moving members to a quadrant (issue 11) and IResourceAccountService (issue 12)");
+            var account = _resourceAccountService.GetAccount(quadrantId);
+            foreach (var entry in resources)
+            {
+                storage.Add(entry.Type, account.RemoveUpTo(entry.Type, entry.Amount));
+            }
+
+            return storage;
+        }
+
+        private void Unload(ICaravan caravan, QuadrantId quadrantId)
+        {
+            var account = _resourceAccountService.GetAccount(quadrantId);
+            foreach (var type in Enums.GetValues<ResourceType>().Where(type => caravan.ResourceStorage.Amount(type) > 0))
+            {
+                account.Add(type, caravan.ResourceStorage.RemoveUpTo(type, caravan.ResourceStorage.Amount(type)));
+            }
+        }
+
+        private void Settle(IEnumerable<Agent> agents, QuadrantId quadrantId, Position position)
+        {
+            foreach (var agent in agents.ToList())
+            {
+                agent.QuadrantId = quadrantId;
+                _agentService.Reappear(agent, position);
+            }
         }
     }
 }

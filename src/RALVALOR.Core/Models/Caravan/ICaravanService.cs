@@ -22,14 +22,10 @@ namespace RALVALOR.Core.Models.Caravan
         IOutpostCaravan CreateOutpostCaravan(QuadrantId origin, QuadrantId destination, IReadOnlyList<Agent> agents, Resources resources);
 
         /// <summary>
-        /// Sends a caravan on a trip of the trade route.
+        /// Sends a caravan on a trip of the trade route: it takes the outbound amounts and the passengers to the
+        /// destination, brings the inbound amounts back and unloads them at home.
         /// </summary>
         TradeCaravan CreateTradeCaravan(ITradeRoute tradeRoute, Trade trade);
-
-        /// <summary>
-        /// Moves the caravans one tick along their way.
-        /// </summary>
-        void DoTick();
 
         IObservable<ICaravan> OnCaravanCreatedAsObservable();
     }

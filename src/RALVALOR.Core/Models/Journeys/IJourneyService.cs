@@ -16,8 +16,6 @@ namespace RALVALOR.Core.Models.Journeys
         /// </summary>
         void ForceNextStep();
 
-        void DoTick();
-
         IObservable<IJourney> OnJourneyStatusChangedAsObservable();
 
         IObservable<IJourneyEvent> OnJourneyEventTriggeredAsObservable();

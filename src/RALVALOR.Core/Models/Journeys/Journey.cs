@@ -230,7 +230,7 @@ namespace RALVALOR.Core.Models.Journeys
         }
 
         /// <summary>
-        /// Hands over what the explorers brought home: the resources go to the centre.
+        /// Hands over what the explorers brought home (the resources go to the centre) and frees the explorers.
         /// </summary>
         public void Conclude()
         {
@@ -244,6 +244,7 @@ namespace RALVALOR.Core.Models.Journeys
                 Inventory.TransferAllToOtherInventory(CenterAccountInventory);
             }
 
+            Explorers.Release();
             IsPreparingForConclusion = false;
             IsConcluded = true;
             _changed.OnNext(this);

@@ -1,28 +1,41 @@
 using System;
 using System.Collections.Generic;
-using RALVALOR.Core.Models.Agents;
+using System.Linq;
 using RALVALOR.Core.Models.Buildings;
-using RALVALOR.Core.Models.Buildings.Registrations;
 using RALVALOR.Core.Models.Journeys.Events;
 using RALVALOR.Core.Models.Journeys.Events.Categories;
 using RALVALOR.Core.Models.Journeys.Events.Options.Conditions;
 using RALVALOR.Core.Models.Journeys.Inventory;
+using RALVALOR.Core.Models.Perks.Definitions;
+using RALVALOR.Core.Models.Perks.Services;
+using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Time;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Journeys
 {
-    public class JourneyService : IJourneyService
+    /// <summary>
+    /// The journeys of the explorers' buildings; the journey items brought home give the tribe their perks.
+    /// </summary>
+    public class JourneyService : IJourneyService, ITimeDependent
     {
         private readonly JourneyEventCategories _eventCategories;
         private readonly IJourneyEventOptionConditions _optionConditions;
+        private readonly IPerkService _perkService;
+        private readonly IList<IJourneyItemPerkDefinition> _itemDefinitions;
+        private readonly IJourneyInventory _centerAccountInventory;
         private readonly Dictionary<IBuilding, Journey> _journeys = new();
         private readonly Subject<IJourney> _journeyStatusChanged = new();
         private readonly Subject<IJourneyEvent> _journeyEventTriggered = new();
 
-        public JourneyService(JourneyEventCategories eventCategories, IJourneyEventOptionConditions optionConditions)
+        public JourneyService(JourneyEventCategories eventCategories, IJourneyEventOptionConditions optionConditions,
+            IResourceAccountService resourceAccountService, IPerkService perkService, IList<IJourneyItemPerkDefinition> itemDefinitions)
         {
             _eventCategories = eventCategories;
             _optionConditions = optionConditions;
+            _perkService = perkService;
+            _itemDefinitions = itemDefinitions;
+            _centerAccountInventory = new CenterAccountJourneyInventory(resourceAccountService.Center);
         }
 
         public IJourney GetJourney(IBuilding building)
@@ -30,7 +43,6 @@ namespace RALVALOR.Core.Models.Journeys
             if (!_journeys.TryGetValue(building, out var journey) || journey.IsConcluded)
             {
                 journey = CreateJourney(building, journey?.JourneyNumber + 1 ?? 1);
-                _journeys[building] = journey;
             }
 
             return journey;
@@ -44,7 +56,7 @@ namespace RALVALOR.Core.Models.Journeys
             }
         }
 
-        public void DoTick()
+        public void DoTick(Tick tick)
         {
             foreach (var journey in _journeys.Values)
             {
@@ -64,26 +76,24 @@ namespace RALVALOR.Core.Models.Journeys
 
         private Journey CreateJourney(IBuilding building, int journeyNumber)
         {
-            var journey = new Journey(
-                journeyNumber,
-                building,
-                new JourneyExplorers(ExplorerRegistration(building)),
-                CenterAccountInventory(),
-                _eventCategories,
-                _optionConditions);
+            var journey = new Journey(journeyNumber, building, new JourneyExplorers(building, _eventCategories.ExplorerSlots),
+                _centerAccountInventory, _eventCategories, _optionConditions);
             journey.OnStatusChangedAsObservable().Subscribe(_journeyStatusChanged.OnNext);
+            journey.OnStatusChangedAsObservable()
+                .Where(_ => journey.IsConcluded && journey.Status == JourneyStatus.FinishedReachedHome)
+                .Subscribe(_ => GiveItemPerks(journey.Inventory));
             journey.OnEventTriggeredAsObservable().Subscribe(_journeyEventTriggered.OnNext);
+            _journeys[building] = journey;
             return journey;
         }
 
-        private static IRegistration<Agent> ExplorerRegistration(IBuilding building)
+        private void GiveItemPerks(IJourneyInventory inventory)
         {
-            throw new NotImplementedException("waits for: the building's registration of explorers (issue 12)");
-        }
-
-        private static IJourneyInventory CenterAccountInventory()
-        {
-            throw new NotImplementedException("waits for: IResourceAccountService.Center as a journey inventory (issue 12)");
+            foreach (var definition in _itemDefinitions.Where(definition =>
+                         inventory.Amount(new JourneyItemInventorySlotIdentifier(definition.Item)) > 0))
+            {
+                _perkService.Add(definition.Type);
+            }
         }
     }
 }

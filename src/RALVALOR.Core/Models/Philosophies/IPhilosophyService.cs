@@ -20,16 +20,9 @@ namespace RALVALOR.Core.Models.Philosophies
         /// </summary>
         IPhilosophyAxis FreedomControlAxis { get; }
 
-        /// <summary>
-        /// Gives the quadrant its philosophies.
-        /// </summary>
-        void AddQuadrant(QuadrantId quadrantId);
-
         void SelectNextQuadrant();
 
         void SelectPreviousQuadrant();
-
-        void DoTick();
 
         IObservable<int> OnNumberOfQuadrantsChangedAsObservable();
 

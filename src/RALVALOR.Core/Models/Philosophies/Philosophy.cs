@@ -1,5 +1,6 @@
 using System;
 using RALVALOR.Core.Localization;
+using RALVALOR.Core.Models.Agents.Opinions;
 using RALVALOR.Core.Models.Factions.Philosophical;
 using RALVALOR.Core.Models.Philosophies.Definitions;
 using RALVALOR.Core.Models.Quadrants;
@@ -10,20 +11,20 @@ using UnityEngine;
 namespace RALVALOR.Core.Models.Philosophies
 {
     /// <summary>
-    /// Every interval the sentiment moves by the sentiment change, between 0 and the maximum.
+    /// Every interval the sentiment moves by the sentiment change, between 0 and the maximum; the change follows
+    /// the faction's average opinion in the quadrant (-2 when opposed to +2 when devoted).
     /// </summary>
     public class Philosophy : IPhilosophy
     {
-        private const string WaitsForFactions = "waits for: the philosophical factions and their members' opinions (issue 11)";
-
         private readonly IPhilosophyDefinition _definition;
         private readonly Subject<IPhilosophy> _changed = new();
         private int _ticksUntilChange;
 
-        public Philosophy(IPhilosophyDefinition definition, QuadrantId quadrantId)
+        public Philosophy(IPhilosophyDefinition definition, QuadrantId quadrantId, IPhilosophyFaction faction)
         {
             _definition = definition;
             QuadrantId = quadrantId;
+            Faction = faction;
             _ticksUntilChange = definition.SentimentChangeIntervalInTicks;
         }
 
@@ -35,15 +36,16 @@ namespace RALVALOR.Core.Models.Philosophies
 
         public int MaxSentiment => _definition.MaxSentiment;
 
-        public int SentimentChange => throw new NotImplementedException(WaitsForFactions);
+        public int SentimentChange =>
+            Mathf.RoundToInt(Faction.AverageOpinion).ToFactionOpinionCategory() - FactionOpinionCategory.Neutral;
 
         public int SentimentChangeIntervalInTicks => _definition.SentimentChangeIntervalInTicks;
 
-        public IPhilosophyFaction Faction => throw new NotImplementedException(WaitsForFactions);
+        public IPhilosophyFaction Faction { get; }
 
-        public IModifications EffectStrengthModifications => throw new NotImplementedException("waits for: IModifications (issue 12)");
+        public IModifications EffectStrengthModifications { get; } = new ModificationCollection();
 
-        public IModifications NegativeToleranceEffectStrengthModifications => throw new NotImplementedException("waits for: IModifications (issue 12)");
+        public IModifications NegativeToleranceEffectStrengthModifications { get; } = new ModificationCollection();
 
         public string LocalizedEffect(Func<int> tolerance)
         {

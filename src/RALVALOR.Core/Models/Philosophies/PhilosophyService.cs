@@ -1,28 +1,38 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.Models.Agents;
+using RALVALOR.Core.Models.Factions;
 using RALVALOR.Core.Models.Factions.Philosophical;
 using RALVALOR.Core.Models.Philosophies.Definitions;
 using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Time;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Philosophies
 {
-    public class PhilosophyService : IPhilosophyService
+    /// <summary>
+    /// Each unlocked quadrant gets its philosophies.
+    /// </summary>
+    public class PhilosophyService : IPhilosophyService, ITimeDependent
     {
         private readonly IList<IPhilosophyDefinition> _definitions;
+        private readonly IFactionService _factionService;
+        private readonly IAgentService _agentService;
         private readonly List<QuadrantId> _quadrants = new();
         private readonly Dictionary<QuadrantId, (PhilosophyAxis ImprovementProtection, PhilosophyAxis FreedomControl)> _axes = new();
         private readonly ReactiveProperty<int> _numberOfQuadrants = new();
         private readonly ReactiveProperty<QuadrantId> _selectedQuadrant = new(QuadrantId.Center);
 
-        /// <summary>
-        /// The tribe starts in the centre quadrant.
-        /// </summary>
-        public PhilosophyService(IList<IPhilosophyDefinition> definitions)
+        public PhilosophyService(IList<IPhilosophyDefinition> definitions, IQuadrantService quadrantService,
+            IFactionService factionService, IAgentService agentService)
         {
             _definitions = definitions;
-            AddQuadrant(QuadrantId.Center);
+            _factionService = factionService;
+            _agentService = agentService;
+            quadrantService.OnAnyQuadrantChangedAsObservable()
+                .Where(quadrant => quadrant.Status == QuadrantStatus.Unlocked)
+                .Subscribe(quadrant => AddQuadrant(quadrant.Id));
         }
 
         public QuadrantId SelectedQuadrant => _selectedQuadrant.Value;
@@ -31,6 +41,9 @@ namespace RALVALOR.Core.Models.Philosophies
 
         public IPhilosophyAxis FreedomControlAxis => _axes[SelectedQuadrant].FreedomControl;
 
+        /// <summary>
+        /// Gives the quadrant its philosophies.
+        /// </summary>
         public void AddQuadrant(QuadrantId quadrantId)
         {
             if (_axes.ContainsKey(quadrantId))
@@ -55,7 +68,7 @@ namespace RALVALOR.Core.Models.Philosophies
             SelectAtOffset(-1);
         }
 
-        public void DoTick()
+        public void DoTick(Tick tick)
         {
             foreach (var axis in _axes.Values.SelectMany(axes => new[] { axes.ImprovementProtection, axes.FreedomControl }))
             {
@@ -76,7 +89,8 @@ namespace RALVALOR.Core.Models.Philosophies
 
         private Philosophy Create(PhilosophyType type, QuadrantId quadrantId)
         {
-            return new Philosophy(_definitions.First(definition => definition.Type == type), quadrantId);
+            return new Philosophy(_definitions.First(definition => definition.Type == type), quadrantId,
+                new PhilosophyFaction(_factionService.GetFaction(type.ToFactionType()), quadrantId, _agentService));
         }
 
         private void SelectAtOffset(int offset)

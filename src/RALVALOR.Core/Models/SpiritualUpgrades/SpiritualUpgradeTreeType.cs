@@ -1,24 +1,30 @@
-using System;
 using RALVALOR.Core.Localization;
 using RALVALOR.Core.Models.ResourceStorages;
 
 namespace RALVALOR.Core.Models.SpiritualUpgrades
 {
+    /// <summary>
+    /// The three trees, by their colours in the views. The windows name them otherwise (the tree window Plague,
+    /// Father and Son, the choice popups Red, Forest and Orange, the cheats Good, Evil and Biome, the string checks
+    /// Ticket, Donny and Darko, in the colours' order; the spirits of the forest Unique): those names are aliases.
+    /// </summary>
     public enum SpiritualUpgradeTreeType
     {
-        Biome,
-        Darko,
-        Donny,
-        Evil,
-        Father,
-        Forest,
-        Good,
-        Orange,
-        Plague,
         Red,
-        Son,
-        Ticket,
-        Unique
+        Yellow,
+        Green,
+        Plague = Red,
+        Good = Red,
+        Ticket = Red,
+        Father = Yellow,
+        Forest = Yellow,
+        Evil = Yellow,
+        Donny = Yellow,
+        Unique = Yellow,
+        Son = Green,
+        Orange = Green,
+        Biome = Green,
+        Darko = Green
     }
 
     public static class SpiritualUpgradeTreeTypeExtensions
@@ -34,20 +40,15 @@ namespace RALVALOR.Core.Models.SpiritualUpgrades
         }
 
         /// <summary>
-        /// The resource whose name the tree's spiritual points carry: the medicine of the tree's colour (red, green,
-        /// yellow). The trees go by several names; each name takes the colour of its place among the three.
+        /// The resource whose name the tree's spiritual points carry: the medicine of the tree's colour.
         /// </summary>
         public static ResourceType ToResourceType(this SpiritualUpgradeTreeType value)
         {
             return value switch
             {
-                SpiritualUpgradeTreeType.Red or SpiritualUpgradeTreeType.Plague or SpiritualUpgradeTreeType.Good
-                    or SpiritualUpgradeTreeType.Ticket => ResourceType.MedicineRed,
-                SpiritualUpgradeTreeType.Orange or SpiritualUpgradeTreeType.Father or SpiritualUpgradeTreeType.Evil
-                    or SpiritualUpgradeTreeType.Donny => ResourceType.MedicineGreen,
-                SpiritualUpgradeTreeType.Forest or SpiritualUpgradeTreeType.Son or SpiritualUpgradeTreeType.Biome
-                    or SpiritualUpgradeTreeType.Darko => ResourceType.MedicineYellow,
-                _ => throw new ArgumentOutOfRangeException(nameof(value), value, "has no spiritual points")
+                SpiritualUpgradeTreeType.Red => ResourceType.MedicineRed,
+                SpiritualUpgradeTreeType.Yellow => ResourceType.MedicineYellow,
+                _ => ResourceType.MedicineGreen
             };
         }
     }

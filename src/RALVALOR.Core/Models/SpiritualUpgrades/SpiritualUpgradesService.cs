@@ -1,6 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.SpiritualUpgrades.Tree;
 
 namespace RALVALOR.Core.Models.SpiritualUpgrades
@@ -12,9 +12,12 @@ namespace RALVALOR.Core.Models.SpiritualUpgrades
     {
         private readonly IReadOnlyDictionary<SpiritualUpgradeTreeType, SpiritualUpgradeTree> _trees;
 
-        public SpiritualUpgradesService(IDictionary<SpiritualUpgradeTreeType, SpiritualUpgradesTree> trees)
+        /// <param name="resourceAccountService">The centre's account holds the tribe's relics.</param>
+        public SpiritualUpgradesService(IDictionary<SpiritualUpgradeTreeType, SpiritualUpgradesTree> trees,
+            IResourceAccountService resourceAccountService)
         {
-            _trees = trees.ToDictionary(pair => pair.Key, pair => new SpiritualUpgradeTree(pair.Value, Relics));
+            _trees = trees.ToDictionary(pair => pair.Key,
+                pair => new SpiritualUpgradeTree(pair.Value, () => resourceAccountService.Center.Amount(ResourceType.Relic)));
         }
 
         public ISpiritualUpgradeTree GetTree(SpiritualUpgradeTreeType treeType)
@@ -25,14 +28,6 @@ namespace RALVALOR.Core.Models.SpiritualUpgrades
         public void IncrementProgress(SpiritualUpgradeTreeType treeType, int amount)
         {
             _trees[treeType].IncrementProgress(amount);
-        }
-
-        /// <summary>
-        /// The relics the tribe holds.
-        /// </summary>
-        private static float Relics()
-        {
-            throw new NotImplementedException("waits for: the centre account's amount of ResourceType.Relic (issue 12)");
         }
     }
 }

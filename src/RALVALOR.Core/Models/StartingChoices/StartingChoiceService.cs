@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Cysharp.Threading.Tasks;
 using RALVALOR.Core.Models.Perks.Services;
+using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.StartingChoices.Options;
 using RALVALOR.Core.Models.StartingChoices.Options.Effects;
 using UniRx;
@@ -12,15 +13,18 @@ namespace RALVALOR.Core.Models.StartingChoices
     public class StartingChoiceService : IStartingChoiceService
     {
         private readonly IPerkService _perkService;
+        private readonly IResourceAccountService _resourceAccountService;
         private readonly Subject<Unit> _shown = new();
         private readonly Subject<IStartingChoiceOptionDefinition> _optionChosen = new();
         private UniTaskCompletionSource _choice;
         private IStartingChoiceOptionDefinition _chosen;
         private bool _effectsApplied;
 
-        public StartingChoiceService(IStartingChoiceOptionDefinitions definitions, IPerkService perkService)
+        public StartingChoiceService(IStartingChoiceOptionDefinitions definitions, IPerkService perkService,
+            IResourceAccountService resourceAccountService)
         {
             _perkService = perkService;
+            _resourceAccountService = resourceAccountService;
             Options = definitions.Definitions;
         }
 
@@ -63,7 +67,7 @@ namespace RALVALOR.Core.Models.StartingChoices
                 }
                 else
                 {
-                    throw new NotImplementedException("waits for: IResourceAccountService.Center.Add (issue 12)");
+                    _resourceAccountService.Center.Add(effect.ResourceType, effect.Amount);
                 }
             }
         }

@@ -55,6 +55,11 @@ namespace RALVALOR.Core.Models.TradeRoutes
             Set(resourceType, Math.Max(0, Amount(resourceType) - amount));
         }
 
+        public Resources ToResources()
+        {
+            return _resources.Aggregate(new Resources(), (resources, pair) => resources.With(pair.Key, pair.Value));
+        }
+
         public TradeResources Copy()
         {
             var copy = new TradeResources(_available);

@@ -24,16 +24,17 @@ namespace RALVALOR.Core.Models.TradeRoutes
 
         /// <param name="destinations">The quadrants the route can lead to.</param>
         /// <param name="available">How much of a resource a quadrant's account holds.</param>
-        public TradeRoute(int id, IBuilding building, QuadrantId origin, ICaravanService caravanService,
+        public TradeRoute(int id, IBuilding building, QuadrantId origin, int numberOfPassengerSlots, ICaravanService caravanService,
             Func<IReadOnlyList<QuadrantId>> destinations, Func<QuadrantId, ResourceType, int> available)
         {
             Id = id;
             Building = building;
             Origin = origin;
+            NumberOfPassengerSlots = numberOfPassengerSlots;
             _caravanService = caravanService;
             _destinations = destinations;
             _available = available;
-            NextTrade = CreateTrade(origin, new List<Agent>());
+            NextTrade = CreateTrade(destinations().DefaultIfEmpty(origin).First(), new List<Agent>());
         }
 
         public int Id { get; }
@@ -48,15 +49,12 @@ namespace RALVALOR.Core.Models.TradeRoutes
 
         public IReadOnlyList<Agent> Passengers => NextTrade.Passengers;
 
-        /// <summary>
-        /// The cart takes three passengers.
-        /// </summary>
-        public int NumberOfPassengerSlots => 3;
+        public int NumberOfPassengerSlots { get; }
 
         public bool CanStart => Status == TradeRouteStatus.Stopped && NextTrade.Destination != Origin &&
                                 (NextTrade.OutboundResources.HasAny || NextTrade.InboundResources.HasAny || Passengers.Count > 0);
 
-        public bool CanChangeQuadrant => Status == TradeRouteStatus.Stopped && _destinations().Count > 1;
+        public bool CanChangeQuadrant => Status == TradeRouteStatus.Stopped && _destinations().Any(destination => destination != NextTrade.Destination);
 
         public void NextQuadrant()
         {
@@ -144,43 +142,17 @@ namespace RALVALOR.Core.Models.TradeRoutes
             var trade = NextTrade.Copy();
             NextTrade.Passengers.Clear();
             _caravan = _caravanService.CreateTradeCaravan(this, trade);
-            _caravan.OnStatusChangedAsObservable().Subscribe(change =>
-            {
-                if (change.Status == CaravanStatus.Arrived)
+            _caravan.OnStatusChangedAsObservable()
+                .Where(change => change.Status == CaravanStatus.Returned)
+                .Subscribe(_ =>
                 {
-                    _caravan.DropOffPassengers();
-                    Exchange(_caravan);
-                    _caravan.TurnBack();
-                }
-                else if (change.Status == CaravanStatus.Returned)
-                {
-                    Unload(_caravan);
-                    _caravan.Destroy();
                     _caravan = null;
                     if (Status == TradeRouteStatus.Started)
                     {
                         SendCaravan();
                     }
-                }
-            });
+                });
             _changed.OnNext(this);
-        }
-
-        /// <summary>
-        /// At the destination: the passengers get off, the outbound amounts go to its account and the inbound ones
-        /// come on board.
-        /// </summary>
-        private static void Exchange(TradeCaravan caravan)
-        {
-            throw new NotImplementedException("waits for: moving members to a quadrant (issue 11) and IResourceAccountService (issue 12)");
-        }
-
-        /// <summary>
-        /// Back at the origin: the inbound amounts go to its account.
-        /// </summary>
-        private static void Unload(TradeCaravan caravan)
-        {
-            throw new NotImplementedException("waits for: IResourceAccountService (issue 12)");
         }
     }
 }

@@ -1,5 +1,6 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
+using RALVALOR.Core.Balancings;
 using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Caravan;
 using RALVALOR.Core.Models.Quadrants;
@@ -7,36 +8,36 @@ using RALVALOR.Core.Models.ResourceStorages;
 
 namespace RALVALOR.Core.Models.TradeRoutes
 {
+    /// <summary>
+    /// The trade posts' routes; a route leads to another unlocked quadrant and trades what the accounts hold.
+    /// </summary>
     public class TradeRouteService : ITradeRouteService
     {
+        private readonly Balancing _balancing;
         private readonly ICaravanService _caravanService;
+        private readonly IQuadrantService _quadrantService;
+        private readonly IResourceAccountService _resourceAccountService;
         private readonly List<ITradeRoute> _tradeRoutes = new();
 
-        public TradeRouteService(ICaravanService caravanService)
+        public TradeRouteService(Balancing balancing, ICaravanService caravanService, IQuadrantService quadrantService,
+            IResourceAccountService resourceAccountService)
         {
+            _balancing = balancing;
             _caravanService = caravanService;
+            _quadrantService = quadrantService;
+            _resourceAccountService = resourceAccountService;
         }
 
         public IReadOnlyList<ITradeRoute> TradeRoutes => _tradeRoutes;
 
         public ITradeRoute CreateTradeRoute(IBuilding building, QuadrantId origin)
         {
-            var tradeRoute = new TradeRoute(_tradeRoutes.Count + 1, building, origin, _caravanService, Destinations, Available);
+            var tradeRoute = new TradeRoute(_tradeRoutes.Count + 1, building, origin, _balancing.Caravans.TradePassengerSlots,
+                _caravanService,
+                () => _quadrantService.UnlockedQuadrants.Select(quadrant => quadrant.Id).Where(id => id != origin).ToList(),
+                (quadrantId, resourceType) => (int)_resourceAccountService.GetAccount(quadrantId).Amount(resourceType));
             _tradeRoutes.Add(tradeRoute);
             return tradeRoute;
-        }
-
-        /// <summary>
-        /// The unlocked quadrants.
-        /// </summary>
-        private static IReadOnlyList<QuadrantId> Destinations()
-        {
-            throw new NotImplementedException("waits for: IQuadrantService.UnlockedQuadrants (issue 10)");
-        }
-
-        private static int Available(QuadrantId quadrantId, ResourceType resourceType)
-        {
-            throw new NotImplementedException("waits for: IResourceAccountService.GetAccount and its amounts (issue 12)");
         }
     }
 }

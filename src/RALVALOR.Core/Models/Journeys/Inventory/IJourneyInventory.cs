@@ -22,7 +22,7 @@ namespace RALVALOR.Core.Models.Journeys.Inventory
         /// <summary>
         /// Adds up to the amount into one slot (one that holds the same and has room, else a free one).
         /// </summary>
-        /// <returns>How many were added.</returns>
+        /// <returns>How many did not fit.</returns>
         int AddUntilSlotIsFull(IJourneyInventorySlotIdentifier identifier, int amount);
 
         void Remove(IJourneyInventorySlot slot, int amount);

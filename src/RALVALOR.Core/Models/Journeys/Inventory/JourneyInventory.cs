@@ -46,7 +46,7 @@ namespace RALVALOR.Core.Models.Journeys.Inventory
             {
                 if (_slots.Count >= Capacity)
                 {
-                    return 0;
+                    return amount;
                 }
 
                 slot = (JourneyInventorySlot)identifier.CreateSlot(0);
@@ -56,24 +56,44 @@ namespace RALVALOR.Core.Models.Journeys.Inventory
             int added = Math.Min(amount, slot.SpaceLeft);
             slot.Amount += added;
             _changed.OnNext(Unit.Default);
-            return added;
+            return amount - added;
+        }
+
+        public void AddAll(IJourneyInventorySlotIdentifier identifier, int amount)
+        {
+            AddAll(this, identifier, amount);
         }
 
         /// <summary>
         /// Adds as much of the amount as there is room for, filling slots one after the other.
         /// </summary>
-        /// <returns>How many were added.</returns>
-        public int AddAll(IJourneyInventorySlotIdentifier identifier, int amount)
+        /// <returns>How many did not fit.</returns>
+        public static int AddAll(IJourneyInventory inventory, IJourneyInventorySlotIdentifier identifier, int amount)
         {
-            int added = 0;
-            int addedToSlot;
-            do
+            int left = amount;
+            while (left > 0)
             {
-                addedToSlot = AddUntilSlotIsFull(identifier, amount - added);
-                added += addedToSlot;
-            } while (addedToSlot > 0 && added < amount);
+                int before = left;
+                left = inventory.AddUntilSlotIsFull(identifier, left);
+                if (left == before)
+                {
+                    break;
+                }
+            }
 
-            return added;
+            return left;
+        }
+
+        /// <summary>
+        /// Moves as much of each slot as the other inventory takes.
+        /// </summary>
+        public static void TransferAll(IJourneyInventory from, IJourneyInventory to)
+        {
+            foreach (var slot in from.Slots.ToList())
+            {
+                int amount = slot.Amount;
+                from.Remove(slot, amount - AddAll(to, slot.Identifier, amount));
+            }
         }
 
         public void Remove(IJourneyInventorySlot slot, int amount)
@@ -109,18 +129,7 @@ namespace RALVALOR.Core.Models.Journeys.Inventory
 
         public void TransferAllToOtherInventory(IJourneyInventory otherInventory)
         {
-            foreach (var slot in _slots.ToList())
-            {
-                int moved = 0;
-                int movedNow;
-                do
-                {
-                    movedNow = otherInventory.AddUntilSlotIsFull(slot.Identifier, slot.Amount - moved);
-                    moved += movedNow;
-                } while (movedNow > 0 && moved < slot.Amount);
-
-                Remove(slot, moved);
-            }
+            TransferAll(this, otherInventory);
         }
 
         public IObservable<Unit> OnChangedAsObservable()

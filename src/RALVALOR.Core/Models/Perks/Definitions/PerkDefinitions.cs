@@ -12,10 +12,5 @@ namespace RALVALOR.Core.Models.Perks.Definitions
         [SerializeField] private List<HiddenPerkDefinition> hiddenPerks = new();
 
         public IEnumerable<IPerkDefinition> All => perks.Concat(hiddenPerks);
-
-        public IPerkDefinition Get(PerkType type)
-        {
-            return All.First(definition => definition.Type == type);
-        }
     }
 }

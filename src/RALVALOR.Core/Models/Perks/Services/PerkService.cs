@@ -12,18 +12,19 @@ namespace RALVALOR.Core.Models.Perks.Services
     /// </summary>
     public class PerkService : IPerkService
     {
-        private readonly PerkDefinitions _definitions;
+        private readonly IReadOnlyList<IPerkDefinition> _definitions;
         private readonly List<IPerk> _perks = new();
         private readonly Subject<Unit> _changes = new();
 
-        public PerkService(PerkDefinitions definitions)
+        /// <param name="itemDefinitions">The perks the journey items give.</param>
+        public PerkService(PerkDefinitions definitions, IList<IJourneyItemPerkDefinition> itemDefinitions)
         {
-            _definitions = definitions;
+            _definitions = definitions.All.Concat(itemDefinitions).ToList();
         }
 
         public void Add(PerkType type, int? agentId = null)
         {
-            _perks.Add(new Perk(_definitions.Get(type), agentId));
+            _perks.Add(new Perk(_definitions.First(definition => definition.Type == type), agentId));
             _changes.OnNext(Unit.Default);
         }
 

@@ -5,7 +5,15 @@ namespace RALVALOR.Core.Models.SpiritualUpgrades.Definitions
 {
     public enum SpiritualUpgradeType
     {
-        SpiritsOfTheForest
+        EmberBlessing,
+        AshBlessing,
+        FireSpirit,
+        SunBlessing,
+        HarvestBlessing,
+        SpiritsOfTheForest,
+        RainBlessing,
+        RootBlessing,
+        WorldTree
     }
 
     public static class SpiritualUpgradeTypeExtensions

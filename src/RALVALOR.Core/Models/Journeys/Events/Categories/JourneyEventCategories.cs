@@ -6,13 +6,14 @@ using UnityEngine;
 namespace RALVALOR.Core.Models.Journeys.Events.Categories
 {
     /// <summary>
-    /// The journey events, by category, how often they come and how much a journey carries.
+    /// The journey events, by category, how often they come, who goes and how much a journey carries.
     /// </summary>
     [Serializable]
     public class JourneyEventCategories
     {
-        [SerializeField] private int ticksPerStep = 1;
-        [SerializeField] private int inventoryCapacity;
+        [SerializeField] private int ticksPerStep = 40;
+        [SerializeField] private int inventoryCapacity = 6;
+        [SerializeField] private int explorerSlots = 3;
         [SerializeField] private List<JourneyEventCategory> categories = new();
 
         /// <summary>
@@ -24,6 +25,11 @@ namespace RALVALOR.Core.Models.Journeys.Events.Categories
         /// Slots of a journey's inventory and of its rewards.
         /// </summary>
         public int InventoryCapacity => inventoryCapacity;
+
+        /// <summary>
+        /// How many members a journey takes.
+        /// </summary>
+        public int ExplorerSlots => explorerSlots;
 
         public IReadOnlyList<IJourneyEventDefinition> AllEvents =>
             categories.SelectMany(category => category.Events).Cast<IJourneyEventDefinition>().ToList();

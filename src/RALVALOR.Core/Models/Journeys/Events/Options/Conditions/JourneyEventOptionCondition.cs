@@ -1,5 +1,3 @@
-using System;
-
 namespace RALVALOR.Core.Models.Journeys.Events.Options.Conditions
 {
     /// <summary>
@@ -34,7 +32,9 @@ namespace RALVALOR.Core.Models.Journeys.Events.Options.Conditions
         /// </summary>
         public static string ToNeedEmoticon(this JourneyEventOptionCondition condition)
         {
-            throw new NotImplementedException("waits for: Emoticon.Fear, Emoticon.Discontent and their ToSprite (issues 9, 12)");
+            return (condition is JourneyEventOptionCondition.LowFear or JourneyEventOptionCondition.HighFear
+                ? Emoticon.Fear
+                : Emoticon.Discontent).ToSprite();
         }
     }
 }
