@@ -2,11 +2,18 @@ using RALVALOR.Core.AutoPlay;
 using RALVALOR.Core.Camera;
 using RALVALOR.Core.Models;
 using RALVALOR.Core.Models.Acts;
+using RALVALOR.Core.Models.Caravan;
 using RALVALOR.Core.Models.CutScenes.Intro;
 using RALVALOR.Core.Models.Game;
+using RALVALOR.Core.Models.Journeys;
+using RALVALOR.Core.Models.Perks.Services;
+using RALVALOR.Core.Models.Philosophies;
 using RALVALOR.Core.Models.Run;
+using RALVALOR.Core.Models.SpiritualUpgrades;
+using RALVALOR.Core.Models.StartingChoices;
 using RALVALOR.Core.Models.Tiers;
 using RALVALOR.Core.Models.Timeline;
+using RALVALOR.Core.Models.TradeRoutes;
 using RALVALOR.Core.Models.Tutorials;
 using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Persistence.Autosave;
@@ -53,6 +60,16 @@ namespace RALVALOR.Core.Installers
             // Buildings, resources, upgrades and the monument
 
             // Journeys, caravans, trade routes, perks, spiritual upgrades, starting choices and philosophies
+            container.BindInterfacesAndSelfTo<PerkService>().AsSingle();
+            container.BindInterfacesAndSelfTo<JourneyService>().AsSingle();
+            container.BindInterfacesAndSelfTo<SelectedJourneyService>().AsSingle();
+            container.BindInterfacesAndSelfTo<CaravanService>().AsSingle();
+            container.BindInterfacesAndSelfTo<SelectedCaravanService>().AsSingle();
+            container.BindInterfacesAndSelfTo<TradeRouteService>().AsSingle();
+            container.BindInterfacesAndSelfTo<SelectedTradeRouteService>().AsSingle();
+            container.BindInterfacesAndSelfTo<SpiritualUpgradesService>().AsSingle();
+            container.BindInterfacesAndSelfTo<StartingChoiceService>().AsSingle();
+            container.BindInterfacesAndSelfTo<PhilosophyService>().AsSingle();
 
             // Events, notifications and disasters
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using RALVALOR.Core.BehaviourTree;
 using RALVALOR.Core.Models.Animals;
 using RALVALOR.Core.Models.Quadrants;
@@ -11,8 +10,8 @@ using UniRx;
 namespace RALVALOR.Core.Models.Caravan
 {
     /// <summary>
-    /// A caravan follows its way one step per movement, with the ticks; at the end it has arrived, and it can turn
-    /// back along the same way.
+    /// A caravan follows its way one step per movement, with the ticks; at the end it has arrived, or returned
+    /// once it has turned back.
     /// </summary>
     public abstract class CaravanBase : ICaravan
     {
@@ -23,15 +22,16 @@ namespace RALVALOR.Core.Models.Caravan
         private IReadOnlyList<Movement> _way;
         private int _step = -1;
         private bool _underway = true;
-        private bool _headingBack;
 
-        protected CaravanBase(int id, QuadrantId destination, IReadOnlyList<Movement> way, IResourceStorage resourceStorage)
+        protected CaravanBase(int id, QuadrantId destination, Position start, IReadOnlyList<Movement> way,
+            IResourceStorage resourceStorage, bool headingBack)
         {
             Id = id;
             Destination = destination;
             _way = way;
             ResourceStorage = resourceStorage;
-            _currentPosition = new ReactiveProperty<Position>(way[0].From);
+            IsHeadingBack = headingBack;
+            _currentPosition = new ReactiveProperty<Position>(start);
         }
 
         public int Id { get; }
@@ -51,6 +51,8 @@ namespace RALVALOR.Core.Models.Caravan
         public CaravanStatus Status { get; private set; } = CaravanStatus.Departed;
 
         public bool IsDestroyed { get; private set; }
+
+        public bool IsHeadingBack { get; private set; }
 
         /// <summary>
         /// A tick passes: the current step goes on, or the next one starts, or the caravan reaches the end of its way.
@@ -85,18 +87,18 @@ namespace RALVALOR.Core.Models.Caravan
             _underway = false;
             CurrentMovement = null;
             Ox.Animate(OxAnimation.Stand);
-            ChangeStatus(_headingBack ? CaravanStatus.Returned : CaravanStatus.Arrived);
+            ChangeStatus(IsHeadingBack ? CaravanStatus.Returned : CaravanStatus.Arrived);
         }
 
         /// <summary>
-        /// Sets off back along the way it came.
+        /// Sets off back home along the way.
         /// </summary>
-        public void TurnBack()
+        public void TurnBack(IReadOnlyList<Movement> way)
         {
-            _way = _way.Reverse().Select(movement => new Movement(movement.To, movement.From, movement.Duration)).ToList();
+            _way = way;
             _step = -1;
             _underway = true;
-            _headingBack = true;
+            IsHeadingBack = true;
         }
 
         public void Destroy()

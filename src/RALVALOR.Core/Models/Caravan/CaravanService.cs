@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Balancings;
 using RALVALOR.Core.Models.Agents;
+using RALVALOR.Core.Models.Journeys;
 using RALVALOR.Core.Models.Maps;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.TradeRoutes;
 using RALVALOR.Core.Pathfinding;
+using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Time;
-using RALVALOR.Core.Util;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Caravan
@@ -18,7 +19,7 @@ namespace RALVALOR.Core.Models.Caravan
     /// The caravans on their way: they take their cargo and members from a quadrant's centre (a trade post) to
     /// another quadrant's centre, one tile after the other.
     /// </summary>
-    public class CaravanService : ICaravanService, ITimeDependent
+    public class CaravanService : ICaravanService, ITimeDependent, IPersistentService
     {
         private readonly CaravansBalancing _balancing;
         private readonly IMapShapeService _mapShapeService;
@@ -48,25 +49,19 @@ namespace RALVALOR.Core.Models.Caravan
         /// </summary>
         public IOutpostCaravan CreateOutpostCaravan(QuadrantId origin, QuadrantId destination, IReadOnlyList<Agent> agents, Resources resources)
         {
-            var caravan = new OutpostCaravan(_nextId++, destination, FindWay(CenterOf(origin), CenterOf(destination)),
-                Load(new ResourceStorage(), origin, resources), agents.ToList());
-            caravan.OnStatusChangedAsObservable()
-                .Where(change => change.Status == CaravanStatus.Arrived)
-                .Subscribe(_ =>
-                {
-                    Unload(caravan, destination);
-                    Settle(caravan.Agents, destination, caravan.CurrentPosition);
-                    _quadrantService.GetQuadrant(destination).Unlock();
-                    caravan.Destroy();
-                });
-            Add(caravan, agents);
-            return caravan;
+            return SendOutpostCaravan(CenterOf(origin), destination, agents, Load(new ResourceStorage(), origin, resources));
         }
 
-        public TradeCaravan CreateTradeCaravan(ITradeRoute tradeRoute, Trade trade)
+        public TradeCaravan CreateTradeCaravan(ITradeRoute tradeRoute, Trade trade, JourneysData.CaravanData savedTrip = null)
         {
-            var caravan = new TradeCaravan(_nextId++, tradeRoute, trade, FindWay(tradeRoute.Building.Center, CenterOf(trade.Destination)),
-                Load(new ResourceStorage(), tradeRoute.Origin, trade.OutboundResources.ToResources()));
+            var home = tradeRoute.Building.Center;
+            var start = savedTrip == null ? home : new Position(savedTrip.q, savedTrip.r);
+            bool returning = savedTrip?.returning ?? false;
+            var caravan = new TradeCaravan(_nextId++, tradeRoute, trade, start, FindWay(start, returning ? home : CenterOf(trade.Destination)),
+                savedTrip == null
+                    ? Load(new ResourceStorage(), tradeRoute.Origin, trade.OutboundResources.ToResources())
+                    : Stored(savedTrip.cargo),
+                returning);
             caravan.OnStatusChangedAsObservable().Subscribe(change =>
             {
                 if (change.Status == CaravanStatus.Arrived)
@@ -75,7 +70,7 @@ namespace RALVALOR.Core.Models.Caravan
                     Settle(trade.Passengers, trade.Destination, caravan.CurrentPosition);
                     caravan.DropOffPassengers();
                     Load(caravan.ResourceStorage, trade.Destination, trade.InboundResources.ToResources());
-                    caravan.TurnBack();
+                    caravan.TurnBack(FindWay(caravan.CurrentPosition, home));
                 }
                 else
                 {
@@ -96,9 +91,54 @@ namespace RALVALOR.Core.Models.Caravan
             }
         }
 
+        /// <summary>
+        /// The outpost caravans on their way (a trade caravan is saved with its route).
+        /// </summary>
+        public void WriteTo(GameData gameData)
+        {
+            gameData.journeys.outpostCaravans = _caravans.OfType<OutpostCaravan>().Where(caravan => !caravan.IsDestroyed)
+                .Select(caravan => ToData(caravan, caravan.Agents)).ToList();
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            foreach (var caravan in gameData.journeys.outpostCaravans)
+            {
+                SendOutpostCaravan(new Position(caravan.q, caravan.r), caravan.destination,
+                    JourneysData.FindAgents(_agentService, caravan.agentIds).ToList(), Stored(caravan.cargo));
+            }
+        }
+
+        public static JourneysData.CaravanData ToData(CaravanBase caravan, IEnumerable<Agent> agents)
+        {
+            return new JourneysData.CaravanData
+            {
+                q = caravan.CurrentPosition.Q,
+                r = caravan.CurrentPosition.R,
+                destination = caravan.Destination,
+                returning = caravan.IsHeadingBack,
+                cargo = JourneysData.ToResources(caravan.ResourceStorage),
+                agentIds = agents.Select(agent => agent.Id).ToList()
+            };
+        }
+
         public IObservable<ICaravan> OnCaravanCreatedAsObservable()
         {
             return _caravanCreated;
+        }
+
+        private IOutpostCaravan SendOutpostCaravan(Position start, QuadrantId destination, IReadOnlyList<Agent> agents, IResourceStorage cargo)
+        {
+            var caravan = new OutpostCaravan(_nextId++, destination, start, FindWay(start, CenterOf(destination)), cargo, agents.ToList());
+            caravan.OnStatusChangedAsObservable().Subscribe(_ =>
+            {
+                Unload(caravan, destination);
+                Settle(caravan.Agents, destination, caravan.CurrentPosition);
+                _quadrantService.GetQuadrant(destination).Unlock();
+                caravan.Destroy();
+            });
+            Add(caravan, agents);
+            return caravan;
         }
 
         private void Add(CaravanBase caravan, IEnumerable<Agent> agents)
@@ -147,13 +187,18 @@ namespace RALVALOR.Core.Models.Caravan
             return storage;
         }
 
+        private static IResourceStorage Stored(Resources resources)
+        {
+            var storage = new ResourceStorage();
+            storage.Add(resources);
+            return storage;
+        }
+
         private void Unload(ICaravan caravan, QuadrantId quadrantId)
         {
-            var account = _resourceAccountService.GetAccount(quadrantId);
-            foreach (var type in Enums.GetValues<ResourceType>().Where(type => caravan.ResourceStorage.Amount(type) > 0))
-            {
-                account.Add(type, caravan.ResourceStorage.RemoveUpTo(type, caravan.ResourceStorage.Amount(type)));
-            }
+            var cargo = JourneysData.ToResources(caravan.ResourceStorage);
+            caravan.ResourceStorage.Remove(cargo);
+            _resourceAccountService.GetAccount(quadrantId).Add(cargo);
         }
 
         private void Settle(IEnumerable<Agent> agents, QuadrantId quadrantId, Position position)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using RALVALOR.Core.Models.Agents;
+using RALVALOR.Core.Models.Journeys;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.TradeRoutes;
@@ -23,9 +24,10 @@ namespace RALVALOR.Core.Models.Caravan
 
         /// <summary>
         /// Sends a caravan on a trip of the trade route: it takes the outbound amounts and the passengers to the
-        /// destination, brings the inbound amounts back and unloads them at home.
+        /// destination, brings the inbound amounts back and unloads them at home. The trip of a saved run goes on
+        /// from where it was.
         /// </summary>
-        TradeCaravan CreateTradeCaravan(ITradeRoute tradeRoute, Trade trade);
+        TradeCaravan CreateTradeCaravan(ITradeRoute tradeRoute, Trade trade, JourneysData.CaravanData savedTrip = null);
 
         IObservable<ICaravan> OnCaravanCreatedAsObservable();
     }

@@ -8,8 +8,8 @@ namespace RALVALOR.Core.Models.Caravan
 {
     public class OutpostCaravan : CaravanBase, IOutpostCaravan
     {
-        public OutpostCaravan(int id, QuadrantId destination, IReadOnlyList<Movement> way, IResourceStorage resourceStorage,
-            IReadOnlyList<Agent> agents) : base(id, destination, way, resourceStorage)
+        public OutpostCaravan(int id, QuadrantId destination, Position start, IReadOnlyList<Movement> way,
+            IResourceStorage resourceStorage, IReadOnlyList<Agent> agents) : base(id, destination, start, way, resourceStorage, false)
         {
             Agents = agents;
         }

@@ -42,7 +42,7 @@ namespace RALVALOR.Core.Models.Journeys
             RewardsInventory = new JourneyInventory(eventCategories.InventoryCapacity);
         }
 
-        public int JourneyNumber { get; }
+        public int JourneyNumber { get; private set; }
 
         public IBuilding Building { get; }
 
@@ -152,11 +152,7 @@ namespace RALVALOR.Core.Models.Journeys
                 return;
             }
 
-            var definition = definitions.TakeRandomOne();
-            var evt = new JourneyEvent(
-                definition,
-                new { destination = Destination, step = _events.Count + 1 },
-                definition.Options.Select(option => new JourneyEventOption(option, this, _optionConditions)).ToList());
+            var evt = CreateEvent(definitions.TakeRandomOne());
             _events.Add(evt);
             _eventTriggered.OnNext(evt);
             _eventStatusChanged.OnNext(Unit.Default);
@@ -251,6 +247,54 @@ namespace RALVALOR.Core.Models.Journeys
             _statusChanged.OnNext(this);
         }
 
+        public JourneysData.JourneyData ToData()
+        {
+            return new JourneysData.JourneyData
+            {
+                q = Building.Center.Q,
+                r = Building.Center.R,
+                journeyNumber = JourneyNumber,
+                status = Status,
+                destination = Destination,
+                returnedAtStep = ReturnedAtStep,
+                explorerIds = Explorers.Agents.Select(agent => agent.Id).ToList(),
+                inventory = Inventory.ToData(),
+                rewards = RewardsInventory.ToData(),
+                events = _events.Select(evt => evt.ToData()).ToList()
+            };
+        }
+
+        /// <summary>
+        /// Takes over a saved journey: its explorers, inventories and events with the choices made.
+        /// </summary>
+        public void Restore(JourneysData.JourneyData data, IAgentService agentService)
+        {
+            JourneyNumber = data.journeyNumber;
+            _destination = data.destination;
+            ReturnedAtStep = data.returnedAtStep;
+            _ticksUntilNextStep = _eventCategories.TicksPerStep;
+            foreach (var agent in JourneysData.FindAgents(agentService, data.explorerIds))
+            {
+                Explorers.Add(agent, null);
+                if (data.status is JourneyStatus.Started or JourneyStatus.StartedWaitingForDecision)
+                {
+                    agent.SendOnJourney();
+                }
+            }
+
+            Inventory.Restore(data.inventory);
+            RewardsInventory.Restore(data.rewards);
+            foreach (var saved in data.events)
+            {
+                var evt = CreateEvent(_eventCategories.AllEvents.First(definition => definition.Id.Value == saved.id));
+                evt.Restore(saved);
+                _events.Add(evt);
+            }
+
+            Status = data.status;
+            _changed.OnNext(this);
+        }
+
         public IObservable<IJourney> OnChangedAsObservable()
         {
             return _changed.StartWith(this);
@@ -295,6 +339,14 @@ namespace RALVALOR.Core.Models.Journeys
             RewardsInventory.Clear();
             NotifyEventStatusChanged();
             ChangeStatus(JourneyStatus.Started);
+        }
+
+        private JourneyEvent CreateEvent(IJourneyEventDefinition definition)
+        {
+            return new JourneyEvent(
+                definition,
+                new { destination = Destination, step = _events.Count + 1 },
+                definition.Options.Select(option => new JourneyEventOption(option, this, _optionConditions)).ToList());
         }
 
         private void NotifyEventStatusChanged()

@@ -32,7 +32,7 @@ namespace RALVALOR.Core.Models.Philosophies
 
         public QuadrantId QuadrantId { get; }
 
-        public int Sentiment { get; private set; }
+        public int Sentiment { get; internal set; }
 
         public int MaxSentiment => _definition.MaxSentiment;
 

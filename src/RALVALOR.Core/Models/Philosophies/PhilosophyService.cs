@@ -4,8 +4,10 @@ using System.Linq;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Factions;
 using RALVALOR.Core.Models.Factions.Philosophical;
+using RALVALOR.Core.Models.Journeys;
 using RALVALOR.Core.Models.Philosophies.Definitions;
 using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Time;
 using UniRx;
 
@@ -14,7 +16,7 @@ namespace RALVALOR.Core.Models.Philosophies
     /// <summary>
     /// Each unlocked quadrant gets its philosophies.
     /// </summary>
-    public class PhilosophyService : IPhilosophyService, ITimeDependent
+    public class PhilosophyService : IPhilosophyService, ITimeDependent, IPersistentService
     {
         private readonly IList<IPhilosophyDefinition> _definitions;
         private readonly IFactionService _factionService;
@@ -70,10 +72,29 @@ namespace RALVALOR.Core.Models.Philosophies
 
         public void DoTick(Tick tick)
         {
-            foreach (var axis in _axes.Values.SelectMany(axes => new[] { axes.ImprovementProtection, axes.FreedomControl }))
+            foreach (var philosophy in Philosophies)
             {
-                ((Philosophy)axis.Upper).DoTick();
-                ((Philosophy)axis.Lower).DoTick();
+                philosophy.DoTick();
+            }
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            gameData.journeys.philosophies = Philosophies.Select(philosophy => new JourneysData.PhilosophyData
+            {
+                quadrantId = philosophy.QuadrantId,
+                type = philosophy.Type,
+                sentiment = philosophy.Sentiment
+            }).ToList();
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            foreach (var data in gameData.journeys.philosophies)
+            {
+                AddQuadrant(data.quadrantId);
+                Philosophies.First(philosophy => philosophy.QuadrantId == data.quadrantId && philosophy.Type == data.type)
+                    .Sentiment = data.sentiment;
             }
         }
 
@@ -86,6 +107,11 @@ namespace RALVALOR.Core.Models.Philosophies
         {
             return _selectedQuadrant;
         }
+
+        private IEnumerable<Philosophy> Philosophies => _axes.Values
+            .SelectMany(axes => new[] { axes.ImprovementProtection, axes.FreedomControl })
+            .SelectMany(axis => new[] { (Philosophy)axis.Upper, (Philosophy)axis.Lower })
+            .ToList();
 
         private Philosophy Create(PhilosophyType type, QuadrantId quadrantId)
         {

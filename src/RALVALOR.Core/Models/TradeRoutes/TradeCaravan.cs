@@ -12,8 +12,8 @@ namespace RALVALOR.Core.Models.TradeRoutes
     {
         private readonly ReactiveProperty<IReadOnlyList<Agent>> _agents;
 
-        public TradeCaravan(int id, ITradeRoute tradeRoute, Trade trade, IReadOnlyList<Movement> way, IResourceStorage resourceStorage)
-            : base(id, trade.Destination, way, resourceStorage)
+        public TradeCaravan(int id, ITradeRoute tradeRoute, Trade trade, Position start, IReadOnlyList<Movement> way,
+            IResourceStorage resourceStorage, bool headingBack) : base(id, trade.Destination, start, way, resourceStorage, headingBack)
         {
             TradeRoute = tradeRoute;
             Trade = trade;
@@ -25,6 +25,11 @@ namespace RALVALOR.Core.Models.TradeRoutes
         public ITradeRoute TradeRoute { get; }
 
         public Trade Trade { get; }
+
+        /// <summary>
+        /// The passengers on board.
+        /// </summary>
+        public IReadOnlyList<Agent> Agents => _agents.Value;
 
         /// <summary>
         /// The passengers get off.

@@ -4,6 +4,7 @@ using System.Linq;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Caravan;
+using RALVALOR.Core.Models.Journeys;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
 using UniRx;
@@ -20,7 +21,6 @@ namespace RALVALOR.Core.Models.TradeRoutes
         private readonly Func<IReadOnlyList<QuadrantId>> _destinations;
         private readonly Func<QuadrantId, ResourceType, int> _available;
         private readonly Subject<ITradeRoute> _changed = new();
-        private TradeCaravan _caravan;
 
         /// <param name="destinations">The quadrants the route can lead to.</param>
         /// <param name="available">How much of a resource a quadrant's account holds.</param>
@@ -46,6 +46,11 @@ namespace RALVALOR.Core.Models.TradeRoutes
         public TradeRouteStatus Status { get; private set; } = TradeRouteStatus.Stopped;
 
         public Trade NextTrade { get; private set; }
+
+        /// <summary>
+        /// The caravan of the trip underway, if any.
+        /// </summary>
+        public TradeCaravan Caravan { get; private set; }
 
         public IReadOnlyList<Agent> Passengers => NextTrade.Passengers;
 
@@ -95,9 +100,9 @@ namespace RALVALOR.Core.Models.TradeRoutes
             }
 
             Status = TradeRouteStatus.Started;
-            if (_caravan == null)
+            if (Caravan == null)
             {
-                SendCaravan();
+                SendNextTrade();
             }
 
             _changed.OnNext(this);
@@ -106,6 +111,41 @@ namespace RALVALOR.Core.Models.TradeRoutes
         public void StopRoute()
         {
             Status = TradeRouteStatus.Stopped;
+            _changed.OnNext(this);
+        }
+
+        public JourneysData.TradeRouteData ToData()
+        {
+            return new JourneysData.TradeRouteData
+            {
+                q = Building.Center.Q,
+                r = Building.Center.R,
+                status = Status,
+                destination = NextTrade.Destination,
+                outbound = NextTrade.OutboundResources.ToResources(),
+                inbound = NextTrade.InboundResources.ToResources(),
+                passengerIds = Passengers.Select(agent => agent.Id).ToList(),
+                tripUnderway = Caravan != null,
+                trip = Caravan == null ? new JourneysData.CaravanData() : CaravanService.ToData(Caravan, Caravan.Agents)
+            };
+        }
+
+        /// <summary>
+        /// Takes over the setup, status and trip underway of a saved run; the trip takes the inbound amounts set up.
+        /// </summary>
+        public void Restore(JourneysData.TradeRouteData data, IAgentService agentService)
+        {
+            NextTrade = CreateTrade(data.destination, JourneysData.FindAgents(agentService, data.passengerIds).ToList());
+            Fill(NextTrade.OutboundResources, data.outbound);
+            Fill(NextTrade.InboundResources, data.inbound);
+            Status = data.status;
+            if (data.tripUnderway)
+            {
+                var trade = CreateTrade(data.trip.destination, JourneysData.FindAgents(agentService, data.trip.agentIds).ToList());
+                Fill(trade.InboundResources, data.inbound);
+                SendCaravan(trade, data.trip);
+            }
+
             _changed.OnNext(this);
         }
 
@@ -137,22 +177,35 @@ namespace RALVALOR.Core.Models.TradeRoutes
             _changed.OnNext(this);
         }
 
-        private void SendCaravan()
+        private void SendNextTrade()
         {
             var trade = NextTrade.Copy();
             NextTrade.Passengers.Clear();
-            _caravan = _caravanService.CreateTradeCaravan(this, trade);
-            _caravan.OnStatusChangedAsObservable()
+            SendCaravan(trade);
+        }
+
+        private void SendCaravan(Trade trade, JourneysData.CaravanData savedTrip = null)
+        {
+            Caravan = _caravanService.CreateTradeCaravan(this, trade, savedTrip);
+            Caravan.OnStatusChangedAsObservable()
                 .Where(change => change.Status == CaravanStatus.Returned)
                 .Subscribe(_ =>
                 {
-                    _caravan = null;
+                    Caravan = null;
                     if (Status == TradeRouteStatus.Started)
                     {
-                        SendCaravan();
+                        SendNextTrade();
                     }
                 });
             _changed.OnNext(this);
+        }
+
+        private static void Fill(TradeResources tradeResources, Resources resources)
+        {
+            foreach (var entry in resources)
+            {
+                tradeResources.Add(entry.Type, (int)entry.Amount);
+            }
         }
     }
 }

@@ -1,27 +1,33 @@
 using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Balancings;
+using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Caravan;
+using RALVALOR.Core.Models.Journeys;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Persistence;
 
 namespace RALVALOR.Core.Models.TradeRoutes
 {
     /// <summary>
     /// The trade posts' routes; a route leads to another unlocked quadrant and trades what the accounts hold.
     /// </summary>
-    public class TradeRouteService : ITradeRouteService
+    public class TradeRouteService : ITradeRouteService, IPersistentService
     {
         private readonly Balancing _balancing;
         private readonly ICaravanService _caravanService;
         private readonly IQuadrantService _quadrantService;
         private readonly IResourceAccountService _resourceAccountService;
-        private readonly List<ITradeRoute> _tradeRoutes = new();
+        private readonly IAgentService _agentService;
+        private readonly List<TradeRoute> _tradeRoutes = new();
+        private readonly List<JourneysData.TradeRouteData> _saved = new();
 
         public TradeRouteService(Balancing balancing, ICaravanService caravanService, IQuadrantService quadrantService,
-            IResourceAccountService resourceAccountService)
+            IResourceAccountService resourceAccountService, IAgentService agentService)
         {
+            _agentService = agentService;
             _balancing = balancing;
             _caravanService = caravanService;
             _quadrantService = quadrantService;
@@ -37,7 +43,32 @@ namespace RALVALOR.Core.Models.TradeRoutes
                 () => _quadrantService.UnlockedQuadrants.Select(quadrant => quadrant.Id).Where(id => id != origin).ToList(),
                 (quadrantId, resourceType) => (int)_resourceAccountService.GetAccount(quadrantId).Amount(resourceType));
             _tradeRoutes.Add(tradeRoute);
+            RestoreIfSaved(tradeRoute);
             return tradeRoute;
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            gameData.journeys.tradeRoutes = _tradeRoutes.Select(tradeRoute => tradeRoute.ToData()).Concat(_saved).ToList();
+        }
+
+        /// <summary>
+        /// A saved route is taken over by its trade post's route, now or once the post stands again.
+        /// </summary>
+        public void ReadFrom(GameData gameData)
+        {
+            _saved.AddRange(gameData.journeys.tradeRoutes);
+            _tradeRoutes.ForEach(RestoreIfSaved);
+        }
+
+        private void RestoreIfSaved(TradeRoute tradeRoute)
+        {
+            var saved = _saved.FirstOrDefault(data => tradeRoute.Building.Center == new Position(data.q, data.r));
+            if (saved != null)
+            {
+                _saved.Remove(saved);
+                tradeRoute.Restore(saved, _agentService);
+            }
         }
     }
 }

@@ -67,6 +67,32 @@ namespace RALVALOR.Core.Models.Journeys.Events
             _changed.OnNext(this);
         }
 
+        public JourneysData.EventData ToData()
+        {
+            return new JourneysData.EventData
+            {
+                id = Id.Value,
+                chosenOption = ChosenOption?.Definition.Id ?? string.Empty,
+                outcome = Outcome?.Definition.Id ?? string.Empty,
+                continueOrReturn = ContinueOrReturnStatus
+            };
+        }
+
+        /// <summary>
+        /// Takes over the choices of a saved event; its costs and effects were applied before.
+        /// </summary>
+        public void Restore(JourneysData.EventData data)
+        {
+            var option = Options.FirstOrDefault(candidate => candidate.Definition.Id == data.chosenOption);
+            if (option != null)
+            {
+                var outcome = option.Definition.Outcomes.First(candidate => candidate.Id == data.outcome);
+                Choose(option, new JourneyEventOutcome(outcome, outcome.CreateEffectResults()));
+            }
+
+            ContinueOrReturnStatus = data.continueOrReturn;
+        }
+
         public IObservable<IJourneyEvent> OnChangedAsObservable()
         {
             return _changed.StartWith(this);

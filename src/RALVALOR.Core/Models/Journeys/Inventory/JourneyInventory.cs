@@ -132,6 +132,28 @@ namespace RALVALOR.Core.Models.Journeys.Inventory
             TransferAll(this, otherInventory);
         }
 
+        public List<JourneysData.SlotData> ToData()
+        {
+            return _slots.Select(slot => slot.Identifier is JourneyItemInventorySlotIdentifier item
+                ? new JourneysData.SlotData { isItem = true, item = item.JourneyItem, amount = slot.Amount }
+                : new JourneysData.SlotData
+                {
+                    resourceType = ((JourneyResourceInventorySlotIdentifier)slot.Identifier).ResourceType,
+                    amount = slot.Amount
+                }).ToList();
+        }
+
+        public void Restore(IEnumerable<JourneysData.SlotData> slots)
+        {
+            Clear();
+            foreach (var slot in slots)
+            {
+                AddAll(slot.isItem
+                    ? new JourneyItemInventorySlotIdentifier(slot.item)
+                    : new JourneyResourceInventorySlotIdentifier(slot.resourceType), slot.amount);
+            }
+        }
+
         public IObservable<Unit> OnChangedAsObservable()
         {
             return _changed.StartWith(Unit.Default);

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Models.Buildings;
+using RALVALOR.Core.Models.Journeys;
 using RALVALOR.Core.Models.Perks.Definitions;
+using RALVALOR.Core.Persistence;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Perks.Services
@@ -10,7 +12,7 @@ namespace RALVALOR.Core.Models.Perks.Services
     /// <summary>
     /// The perks of the tribe and of its members.
     /// </summary>
-    public class PerkService : IPerkService
+    public class PerkService : IPerkService, IPersistentService
     {
         private readonly IReadOnlyList<IPerkDefinition> _definitions;
         private readonly List<IPerk> _perks = new();
@@ -26,6 +28,22 @@ namespace RALVALOR.Core.Models.Perks.Services
         {
             _perks.Add(new Perk(_definitions.First(definition => definition.Type == type), agentId));
             _changes.OnNext(Unit.Default);
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            gameData.journeys.perks = _perks
+                .Select(perk => new JourneysData.PerkData { type = perk.Definition.Type, agentId = perk.AgentId ?? 0 })
+                .ToList();
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            _perks.Clear();
+            foreach (var perk in gameData.journeys.perks)
+            {
+                Add(perk.type, perk.agentId == 0 ? null : perk.agentId);
+            }
         }
 
         public void RemoveAll(PerkType type)

@@ -150,6 +150,17 @@ namespace RALVALOR.Core.Models.SpiritualUpgrades.Tree
             _changed.OnNext(this);
         }
 
+        /// <summary>
+        /// Takes over the points and the chosen upgrades of a saved run.
+        /// </summary>
+        public void Restore(float spiritualPoints, IEnumerable<SpiritualUpgradeType> chosenUpgrades)
+        {
+            SpiritualPointsCurrent = spiritualPoints;
+            _chosenUpgrades.Clear();
+            _chosenUpgrades.AddRange(chosenUpgrades.Select(GetUpgrade));
+            _changed.OnNext(this);
+        }
+
         public void ChooseNextUpgrade()
         {
             if (NextUpgradeCanBeUnlocked)
