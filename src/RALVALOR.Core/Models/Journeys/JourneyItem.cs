@@ -4,10 +4,12 @@ using RALVALOR.Core.Util;
 namespace RALVALOR.Core.Models.Journeys
 {
     /// <summary>
-    /// A thing explorers can find on a journey and carry in its inventory.
+    /// A thing explorers can find on a journey and carry in its inventory; brought home, it gives the tribe its perk.
     /// </summary>
     public enum JourneyItem
     {
+        Locus,
+        Thuk
     }
 
     public static class JourneyItemExtensions

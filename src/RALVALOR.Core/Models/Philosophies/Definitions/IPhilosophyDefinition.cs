@@ -20,8 +20,8 @@ namespace RALVALOR.Core.Models.Philosophies.Definitions
     public class PhilosophyDefinition : IPhilosophyDefinition
     {
         [SerializeField] private PhilosophyType type;
-        [SerializeField] private int maxSentiment;
-        [SerializeField] private int sentimentChangeIntervalInTicks;
+        [SerializeField] private int maxSentiment = 10;
+        [SerializeField] private int sentimentChangeIntervalInTicks = 480;
 
         public PhilosophyType Type => type;
 

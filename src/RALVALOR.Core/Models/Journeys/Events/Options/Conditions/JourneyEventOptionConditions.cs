@@ -15,10 +15,10 @@ namespace RALVALOR.Core.Models.Journeys.Events.Options.Conditions
     [Serializable]
     public class JourneyEventOptionConditions : IJourneyEventOptionConditions
     {
-        [SerializeField] private float lowFearMaximum;
-        [SerializeField] private float highFearMinimum;
-        [SerializeField] private float lowDiscontentMaximum;
-        [SerializeField] private float highDiscontentMinimum;
+        [SerializeField] private float lowFearMaximum = 30f;
+        [SerializeField] private float highFearMinimum = 60f;
+        [SerializeField] private float lowDiscontentMaximum = 30f;
+        [SerializeField] private float highDiscontentMinimum = 60f;
 
         public bool IsMet(IJourneyEventOptionDefinition option, IJourney journey)
         {
