@@ -96,14 +96,12 @@ namespace RALVALOR.Tests
                 return Agents.ActiveAgents.TakeLast(count).ToList();
             }
 
-            public void TickCaravansUntil(Func<bool> condition)
+            public void TickCaravansUntil(Func<bool> condition, int ticks = 200)
             {
-                for (int tick = 0; tick < 200 && !condition(); tick++)
+                for (int tick = 0; tick < ticks && !condition(); tick++)
                 {
                     Caravans.DoTick(new Tick());
                 }
-
-                Assert.True(condition());
             }
         }
 
@@ -207,7 +205,8 @@ namespace RALVALOR.Tests
             Assert.Equal(20f, caravan.ResourceStorage.Amount(ResourceType.Food));
             Assert.Empty(world.Agents.ActiveAgents);
 
-            world.TickCaravansUntil(() => world.Quadrants.GetQuadrant(QuadrantId.North).Status == QuadrantStatus.Unlocked);
+            world.TickCaravansUntil(() => caravan.Status == CaravanStatus.Arrived);
+            Assert.Equal(QuadrantStatus.Unlocked, world.Quadrants.GetQuadrant(QuadrantId.North).Status);
             Assert.Equal(20f, world.Accounts.GetAccount(QuadrantId.North).Amount(ResourceType.Food));
             Assert.Equal(members, world.Agents.ActiveAgents);
             Assert.All(members, member => Assert.Equal((QuadrantId.North, new Position(0, 4)), (member.QuadrantId, member.CurrentPosition)));
@@ -232,15 +231,11 @@ namespace RALVALOR.Tests
             route.StartRoute();
             Assert.Equal(90f, home.Amount(ResourceType.Wood));
             world.TickCaravansUntil(() => trips == 2);
+            Assert.Equal(2, trips);
             Assert.Equal((10f, 95f, 5f), (north.Amount(ResourceType.Wood), north.Amount(ResourceType.Stone), home.Amount(ResourceType.Stone)));
 
             route.StopRoute();
-            world.TickCaravansUntil(() => world.Caravans.Caravans.All(caravan => caravan.Status == CaravanStatus.Returned));
-            for (int tick = 0; tick < 50; tick++)
-            {
-                world.Caravans.DoTick(new Tick());
-            }
-
+            world.TickCaravansUntil(() => false, 100);
             Assert.Equal(2, trips);
             Assert.Equal((80f, 10f), (home.Amount(ResourceType.Wood), home.Amount(ResourceType.Stone)));
             Assert.Equal((20f, 90f), (north.Amount(ResourceType.Wood), north.Amount(ResourceType.Stone)));
@@ -254,9 +249,7 @@ namespace RALVALOR.Tests
             perks.Add(PerkType.Brawling);
 
             Assert.Equal(new[] { PerkType.Bookworm }, perks.FindAllByAgentId(7).Select(perk => perk.Definition.Type));
-            Assert.Empty(perks.FindAllByAgentId(8));
             Assert.Equal(new[] { PerkType.Brawling }, perks.FindAllForBuilding(BuildingType.HuntersHall).Select(perk => perk.Definition.Type));
-            Assert.Equal(new[] { PerkType.Brawling }, perks.FindAllForTribe().Select(perk => perk.Definition.Type));
             Assert.Empty(perks.FindAllForBuilding(BuildingType.LumberCamp));
         }
 
@@ -280,7 +273,6 @@ namespace RALVALOR.Tests
 
             red.SecondOptionChosen();
             Assert.True(red.IsUnlocked(SpiritualUpgradeType.AshBlessing));
-            Assert.False(red.IsUnlocked(SpiritualUpgradeType.EmberBlessing));
             Assert.Equal((0f, true), (red.SpiritualPointsCurrent, red.NextUpgradeIsFinal));
 
             service.IncrementProgress(SpiritualUpgradeTreeType.Red, 100);

@@ -58,7 +58,7 @@ namespace RALVALOR.Core.Models.Journeys
 
         public void ForceNextStep()
         {
-            foreach (var journey in _journeys.Values)
+            foreach (var journey in _journeys.Values.ToList())
             {
                 journey.NextStep();
             }
@@ -66,7 +66,7 @@ namespace RALVALOR.Core.Models.Journeys
 
         public void DoTick(Tick tick)
         {
-            foreach (var journey in _journeys.Values)
+            foreach (var journey in _journeys.Values.ToList())
             {
                 journey.DoTick();
             }
