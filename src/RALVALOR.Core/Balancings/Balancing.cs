@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using RALVALOR.Core.Balancings.Messages.Events;
 using RALVALOR.Core.Maps;
 using RALVALOR.Core.Models.Acts;
+using RALVALOR.Core.Models.Caravan;
 using RALVALOR.Core.Models.Tribe;
 using UnityEngine;
 
@@ -19,6 +20,7 @@ namespace RALVALOR.Core.Balancings
         [SerializeField] private List<ActDefinition> acts = new();
         [SerializeField] private MapBalancing map = new();
         [SerializeField] private TribeBalancing tribe = new();
+        [SerializeField] private CaravansBalancing caravans = new();
 
         public IEventsBalancing Events => events;
 
@@ -31,5 +33,6 @@ namespace RALVALOR.Core.Balancings
 
         public MapBalancing Map => map;
         public TribeBalancing Tribe => tribe;
+        public CaravansBalancing Caravans => caravans;
     }
 }

@@ -3,10 +3,12 @@ using RALVALOR.Core.Balancings;
 using RALVALOR.Core.Camera;
 using RALVALOR.Core.Models;
 using RALVALOR.Core.Models.Acts;
+using RALVALOR.Core.Models.Caravan;
 using RALVALOR.Core.Models.CutScenes.Intro;
 using RALVALOR.Core.Models.Disasters;
 using RALVALOR.Core.Models.Game;
 using RALVALOR.Core.Models.Graphics;
+using RALVALOR.Core.Models.Journeys;
 using RALVALOR.Core.Models.Light;
 using RALVALOR.Core.Models.Locust.Hives;
 using RALVALOR.Core.Models.Locust.Selection;
@@ -14,11 +16,15 @@ using RALVALOR.Core.Models.MacroTiles;
 using RALVALOR.Core.Models.Maps;
 using RALVALOR.Core.Models.Messages.Events;
 using RALVALOR.Core.Models.Messages.Notifications;
+using RALVALOR.Core.Models.Perks.Services;
+using RALVALOR.Core.Models.Philosophies;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.Quadrants.Focusing;
 using RALVALOR.Core.Models.ResourceClusters;
 using RALVALOR.Core.Models.Run;
 using RALVALOR.Core.Models.Sectors;
+using RALVALOR.Core.Models.SpiritualUpgrades;
+using RALVALOR.Core.Models.StartingChoices;
 using RALVALOR.Core.Models.StayOutOfWater;
 using RALVALOR.Core.Models.Tiers;
 using RALVALOR.Core.Models.TileDecorations;
@@ -26,6 +32,7 @@ using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Tiles.Exploration;
 using RALVALOR.Core.Models.Tiles.GrowingResources;
 using RALVALOR.Core.Models.Timeline;
+using RALVALOR.Core.Models.TradeRoutes;
 using RALVALOR.Core.Models.Tutorials;
 using RALVALOR.Core.Models.Water;
 using RALVALOR.Core.Models.Weather;
@@ -119,6 +126,16 @@ namespace RALVALOR.Core.Installers
             // Buildings, resources, upgrades and the monument
 
             // Journeys, caravans, trade routes, perks, spiritual upgrades, starting choices and philosophies
+            container.BindInterfacesAndSelfTo<PerkService>().AsSingle();
+            container.BindInterfacesAndSelfTo<JourneyService>().AsSingle();
+            container.BindInterfacesAndSelfTo<SelectedJourneyService>().AsSingle();
+            container.BindInterfacesAndSelfTo<CaravanService>().AsSingle();
+            container.BindInterfacesAndSelfTo<SelectedCaravanService>().AsSingle();
+            container.BindInterfacesAndSelfTo<TradeRouteService>().AsSingle();
+            container.BindInterfacesAndSelfTo<SelectedTradeRouteService>().AsSingle();
+            container.BindInterfacesAndSelfTo<SpiritualUpgradesService>().AsSingle();
+            container.BindInterfacesAndSelfTo<StartingChoiceService>().AsSingle();
+            container.BindInterfacesAndSelfTo<PhilosophyService>().AsSingle();
 
             // Events, notifications and disasters
             container.BindInterfacesAndSelfTo<NotificationService>().AsSingle();

@@ -1,8 +1,7 @@
 using System;
-using System.Collections.Generic;
 using RALVALOR.Core.Maps;
 using RALVALOR.Core.Models.Disasters;
-using RALVALOR.Core.Models.Tiers;
+using RALVALOR.Core.Models.Journeys;
 using RALVALOR.Core.Models.Tribe;
 using RALVALOR.Core.Time;
 
@@ -20,5 +19,6 @@ namespace RALVALOR.Core.Persistence
         public MapData map = new();
         public EventsAndDisastersData eventsAndDisasters = new();
         public TribeData tribe = new();
+        public JourneysData journeys = new();
     }
 }

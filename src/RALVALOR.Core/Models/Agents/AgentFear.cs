@@ -42,6 +42,11 @@ namespace RALVALOR.Core.Models.Agents
             _value.Value = value;
         }
 
+        public void Add(float amount)
+        {
+            _value.Value = Mathf.Clamp(Value + amount, 0f, MaxValue);
+        }
+
         public void DoTick()
         {
             float value = Change > 0f ? Value + Change * (1f + FearGainModifications.Sum()) : Mathf.Max(Value + Change, RestingValue);

@@ -1,20 +1,25 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.Models.Journeys;
+using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.SpiritualUpgrades.Tree;
+using RALVALOR.Core.Persistence;
 
 namespace RALVALOR.Core.Models.SpiritualUpgrades
 {
     /// <summary>
     /// The spiritual upgrade trees of the tribe, one per tree type of the data.
     /// </summary>
-    public class SpiritualUpgradesService : ISpiritualUpgradesService
+    public class SpiritualUpgradesService : ISpiritualUpgradesService, IPersistentService
     {
         private readonly IReadOnlyDictionary<SpiritualUpgradeTreeType, SpiritualUpgradeTree> _trees;
 
-        public SpiritualUpgradesService(IDictionary<SpiritualUpgradeTreeType, SpiritualUpgradesTree> trees)
+        /// <param name="resourceAccountService">The centre's account holds the tribe's relics.</param>
+        public SpiritualUpgradesService(IDictionary<SpiritualUpgradeTreeType, SpiritualUpgradesTree> trees,
+            IResourceAccountService resourceAccountService)
         {
-            _trees = trees.ToDictionary(pair => pair.Key, pair => new SpiritualUpgradeTree(pair.Value, Relics));
+            _trees = trees.ToDictionary(pair => pair.Key,
+                pair => new SpiritualUpgradeTree(pair.Value, () => resourceAccountService.Center.Amount(ResourceType.Relic)));
         }
 
         public ISpiritualUpgradeTree GetTree(SpiritualUpgradeTreeType treeType)
@@ -27,12 +32,22 @@ namespace RALVALOR.Core.Models.SpiritualUpgrades
             _trees[treeType].IncrementProgress(amount);
         }
 
-        /// <summary>
-        /// The relics the tribe holds.
-        /// </summary>
-        private static float Relics()
+        public void WriteTo(GameData gameData)
         {
-            throw new NotImplementedException("waits for: the centre account's amount of ResourceType.Relic (issue 12)");
+            gameData.journeys.spiritualUpgradeTrees = _trees.Values.Select(tree => new JourneysData.SpiritualUpgradeTreeData
+            {
+                treeType = tree.TreeType,
+                spiritualPoints = tree.SpiritualPointsCurrent,
+                chosenUpgrades = tree.ChosenUpgrades.Select(upgrade => upgrade.Definition.Type).ToList()
+            }).ToList();
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            foreach (var tree in gameData.journeys.spiritualUpgradeTrees)
+            {
+                _trees[tree.treeType].Restore(tree.spiritualPoints, tree.chosenUpgrades);
+            }
         }
     }
 }

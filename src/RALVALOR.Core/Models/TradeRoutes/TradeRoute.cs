@@ -4,6 +4,7 @@ using System.Linq;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Caravan;
+using RALVALOR.Core.Models.Journeys;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
 using UniRx;
@@ -20,20 +21,20 @@ namespace RALVALOR.Core.Models.TradeRoutes
         private readonly Func<IReadOnlyList<QuadrantId>> _destinations;
         private readonly Func<QuadrantId, ResourceType, int> _available;
         private readonly Subject<ITradeRoute> _changed = new();
-        private TradeCaravan _caravan;
 
         /// <param name="destinations">The quadrants the route can lead to.</param>
         /// <param name="available">How much of a resource a quadrant's account holds.</param>
-        public TradeRoute(int id, IBuilding building, QuadrantId origin, ICaravanService caravanService,
+        public TradeRoute(int id, IBuilding building, QuadrantId origin, int numberOfPassengerSlots, ICaravanService caravanService,
             Func<IReadOnlyList<QuadrantId>> destinations, Func<QuadrantId, ResourceType, int> available)
         {
             Id = id;
             Building = building;
             Origin = origin;
+            NumberOfPassengerSlots = numberOfPassengerSlots;
             _caravanService = caravanService;
             _destinations = destinations;
             _available = available;
-            NextTrade = CreateTrade(origin, new List<Agent>());
+            NextTrade = CreateTrade(destinations().DefaultIfEmpty(origin).First(), new List<Agent>());
         }
 
         public int Id { get; }
@@ -46,17 +47,19 @@ namespace RALVALOR.Core.Models.TradeRoutes
 
         public Trade NextTrade { get; private set; }
 
+        /// <summary>
+        /// The caravan of the trip underway, if any.
+        /// </summary>
+        public TradeCaravan Caravan { get; private set; }
+
         public IReadOnlyList<Agent> Passengers => NextTrade.Passengers;
 
-        /// <summary>
-        /// The cart takes three passengers.
-        /// </summary>
-        public int NumberOfPassengerSlots => 3;
+        public int NumberOfPassengerSlots { get; }
 
         public bool CanStart => Status == TradeRouteStatus.Stopped && NextTrade.Destination != Origin &&
                                 (NextTrade.OutboundResources.HasAny || NextTrade.InboundResources.HasAny || Passengers.Count > 0);
 
-        public bool CanChangeQuadrant => Status == TradeRouteStatus.Stopped && _destinations().Count > 1;
+        public bool CanChangeQuadrant => Status == TradeRouteStatus.Stopped && _destinations().Any(destination => destination != NextTrade.Destination);
 
         public void NextQuadrant()
         {
@@ -97,9 +100,9 @@ namespace RALVALOR.Core.Models.TradeRoutes
             }
 
             Status = TradeRouteStatus.Started;
-            if (_caravan == null)
+            if (Caravan == null)
             {
-                SendCaravan();
+                SendNextTrade();
             }
 
             _changed.OnNext(this);
@@ -108,6 +111,41 @@ namespace RALVALOR.Core.Models.TradeRoutes
         public void StopRoute()
         {
             Status = TradeRouteStatus.Stopped;
+            _changed.OnNext(this);
+        }
+
+        public JourneysData.TradeRouteData ToData()
+        {
+            return new JourneysData.TradeRouteData
+            {
+                q = Building.Center.Q,
+                r = Building.Center.R,
+                status = Status,
+                destination = NextTrade.Destination,
+                outbound = NextTrade.OutboundResources.ToResources(),
+                inbound = NextTrade.InboundResources.ToResources(),
+                passengerIds = Passengers.Select(agent => agent.Id).ToList(),
+                tripUnderway = Caravan != null,
+                trip = Caravan == null ? new JourneysData.CaravanData() : CaravanService.ToData(Caravan, Caravan.Agents)
+            };
+        }
+
+        /// <summary>
+        /// Takes over the setup, status and trip underway of a saved run; the trip takes the inbound amounts set up.
+        /// </summary>
+        public void Restore(JourneysData.TradeRouteData data, IAgentService agentService)
+        {
+            NextTrade = CreateTrade(data.destination, JourneysData.FindAgents(agentService, data.passengerIds).ToList());
+            Fill(NextTrade.OutboundResources, data.outbound);
+            Fill(NextTrade.InboundResources, data.inbound);
+            Status = data.status;
+            if (data.tripUnderway)
+            {
+                var trade = CreateTrade(data.trip.destination, JourneysData.FindAgents(agentService, data.trip.agentIds).ToList());
+                Fill(trade.InboundResources, data.inbound);
+                SendCaravan(trade, data.trip);
+            }
+
             _changed.OnNext(this);
         }
 
@@ -139,48 +177,35 @@ namespace RALVALOR.Core.Models.TradeRoutes
             _changed.OnNext(this);
         }
 
-        private void SendCaravan()
+        private void SendNextTrade()
         {
             var trade = NextTrade.Copy();
             NextTrade.Passengers.Clear();
-            _caravan = _caravanService.CreateTradeCaravan(this, trade);
-            _caravan.OnStatusChangedAsObservable().Subscribe(change =>
-            {
-                if (change.Status == CaravanStatus.Arrived)
+            SendCaravan(trade);
+        }
+
+        private void SendCaravan(Trade trade, JourneysData.CaravanData savedTrip = null)
+        {
+            Caravan = _caravanService.CreateTradeCaravan(this, trade, savedTrip);
+            Caravan.OnStatusChangedAsObservable()
+                .Where(change => change.Status == CaravanStatus.Returned)
+                .Subscribe(_ =>
                 {
-                    _caravan.DropOffPassengers();
-                    Exchange(_caravan);
-                    _caravan.TurnBack();
-                }
-                else if (change.Status == CaravanStatus.Returned)
-                {
-                    Unload(_caravan);
-                    _caravan.Destroy();
-                    _caravan = null;
+                    Caravan = null;
                     if (Status == TradeRouteStatus.Started)
                     {
-                        SendCaravan();
+                        SendNextTrade();
                     }
-                }
-            });
+                });
             _changed.OnNext(this);
         }
 
-        /// <summary>
-        /// At the destination: the passengers get off, the outbound amounts go to its account and the inbound ones
-        /// come on board.
-        /// </summary>
-        private static void Exchange(TradeCaravan caravan)
+        private static void Fill(TradeResources tradeResources, Resources resources)
         {
-            throw new NotImplementedException("waits for: moving members to a quadrant (issue 11) and IResourceAccountService (issue 12)");
-        }
-
-        /// <summary>
-        /// Back at the origin: the inbound amounts go to its account.
-        /// </summary>
-        private static void Unload(TradeCaravan caravan)
-        {
-            throw new NotImplementedException("waits for: IResourceAccountService (issue 12)");
+            foreach (var entry in resources)
+            {
+                tradeResources.Add(entry.Type, (int)entry.Amount);
+            }
         }
     }
 }
