@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using RALVALOR.Core.Balancings.Messages.Events;
 using RALVALOR.Core.Models.Acts;
+using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
+using RALVALOR.Core.Models.Monument;
 using UnityEngine;
 
 namespace RALVALOR.Core.Balancings
@@ -15,6 +17,8 @@ namespace RALVALOR.Core.Balancings
         [SerializeField] private EventsBalancing events = new();
         [SerializeField] private BasicTraitsBalancing basicTraits = new();
         [SerializeField] private List<ActDefinition> acts = new();
+        [SerializeField] private BuildingDefinitions buildings = new();
+        [SerializeField] private MonumentDefinition monument = new();
 
         public IEventsBalancing Events => events;
 
@@ -24,5 +28,12 @@ namespace RALVALOR.Core.Balancings
         /// The acts in the order of their start days.
         /// </summary>
         public IReadOnlyList<ActDefinition> Acts => acts;
+
+        /// <summary>
+        /// The buildings, what the build menu offers and the centre's starting resources.
+        /// </summary>
+        public BuildingDefinitions Buildings => buildings;
+
+        public MonumentDefinition Monument => monument;
     }
 }

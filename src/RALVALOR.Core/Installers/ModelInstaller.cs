@@ -1,9 +1,22 @@
 using RALVALOR.Core.AutoPlay;
+using RALVALOR.Core.Balancings;
+using RALVALOR.Core.Balancings.Buildings;
 using RALVALOR.Core.Camera;
 using RALVALOR.Core.Models;
 using RALVALOR.Core.Models.Acts;
+using RALVALOR.Core.Models.Buildings;
+using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
+using RALVALOR.Core.Models.BuildingUpgrades;
 using RALVALOR.Core.Models.CutScenes.Intro;
+using RALVALOR.Core.Models.EclipseRituals;
 using RALVALOR.Core.Models.Game;
+using RALVALOR.Core.Models.GlobalFireControl;
+using RALVALOR.Core.Models.GlobalShouldKillLocustHivesControl;
+using RALVALOR.Core.Models.Medicine.Distribution;
+using RALVALOR.Core.Models.Monument;
+using RALVALOR.Core.Models.NightHorn;
+using RALVALOR.Core.Models.ResourceDeduction;
+using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Run;
 using RALVALOR.Core.Models.Tiers;
 using RALVALOR.Core.Models.Timeline;
@@ -51,6 +64,25 @@ namespace RALVALOR.Core.Installers
             // The tribe, its members, animals and factions
 
             // Buildings, resources, upgrades and the monument
+            container.Bind<BuildingDefinitions>().FromMethod(context => context.Container.Resolve<Balancing>().Buildings).AsSingle();
+            container.Bind<MonumentDefinition>().FromMethod(context => context.Container.Resolve<Balancing>().Monument).AsSingle();
+            container.Bind<BuildingsModifiers>().FromMethod(context => context.Container.Resolve<Modifiers>().Buildings).AsSingle();
+            container.BindInterfacesAndSelfTo<BuildingFactory>().AsSingle();
+            container.BindInterfacesAndSelfTo<BuildingService>().AsSingle();
+            container.BindInterfacesAndSelfTo<BuildingToPlaceService>().AsSingle();
+            container.BindInterfacesAndSelfTo<PlaceBuildingService>().AsSingle();
+            container.BindInterfacesAndSelfTo<SelectedBuildingService>().AsSingle();
+            container.BindInterfacesAndSelfTo<TheFireService>().AsSingle();
+            container.BindInterfacesAndSelfTo<BuildingUpgradeService>().AsSingle();
+            container.BindInterfacesAndSelfTo<ResourceDeductionOverTimeService>().AsSingle();
+            container.BindInterfacesAndSelfTo<MedicineDistributionService>().AsSingle();
+            container.BindInterfacesAndSelfTo<NightHornService>().AsSingle();
+            container.BindInterfacesAndSelfTo<NightHornAutomationService>().AsSingle();
+            container.BindInterfacesAndSelfTo<GlobalFireControlService>().AsSingle();
+            container.BindInterfacesAndSelfTo<GlobalShouldKillLocustHivesControlService>().AsSingle();
+            container.BindInterfacesAndSelfTo<EclipseRitualService>().AsSingle();
+            container.BindInterfacesAndSelfTo<MonumentService>().AsSingle();
+            container.BindInterfacesAndSelfTo<ResourceAccountService>().AsSingle();
 
             // Journeys, caravans, trade routes, perks, spiritual upgrades, starting choices and philosophies
 

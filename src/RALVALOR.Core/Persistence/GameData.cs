@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Tiers;
 using RALVALOR.Core.Time;
 
@@ -16,5 +17,6 @@ namespace RALVALOR.Core.Persistence
         public List<TierId> unlockedTiers = new();
         public int tutorialIndex;
         public int tutorialStepIndex;
+        public BuildingsData buildings = new();
     }
 }

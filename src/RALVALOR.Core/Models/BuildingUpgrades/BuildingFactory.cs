@@ -9,8 +9,9 @@ using RALVALOR.Core.Models.Medicine.Distribution;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiles;
-using RALVALOR.Core.Models.Tiles.GrowingResources;
 using RALVALOR.Core.Models.Tiles.Water;
+using RALVALOR.Core.Models.TradeRoutes;
+using RALVALOR.Core.Util.Zenject;
 
 namespace RALVALOR.Core.Models.BuildingUpgrades
 {
@@ -21,12 +22,17 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
         private readonly IResourceAccountService _resourceAccountService;
         private readonly IMedicineDistributionService _medicineDistributionService;
         private readonly ITileService _tileService;
+        private readonly ILazyInject<IJourneyService> _journeyService;
+        private readonly ILazyInject<ITradeRouteService> _tradeRouteService;
 
         public BuildingFactory(BuildingDefinitions definitions, BuildingsModifiers modifiers,
             IResourceAccountService resourceAccountService, IMedicineDistributionService medicineDistributionService,
-            ITileService tileService)
+            ITileService tileService, ILazyInject<IJourneyService> journeyService,
+            ILazyInject<ITradeRouteService> tradeRouteService)
         {
             _tileService = tileService;
+            _journeyService = journeyService;
+            _tradeRouteService = tradeRouteService;
             _definitions = definitions;
             _modifiers = modifiers;
             _resourceAccountService = resourceAccountService;
@@ -41,41 +47,29 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
         public Building Create(BuildingType type, Position centerPosition, QuadrantId quadrantId)
         {
             ITileWater water = _tileService.Get(centerPosition).TileWater;
+            IResourceStorage account = _resourceAccountService.GetAccount(quadrantId);
+            BuildingDefinition definition = _definitions.Get(type);
             return type switch
             {
-                BuildingType.TheFire => new TheFire(centerPosition, quadrantId, water, _definitions.FireLight,
-                    _resourceAccountService.GetAccount(quadrantId),
+                BuildingType.TheFire => new TheFire(centerPosition, quadrantId, water, _definitions.FireLight, account,
                     new EclipseRitual(_definitions.EclipseRitual, _resourceAccountService.Center)),
-                BuildingType.OutpostFire => new OutpostFire(centerPosition, quadrantId, water, _definitions.FireLight,
-                    _resourceAccountService.GetAccount(quadrantId)),
-                BuildingType.SpiritLodge => new SpiritLodge(centerPosition, quadrantId, water, _definitions.Get(type),
-                    _definitions.Ritual, _modifiers.SpiritLodge.Ritual, _resourceAccountService.GetAccount(quadrantId),
+                BuildingType.OutpostFire => new OutpostFire(centerPosition, quadrantId, water, _definitions.FireLight, account),
+                BuildingType.SpiritLodge => new SpiritLodge(centerPosition, quadrantId, water, definition,
+                    _definitions.Ritual, _modifiers.SpiritLodge.Ritual, account,
                     _medicineDistributionService.GetDistributions(quadrantId)),
                 BuildingType.ShepherdsGateway => new ShepherdsGateway(centerPosition, quadrantId, water,
                     _definitions.ShepherdsGateway),
-                BuildingType.ExplorerPlatform => new ExplorerPlatform(centerPosition, quadrantId, water, NewJourney()),
-                BuildingType.CropField => new CropField(centerPosition, quadrantId, water, NewCrops()),
-                BuildingType.TradePost => throw new NotImplementedException("waits for: TradePost as a Building (d13)"),
+                BuildingType.ExplorerPlatform => new ExplorerPlatform(centerPosition, quadrantId, water, _journeyService.Value),
+                BuildingType.CropField => new CropField(centerPosition, quadrantId, water, _definitions.Crops),
+                BuildingType.TradePost => new TradePost(centerPosition, quadrantId, water, _tradeRouteService.Value),
                 BuildingType.Granary => new Granary(centerPosition, quadrantId, water),
                 BuildingType.Stockpile => new Stockpile(centerPosition, quadrantId, water),
-                BuildingType.HuntersHall => new HuntersHall(centerPosition, quadrantId, water, _definitions.Get(type),
-                    _modifiers),
+                BuildingType.HuntersHall => new HuntersHall(centerPosition, quadrantId, water, definition, _modifiers),
                 _ when type.ToProducedResourceType() != null => new ProductionBuilding(type, centerPosition,
-                    quadrantId, water, _definitions.Get(type), _modifiers),
-                _ when _definitions.Get(type).Beds > 0 => new BedsBuilding(type, centerPosition, quadrantId, water,
-                    _definitions.Get(type).Beds),
+                    quadrantId, water, definition, _modifiers),
+                _ when definition.Beds > 0 => new BedsBuilding(type, centerPosition, quadrantId, water, definition.Beds),
                 _ => new OtherBuilding(type, centerPosition, quadrantId, water)
             };
-        }
-
-        private static IJourney NewJourney()
-        {
-            throw new NotImplementedException("waits for: the platform's journey from IJourneyService (d13)");
-        }
-
-        private static IHarvestableResources NewCrops()
-        {
-            throw new NotImplementedException("waits for: the growing crops of IHarvestableResources (d10)");
         }
     }
 }

@@ -2,32 +2,34 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Balancings.Buildings;
+using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.BuildingUpgrades.Definitions;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiers;
 using RALVALOR.Core.Modifications;
 using RALVALOR.Core.Modifications.Modifiers;
+using RALVALOR.Core.Persistence;
 using UniRx;
 
 namespace RALVALOR.Core.Models.BuildingUpgrades
 {
-    public class BuildingUpgradeService : IBuildingUpgradeService
+    public class BuildingUpgradeService : IBuildingUpgradeService, IPersistentService
     {
         private readonly BuildingsModifiers _buildingsModifiers;
+        private readonly ITierService _tierService;
         private readonly List<BuildingUpgrade> _upgrades;
-        private readonly HashSet<TierId> _unlockedTiers = new();
         private readonly Subject<Unit> _upgradeChanged = new();
 
         public BuildingUpgradeService(IList<IBuildingUpgradeDefinition> definitions,
-            IResourceAccountService resourceAccountService, BuildingsModifiers buildingsModifiers)
+            IResourceAccountService resourceAccountService, BuildingsModifiers buildingsModifiers, ITierService tierService)
         {
             _buildingsModifiers = buildingsModifiers;
+            _tierService = tierService;
             _upgrades = definitions
                 .Select(definition => new BuildingUpgrade(definition, this, CostsModifiers, resourceAccountService.Center))
                 .ToList();
-            resourceAccountService.Center.OnChangedAsObservable(ResourceType.Influence)
-                .Merge(resourceAccountService.Center.OnChangedAsObservable(ResourceType.ResearchPoints))
-                .Merge(resourceAccountService.Center.OnChangedAsObservable(ResourceType.Copper))
+            resourceAccountService.Center.OnChangedAsObservable().AsUnitObservable()
+                .Merge(tierService.Tiers.Select(tier => tier.OnChangedAsObservable().AsUnitObservable()).Merge())
                 .Subscribe(_ => _upgrades.ForEach(upgrade => upgrade.Refresh()));
         }
 
@@ -38,7 +40,7 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
         public int UnlockedCategoryCount =>
             _upgrades.Where(upgrade => upgrade.IsUnlocked).Select(upgrade => upgrade.Definition.Category).Distinct().Count();
 
-        public int UnlockedTierCount => _unlockedTiers.Count;
+        public int UnlockedTierCount => _tierService.Tiers.Count(tier => tier.IsUnlocked);
 
         public bool IsUnlocked(BuildingUpgradeType type)
         {
@@ -47,17 +49,7 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
 
         public bool IsTierUnlocked(TierId tier)
         {
-            return _unlockedTiers.Contains(tier);
-        }
-
-        /// <summary>
-        /// A tier was unlocked: its upgrades may be unlocked now.
-        /// </summary>
-        public void OnTierUnlocked(TierId tier)
-        {
-            _unlockedTiers.Add(tier);
-            _upgrades.ForEach(upgrade => upgrade.Refresh());
-            _upgradeChanged.OnNext(Unit.Default);
+            return _tierService.Tiers.Any(unlocked => unlocked.Id == tier && unlocked.IsUnlocked);
         }
 
         /// <summary>
@@ -77,6 +69,26 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
         public IObservable<Unit> OnUpgradeChangedAsObservable()
         {
             return _upgradeChanged;
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            gameData.buildings.upgrades = _upgrades.Where(upgrade => upgrade.IsUnlocked)
+                .Select(upgrade => new BuildingsData.UpgradeEntry
+                    { type = upgrade.Definition.Type, timesUnlocked = upgrade.TimesUnlocked })
+                .ToList();
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            foreach (BuildingsData.UpgradeEntry entry in gameData.buildings.upgrades)
+            {
+                BuildingUpgrade upgrade = _upgrades.First(upgrade => upgrade.Definition.Type == entry.type);
+                while (upgrade.TimesUnlocked < entry.timesUnlocked)
+                {
+                    upgrade.Unlock();
+                }
+            }
         }
 
         private IModifications WorkModifications(IBuildingUpgradeDefinition definition)

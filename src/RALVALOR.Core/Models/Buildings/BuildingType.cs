@@ -92,12 +92,12 @@ namespace RALVALOR.Core.Models.Buildings
 
         public static FabricEventName ToFabricAmbienceEventName(this BuildingType value)
         {
-            throw new NotImplementedException("waits for: the building ambience events in FabricEventName (d9)");
+            return FabricEventName.BuildingAmbience;
         }
 
         public static FabricEventName ToFabricSelectEventName(this BuildingType value)
         {
-            throw new NotImplementedException("waits for: the building selection events in FabricEventName (d9)");
+            return FabricEventName.BuildingSelected;
         }
 
         /// <summary>

@@ -6,7 +6,6 @@ using RALVALOR.Core.Models.BuildingUpgrades;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiles;
-using RALVALOR.Core.Models.Tiles.Exploration;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Buildings
@@ -21,7 +20,7 @@ namespace RALVALOR.Core.Models.Buildings
         private readonly BuildingsModifiers _modifiers;
         private readonly ITileService _tileService;
         private readonly ReactiveProperty<bool> _placementOngoing = new();
-        private readonly ReactiveProperty<Position> _hoveredPosition = new(new Position(0, 0));
+        private readonly ReactiveProperty<Position> _hoveredPosition = new(Position.Origin);
         private readonly Subject<BuildingCanBePlacedStatus> _statusChanged = new();
         private BuildingType _type;
 
@@ -46,6 +45,9 @@ namespace RALVALOR.Core.Models.Buildings
 
         public bool CanBePlacedAtHoveredPosition => CanBePlacedAt(HoveredPosition);
 
+        /// <summary>
+        /// Whether the account of the hovered tile's quadrant can pay the costs.
+        /// </summary>
         public bool HasEnoughResourcesToPlace =>
             _resourceAccountService.GetAccount(QuadrantAt(HoveredPosition)).Has(BuildingTypeToPlace.Costs);
 
@@ -58,14 +60,17 @@ namespace RALVALOR.Core.Models.Buildings
             _type = type;
             BuildingToPlace = _buildingFactory.Create(type, HoveredPosition, QuadrantAt(HoveredPosition));
             _placementOngoing.Value = true;
-            _statusChanged.OnNext(StatusAt(HoveredPosition));
+            UpdateStatuses();
         }
 
         public void Hover(Position position)
         {
+            Position previous = HoveredPosition;
             _hoveredPosition.Value = position;
             if (PlacementOngoing)
             {
+                UpdateStatus(previous);
+                UpdateStatus(position);
                 _statusChanged.OnNext(StatusAt(position));
             }
         }
@@ -82,7 +87,7 @@ namespace RALVALOR.Core.Models.Buildings
         {
             if (PlaceAtHoveredPosition(false))
             {
-                _statusChanged.OnNext(StatusAt(HoveredPosition));
+                UpdateStatuses();
             }
         }
 
@@ -90,7 +95,7 @@ namespace RALVALOR.Core.Models.Buildings
         {
             BuildingToPlace = null;
             _placementOngoing.Value = false;
-            _statusChanged.OnNext(BuildingCanBePlacedStatus.None);
+            UpdateStatuses();
         }
 
         /// <summary>
@@ -152,22 +157,44 @@ namespace RALVALOR.Core.Models.Buildings
         private bool CanBePlacedAt(Position position)
         {
             IBuildingToPlace buildingToPlace = BuildingTypeToPlace;
+            if (!_tileService.Exists(position) || !_tileService.Get(position).IsExplored)
+            {
+                return false;
+            }
+
             QuadrantId quadrantId = QuadrantAt(position);
-            return buildingToPlace.CanBePlaced && IsExplored(position) && !_buildingService.IsOccupied(position) &&
-                   (!buildingToPlace.MustBeInOutpost || quadrantId != QuadrantId.Center) &&
-                   (!buildingToPlace.MustBePlacedInCenter || quadrantId == QuadrantId.Center) &&
+            return buildingToPlace.CanBePlaced && !_buildingService.IsOccupied(position) &&
+                   (!buildingToPlace.MustBeInOutpost || quadrantId.IsOutpostQuadrant()) &&
+                   (!buildingToPlace.MustBePlacedInCenter || !quadrantId.IsOutpostQuadrant()) &&
                    (!buildingToPlace.HasLimit || _buildingService.Buildings.Count(building =>
                        building.Type == _type && building.QuadrantId == quadrantId) < buildingToPlace.Limit);
         }
 
-        private static QuadrantId QuadrantAt(Position position)
+        private QuadrantId QuadrantAt(Position position)
         {
-            throw new NotImplementedException("waits for: ITileService.Get(position).QuadrantId (d10)");
+            return _tileService.Exists(position) ? _tileService.Get(position).QuadrantId : QuadrantId.Center;
         }
 
-        private bool IsExplored(Position position)
+        /// <summary>
+        /// Each tile shows its status, and the hovered one the change.
+        /// </summary>
+        private void UpdateStatuses()
         {
-            return _tileService.Get(position) is { } tile && tile.Exploration.Status != TileExplorationStatus.Hidden;
+            foreach (ITile tile in _tileService.Tiles)
+            {
+                UpdateStatus(tile.Position);
+            }
+
+            _statusChanged.OnNext(StatusAt(HoveredPosition));
+        }
+
+        private void UpdateStatus(Position position)
+        {
+            if (_tileService.Exists(position) &&
+                _tileService.Get(position).BuildingCanBePlaced is BuildingCanBePlacedIndicator indicator)
+            {
+                indicator.Status = StatusAt(position);
+            }
         }
     }
 }

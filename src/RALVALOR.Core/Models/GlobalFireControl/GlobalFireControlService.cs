@@ -3,12 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Buildings.Types;
+using RALVALOR.Core.Persistence;
 using UniRx;
 using UnityEngine;
 
 namespace RALVALOR.Core.Models.GlobalFireControl
 {
-    public class GlobalFireControlService : IGlobalFireControlService
+    public class GlobalFireControlService : IGlobalFireControlService, IPersistentService
     {
         private readonly IBuildingService _buildingService;
         private readonly ReactiveProperty<GlobalFireControlStatus> _status = new(GlobalFireControlStatus.Enabled);
@@ -44,6 +45,19 @@ namespace RALVALOR.Core.Models.GlobalFireControl
         public IObservable<GlobalFireControlStatus> OnStatusChangedAsObservable()
         {
             return _status;
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            gameData.buildings.fireControl = Status;
+        }
+
+        /// <summary>
+        /// The fires come back with their own states.
+        /// </summary>
+        public void ReadFrom(GameData gameData)
+        {
+            _status.Value = gameData.buildings.fireControl;
         }
 
         private IEnumerable<FireBuilding> Fires => _buildingService.GetBuildingsOfType<FireBuilding>();

@@ -1,10 +1,12 @@
 using System;
 using RALVALOR.Core.Models.Buildings;
+using RALVALOR.Core.Persistence;
 using UniRx;
 
 namespace RALVALOR.Core.Models.GlobalShouldKillLocustHivesControl
 {
-    public class GlobalShouldKillLocustHivesControlService : IGlobalShouldKillLocustHivesControlService
+    public class GlobalShouldKillLocustHivesControlService : IGlobalShouldKillLocustHivesControlService,
+        IPersistentService
     {
         private readonly IBuildingService _buildingService;
         private readonly ReactiveProperty<GlobalShouldKillLocustHivesControlStatus> _status =
@@ -32,6 +34,19 @@ namespace RALVALOR.Core.Models.GlobalShouldKillLocustHivesControl
         public IObservable<GlobalShouldKillLocustHivesControlStatus> OnStatusChangedAsObservable()
         {
             return _status;
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            gameData.buildings.killLocustHivesControl = Status;
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            if (gameData.buildings.killLocustHivesControl != Status)
+            {
+                Toggle();
+            }
         }
     }
 }

@@ -21,6 +21,15 @@ namespace RALVALOR.Core.Models.Monument
             Altar = new MonumentAltar(
                 new Position(center.Q + definition.AltarOffset.x, center.R + definition.AltarOffset.y),
                 new Position(center.Q + definition.AltarHoleOffset.x, center.R + definition.AltarHoleOffset.y));
+            foreach (MonumentPillarDefinition pillar in definition.Pillars)
+            {
+                Pillars.Add(pillar.ToPillar(center));
+            }
+
+            foreach (MonumentScaffoldDefinition scaffold in definition.Scaffolds)
+            {
+                Scaffolds.Add(scaffold.ToScaffold(center));
+            }
         }
 
         public MonumentPositions Positions { get; }

@@ -1,12 +1,15 @@
 using System;
 using System.Collections.Generic;
 using RALVALOR.Core.Models.Monument.Districts;
+using RALVALOR.Core.Models.Monument.Pillars;
+using RALVALOR.Core.Models.Monument.Scaffolds;
 using UnityEngine;
 
 namespace RALVALOR.Core.Models.Monument
 {
     /// <summary>
-    /// The layout of the monument around its centre and how long a change of the active district blocks the next.
+    /// The layout of the monument around its centre (districts, altar, pillars, scaffolds) and how long a change of
+    /// the active district blocks the next.
     /// </summary>
     [Serializable]
     public class MonumentDefinition
@@ -15,6 +18,8 @@ namespace RALVALOR.Core.Models.Monument
         [SerializeField] private Vector2Int altarOffset;
         [SerializeField] private Vector2Int altarHoleOffset;
         [SerializeField] private float districtChangeCooldownInTicks;
+        [SerializeField] private List<MonumentPillarDefinition> pillars = new();
+        [SerializeField] private List<MonumentScaffoldDefinition> scaffolds = new();
 
         public IReadOnlyList<MonumentDistrictDefinition> Districts => districts;
 
@@ -23,5 +28,9 @@ namespace RALVALOR.Core.Models.Monument
         public Vector2Int AltarHoleOffset => altarHoleOffset;
 
         public float DistrictChangeCooldownInTicks => districtChangeCooldownInTicks;
+
+        public IReadOnlyList<MonumentPillarDefinition> Pillars => pillars;
+
+        public IReadOnlyList<MonumentScaffoldDefinition> Scaffolds => scaffolds;
     }
 }

@@ -1,10 +1,14 @@
 using System;
+using System.Linq;
+using RALVALOR.Core.Models.Monument.Districts;
+using RALVALOR.Core.Persistence;
+using RALVALOR.Core.Time;
 using RALVALOR.Core.Util;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Monument
 {
-    public class MonumentService : IMonumentService
+    public class MonumentService : IMonumentService, ITimeDependent, IPersistentService
     {
         private readonly MonumentDefinition _definition;
         private readonly Subject<IMonument> _created = new();
@@ -23,7 +27,7 @@ namespace RALVALOR.Core.Models.Monument
             _created.OnNext(_monument);
         }
 
-        public void Tick()
+        public void DoTick(Tick tick)
         {
             _monument?.Tick();
         }
@@ -31,6 +35,51 @@ namespace RALVALOR.Core.Models.Monument
         public IObservable<IMonument> OnMonumentCreatedAsObservable()
         {
             return _created;
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            if (_monument == null)
+            {
+                return;
+            }
+
+            gameData.buildings.monument = new()
+            {
+                created = true,
+                q = _monument.Positions.Center.Q,
+                r = _monument.Positions.Center.R,
+                delivered = _monument.Districts.All.Select(district => district.DeliveredResources).ToList(),
+                altarBuilt = _monument.Altar.IsBuilt,
+                activeDistrict = _monument.DistrictActivity.ActiveDistrict.IsPresent
+                    ? (int)_monument.DistrictActivity.ActiveDistrict.Value
+                    : -1
+            };
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            var data = gameData.buildings.monument;
+            if (!data.created)
+            {
+                return;
+            }
+
+            CreateMonument(new Position(data.q, data.r));
+            foreach ((IMonumentDistrict district, float delivered) in _monument.Districts.All.Zip(data.delivered))
+            {
+                district.DeliverResource(delivered);
+            }
+
+            if (data.altarBuilt)
+            {
+                _monument.Altar.Build();
+            }
+
+            if (data.activeDistrict >= 0)
+            {
+                _monument.DistrictActivity.SetActiveDistrict((MonumentDistrictType)data.activeDistrict, true);
+            }
         }
     }
 }

@@ -1,12 +1,12 @@
 using System;
+using RALVALOR.Core.Persistence;
+using RALVALOR.Core.Time;
 using UniRx;
 
 namespace RALVALOR.Core.Models.NightHorn
 {
-    public class NightHornAutomationService : INightHornAutomationService
+    public class NightHornAutomationService : INightHornAutomationService, ITimeDependent, IPersistentService
     {
-        private const int HoursPerDay = 24;
-
         private readonly INightHornService _nightHornService;
         private readonly Subject<INightHornAutomationService> _changed = new();
         private bool _enabled;
@@ -33,7 +33,7 @@ namespace RALVALOR.Core.Models.NightHorn
             get => _startHour;
             set
             {
-                _startHour = (value % HoursPerDay + HoursPerDay) % HoursPerDay;
+                _startHour = (value % Tick.HoursPerDay + Tick.HoursPerDay) % Tick.HoursPerDay;
                 _changed.OnNext(this);
             }
         }
@@ -43,23 +43,23 @@ namespace RALVALOR.Core.Models.NightHorn
             get => _endHour;
             set
             {
-                _endHour = (value % HoursPerDay + HoursPerDay) % HoursPerDay;
+                _endHour = (value % Tick.HoursPerDay + Tick.HoursPerDay) % Tick.HoursPerDay;
                 _changed.OnNext(this);
             }
         }
 
         /// <summary>
-        /// A new hour of the day began: at the start hour the horn goes on, at the end hour off.
+        /// When a new hour of the day begins: at the start hour the horn goes on, at the end hour off.
         /// </summary>
-        public void OnHourChanged(int hour)
+        public void DoTick(Tick tick)
         {
-            if (!Enabled)
+            if (!Enabled || tick.Round % Tick.RoundsPerHour != 0)
             {
                 return;
             }
 
-            NightHornStatus wanted = hour == StartHour ? NightHornStatus.On
-                : hour == EndHour ? NightHornStatus.Off
+            NightHornStatus wanted = tick.Hours == StartHour ? NightHornStatus.On
+                : tick.Hours == EndHour ? NightHornStatus.Off
                 : _nightHornService.Status;
             if (wanted != _nightHornService.Status)
             {
@@ -70,6 +70,20 @@ namespace RALVALOR.Core.Models.NightHorn
         public IObservable<INightHornAutomationService> OnChangedAsObservable()
         {
             return _changed.StartWith(this);
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            gameData.buildings.nightHornAutomation = Enabled;
+            gameData.buildings.nightHornStartHour = StartHour;
+            gameData.buildings.nightHornEndHour = EndHour;
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            Enabled = gameData.buildings.nightHornAutomation;
+            StartHour = gameData.buildings.nightHornStartHour;
+            EndHour = gameData.buildings.nightHornEndHour;
         }
     }
 }

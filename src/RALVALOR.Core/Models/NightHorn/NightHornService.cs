@@ -1,11 +1,12 @@
 using System;
 using RALVALOR.Core.Models.Perks.Definitions;
+using RALVALOR.Core.Persistence;
 using UniRx;
 using UnityEngine;
 
 namespace RALVALOR.Core.Models.NightHorn
 {
-    public class NightHornService : INightHornService
+    public class NightHornService : INightHornService, IPersistentService
     {
         private readonly Subject<Tuple<NightHornStatus, NightHornMode>> _statusChanged = new();
 
@@ -13,7 +14,7 @@ namespace RALVALOR.Core.Models.NightHorn
 
         public KeyCode Hotkey => KeyCode.N;
 
-        public PerkType PerkType => throw new NotImplementedException("waits for: the night horn's PerkType value (d13)");
+        public PerkType PerkType => PerkType.NightHorn;
 
         public void Toggle(NightHornMode mode)
         {
@@ -24,6 +25,19 @@ namespace RALVALOR.Core.Models.NightHorn
         public IObservable<Tuple<NightHornStatus, NightHornMode>> OnNightHornStatusChangedAsObservable()
         {
             return _statusChanged;
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            gameData.buildings.nightHorn = Status;
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            if (gameData.buildings.nightHorn != Status)
+            {
+                Toggle(NightHornMode.Trigger);
+            }
         }
     }
 }

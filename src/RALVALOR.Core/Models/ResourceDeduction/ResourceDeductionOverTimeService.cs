@@ -3,17 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Time;
 using UniRx;
 
 namespace RALVALOR.Core.Models.ResourceDeduction
 {
-    public class ResourceDeductionOverTimeService : IResourceDeductionOverTimeService
+    public class ResourceDeductionOverTimeService : IResourceDeductionOverTimeService, ITimeDependent
     {
-        /// <summary>
-        /// An hour of the day lasts this many ticks.
-        /// </summary>
-        public const int TicksPerHour = 20;
-
         private readonly IResourceAccountService _resourceAccountService;
         private readonly List<ResourceDeductionOverTime> _deductions = new();
         private readonly Subject<Unit> _changed = new();
@@ -49,13 +45,13 @@ namespace RALVALOR.Core.Models.ResourceDeduction
         /// <summary>
         /// Every deduction takes its share of the tick.
         /// </summary>
-        public void Tick()
+        public void DoTick(Tick tick)
         {
             lock (_deductions)
             {
                 foreach (ResourceDeductionOverTime deduction in _deductions)
                 {
-                    deduction.Deduct(_resourceAccountService.GetAccount(deduction.QuadrantId), TicksPerHour);
+                    deduction.Deduct(_resourceAccountService.GetAccount(deduction.QuadrantId), Tick.RoundsPerHour);
                 }
             }
 

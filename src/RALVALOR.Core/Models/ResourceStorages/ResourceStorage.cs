@@ -110,8 +110,27 @@ namespace RALVALOR.Core.Models.ResourceStorages
 
         public string Localize()
         {
-            return Enum.GetValues(typeof(ResourceType)).Cast<ResourceType>().Where(type => Amount(type) > 0)
-                .Aggregate(new Resources(), (resources, type) => resources.With(type, Amount(type))).Localize();
+            return ToResources().Localize();
+        }
+
+        /// <summary>
+        /// The amounts it holds now.
+        /// </summary>
+        public Resources ToResources()
+        {
+            return _amounts.Keys.Where(type => Amount(type) > 0)
+                .Aggregate(new Resources(), (resources, type) => resources.With(type, Amount(type)));
+        }
+
+        /// <summary>
+        /// Takes over the amounts of a saved run, without counting them as produced.
+        /// </summary>
+        public void Restore(Resources resources)
+        {
+            foreach (ResourceAmount entry in resources)
+            {
+                _amounts[entry.Type].Value = entry.Amount;
+            }
         }
 
         public IObservable<IResourceStorage> OnChangedAsObservable()

@@ -9,12 +9,14 @@ namespace RALVALOR.Core.Models.Tiers
     {
         private readonly GameTierBalancing _definition;
         private readonly Tier _previous;
+        private readonly IResourceStorage _center;
         private readonly Subject<ITier> _changed = new();
 
-        public Tier(GameTierBalancing definition, Tier previous)
+        public Tier(GameTierBalancing definition, Tier previous, IResourceStorage center)
         {
             _definition = definition;
             _previous = previous;
+            _center = center;
             _previous?._changed.Subscribe(_ => _changed.OnNext(this));
         }
 
@@ -26,8 +28,7 @@ namespace RALVALOR.Core.Models.Tiers
 
         public bool CanBeUnlocked => !IsUnlocked && (_previous == null || _previous.IsUnlocked) && CostsAreAffordable;
 
-        private static bool CostsAreAffordable =>
-            throw new NotImplementedException("waits for: the tier's costs to unlock and the resources of the center (issue 12)");
+        private bool CostsAreAffordable => _center.Has(CostsToUnlock);
 
         public void Unlock()
         {

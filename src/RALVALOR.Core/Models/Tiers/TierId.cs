@@ -5,5 +5,7 @@ namespace RALVALOR.Core.Models.Tiers
     /// </summary>
     public enum TierId
     {
+        Tier1,
+        Tier2
     }
 }

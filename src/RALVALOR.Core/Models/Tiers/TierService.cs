@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Balancings.Tiers;
 using RALVALOR.Core.Models.BuildingUpgrades.Definitions;
+using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Persistence;
 
 namespace RALVALOR.Core.Models.Tiers
@@ -11,12 +12,12 @@ namespace RALVALOR.Core.Models.Tiers
     /// </summary>
     public class TierService : ITierService, IPersistentService
     {
-        public TierService(IList<ITierDefinition> definitions)
+        public TierService(IList<ITierDefinition> definitions, IResourceAccountService resourceAccountService)
         {
             Tier previous = null;
             foreach (GameTierBalancing definition in definitions.Cast<GameTierBalancing>())
             {
-                previous = new Tier(definition, previous);
+                previous = new Tier(definition, previous, resourceAccountService.Center);
                 Tiers.Add(previous);
             }
         }

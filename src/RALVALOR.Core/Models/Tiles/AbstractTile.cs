@@ -73,8 +73,7 @@ namespace RALVALOR.Core.Models.Tiles
 
         ICanShowBuildingArea ITile.BuildingArea => BuildingArea;
 
-        public ICanShowIfBuildingCanBePlaced BuildingCanBePlaced =>
-            throw new NotImplementedException("waits for: an ICanShowIfBuildingCanBePlaced of the building placement (issue 12)");
+        public ICanShowIfBuildingCanBePlaced BuildingCanBePlaced { get; } = new BuildingCanBePlacedIndicator();
 
         internal TileExploration ExplorationState => _exploration;
 

@@ -4,7 +4,8 @@ namespace RALVALOR.Core.Models.BuildingUpgrades.Definitions
 {
     public enum BuildingUpgradeCategory
     {
-
+        LumberCamp,
+        HuntersHall
     }
 
     public static class BuildingUpgradeCategoryExtensions

@@ -5,7 +5,10 @@ namespace RALVALOR.Core.Models.BuildingUpgrades.Definitions
 {
     public enum BuildingUpgradeType
     {
-
+        LumberCampOutput,
+        LumberCampSpeed,
+        HuntersHallOutput,
+        HuntersHallSpeed
     }
 
     public static class BuildingUpgradeTypeExtensions

@@ -28,10 +28,26 @@ namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
         [SerializeField] private float productionTimeInTicks;
         [SerializeField] private float productionOutcome;
 
+        public BuildingDefinition()
+        {
+        }
+
+        /// <summary>
+        /// A type the data does not define: not offered, free and without workers.
+        /// </summary>
+        public BuildingDefinition(BuildingType type)
+        {
+            this.type = type;
+            visible = false;
+        }
+
         public BuildingType Type => type;
 
         public Resources Costs => costs;
 
+        /// <summary>
+        /// Whether the build menu offers the type.
+        /// </summary>
         public bool Visible => visible;
 
         public bool ComingSoon => comingSoon;

@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Models.Buildings.Types;
 using RALVALOR.Core.Models.EclipseRituals;
+using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Rituals;
+using RALVALOR.Core.Models.Tiles.GrowingResources;
 using UnityEngine;
 
 namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
@@ -17,6 +19,8 @@ namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
         [SerializeField] private EclipseRitualDefinition eclipseRitual = new();
         [SerializeField] private ShepherdsGatewayDefinition shepherdsGateway = new();
         [SerializeField] private FireLightDefinition fireLight = new();
+        [SerializeField] private GrowingResourceBalancing crops = new(1, 1);
+        [SerializeField] private Resources startingResources = new();
 
         public IReadOnlyList<BuildingDefinition> Buildings => buildings;
 
@@ -33,9 +37,19 @@ namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
 
         public FireLightDefinition FireLight => fireLight;
 
+        /// <summary>
+        /// The crops of a crop field.
+        /// </summary>
+        public GrowingResourceBalancing Crops => crops;
+
+        /// <summary>
+        /// What the centre's account holds at the start of a run.
+        /// </summary>
+        public Resources StartingResources => startingResources;
+
         public BuildingDefinition Get(BuildingType type)
         {
-            return buildings.First(building => building.Type == type);
+            return buildings.FirstOrDefault(building => building.Type == type) ?? new BuildingDefinition(type);
         }
     }
 }

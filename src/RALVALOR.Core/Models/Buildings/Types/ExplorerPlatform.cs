@@ -10,12 +10,17 @@ namespace RALVALOR.Core.Models.Buildings.Types
     /// </summary>
     public class ExplorerPlatform : Building, IJourneyBuilding, IDestroyableBuilding, IHasDescriptionBuilding
     {
-        public ExplorerPlatform(Position center, QuadrantId quadrantId, ITileWater water, IJourney journey)
+        private readonly IJourneyService _journeyService;
+
+        public ExplorerPlatform(Position center, QuadrantId quadrantId, ITileWater water, IJourneyService journeyService)
             : base(BuildingType.ExplorerPlatform, center, quadrantId, water)
         {
-            Journey = journey;
+            _journeyService = journeyService;
         }
 
-        public IJourney Journey { get; }
+        /// <summary>
+        /// The platform's current journey.
+        /// </summary>
+        public IJourney Journey => _journeyService.GetJourney(this);
     }
 }

@@ -4,10 +4,11 @@ using System.Linq;
 using RALVALOR.Core.Models.Medicine.Effects;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Time;
 
 namespace RALVALOR.Core.Models.Medicine.Distribution
 {
-    public class MedicineDistributionService : IMedicineDistributionService
+    public class MedicineDistributionService : IMedicineDistributionService, ITimeDependent
     {
         private readonly IResourceAccountService _resourceAccountService;
         private readonly Dictionary<QuadrantId, MedicineDistributions> _distributions;
@@ -28,7 +29,7 @@ namespace RALVALOR.Core.Models.Medicine.Distribution
         /// <summary>
         /// Each quadrant's tribe consumes its medicines.
         /// </summary>
-        public void Tick()
+        public void DoTick(Tick tick)
         {
             foreach ((QuadrantId quadrantId, MedicineDistributions distributions) in _distributions)
             {

@@ -47,7 +47,7 @@ namespace RALVALOR.Core.Models.Monument.Districts
 
         public static FabricEventName ToFabricConstructEventName(this MonumentDistrictType value)
         {
-            throw new NotImplementedException("waits for: the construct events of the districts in FabricEventName (d9)");
+            return FabricEventName.MonumentConstructPlaced;
         }
     }
 }

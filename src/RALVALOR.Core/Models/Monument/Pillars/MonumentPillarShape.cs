@@ -5,5 +5,7 @@ namespace RALVALOR.Core.Models.Monument.Pillars
     /// </summary>
     public enum MonumentPillarShape
     {
+        Short,
+        Tall
     }
 }

@@ -5,5 +5,7 @@ namespace RALVALOR.Core.Models.Monument.Scaffolds
     /// </summary>
     public enum MonumentScaffoldVariation
     {
+        Low,
+        High
     }
 }

@@ -5,5 +5,7 @@ namespace RALVALOR.Core.Models.Monument.Districts.Constructs
     /// </summary>
     public enum MonumentDistrictConstructShapeType
     {
+        Block,
+        Tower
     }
 }

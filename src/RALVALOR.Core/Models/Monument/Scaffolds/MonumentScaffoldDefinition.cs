@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+
+namespace RALVALOR.Core.Models.Monument.Scaffolds
+{
+    /// <summary>
+    /// A scaffold of the monument, placed relative to its centre.
+    /// </summary>
+    [Serializable]
+    public class MonumentScaffoldDefinition
+    {
+        [SerializeField] private Vector2Int offset;
+        [SerializeField] private MonumentScaffoldVariation variation;
+        [SerializeField] private int orientation = 1;
+
+        public MonumentScaffold ToScaffold(Position center)
+        {
+            return new MonumentScaffold(new Position(center.Q + offset.x, center.R + offset.y), variation, orientation);
+        }
+    }
+}
