@@ -18,9 +18,7 @@ namespace RALVALOR.Core.Models.Monument
             Districts = new MonumentDistricts(definition.Districts
                 .Select(district => new MonumentDistrict(district, center)));
             _districtActivity = new DistrictActivity(definition.DistrictChangeCooldownInTicks);
-            Altar = new MonumentAltar(
-                new Position(center.Q + definition.AltarOffset.x, center.R + definition.AltarOffset.y),
-                new Position(center.Q + definition.AltarHoleOffset.x, center.R + definition.AltarHoleOffset.y));
+            Altar = new MonumentAltar(definition.AltarOffset.From(center), definition.AltarHoleOffset.From(center));
             foreach (MonumentPillarDefinition pillar in definition.Pillars)
             {
                 Pillars.Add(pillar.ToPillar(center));

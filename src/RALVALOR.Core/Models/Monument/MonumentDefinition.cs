@@ -15,17 +15,17 @@ namespace RALVALOR.Core.Models.Monument
     public class MonumentDefinition
     {
         [SerializeField] private List<MonumentDistrictDefinition> districts = new();
-        [SerializeField] private Vector2Int altarOffset;
-        [SerializeField] private Vector2Int altarHoleOffset;
+        [SerializeField] private MonumentOffset altarOffset = new();
+        [SerializeField] private MonumentOffset altarHoleOffset = new();
         [SerializeField] private float districtChangeCooldownInTicks;
         [SerializeField] private List<MonumentPillarDefinition> pillars = new();
         [SerializeField] private List<MonumentScaffoldDefinition> scaffolds = new();
 
         public IReadOnlyList<MonumentDistrictDefinition> Districts => districts;
 
-        public Vector2Int AltarOffset => altarOffset;
+        public MonumentOffset AltarOffset => altarOffset;
 
-        public Vector2Int AltarHoleOffset => altarHoleOffset;
+        public MonumentOffset AltarHoleOffset => altarHoleOffset;
 
         public float DistrictChangeCooldownInTicks => districtChangeCooldownInTicks;
 

@@ -84,21 +84,20 @@ namespace RALVALOR.Core.Models.Buildings.Types
         /// </summary>
         public void Tick()
         {
-            _activatable.CanBeActivated = _activatable.Active || EnoughWoodToActivate;
-            if (!Active || ++_ticksSinceBurn < BurnIntervalInTicks)
+            if (Active && ++_ticksSinceBurn >= BurnIntervalInTicks)
             {
-                return;
+                _ticksSinceBurn = 0;
+                if (EnoughWoodToActivate)
+                {
+                    _account.Remove(ResourceType.Wood, BurningCostInWood);
+                }
+                else
+                {
+                    _activatable.SetActive(false);
+                }
             }
 
-            _ticksSinceBurn = 0;
-            if (EnoughWoodToActivate)
-            {
-                _account.Remove(ResourceType.Wood, BurningCostInWood);
-            }
-            else
-            {
-                _activatable.SetActive(false);
-            }
+            _activatable.CanBeActivated = _activatable.Active || EnoughWoodToActivate;
         }
 
         /// <summary>

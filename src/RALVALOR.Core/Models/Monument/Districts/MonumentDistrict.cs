@@ -19,7 +19,7 @@ namespace RALVALOR.Core.Models.Monument.Districts
         public MonumentDistrict(MonumentDistrictDefinition definition, Position monumentCenter)
         {
             _definition = definition;
-            Center = new Position(monumentCenter.Q + definition.Offset.x, monumentCenter.R + definition.Offset.y);
+            Center = definition.Offset.From(monumentCenter);
         }
 
         public MonumentDistrictType DistrictType => _definition.Type;

@@ -9,7 +9,7 @@ namespace RALVALOR.Core.Models.Monument.Districts
     public class MonumentDistrictDefinition
     {
         [SerializeField] private MonumentDistrictType type;
-        [SerializeField] private Vector2Int offset;
+        [SerializeField] private MonumentOffset offset = new();
         [SerializeField] private float requiredResources;
         [SerializeField] private List<MonumentDistrictConstructDefinition> constructs = new();
 
@@ -18,7 +18,7 @@ namespace RALVALOR.Core.Models.Monument.Districts
         /// <summary>
         /// Where the district's centre lies relative to the monument's.
         /// </summary>
-        public Vector2Int Offset => offset;
+        public MonumentOffset Offset => offset;
 
         /// <summary>
         /// The resources that complete the district.

@@ -9,13 +9,13 @@ namespace RALVALOR.Core.Models.Monument.Pillars
     [Serializable]
     public class MonumentPillarDefinition
     {
-        [SerializeField] private Vector2Int offset;
+        [SerializeField] private MonumentOffset offset = new();
         [SerializeField] private MonumentPillarShape shape;
         [SerializeField] private int orientation;
 
         public MonumentPillar ToPillar(Position center)
         {
-            return new MonumentPillar(new Position(center.Q + offset.x, center.R + offset.y), shape, orientation);
+            return new MonumentPillar(offset.From(center), shape, orientation);
         }
     }
 }

@@ -9,13 +9,13 @@ namespace RALVALOR.Core.Models.Monument.Scaffolds
     [Serializable]
     public class MonumentScaffoldDefinition
     {
-        [SerializeField] private Vector2Int offset;
+        [SerializeField] private MonumentOffset offset = new();
         [SerializeField] private MonumentScaffoldVariation variation;
         [SerializeField] private int orientation = 1;
 
         public MonumentScaffold ToScaffold(Position center)
         {
-            return new MonumentScaffold(new Position(center.Q + offset.x, center.R + offset.y), variation, orientation);
+            return new MonumentScaffold(offset.From(center), variation, orientation);
         }
     }
 }

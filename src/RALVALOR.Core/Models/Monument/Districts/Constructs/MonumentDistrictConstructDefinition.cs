@@ -10,7 +10,7 @@ namespace RALVALOR.Core.Models.Monument.Districts.Constructs
     public class MonumentDistrictConstructDefinition
     {
         [SerializeField] private MonumentDistrictConstructShapeType shape;
-        [SerializeField] private Vector2Int offset;
+        [SerializeField] private MonumentOffset offset = new();
         [SerializeField] private int baseHeight;
         [SerializeField] private bool flipped;
         [SerializeField] private float progress;
@@ -21,7 +21,7 @@ namespace RALVALOR.Core.Models.Monument.Districts.Constructs
         public MonumentDistrictConstruct ToConstruct(Position districtCenter)
         {
             return new MonumentDistrictConstruct(new MonumentDistrictConstructShape(shape),
-                new Position(districtCenter.Q + offset.x, districtCenter.R + offset.y), baseHeight, flipped);
+                offset.From(districtCenter), baseHeight, flipped);
         }
 
         public float Progress => progress;

@@ -1,0 +1,347 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RALVALOR.Core;
+using RALVALOR.Core.Balancings;
+using RALVALOR.Core.Balancings.Buildings;
+using RALVALOR.Core.Balancings.Tiers;
+using RALVALOR.Core.Maps;
+using RALVALOR.Core.Models;
+using RALVALOR.Core.Models.Acts;
+using RALVALOR.Core.Models.Agents;
+using RALVALOR.Core.Models.Agents.Variations;
+using RALVALOR.Core.Models.Buildings;
+using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
+using RALVALOR.Core.Models.Buildings.Types;
+using RALVALOR.Core.Models.BuildingUpgrades;
+using RALVALOR.Core.Models.BuildingUpgrades.Definitions;
+using RALVALOR.Core.Models.GlobalFireControl;
+using RALVALOR.Core.Models.GlobalShouldKillLocustHivesControl;
+using RALVALOR.Core.Models.Maps;
+using RALVALOR.Core.Models.NightHorn;
+using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceClusters;
+using RALVALOR.Core.Models.ResourceDeduction;
+using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Models.Sectors;
+using RALVALOR.Core.Models.Tiers;
+using RALVALOR.Core.Models.Tiles;
+using RALVALOR.Core.Models.Tiles.Exploration;
+using RALVALOR.Core.Models.Tiles.GrowingResources;
+using RALVALOR.Core.Models.Visibility;
+using RALVALOR.Core.Modifications.Modifiers;
+using RALVALOR.Core.Time;
+using RALVALOR.Game.UI.BuildingUpgrades;
+using UniRx;
+using UnityEngine;
+using Xunit;
+
+namespace RALVALOR.Tests
+{
+    /// <summary>
+    /// The rules of the buildings, the resource accounts, the upgrades and the controls.
+    /// </summary>
+    public class BuildingRulesTests
+    {
+        private const string Definitions = @"{
+            ""buildings"": [
+                { ""type"": ""Tent"", ""costs"": { ""amounts"": [ { ""type"": ""Wood"", ""amount"": 20 } ] }, ""beds"": 2 },
+                { ""type"": ""LumberCamp"", ""visible"": false, ""workers"": 2, ""productionTimeInTicks"": 2, ""productionOutcome"": 5 }
+            ],
+            ""refundFraction"": 0.5,
+            ""fireLight"": { ""minRadius"": 1, ""maxRadius"": 2, ""burnIntervalInTicks"": 1, ""burningCostInWoodPerRadius"": 1 }
+        }";
+
+        private static readonly Position Free = new(1, 0);
+        private static readonly Position Hidden = new(2, 0);
+        private static readonly Position Outpost = new(0, 1);
+
+        private sealed class Map : IMap
+        {
+            public IReadOnlyList<MapTile> Tiles { get; } = new[]
+            {
+                Tile(Position.Origin, QuadrantId.Center), Tile(Free, QuadrantId.Center), Tile(Hidden, QuadrantId.Center),
+                Tile(Outpost, QuadrantId.West)
+            };
+
+            private static MapTile Tile(Position position, QuadrantId quadrant)
+            {
+                return new MapTile(position, TileType.Plain, quadrant, Biome.Fertile, TileStyle.Style1);
+            }
+        }
+
+        /// <summary>
+        /// The services of the buildings on a map of four plain tiles, all explored but one, as the installer binds them.
+        /// </summary>
+        private sealed class World
+        {
+            public readonly ResourceAccountService Accounts = new();
+            public readonly BuildingsModifiers Modifiers = new();
+            public readonly BuildingFactory Factory;
+            public readonly BuildingService Buildings;
+            public readonly PlaceBuildingService Placement;
+            public readonly TileService Tiles;
+
+            public World()
+            {
+                var map = new Map();
+                var definitions = JsonUtility.FromJson<BuildingDefinitions>(Definitions);
+                Tiles = new TileService(map, new GrowingResourcesBalancing());
+                var exploration = new TileExplorationService(Tiles);
+                Tiles.PlaceTiles();
+                exploration.SetStatus(map.Tiles.Select(tile => tile.Position).Where(position => position != Hidden),
+                    TileExplorationStatus.Explored);
+                var quadrantsBalancing = new QuadrantsBalancing();
+                var quadrants = new QuadrantService(map, quadrantsBalancing, Tiles, exploration,
+                    new SectorExplorationService(Tiles, exploration, new MapShapeService(map)),
+                    new ResourceClusterService(Tiles, quadrantsBalancing));
+                Factory = new BuildingFactory(definitions, Modifiers, Accounts, null, Tiles, null, null);
+                Buildings = new BuildingService(Accounts, Factory, definitions);
+                var buildingsToPlace = new BuildingToPlaceService(definitions, Modifiers, Buildings,
+                    new ActService(new Balancing(), new TickService()), quadrants);
+                Placement = new PlaceBuildingService(Buildings, buildingsToPlace, Factory, Accounts, definitions,
+                    Modifiers, Tiles);
+            }
+
+            public float Wood => Accounts.Center.Amount(ResourceType.Wood);
+
+            public BuildingCanBePlacedStatus StatusOfTile(Position position)
+            {
+                return ((BuildingCanBePlacedIndicator)Tiles.Get(position).BuildingCanBePlaced).Status;
+            }
+
+            public T Place<T>(BuildingType type, Position position, QuadrantId quadrant = QuadrantId.Center)
+            {
+                Building building = Factory.Create(type, position, quadrant);
+                Buildings.PlaceBuilding(building, false);
+                return (T)(object)building;
+            }
+        }
+
+        [Fact]
+        public void PlacingPaysTheCostsFromTheQuadrantsAccountAndFiresThePlacedEvent()
+        {
+            var world = new World();
+            world.Accounts.Center.Add(ResourceType.Wood, 30);
+            var placed = new List<IBuilding>();
+            world.Buildings.OnBuildingPlacedAsObservable().Subscribe(placed.Add);
+
+            world.Placement.Initiate(BuildingType.Tent);
+            world.Placement.Hover(Free);
+            Assert.True(world.Placement.CanBePlaced);
+            Assert.Equal(BuildingCanBePlacedStatus.CanBePlacedHighlight, world.StatusOfTile(Free));
+            Assert.Equal(BuildingCanBePlacedStatus.CanBePlaced, world.StatusOfTile(Position.Origin));
+            world.Placement.Place();
+
+            Assert.Equal(10, world.Wood);
+            Assert.Equal(BuildingType.Tent, Assert.Single(placed).Type);
+            Assert.Equal(Free, placed[0].Center);
+            Assert.True(placed[0].Tags.Contains(Tag.Selected));
+            Assert.False(world.Placement.PlacementOngoing);
+            Assert.Equal(BuildingCanBePlacedStatus.None, world.StatusOfTile(Free));
+        }
+
+        [Fact]
+        public void PlacingIsRefusedWithoutTheCostsOnABlockedTileAndOnAnUnexploredTile()
+        {
+            var world = new World();
+            world.Accounts.Center.Add(ResourceType.Wood, 10);
+            world.Place<IBuilding>(BuildingType.Tent, Position.Origin);
+            var placed = new List<IBuilding>();
+            world.Buildings.OnBuildingPlacedAsObservable().Subscribe(placed.Add);
+            world.Placement.Initiate(BuildingType.Tent);
+
+            world.Placement.Hover(Free);
+            Assert.True(world.Placement.CanBePlacedAtHoveredPosition);
+            Assert.False(world.Placement.HasEnoughResourcesToPlace);
+            world.Placement.Place();
+
+            world.Accounts.Center.Add(ResourceType.Wood, 30);
+            foreach (Position refused in new[] { Position.Origin, Hidden })
+            {
+                world.Placement.Hover(refused);
+                Assert.False(world.Placement.CanBePlaced);
+                Assert.Equal(BuildingCanBePlacedStatus.CanNotBePlacedHighlight, world.StatusOfTile(refused));
+                world.Placement.PlaceAndContinue();
+            }
+
+            Assert.Empty(placed);
+            Assert.Equal(40, world.Wood);
+            Assert.True(world.Placement.PlacementOngoing);
+        }
+
+        [Fact]
+        public void AbortEndsThePlacementAndRefundGivesBackTheRefundFractionOfTheCosts()
+        {
+            var world = new World();
+            var ongoing = new List<bool>();
+            world.Placement.OnPlacementOngoingChangedAsObservable().Subscribe(ongoing.Add);
+            world.Placement.Initiate(BuildingType.Tent);
+            world.Placement.Hover(Free);
+
+            world.Placement.Abort();
+
+            Assert.Equal(new[] { true, false }, ongoing);
+            Assert.Null(world.Placement.BuildingToPlace);
+            Assert.Equal(BuildingCanBePlacedStatus.None, world.StatusOfTile(Free));
+
+            var tent = world.Place<IBuilding>(BuildingType.Tent, Outpost, QuadrantId.West);
+            world.Placement.Refund(tent);
+            Assert.Equal(10, world.Accounts.GetAccount(QuadrantId.West).Amount(ResourceType.Wood));
+            Assert.Equal(0, world.Wood);
+        }
+
+        [Fact]
+        public void AStaffedBuildingProducesIntoItsQuadrantsAccountAndAnUnstaffedOneDoesNot()
+        {
+            var world = new World();
+            var staffed = world.Place<ProductionBuilding>(BuildingType.LumberCamp, Outpost, QuadrantId.West);
+            world.Place<ProductionBuilding>(BuildingType.LumberCamp, Free);
+            staffed.Workers.Register(new Agent(1, "Ada", new AgentVariation(AgentGender.Female, "A1", "Hair1", "Clothing1"),
+                Outpost, QuadrantId.West, VisibilityStatus.Visible));
+
+            world.Buildings.DoTick(new Tick());
+            Assert.Equal(0, world.Accounts.GetAccount(QuadrantId.West).Amount(ResourceType.Wood));
+            world.Buildings.DoTick(new Tick());
+
+            Assert.Equal(5, world.Accounts.GetAccount(QuadrantId.West).Amount(ResourceType.Wood));
+            Assert.Equal(0, world.Wood);
+        }
+
+        [Fact]
+        public void ADeductionOverTimeTakesItsShareEachTickUntilTheStockIsGoneOrItStops()
+        {
+            var accounts = new ResourceAccountService();
+            var deductions = new ResourceDeductionOverTimeService(accounts);
+            accounts.Center.Add(ResourceType.Food, 10);
+            IResourceDeductionOverTime deduction =
+                deductions.Start(QuadrantId.Center, ResourceType.Food, ResourceDeductionReason.Locusts, Tick.RoundsPerHour);
+
+            for (int round = 0; round < 15; round++)
+            {
+                deductions.DoTick(new Tick());
+            }
+
+            Assert.Equal(0, accounts.Center.Amount(ResourceType.Food));
+            Assert.Equal(10, deduction.TotalDeduction);
+            deductions.Stop(deduction);
+            accounts.Center.Add(ResourceType.Food, 10);
+            deductions.DoTick(new Tick());
+            Assert.Equal(10, accounts.Center.Amount(ResourceType.Food));
+        }
+
+        [Fact]
+        public void UnlockingATierAndAnUpgradePaysOnceAndIsRefusedASecondTimeOrWithoutResources()
+        {
+            var accounts = new ResourceAccountService();
+            var modifiers = new BuildingsModifiers();
+            var tiers = new TierService(new List<ITierDefinition> { JsonUtility.FromJson<GameTierBalancing>(
+                @"{ ""id"": ""Tier1"", ""costsToUnlock"": { ""amounts"": [ { ""type"": ""Influence"", ""amount"": 10 } ] } }") }, accounts);
+            var upgrades = new BuildingUpgradeService(new List<IBuildingUpgradeDefinition> { JsonUtility.FromJson<BuildingUpgradeDefinition>(
+                @"{ ""type"": ""LumberCampOutput"", ""tier"": ""Tier1"", ""effectBuildingType"": ""LumberCamp"", ""effectCategory"": ""Production"",
+                    ""effectValue"": 0.5, ""costs"": { ""amounts"": [ { ""type"": ""ResearchPoints"", ""amount"": 20 } ] } }") },
+                accounts, modifiers, tiers);
+            var unlockTier = new UnlockTierIntent(accounts);
+            var unlockUpgrade = new UnlockBuildingUpgradeIntent(accounts);
+            ITier tier = tiers.Tiers[0];
+            IBuildingUpgrade upgrade = upgrades.Upgrades[0];
+            accounts.Center.Add(ResourceType.ResearchPoints, 30);
+
+            unlockTier.Execute(tier);
+            unlockUpgrade.Execute(upgrade);
+            Assert.False(tier.IsUnlocked);
+            Assert.False(upgrade.IsUnlocked);
+
+            accounts.Center.Add(ResourceType.Influence, 15);
+            unlockTier.Execute(tier);
+            unlockTier.Execute(tier);
+            unlockUpgrade.Execute(upgrade);
+            unlockUpgrade.Execute(upgrade);
+
+            Assert.True(tier.IsUnlocked);
+            Assert.Equal(1, upgrade.TimesUnlocked);
+            Assert.Equal(5, accounts.Center.Amount(ResourceType.Influence));
+            Assert.Equal(10, accounts.Center.Amount(ResourceType.ResearchPoints));
+            Assert.Equal(0.5f, modifiers.GetTaskModifiers(BuildingType.LumberCamp).ProductionOutcomeModifications.Sum());
+        }
+
+        [Fact]
+        public void TheNightHornAndTheGlobalControlsToggleAndReportTheirStatus()
+        {
+            var world = new World();
+            world.Accounts.Center.Add(ResourceType.Wood, 1);
+            var fire = world.Place<TheFire>(BuildingType.TheFire, Position.Origin);
+            var hall = world.Place<HuntersHall>(BuildingType.HuntersHall, Free);
+            var nightHorn = new NightHornService();
+            var fireControl = new GlobalFireControlService(world.Buildings);
+            var hivesControl = new GlobalShouldKillLocustHivesControlService(world.Buildings);
+            var horns = new List<Tuple<NightHornStatus, NightHornMode>>();
+            var fireStatuses = new List<GlobalFireControlStatus>();
+            var hivesStatuses = new List<GlobalShouldKillLocustHivesControlStatus>();
+            nightHorn.OnNightHornStatusChangedAsObservable().Subscribe(horns.Add);
+            fireControl.OnStatusChangedAsObservable().Subscribe(fireStatuses.Add);
+            hivesControl.OnStatusChangedAsObservable().Subscribe(hivesStatuses.Add);
+
+            nightHorn.Toggle(NightHornMode.Both);
+            nightHorn.Toggle(NightHornMode.Trigger);
+            fireControl.Toggle();
+            Assert.False(fire.Active);
+            fireControl.Toggle();
+            Assert.True(fire.Active);
+            hivesControl.Toggle();
+            Assert.True(hall.ShouldKillLocustHives);
+
+            Assert.Equal(new[] { Tuple.Create(NightHornStatus.On, NightHornMode.Both), Tuple.Create(NightHornStatus.Off, NightHornMode.Trigger) }, horns);
+            Assert.Equal(new[] { GlobalFireControlStatus.Enabled, GlobalFireControlStatus.Disabled, GlobalFireControlStatus.Enabled }, fireStatuses);
+            Assert.Equal(new[] { GlobalShouldKillLocustHivesControlStatus.Disable, GlobalShouldKillLocustHivesControlStatus.Enable }, hivesStatuses);
+
+            world.Buildings.DoTick(new Tick());
+            world.Buildings.DoTick(new Tick());
+            Assert.False(fire.Active);
+            fireControl.Toggle();
+            Assert.False(fireControl.CanBeToggled);
+            fireControl.Toggle();
+            Assert.Equal(GlobalFireControlStatus.Disabled, fireControl.Status);
+            Assert.False(fire.Active);
+        }
+
+        [Fact]
+        public void TheNightHornAutomationBlowsTheHornAtItsStartAndEndHours()
+        {
+            var nightHorn = new NightHornService();
+            var automation = new NightHornAutomationService(nightHorn) { Enabled = true, StartHour = 20, EndHour = 6 };
+            var tick = new Tick();
+            var hours = new List<(int Hour, NightHornStatus Status)>();
+            nightHorn.OnNightHornStatusChangedAsObservable().Subscribe(change => hours.Add((tick.Hours, change.Item1)));
+
+            for (int round = 0; round < 2 * Tick.RoundsPerDay; round++)
+            {
+                tick.Increment();
+                automation.DoTick(tick);
+            }
+
+            Assert.Equal(new[] { (20, NightHornStatus.On), (6, NightHornStatus.Off), (20, NightHornStatus.On) }, hours);
+        }
+
+        [Fact]
+        public void NextAndPreviousSelectTheNeighboursInTheOrderOfPlacement()
+        {
+            var world = new World();
+            var selection = new SelectedBuildingService(world.Buildings);
+            IBuilding first = world.Place<IBuilding>(BuildingType.Granary, Position.Origin);
+            IBuilding second = world.Place<IBuilding>(BuildingType.Stockpile, Free);
+            IBuilding third = world.Place<IBuilding>(BuildingType.Granary, Outpost, QuadrantId.West);
+            var changes = new List<(IBuilding Previous, IBuilding Current)>();
+            selection.OnBuildingSelectedAsObservable().Subscribe(changes.Add);
+
+            selection.SelectNext();
+            selection.SelectNext();
+            selection.SelectPrevious();
+            selection.SelectPrevious();
+
+            Assert.Equal(new[] { (null, first), (first, second), (second, first), (first, third) }, changes);
+            Assert.Same(third, selection.SelectedBuilding.Value);
+            Assert.False(first.Tags.Contains(Tag.Selected));
+        }
+    }
+}
