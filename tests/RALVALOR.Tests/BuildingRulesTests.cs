@@ -96,7 +96,7 @@ namespace RALVALOR.Tests
                     new SectorExplorationService(Tiles, exploration, new MapShapeService(map)),
                     new ResourceClusterService(Tiles, quadrantsBalancing));
                 Factory = new BuildingFactory(definitions, Modifiers, Accounts, null, Tiles, null, null);
-                Buildings = new BuildingService(Accounts, Factory, definitions);
+                Buildings = new BuildingService(Accounts);
                 var buildingsToPlace = new BuildingToPlaceService(definitions, Modifiers, Buildings,
                     new ActService(new Balancing(), new TickService()), quadrants);
                 Placement = new PlaceBuildingService(Buildings, buildingsToPlace, Factory, Accounts, definitions,

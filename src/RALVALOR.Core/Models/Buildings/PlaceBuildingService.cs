@@ -2,15 +2,20 @@ using System;
 using System.Linq;
 using RALVALOR.Core.Balancings.Buildings;
 using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
+using RALVALOR.Core.Models.Buildings.Types;
 using RALVALOR.Core.Models.BuildingUpgrades;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiles;
+using RALVALOR.Core.Persistence;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Buildings
 {
-    public class PlaceBuildingService : IPlaceBuildingService
+    /// <summary>
+    /// Places the buildings: those the player chooses, those of the run's start and those of a saved run.
+    /// </summary>
+    public class PlaceBuildingService : IPlaceBuildingService, IPersistentService
     {
         private readonly IBuildingService _buildingService;
         private readonly IBuildingToPlaceService _buildingToPlaceService;
@@ -99,6 +104,16 @@ namespace RALVALOR.Core.Models.Buildings
         }
 
         /// <summary>
+        /// The start of a run: the fire stands at the starting place, and the centre's account holds the starting
+        /// resources.
+        /// </summary>
+        public void PlaceStartingBuildings(Position start)
+        {
+            _resourceAccountService.Center.Add(_definitions.StartingResources);
+            _buildingService.PlaceBuilding(_buildingFactory.Create(BuildingType.TheFire, start, QuadrantAt(start)), false);
+        }
+
+        /// <summary>
         /// The refund is the costs times the refund fraction, raised by the building's refund modifications.
         /// </summary>
         public void Refund(IBuilding building)
@@ -135,6 +150,34 @@ namespace RALVALOR.Core.Models.Buildings
         public IObservable<BuildingCanBePlacedStatus> OnStatusChangedAsObservable()
         {
             return _statusChanged;
+        }
+
+        public void WriteTo(GameData gameData)
+        {
+            gameData.buildings.buildings = _buildingService.Buildings.Select(building => new BuildingsData.BuildingEntry
+            {
+                type = building.Type,
+                q = building.Center.Q,
+                r = building.Center.R,
+                quadrant = building.QuadrantId,
+                active = building.Active,
+                fireRadius = building is FireBuilding fire ? fire.Light.Radius : 0
+            }).ToList();
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            foreach (BuildingsData.BuildingEntry entry in gameData.buildings.buildings)
+            {
+                Building building = _buildingFactory.Create(entry.type, new Position(entry.q, entry.r), entry.quadrant);
+                building.Activatable.SetActive(entry.active);
+                if (building is FireBuilding fire)
+                {
+                    fire.Light.Radius = entry.fireRadius;
+                }
+
+                _buildingService.PlaceBuilding(building, false);
+            }
         }
 
         private bool PlaceAtHoveredPosition(bool select)

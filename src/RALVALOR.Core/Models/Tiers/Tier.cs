@@ -5,6 +5,10 @@ using UniRx;
 
 namespace RALVALOR.Core.Models.Tiers
 {
+    /// <summary>
+    /// A tier, paid from the center's account: whether it can be unlocked changes with the tier before it and with
+    /// the center's resources.
+    /// </summary>
     public class Tier : ITier
     {
         private readonly GameTierBalancing _definition;
@@ -26,9 +30,7 @@ namespace RALVALOR.Core.Models.Tiers
 
         public bool IsUnlocked { get; private set; }
 
-        public bool CanBeUnlocked => !IsUnlocked && (_previous == null || _previous.IsUnlocked) && CostsAreAffordable;
-
-        private bool CostsAreAffordable => _center.Has(CostsToUnlock);
+        public bool CanBeUnlocked => !IsUnlocked && (_previous == null || _previous.IsUnlocked) && _center.Has(CostsToUnlock);
 
         public void Unlock()
         {
@@ -41,6 +43,6 @@ namespace RALVALOR.Core.Models.Tiers
             _changed.OnNext(this);
         }
 
-        public IObservable<ITier> OnChangedAsObservable() => _changed.StartWith(this);
+        public IObservable<ITier> OnChangedAsObservable() => _center.OnChangedAsObservable().Select(_ => (ITier)this).Merge(_changed);
     }
 }
