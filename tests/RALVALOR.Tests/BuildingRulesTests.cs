@@ -31,6 +31,7 @@ using RALVALOR.Core.Models.Tiles.GrowingResources;
 using RALVALOR.Core.Models.Visibility;
 using RALVALOR.Core.Modifications.Modifiers;
 using RALVALOR.Core.Time;
+using RALVALOR.Core.UI;
 using RALVALOR.Game.UI.BuildingUpgrades;
 using UniRx;
 using UnityEngine;
@@ -324,10 +325,11 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
-        public void NextAndPreviousSelectTheNeighboursInTheOrderOfPlacement()
+        public void NextAndPreviousSelectTheNeighboursInTheOrderOfPlacementAndClosingThePanelDeselects()
         {
             var world = new World();
-            var selection = new SelectedBuildingService(world.Buildings);
+            var panel = new UIElementService();
+            var selection = new SelectedBuildingService(world.Buildings, panel);
             IBuilding first = world.Place<IBuilding>(BuildingType.Granary, Position.Origin);
             IBuilding second = world.Place<IBuilding>(BuildingType.Stockpile, Free);
             IBuilding third = world.Place<IBuilding>(BuildingType.Granary, Outpost, QuadrantId.West);
@@ -342,6 +344,10 @@ namespace RALVALOR.Tests
             Assert.Equal(new[] { (null, first), (first, second), (second, first), (first, third) }, changes);
             Assert.Same(third, selection.SelectedBuilding.Value);
             Assert.False(first.Tags.Contains(Tag.Selected));
+            Assert.True(panel.IsVisible(UIElementId.SelectedBuilding));
+            panel.HideUiElement(UIElementId.SelectedBuilding);
+            Assert.False(third.Tags.Contains(Tag.Selected));
+            Assert.Equal((third, null), changes[^1]);
         }
     }
 }

@@ -1,30 +1,42 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.UI;
 using RALVALOR.Core.Util;
 using UniRx;
 using UnityEngine;
 
 namespace RALVALOR.Core.Models.Buildings
 {
+    /// <summary>
+    /// Follows the <see cref="Tag.Selected"/> of the buildings: the last one tagged is the selected one and its panel
+    /// is shown; closing the panel deselects it.
+    /// </summary>
     public class SelectedBuildingService : ISelectedBuildingService
     {
         private readonly IBuildingService _buildingService;
-        private readonly Subject<(IBuilding Previous, IBuilding Current)> _selected = new();
+        private readonly IUIElementService _uiElementService;
+        private readonly ReactiveProperty<(IBuilding Previous, IBuilding Current)> _selection = new();
 
-        public SelectedBuildingService(IBuildingService buildingService)
+        public SelectedBuildingService(IBuildingService buildingService, IUIElementService uiElementService)
         {
             _buildingService = buildingService;
+            _uiElementService = uiElementService;
             buildingService.OnBuildingPlacedAsObservable().Subscribe(building => building.Tags
                 .OnTagsChangedAObservable()
                 .Subscribe(tags => OnTagsChanged(building, tags)));
+            uiElementService.OnUIElementHiddenAsObservable()
+                .Where(id => id == UIElementId.SelectedBuilding)
+                .Subscribe(_ => Current?.Tags.Remove(Tag.Selected));
         }
 
-        public Optional<IBuilding> SelectedBuilding { get; private set; } = Optional.Empty<IBuilding>();
+        public Optional<IBuilding> SelectedBuilding => Current == null ? Optional.Empty<IBuilding>() : Optional.Of(Current);
 
         public KeyCode SelectNextHotKey => KeyCode.E;
 
         public KeyCode SelectPreviousHotKey => KeyCode.Q;
+
+        private IBuilding Current => _selection.Value.Current;
 
         /// <summary>
         /// Selects the building placed after the selected one (the first after the last).
@@ -41,7 +53,7 @@ namespace RALVALOR.Core.Models.Buildings
 
         public IObservable<(IBuilding Previous, IBuilding Current)> OnBuildingSelectedAsObservable()
         {
-            return _selected;
+            return _selection.Where(selection => selection.Previous != null || selection.Current != null);
         }
 
         private void SelectNeighbour(int step)
@@ -52,23 +64,23 @@ namespace RALVALOR.Core.Models.Buildings
                 return;
             }
 
-            int index = SelectedBuilding.IsPresent ? buildings.ToList().IndexOf(SelectedBuilding.Value) : -1;
+            int index = Current == null ? -1 : buildings.ToList().IndexOf(Current);
             buildings[((index + step) % buildings.Count + buildings.Count) % buildings.Count].Tags.Add(Tag.Selected);
         }
 
         private void OnTagsChanged(IBuilding building, ISet<Tag> tags)
         {
-            IBuilding previous = SelectedBuilding.IsPresent ? SelectedBuilding.Value : null;
+            IBuilding previous = Current;
             if (tags.Contains(Tag.Selected) && previous != building)
             {
-                SelectedBuilding = Optional.Of(building);
+                _selection.Value = (previous, building);
                 previous?.Tags.Remove(Tag.Selected);
-                _selected.OnNext((previous, building));
+                _uiElementService.ShowUiElement(UIElementId.SelectedBuilding);
             }
             else if (!tags.Contains(Tag.Selected) && previous == building)
             {
-                SelectedBuilding = Optional.Empty<IBuilding>();
-                _selected.OnNext((previous, null));
+                _selection.Value = (building, null);
+                _uiElementService.HideUiElement(UIElementId.SelectedBuilding);
             }
         }
     }
