@@ -101,7 +101,7 @@ namespace RALVALOR.Tests
                 var buildingsToPlace = new BuildingToPlaceService(definitions, Modifiers, Buildings,
                     new ActService(new Balancing(), new TickService()), quadrants);
                 Placement = new PlaceBuildingService(Buildings, buildingsToPlace, Factory, Accounts, definitions,
-                    Modifiers, Tiles);
+                    Modifiers, Tiles, new PositionService());
             }
 
             public float Wood => Accounts.Center.Amount(ResourceType.Wood);

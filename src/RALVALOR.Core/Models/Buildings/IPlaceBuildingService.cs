@@ -24,7 +24,7 @@ namespace RALVALOR.Core.Models.Buildings
         void Initiate(BuildingType type);
 
         /// <summary>
-        /// The tile under the pointer.
+        /// The tile under the pointer (the position service's hovered tile).
         /// </summary>
         void Hover(Position position);
 

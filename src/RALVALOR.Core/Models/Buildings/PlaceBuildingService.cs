@@ -31,7 +31,8 @@ namespace RALVALOR.Core.Models.Buildings
 
         public PlaceBuildingService(IBuildingService buildingService, IBuildingToPlaceService buildingToPlaceService,
             IBuildingFactory buildingFactory, IResourceAccountService resourceAccountService,
-            BuildingDefinitions definitions, BuildingsModifiers modifiers, ITileService tileService)
+            BuildingDefinitions definitions, BuildingsModifiers modifiers, ITileService tileService,
+            IPositionService positionService)
         {
             _tileService = tileService;
             _buildingService = buildingService;
@@ -40,6 +41,7 @@ namespace RALVALOR.Core.Models.Buildings
             _resourceAccountService = resourceAccountService;
             _definitions = definitions;
             _modifiers = modifiers;
+            positionService.OnPositionHoveredAsObservable().Subscribe(Hover);
         }
 
         public bool PlacementOngoing => _placementOngoing.Value;
