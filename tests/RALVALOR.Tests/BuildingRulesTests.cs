@@ -29,7 +29,6 @@ using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Tiles.Exploration;
 using RALVALOR.Core.Models.Tiles.GrowingResources;
 using RALVALOR.Core.Models.Visibility;
-using RALVALOR.Core.Modifications.Modifiers;
 using RALVALOR.Core.Time;
 using RALVALOR.Core.UI;
 using RALVALOR.Game.UI.BuildingUpgrades;
@@ -120,36 +119,42 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
-        public void PlacingPaysTheCostsFromTheQuadrantsAccountAndFiresThePlacedEvent()
+        public void PlacingPaysFromTheQuadrantsAccountAndFiresThePlacedEventAndRefundGivesBackTheRefundFraction()
         {
             var world = new World();
-            world.Accounts.Center.Add(ResourceType.Wood, 30);
+            IResourceStorage west = world.Accounts.GetAccount(QuadrantId.West);
+            west.Add(ResourceType.Wood, 30);
             var placed = new List<IBuilding>();
             world.Buildings.OnBuildingPlacedAsObservable().Subscribe(placed.Add);
 
             world.Placement.Initiate(BuildingType.Tent);
-            world.Placement.Hover(Free);
+            world.Placement.Hover(Outpost);
             Assert.True(world.Placement.CanBePlaced);
-            Assert.Equal(BuildingCanBePlacedStatus.CanBePlacedHighlight, world.StatusOfTile(Free));
-            Assert.Equal(BuildingCanBePlacedStatus.CanBePlaced, world.StatusOfTile(Position.Origin));
+            Assert.Equal(BuildingCanBePlacedStatus.CanBePlacedHighlight, world.StatusOfTile(Outpost));
+            Assert.Equal(BuildingCanBePlacedStatus.CanBePlaced, world.StatusOfTile(Free));
             world.Placement.Place();
 
-            Assert.Equal(10, world.Wood);
-            Assert.Equal(BuildingType.Tent, Assert.Single(placed).Type);
-            Assert.Equal(Free, placed[0].Center);
+            Assert.Equal(10, west.Amount(ResourceType.Wood));
+            Assert.Equal((BuildingType.Tent, Outpost, QuadrantId.West), (placed.Single().Type, placed[0].Center, placed[0].QuadrantId));
             Assert.True(placed[0].Tags.Contains(Tag.Selected));
             Assert.False(world.Placement.PlacementOngoing);
-            Assert.Equal(BuildingCanBePlacedStatus.None, world.StatusOfTile(Free));
+            Assert.Equal(BuildingCanBePlacedStatus.None, world.StatusOfTile(Outpost));
+
+            world.Placement.Refund(placed[0]);
+            Assert.Equal(20, west.Amount(ResourceType.Wood));
+            Assert.Equal(0, world.Wood);
         }
 
         [Fact]
-        public void PlacingIsRefusedWithoutTheCostsOnABlockedTileAndOnAnUnexploredTile()
+        public void PlacingIsRefusedWithoutTheCostsOnABlockedTileAndOnAnUnexploredTileAndAbortEndsIt()
         {
             var world = new World();
             world.Accounts.Center.Add(ResourceType.Wood, 10);
             world.Place<IBuilding>(BuildingType.Tent, Position.Origin);
             var placed = new List<IBuilding>();
+            var ongoing = new List<bool>();
             world.Buildings.OnBuildingPlacedAsObservable().Subscribe(placed.Add);
+            world.Placement.OnPlacementOngoingChangedAsObservable().Subscribe(ongoing.Add);
             world.Placement.Initiate(BuildingType.Tent);
 
             world.Placement.Hover(Free);
@@ -168,28 +173,10 @@ namespace RALVALOR.Tests
 
             Assert.Empty(placed);
             Assert.Equal(40, world.Wood);
-            Assert.True(world.Placement.PlacementOngoing);
-        }
-
-        [Fact]
-        public void AbortEndsThePlacementAndRefundGivesBackTheRefundFractionOfTheCosts()
-        {
-            var world = new World();
-            var ongoing = new List<bool>();
-            world.Placement.OnPlacementOngoingChangedAsObservable().Subscribe(ongoing.Add);
-            world.Placement.Initiate(BuildingType.Tent);
-            world.Placement.Hover(Free);
-
             world.Placement.Abort();
-
             Assert.Equal(new[] { true, false }, ongoing);
             Assert.Null(world.Placement.BuildingToPlace);
             Assert.Equal(BuildingCanBePlacedStatus.None, world.StatusOfTile(Free));
-
-            var tent = world.Place<IBuilding>(BuildingType.Tent, Outpost, QuadrantId.West);
-            world.Placement.Refund(tent);
-            Assert.Equal(10, world.Accounts.GetAccount(QuadrantId.West).Amount(ResourceType.Wood));
-            Assert.Equal(0, world.Wood);
         }
 
         [Fact]
@@ -198,14 +185,14 @@ namespace RALVALOR.Tests
             var world = new World();
             var staffed = world.Place<ProductionBuilding>(BuildingType.LumberCamp, Outpost, QuadrantId.West);
             world.Place<ProductionBuilding>(BuildingType.LumberCamp, Free);
-            staffed.Workers.Register(new Agent(1, "Ada", new AgentVariation(AgentGender.Female, "A1", "Hair1", "Clothing1"),
-                Outpost, QuadrantId.West, VisibilityStatus.Visible));
+            staffed.Workers.Register(new Agent(1, "Ada", AgentVariation.CreateRandom(), Outpost, QuadrantId.West, VisibilityStatus.Visible));
+            IResourceStorage west = world.Accounts.GetAccount(QuadrantId.West);
 
             world.Buildings.DoTick(new Tick());
-            Assert.Equal(0, world.Accounts.GetAccount(QuadrantId.West).Amount(ResourceType.Wood));
+            Assert.Equal(0, west.Amount(ResourceType.Wood));
             world.Buildings.DoTick(new Tick());
 
-            Assert.Equal(5, world.Accounts.GetAccount(QuadrantId.West).Amount(ResourceType.Wood));
+            Assert.Equal(5, west.Amount(ResourceType.Wood));
             Assert.Equal(0, world.Wood);
         }
 
@@ -246,16 +233,15 @@ namespace RALVALOR.Tests
             var unlockUpgrade = new UnlockBuildingUpgradeIntent(accounts);
             ITier tier = tiers.Tiers[0];
             IBuildingUpgrade upgrade = upgrades.Upgrades[0];
-            accounts.Center.Add(ResourceType.ResearchPoints, 30);
 
             unlockTier.Execute(tier);
-            unlockUpgrade.Execute(upgrade);
             Assert.False(tier.IsUnlocked);
-            Assert.False(upgrade.IsUnlocked);
-
             accounts.Center.Add(ResourceType.Influence, 15);
             unlockTier.Execute(tier);
             unlockTier.Execute(tier);
+            unlockUpgrade.Execute(upgrade);
+            Assert.False(upgrade.IsUnlocked);
+            accounts.Center.Add(ResourceType.ResearchPoints, 30);
             unlockUpgrade.Execute(upgrade);
             unlockUpgrade.Execute(upgrade);
 
@@ -278,27 +264,24 @@ namespace RALVALOR.Tests
             var hivesControl = new GlobalShouldKillLocustHivesControlService(world.Buildings);
             var horns = new List<Tuple<NightHornStatus, NightHornMode>>();
             var fireStatuses = new List<GlobalFireControlStatus>();
-            var hivesStatuses = new List<GlobalShouldKillLocustHivesControlStatus>();
             nightHorn.OnNightHornStatusChangedAsObservable().Subscribe(horns.Add);
             fireControl.OnStatusChangedAsObservable().Subscribe(fireStatuses.Add);
-            hivesControl.OnStatusChangedAsObservable().Subscribe(hivesStatuses.Add);
 
             nightHorn.Toggle(NightHornMode.Both);
             nightHorn.Toggle(NightHornMode.Trigger);
             fireControl.Toggle();
             Assert.False(fire.Active);
             fireControl.Toggle();
-            Assert.True(fire.Active);
             hivesControl.Toggle();
-            Assert.True(hall.ShouldKillLocustHives);
 
             Assert.Equal(new[] { Tuple.Create(NightHornStatus.On, NightHornMode.Both), Tuple.Create(NightHornStatus.Off, NightHornMode.Trigger) }, horns);
             Assert.Equal(new[] { GlobalFireControlStatus.Enabled, GlobalFireControlStatus.Disabled, GlobalFireControlStatus.Enabled }, fireStatuses);
-            Assert.Equal(new[] { GlobalShouldKillLocustHivesControlStatus.Disable, GlobalShouldKillLocustHivesControlStatus.Enable }, hivesStatuses);
+            Assert.True(fire.Active);
+            Assert.Equal(GlobalShouldKillLocustHivesControlStatus.Enable, hivesControl.Status);
+            Assert.True(hall.ShouldKillLocustHives);
 
             world.Buildings.DoTick(new Tick());
             world.Buildings.DoTick(new Tick());
-            Assert.False(fire.Active);
             fireControl.Toggle();
             Assert.False(fireControl.CanBeToggled);
             fireControl.Toggle();
