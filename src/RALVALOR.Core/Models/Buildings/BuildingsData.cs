@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using RALVALOR.Core.Models.BuildingUpgrades.Definitions;
 using RALVALOR.Core.Models.GlobalFireControl;
 using RALVALOR.Core.Models.GlobalShouldKillLocustHivesControl;
 using RALVALOR.Core.Models.NightHorn;
@@ -46,7 +47,7 @@ namespace RALVALOR.Core.Models.Buildings
         [Serializable]
         public class UpgradeEntry
         {
-            public BuildingUpgrades.Definitions.BuildingUpgradeType type;
+            public BuildingUpgradeType type;
             public int timesUnlocked;
         }
 
