@@ -87,7 +87,7 @@ namespace RALVALOR.Tests
                     .Select(steps => JsonUtility.FromJson<TutorialDefinition>("{\"steps\":" + steps + "}")).ToList<ITutorialDefinition>();
                 Tutorials = new TutorialsService(tutorials, new BuildingService(Accounts));
                 Stats = new GameStatsService(Tick, Agents,
-                    new BuildingUpgradeService(new List<IBuildingUpgradeDefinition>(), Accounts, new BuildingsModifiers()), Accounts);
+                    new BuildingUpgradeService(new List<IBuildingUpgradeDefinition>(), Accounts, new BuildingsModifiers(), Tiers), Accounts);
                 Storage = new FileSystemSaveGameStorage(new FileSystem(folder), false);
                 SaveGames = new SaveGameService(Storage);
             }

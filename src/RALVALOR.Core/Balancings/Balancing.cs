@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using RALVALOR.Core.Balancings.Messages.Events;
 using RALVALOR.Core.Maps;
 using RALVALOR.Core.Models.Acts;
+using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
 using RALVALOR.Core.Models.Caravan;
+using RALVALOR.Core.Models.Monument;
 using RALVALOR.Core.Models.Tribe;
 using UnityEngine;
 
@@ -21,6 +23,8 @@ namespace RALVALOR.Core.Balancings
         [SerializeField] private MapBalancing map = new();
         [SerializeField] private TribeBalancing tribe = new();
         [SerializeField] private CaravansBalancing caravans = new();
+        [SerializeField] private BuildingDefinitions buildings = new();
+        [SerializeField] private MonumentDefinition monument = new();
 
         public IEventsBalancing Events => events;
 
@@ -34,5 +38,11 @@ namespace RALVALOR.Core.Balancings
         public MapBalancing Map => map;
         public TribeBalancing Tribe => tribe;
         public CaravansBalancing Caravans => caravans;
+        /// <summary>
+        /// The buildings, what the build menu offers and the centre's starting resources.
+        /// </summary>
+        public BuildingDefinitions Buildings => buildings;
+
+        public MonumentDefinition Monument => monument;
     }
 }

@@ -1,12 +1,19 @@
 using RALVALOR.Core.AutoPlay;
 using RALVALOR.Core.Balancings;
+using RALVALOR.Core.Balancings.Buildings;
 using RALVALOR.Core.Camera;
 using RALVALOR.Core.Models;
 using RALVALOR.Core.Models.Acts;
+using RALVALOR.Core.Models.BuildingUpgrades;
+using RALVALOR.Core.Models.Buildings;
+using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
 using RALVALOR.Core.Models.Caravan;
 using RALVALOR.Core.Models.CutScenes.Intro;
 using RALVALOR.Core.Models.Disasters;
+using RALVALOR.Core.Models.EclipseRituals;
 using RALVALOR.Core.Models.Game;
+using RALVALOR.Core.Models.GlobalFireControl;
+using RALVALOR.Core.Models.GlobalShouldKillLocustHivesControl;
 using RALVALOR.Core.Models.Graphics;
 using RALVALOR.Core.Models.Journeys;
 using RALVALOR.Core.Models.Light;
@@ -14,13 +21,18 @@ using RALVALOR.Core.Models.Locust.Hives;
 using RALVALOR.Core.Models.Locust.Selection;
 using RALVALOR.Core.Models.MacroTiles;
 using RALVALOR.Core.Models.Maps;
+using RALVALOR.Core.Models.Medicine.Distribution;
 using RALVALOR.Core.Models.Messages.Events;
 using RALVALOR.Core.Models.Messages.Notifications;
+using RALVALOR.Core.Models.Monument;
+using RALVALOR.Core.Models.NightHorn;
 using RALVALOR.Core.Models.Perks.Services;
 using RALVALOR.Core.Models.Philosophies;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.Quadrants.Focusing;
 using RALVALOR.Core.Models.ResourceClusters;
+using RALVALOR.Core.Models.ResourceDeduction;
+using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Run;
 using RALVALOR.Core.Models.Sectors;
 using RALVALOR.Core.Models.SpiritualUpgrades;
@@ -124,6 +136,25 @@ namespace RALVALOR.Core.Installers
             container.BindInterfacesAndSelfTo<Models.Animals.AnimalService>().AsSingle();
 
             // Buildings, resources, upgrades and the monument
+            container.Bind<BuildingDefinitions>().FromMethod(context => context.Container.Resolve<Balancing>().Buildings).AsSingle();
+            container.Bind<MonumentDefinition>().FromMethod(context => context.Container.Resolve<Balancing>().Monument).AsSingle();
+            container.Bind<BuildingsModifiers>().FromMethod(context => context.Container.Resolve<Modifiers>().Buildings).AsSingle();
+            container.BindInterfacesAndSelfTo<BuildingFactory>().AsSingle();
+            container.BindInterfacesAndSelfTo<BuildingService>().AsSingle();
+            container.BindInterfacesAndSelfTo<BuildingToPlaceService>().AsSingle();
+            container.BindInterfacesAndSelfTo<PlaceBuildingService>().AsSingle();
+            container.BindInterfacesAndSelfTo<SelectedBuildingService>().AsSingle();
+            container.BindInterfacesAndSelfTo<TheFireService>().AsSingle();
+            container.BindInterfacesAndSelfTo<BuildingUpgradeService>().AsSingle();
+            container.BindInterfacesAndSelfTo<ResourceDeductionOverTimeService>().AsSingle();
+            container.BindInterfacesAndSelfTo<MedicineDistributionService>().AsSingle();
+            container.BindInterfacesAndSelfTo<NightHornService>().AsSingle();
+            container.BindInterfacesAndSelfTo<NightHornAutomationService>().AsSingle();
+            container.BindInterfacesAndSelfTo<GlobalFireControlService>().AsSingle();
+            container.BindInterfacesAndSelfTo<GlobalShouldKillLocustHivesControlService>().AsSingle();
+            container.BindInterfacesAndSelfTo<EclipseRitualService>().AsSingle();
+            container.BindInterfacesAndSelfTo<MonumentService>().AsSingle();
+            container.BindInterfacesAndSelfTo<ResourceAccountService>().AsSingle();
 
             // Journeys, caravans, trade routes, perks, spiritual upgrades, starting choices and philosophies
             container.BindInterfacesAndSelfTo<PerkService>().AsSingle();

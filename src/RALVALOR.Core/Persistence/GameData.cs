@@ -1,5 +1,6 @@
 using System;
 using RALVALOR.Core.Maps;
+using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Disasters;
 using RALVALOR.Core.Models.Journeys;
 using RALVALOR.Core.Models.Tribe;
@@ -20,5 +21,6 @@ namespace RALVALOR.Core.Persistence
         public EventsAndDisastersData eventsAndDisasters = new();
         public TribeData tribe = new();
         public JourneysData journeys = new();
+        public BuildingsData buildings = new();
     }
 }

@@ -2,11 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Time;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Buildings
 {
-    public class BuildingService : IBuildingService
+    public class BuildingService : IBuildingService, ITimeDependent
     {
         private readonly IResourceAccountService _resourceAccountService;
         private readonly List<IBuilding> _buildings = new();
@@ -69,7 +70,7 @@ namespace RALVALOR.Core.Models.Buildings
         /// <summary>
         /// Each building that works with the ticks does so, with the account of its quadrant.
         /// </summary>
-        public void Tick()
+        public void DoTick(Tick tick)
         {
             foreach (ITickingBuilding building in GetBuildingsOfType<ITickingBuilding>())
             {

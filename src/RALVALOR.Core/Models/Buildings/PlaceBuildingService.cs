@@ -2,16 +2,20 @@ using System;
 using System.Linq;
 using RALVALOR.Core.Balancings.Buildings;
 using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
+using RALVALOR.Core.Models.Buildings.Types;
 using RALVALOR.Core.Models.BuildingUpgrades;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiles;
-using RALVALOR.Core.Models.Tiles.Exploration;
+using RALVALOR.Core.Persistence;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Buildings
 {
-    public class PlaceBuildingService : IPlaceBuildingService
+    /// <summary>
+    /// Places the buildings: those the player chooses, those of the run's start and those of a saved run.
+    /// </summary>
+    public class PlaceBuildingService : IPlaceBuildingService, IPersistentService
     {
         private readonly IBuildingService _buildingService;
         private readonly IBuildingToPlaceService _buildingToPlaceService;
@@ -21,13 +25,14 @@ namespace RALVALOR.Core.Models.Buildings
         private readonly BuildingsModifiers _modifiers;
         private readonly ITileService _tileService;
         private readonly ReactiveProperty<bool> _placementOngoing = new();
-        private readonly ReactiveProperty<Position> _hoveredPosition = new(new Position(0, 0));
+        private readonly ReactiveProperty<Position> _hoveredPosition = new(Position.Origin);
         private readonly Subject<BuildingCanBePlacedStatus> _statusChanged = new();
         private BuildingType _type;
 
         public PlaceBuildingService(IBuildingService buildingService, IBuildingToPlaceService buildingToPlaceService,
             IBuildingFactory buildingFactory, IResourceAccountService resourceAccountService,
-            BuildingDefinitions definitions, BuildingsModifiers modifiers, ITileService tileService)
+            BuildingDefinitions definitions, BuildingsModifiers modifiers, ITileService tileService,
+            IPositionService positionService)
         {
             _tileService = tileService;
             _buildingService = buildingService;
@@ -36,6 +41,7 @@ namespace RALVALOR.Core.Models.Buildings
             _resourceAccountService = resourceAccountService;
             _definitions = definitions;
             _modifiers = modifiers;
+            positionService.OnPositionHoveredAsObservable().Subscribe(Hover);
         }
 
         public bool PlacementOngoing => _placementOngoing.Value;
@@ -46,6 +52,9 @@ namespace RALVALOR.Core.Models.Buildings
 
         public bool CanBePlacedAtHoveredPosition => CanBePlacedAt(HoveredPosition);
 
+        /// <summary>
+        /// Whether the account of the hovered tile's quadrant can pay the costs.
+        /// </summary>
         public bool HasEnoughResourcesToPlace =>
             _resourceAccountService.GetAccount(QuadrantAt(HoveredPosition)).Has(BuildingTypeToPlace.Costs);
 
@@ -58,14 +67,17 @@ namespace RALVALOR.Core.Models.Buildings
             _type = type;
             BuildingToPlace = _buildingFactory.Create(type, HoveredPosition, QuadrantAt(HoveredPosition));
             _placementOngoing.Value = true;
-            _statusChanged.OnNext(StatusAt(HoveredPosition));
+            UpdateStatuses();
         }
 
         public void Hover(Position position)
         {
+            Position previous = HoveredPosition;
             _hoveredPosition.Value = position;
             if (PlacementOngoing)
             {
+                UpdateStatus(previous);
+                UpdateStatus(position);
                 _statusChanged.OnNext(StatusAt(position));
             }
         }
@@ -82,7 +94,7 @@ namespace RALVALOR.Core.Models.Buildings
         {
             if (PlaceAtHoveredPosition(false))
             {
-                _statusChanged.OnNext(StatusAt(HoveredPosition));
+                UpdateStatuses();
             }
         }
 
@@ -90,7 +102,17 @@ namespace RALVALOR.Core.Models.Buildings
         {
             BuildingToPlace = null;
             _placementOngoing.Value = false;
-            _statusChanged.OnNext(BuildingCanBePlacedStatus.None);
+            UpdateStatuses();
+        }
+
+        /// <summary>
+        /// The start of a run: the fire stands at the starting place, and the centre's account holds the starting
+        /// resources.
+        /// </summary>
+        public void PlaceStartingBuildings(Position start)
+        {
+            _resourceAccountService.Center.Add(_definitions.StartingResources);
+            _buildingService.PlaceBuilding(_buildingFactory.Create(BuildingType.TheFire, start, QuadrantAt(start)), false);
         }
 
         /// <summary>
@@ -132,6 +154,34 @@ namespace RALVALOR.Core.Models.Buildings
             return _statusChanged;
         }
 
+        public void WriteTo(GameData gameData)
+        {
+            gameData.buildings.buildings = _buildingService.Buildings.Select(building => new BuildingsData.BuildingEntry
+            {
+                type = building.Type,
+                q = building.Center.Q,
+                r = building.Center.R,
+                quadrant = building.QuadrantId,
+                active = building.Active,
+                fireRadius = building is FireBuilding fire ? fire.Light.Radius : 0
+            }).ToList();
+        }
+
+        public void ReadFrom(GameData gameData)
+        {
+            foreach (BuildingsData.BuildingEntry entry in gameData.buildings.buildings)
+            {
+                Building building = _buildingFactory.Create(entry.type, new Position(entry.q, entry.r), entry.quadrant);
+                building.Activatable.SetActive(entry.active);
+                if (building is FireBuilding fire)
+                {
+                    fire.Light.Radius = entry.fireRadius;
+                }
+
+                _buildingService.PlaceBuilding(building, false);
+            }
+        }
+
         private bool PlaceAtHoveredPosition(bool select)
         {
             if (!CanBePlaced)
@@ -152,22 +202,44 @@ namespace RALVALOR.Core.Models.Buildings
         private bool CanBePlacedAt(Position position)
         {
             IBuildingToPlace buildingToPlace = BuildingTypeToPlace;
+            if (!_tileService.Exists(position) || !_tileService.Get(position).IsExplored)
+            {
+                return false;
+            }
+
             QuadrantId quadrantId = QuadrantAt(position);
-            return buildingToPlace.CanBePlaced && IsExplored(position) && !_buildingService.IsOccupied(position) &&
-                   (!buildingToPlace.MustBeInOutpost || quadrantId != QuadrantId.Center) &&
-                   (!buildingToPlace.MustBePlacedInCenter || quadrantId == QuadrantId.Center) &&
+            return buildingToPlace.CanBePlaced && !_buildingService.IsOccupied(position) &&
+                   (!buildingToPlace.MustBeInOutpost || quadrantId.IsOutpostQuadrant()) &&
+                   (!buildingToPlace.MustBePlacedInCenter || !quadrantId.IsOutpostQuadrant()) &&
                    (!buildingToPlace.HasLimit || _buildingService.Buildings.Count(building =>
                        building.Type == _type && building.QuadrantId == quadrantId) < buildingToPlace.Limit);
         }
 
-        private static QuadrantId QuadrantAt(Position position)
+        private QuadrantId QuadrantAt(Position position)
         {
-            throw new NotImplementedException("waits for: ITileService.Get(position).QuadrantId (d10)");
+            return _tileService.Exists(position) ? _tileService.Get(position).QuadrantId : QuadrantId.Center;
         }
 
-        private bool IsExplored(Position position)
+        /// <summary>
+        /// Each tile shows its status, and the hovered one the change.
+        /// </summary>
+        private void UpdateStatuses()
         {
-            return _tileService.Get(position) is { } tile && tile.Exploration.Status != TileExplorationStatus.Hidden;
+            foreach (ITile tile in _tileService.Tiles)
+            {
+                UpdateStatus(tile.Position);
+            }
+
+            _statusChanged.OnNext(StatusAt(HoveredPosition));
+        }
+
+        private void UpdateStatus(Position position)
+        {
+            if (_tileService.Exists(position) &&
+                _tileService.Get(position).BuildingCanBePlaced is BuildingCanBePlacedIndicator indicator)
+            {
+                indicator.Status = StatusAt(position);
+            }
         }
     }
 }

@@ -1,27 +1,36 @@
 using System;
 using System.Collections.Generic;
 using RALVALOR.Core.Models.Monument.Districts;
+using RALVALOR.Core.Models.Monument.Pillars;
+using RALVALOR.Core.Models.Monument.Scaffolds;
 using UnityEngine;
 
 namespace RALVALOR.Core.Models.Monument
 {
     /// <summary>
-    /// The layout of the monument around its centre and how long a change of the active district blocks the next.
+    /// The layout of the monument around its centre (districts, altar, pillars, scaffolds) and how long a change of
+    /// the active district blocks the next.
     /// </summary>
     [Serializable]
     public class MonumentDefinition
     {
         [SerializeField] private List<MonumentDistrictDefinition> districts = new();
-        [SerializeField] private Vector2Int altarOffset;
-        [SerializeField] private Vector2Int altarHoleOffset;
+        [SerializeField] private MonumentOffset altarOffset = new();
+        [SerializeField] private MonumentOffset altarHoleOffset = new();
         [SerializeField] private float districtChangeCooldownInTicks;
+        [SerializeField] private List<MonumentPillarDefinition> pillars = new();
+        [SerializeField] private List<MonumentScaffoldDefinition> scaffolds = new();
 
         public IReadOnlyList<MonumentDistrictDefinition> Districts => districts;
 
-        public Vector2Int AltarOffset => altarOffset;
+        public MonumentOffset AltarOffset => altarOffset;
 
-        public Vector2Int AltarHoleOffset => altarHoleOffset;
+        public MonumentOffset AltarHoleOffset => altarHoleOffset;
 
         public float DistrictChangeCooldownInTicks => districtChangeCooldownInTicks;
+
+        public IReadOnlyList<MonumentPillarDefinition> Pillars => pillars;
+
+        public IReadOnlyList<MonumentScaffoldDefinition> Scaffolds => scaffolds;
     }
 }
