@@ -27,6 +27,7 @@ namespace RALVALOR.Host
             var assets = new Assets(assetsFolder);
             LocalizationSettings.SetTablesFolder(assets.PathOf("localization"));
             LocalizationSettings.StartupLocaleSelectors.Add(new DistributionPlatformLocaleSelector());
+            Input.SetMousePosition(new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f));
             new Scenes(assets).Register();
             SceneManager.LoadScene("Intro");
         }

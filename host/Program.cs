@@ -62,6 +62,7 @@ namespace RALVALOR.Host
                         case "screen":
                             break;
                         case "quit":
+                            Application.Quit();
                             return 0;
                         default:
                             Console.WriteLine($"? unknown command '{words[0]}'");
@@ -80,6 +81,7 @@ namespace RALVALOR.Host
                 Console.Write(game.Screen());
             }
 
+            Application.Quit();
             return 0;
         }
     }

@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Threading;
 using System.Text.RegularExpressions;
 
 namespace RALVALOR.Tests
@@ -54,13 +56,7 @@ namespace RALVALOR.Tests
         /// </summary>
         public string Run(params string[] commands)
         {
-            var start = new ProcessStartInfo("dotnet", new[] { HostDll, "--data", DataFolder, "--assets", AssetsFolder })
-            {
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true
-            };
-            using Process process = Process.Start(start)!;
+            using Process process = Start();
             var errors = process.StandardError.ReadToEndAsync();
             process.StandardInput.Write(string.Join("\n", commands.Append("quit")) + "\n");
             process.StandardInput.Close();
@@ -73,6 +69,63 @@ namespace RALVALOR.Tests
 
             Log = errors.Result;
             return output;
+        }
+
+        /// <summary>
+        /// Runs the game with the commands, then on, a thousand frames at a time, until what it printed is done (or a
+        /// hundred thousand frames have passed): for what waits on the world's ticks, whose pace in frames depends on
+        /// the machine.
+        /// </summary>
+        public string RunUntil(Func<string, bool> done, params string[] commands)
+        {
+            using Process process = Start();
+            var output = new StringBuilder();
+            int screens = 0;
+            process.OutputDataReceived += (_, line) =>
+            {
+                lock (output)
+                {
+                    output.AppendLine(line.Data);
+                    screens += line.Data?.StartsWith("-- frame ") == true ? 1 : 0;
+                }
+            };
+            var errors = process.StandardError.ReadToEndAsync();
+            process.BeginOutputReadLine();
+            var watch = Stopwatch.StartNew();
+            for (int sent = 0, chunks = 0; watch.Elapsed.TotalSeconds < 120; Thread.Sleep(10))
+            {
+                lock (output)
+                {
+                    if (screens < sent)
+                    {
+                        continue;
+                    }
+
+                    if (sent >= commands.Length && (done(output.ToString()) || chunks++ == 100))
+                    {
+                        break;
+                    }
+                }
+
+                process.StandardInput.WriteLine(sent < commands.Length ? commands[sent] : "frames 1000");
+                sent++;
+            }
+
+            process.StandardInput.WriteLine("quit");
+            process.WaitForExit();
+            Log = errors.Result;
+            return output.ToString();
+        }
+
+        private Process Start()
+        {
+            var start = new ProcessStartInfo("dotnet", new[] { HostDll, "--data", DataFolder, "--assets", AssetsFolder })
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            return Process.Start(start)!;
         }
 
         /// <summary>

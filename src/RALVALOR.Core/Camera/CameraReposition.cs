@@ -4,14 +4,15 @@ using UniRx;
 namespace RALVALOR.Core.Camera
 {
     /// <summary>
-    /// How fast the camera moves to a new place.
+    /// How fast the camera moves to a new place; the normal pace is the slow one.
     /// </summary>
     public enum CameraRepositionMode
     {
         Instant,
         Fast,
-        Normal,
-        Slow
+        Slow,
+
+        Normal = Slow
     }
 
     /// <summary>

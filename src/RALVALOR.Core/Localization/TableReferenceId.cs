@@ -3,7 +3,8 @@ using System;
 namespace RALVALOR.Core.Localization
 {
     /// <summary>
-    /// The string tables of the game; the name of a value is the name of its table.
+    /// The string tables of the game; the name of a value is the name of its table. Ui is the UI table under the
+    /// other spelling some views use.
     /// </summary>
     public enum TableReferenceId
     {
@@ -40,14 +41,15 @@ namespace RALVALOR.Core.Localization
         UI,
         UI_Components,
         UI_Typography,
-        Ui,
         UiGame,
         UnitTexts,
         UnityOptions,
         UserInterface,
         UserInterface_SelectedTradeRoute,
         VeryCommon,
-        View_Quadrant
+        View_Quadrant,
+
+        Ui = UI
     }
 
     public static class TableReferenceIdExtensions

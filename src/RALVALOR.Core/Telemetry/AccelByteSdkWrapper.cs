@@ -14,7 +14,11 @@ namespace RALVALOR.Core.Telemetry
         {
             GameTelemetry.Send(new TelemetryBody(eventName, userId) { Payload = payload }, result =>
             {
-                if (!result.IsSuccess)
+                if (result.IsSuccess)
+                {
+                    Logger.LogDebug($"Telemetry event {eventName} sent");
+                }
+                else
                 {
                     Logger.LogWarning($"Telemetry event {eventName} was not sent: {result.Error}");
                 }

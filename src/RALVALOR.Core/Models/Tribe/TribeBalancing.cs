@@ -10,6 +10,7 @@ namespace RALVALOR.Core.Models.Tribe
     public class TribeBalancing
     {
         [SerializeField] private int startingAgentCount = 6;
+        [SerializeField] private int startingAnimalCount = 2;
         [SerializeField] private float agentBaseFear = 10f;
         [SerializeField] private float fearGainPerTickInDark = 0.2f;
         [SerializeField] private float fearLossPerTick = 0.5f;
@@ -30,6 +31,11 @@ namespace RALVALOR.Core.Models.Tribe
         /// How many members the tribe starts a run with.
         /// </summary>
         public int StartingAgentCount => startingAgentCount;
+
+        /// <summary>
+        /// How many animals roam the home quadrant at a run's start.
+        /// </summary>
+        public int StartingAnimalCount => startingAnimalCount;
 
         /// <summary>
         /// The fear a member is born with and calms down to.

@@ -1,0 +1,103 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace RALVALOR.Tests
+{
+    /// <summary>
+    /// The jobs of the Main scene's run, run from the game's start: a new run, its ticks, saving and continuing,
+    /// hotkeys and the string checks.
+    /// </summary>
+    public class MainSceneTests
+    {
+        private static readonly string[] ToMainMenu = { "frames 600", "click confirm-button", "frames 120" };
+
+        private static readonly string[] NewRun =
+            ToMainMenu.Concat(new[] { "click start-game", "frames 60", "click skip-button", "click option-1", "frames 60" }).ToArray();
+
+        private static string[] Then(string[] start, params string[] commands) => start.Concat(commands).ToArray();
+
+        private static int Count(string output, string text) => Regex.Matches(output, Regex.Escape(text)).Count;
+
+        [Fact]
+        public void ANewRunPlaysTheIntroAndTheChoiceThenPlacesTheTribeAndTicks()
+        {
+            var game = new GameProcess();
+
+            string output = game.RunUntil(printed => Regex.IsMatch(printed, @"HOURS\n\s+[1-9]"), Then(NewRun, "key Alpha3"));
+
+            Assert.Contains("== introCutScene", output);
+            Assert.Contains("[Skip] #skip-button", output);
+            Assert.Contains("Who leads the tribe?", output);
+            int loading = output.IndexOf("== loadingScreen");
+            Assert.True(loading > output.IndexOf("~ UiStartingChoiceWindowOptionButton PlaySound"));
+            Assert.True(output.IndexOf("~ SFX_TheFire_AmbientFire PlayEvent @TheFire") > loading);
+            Assert.Equal(6, Count(output, "~ Gender SetSwitch"));
+            Assert.Contains("~ GlobalParameter SetGlobalSwitch timeOfDay=Night", output);
+            string screen = GameProcess.LastScreen(output);
+            Assert.DoesNotContain("== loadingScreen", screen);
+            Assert.Contains("Telemetry event RunStarted sent", game.Log);
+            Assert.Contains("Telemetry event RunStartOfDay sent", game.Log);
+        }
+
+        [Fact]
+        public void TheRunIsSavedAtTheEndOfTheDayAndContinuesAfterARestart()
+        {
+            var game = new GameProcess();
+            string save = Path.Combine(game.DataFolder, "savegame.json");
+            string output = game.RunUntil(printed => File.Exists(save) && printed.Contains("~ CardPopup PlaySound"),
+                Then(NewRun, "key Alpha3"));
+            Assert.Contains("\"tick\":{\"round\":480", File.ReadAllText(save));
+            Assert.Contains("Visitors", output[output.IndexOf("~ CardPopup PlaySound")..]);
+
+            output = game.Run(Then(ToMainMenu, "click continue-game", "frames 120"));
+
+            Assert.DoesNotContain("== introCutScene", output);
+            Assert.DoesNotContain("== startingChoiceWindow", output);
+            Assert.Contains("~ SFX_TheFire_AmbientFire PlayEvent @TheFire", output);
+            Assert.Equal(6, Count(output, "~ Gender SetSwitch"));
+            Assert.Matches(@"DAYS\n\s+2\n", GameProcess.LastScreen(output));
+        }
+
+        [Fact]
+        public void ABrokenSaveGameIsAcknowledgedAndLeadsBackToTheMainMenu()
+        {
+            var game = new GameProcess();
+            File.WriteAllText(Path.Combine(game.DataFolder, "savegame.json"), "{\"version\":\"0.9.0\"}");
+
+            string output = game.Run(Then(ToMainMenu, "click continue-game", "frames 30", "screen", "click confirm-button", "frames 120"));
+
+            Assert.Contains("The save game could not be loaded.", output);
+            Assert.Contains("[Back to the main menu] #confirm-button", output);
+            Assert.Contains("== mainMenu", GameProcess.LastScreen(output));
+        }
+
+        [Fact]
+        public void SpacePausesAndResumesTheKeysSetTheSpeedAndTheHornAndFireHotkeysToggle()
+        {
+            string output = new GameProcess().Run(Then(NewRun, "key Space", "key Space", "key Plus", "key Minus", "key Alpha3",
+                "key Plus", "key N", "key F"));
+
+            string[] screens = output.Split("-- frame ").Skip(1).Select(screen => Regex.Match(screen, @"\n\s+(PAUSED|\dX)\n").Groups[1].Value).ToArray();
+            Assert.Equal(new[] { "PAUSED", "1X", "2X", "1X", "3X", "3X", "3X", "3X" }, screens[^8..]);
+            Assert.Equal(7, Count(output, "~ Zoom PlaySound"));
+            Assert.Contains("~ Building_Active_State SetSwitch Inactive @TheFire", output);
+        }
+
+        [Fact]
+        public void WithTheStringChecksOnAMissingKeyIsReported()
+        {
+            string assets = GameProcess.AssetsWithSettings(("validateLocaKeys", "true"));
+            string table = Path.Combine(assets, "localization", "en", "GameData.tsv");
+            File.WriteAllLines(table, File.ReadAllLines(table).Where(line => !line.StartsWith("event.quarrel.title\t")));
+            var game = new GameProcess(assetsFolder: assets);
+
+            game.Run(Then(NewRun, "frames 120"));
+
+            Assert.Contains("Missing loca key(s)!\n- GameData\nevent.quarrel.title\n", game.Log);
+            Assert.Equal(1, Count(game.Log, "Missing loca key(s)!"));
+            Assert.DoesNotContain("Unused loca key", game.Log);
+        }
+    }
+}
