@@ -42,10 +42,50 @@ namespace RALVALOR.Host
             }
         }
 
-        public void Press(KeyCode key)
+        /// <summary>
+        /// Presses the keys together: down for the next frame (which runs) and up the frame after.
+        /// </summary>
+        public void Press(params KeyCode[] keys)
         {
-            Input.QueueKeyDown(key);
+            foreach (KeyCode key in keys)
+            {
+                Input.QueueKeyDown(key);
+            }
+
             Frames(2);
+        }
+
+        /// <summary>
+        /// Holds a key down for that many frames, then lets it go.
+        /// </summary>
+        public void Hold(KeyCode key, int frames)
+        {
+            Input.QueueKeyHold(key, frames);
+            Frames(frames + 1);
+        }
+
+        /// <summary>
+        /// Turns the mouse wheel by that many notches, one a frame: positive away from the player (in), negative
+        /// towards (out).
+        /// </summary>
+        public void Wheel(int notches)
+        {
+            for (int i = 0; i < Math.Abs(notches); i++)
+            {
+                Input.QueueScroll(Math.Sign(notches) * 0.1f);
+                Frames(1);
+            }
+
+            Frames(1);
+        }
+
+        /// <summary>
+        /// Moves the mouse to a point of the screen (pixels from the bottom left); it starts in the middle.
+        /// </summary>
+        public void MoveMouse(float x, float y)
+        {
+            Input.SetMousePosition(new Vector3(x, y));
+            Frames(1);
         }
 
         /// <summary>

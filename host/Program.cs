@@ -1,12 +1,15 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 namespace RALVALOR.Host
 {
     /// <summary>
     /// The start: runs the game and reads commands, one a line, from the standard input:
-    /// frames N | click NAME | key KEYCODE | mouse BUTTON | set NAME VALUE | screen | quit.
+    /// frames N | click NAME | key KEYCODE[+KEYCODE...] | hold KEYCODE N | wheel NOTCHES | move X Y | mouse BUTTON |
+    /// set NAME VALUE | screen | quit.
     /// After each command it prints what was heard and the screen.
     /// Options: --data FOLDER (where the player prefs and save game go), --assets FOLDER.
     /// </summary>
@@ -51,7 +54,16 @@ namespace RALVALOR.Host
                             game.Click(words[1]);
                             break;
                         case "key":
-                            game.Press(Enum.Parse<KeyCode>(words[1], true));
+                            game.Press(words[1].Split('+').Select(key => Enum.Parse<KeyCode>(key, true)).ToArray());
+                            break;
+                        case "hold":
+                            game.Hold(Enum.Parse<KeyCode>(words[1], true), int.Parse(words[2]));
+                            break;
+                        case "wheel":
+                            game.Wheel(int.Parse(words[1]));
+                            break;
+                        case "move":
+                            game.MoveMouse(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
                             break;
                         case "mouse":
                             game.PressMouse(int.Parse(words[1]));

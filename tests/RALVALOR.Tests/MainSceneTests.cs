@@ -7,7 +7,7 @@ namespace RALVALOR.Tests
 {
     /// <summary>
     /// The jobs of the Main scene's run, run from the game's start: a new run, its ticks, saving and continuing,
-    /// hotkeys and the string checks.
+    /// hotkeys, the camera and the string checks.
     /// </summary>
     public class MainSceneTests
     {
@@ -17,6 +17,8 @@ namespace RALVALOR.Tests
             ToMainMenu.Concat(new[] { "click start-game", "frames 60", "click skip-button", "click option-1", "frames 60" }).ToArray();
 
         private static string[] Then(string[] start, params string[] commands) => start.Concat(commands).ToArray();
+
+        private static string Quadrant(string screen) => Regex.Match(screen, @"#previous-quadrant-button\n\s+(\w+)").Groups[1].Value;
 
         private static int Count(string output, string text) => Regex.Matches(output, Regex.Escape(text)).Count;
 
@@ -83,6 +85,21 @@ namespace RALVALOR.Tests
             Assert.Equal(new[] { "PAUSED", "1X", "2X", "1X", "3X", "3X", "3X", "3X" }, screens[^8..]);
             Assert.Equal(7, Count(output, "~ Zoom PlaySound"));
             Assert.Contains("~ Building_Active_State SetSwitch Inactive @TheFire", output);
+        }
+
+        [Fact]
+        public void TheCameraFollowsTheAxesAndTheScreenEdgeAndTheWheelZoomsIntoTheStrategyView()
+        {
+            string output = new GameProcess().Run(Then(NewRun, "hold W 300", "hold S 600", "move 960 1079", "frames 600",
+                "move 960 540", "wheel -60", "frames 40", "wheel -1", "frames 60", "wheel 1", "frames 60"));
+
+            string[] screens = output.Split("-- frame ").Skip(1).ToArray();
+            Assert.Equal(new[] { "North", "South", "North" }, new[] { screens[^11], screens[^10], screens[^8] }.Select(Quadrant));
+            Assert.DoesNotContain("strategy_view", string.Concat(screens[^7..^4]));
+            string zoomedOut = string.Concat(screens[^4..^2]);
+            Assert.Contains("~ Sfx_toggle_strategy_view_on PlaySound", zoomedOut);
+            Assert.Contains("~ GlobalParameter SetGlobalSwitch CurrentView__AudioPrioritySwitch=StrategyView", zoomedOut);
+            Assert.Contains("~ Sfx_toggle_strategy_view_off PlaySound", string.Concat(screens[^2..]));
         }
 
         [Fact]

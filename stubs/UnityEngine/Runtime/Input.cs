@@ -8,6 +8,7 @@ namespace UnityEngine
     {
         private static readonly object Gate = new object();
         private static readonly List<KeyCode> Queued = new List<KeyCode>();
+        private static readonly Dictionary<KeyCode, int> HeldFrames = new Dictionary<KeyCode, int>();
         private static HashSet<KeyCode> _held = new HashSet<KeyCode>();
         private static HashSet<KeyCode> _down = new HashSet<KeyCode>();
         private static HashSet<KeyCode> _up = new HashSet<KeyCode>();
@@ -20,6 +21,16 @@ namespace UnityEngine
             lock (Gate)
             {
                 Queued.Add(key);
+            }
+        }
+
+        /// <summary>Stand-in only: the key is down the next frame and held for that many frames in all, then up.</summary>
+        public static void QueueKeyHold(KeyCode key, int frames)
+        {
+            lock (Gate)
+            {
+                Queued.Add(key);
+                HeldFrames[key] = frames - 1;
             }
         }
 
@@ -46,6 +57,21 @@ namespace UnityEngine
                 var previous = _held;
                 _down = new HashSet<KeyCode>(Queued);
                 _held = new HashSet<KeyCode>(Queued);
+                foreach (KeyCode key in new List<KeyCode>(HeldFrames.Keys))
+                {
+                    if (_down.Contains(key))
+                    {
+                        continue;
+                    }
+                    if (HeldFrames[key]-- > 0)
+                    {
+                        _held.Add(key);
+                    }
+                    else
+                    {
+                        HeldFrames.Remove(key);
+                    }
+                }
                 _up = new HashSet<KeyCode>(previous);
                 _up.ExceptWith(_held);
                 Queued.Clear();
