@@ -7,7 +7,7 @@ namespace RALVALOR.Tests
 {
     /// <summary>
     /// The jobs of the Main scene's run, run from the game's start: a new run, its ticks, saving and continuing,
-    /// hotkeys, the camera and the string checks.
+    /// hotkeys, the camera, cheats and the string checks.
     /// </summary>
     public class MainSceneTests
     {
@@ -100,6 +100,21 @@ namespace RALVALOR.Tests
             Assert.Contains("~ Sfx_toggle_strategy_view_on PlaySound", zoomedOut);
             Assert.Contains("~ GlobalParameter SetGlobalSwitch CurrentView__AudioPrioritySwitch=StrategyView", zoomedOut);
             Assert.Contains("~ Sfx_toggle_strategy_view_off PlaySound", string.Concat(screens[^2..]));
+        }
+
+        [Fact]
+        public void WithCheatsEnabledTheCheatHotkeysChangeWhatTheyName()
+        {
+            var game = new GameProcess(assetsFolder: GameProcess.AssetsWithSettings(("cheatsEnabled", "true")));
+
+            string output = game.Run(Then(NewRun, "key LeftControl+Alpha8", "key LeftControl+U", "key LeftControl+R",
+                "key LeftControl+Alpha6", "key LeftControl+Alpha4", "frames 10"));
+
+            Assert.Equal(7, Count(output, "~ Gender SetSwitch"));
+            Assert.Contains("~ BuildingAmbience PlaySound @Granary", output);
+            Assert.Contains("~ GlobalParameter SetGlobalSwitch RAIN=1", output);
+            Assert.Contains("~ TentacleSpawn PlaySound", output);
+            Assert.Matches(@"\n\s+10X\n", GameProcess.LastScreen(output));
         }
 
         [Fact]

@@ -1,12 +1,13 @@
 namespace RALVALOR.Core.Models.Death
 {
     /// <summary>
-    /// What takes a member: the shadow of the dark, the water or a tentacle.
+    /// What takes a member: a tentacle of the shadow (of the dark) or of the water.
     /// </summary>
     public enum DeathType
     {
         Shadow,
         Water,
-        Tentacle
+
+        Tentacle = Shadow
     }
 }
