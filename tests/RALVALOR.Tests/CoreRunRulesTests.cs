@@ -274,20 +274,26 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
-        public void EndingTheRunIsAGameOverThatHappensOnceAndShowsTheResult()
+        public void TheRunIsLostWithItsLastMemberOrEndedByThePlayerOnceAndShowsTheResult()
         {
+            var run = new RunServices(NewFolder());
             var uiElements = new UIElementService();
-            var game = new GameService(uiElements);
+            var game = new GameService(uiElements, run.Agents);
             var endings = new List<SuccessStatus>();
             game.OnGameOverAsObservable().Subscribe(endings.Add);
+            run.SpawnAgents(2);
+            run.Agents.LetRandomAgentDisappear(DisappearingReason.Unknown);
             Assert.Equal(GameStatus.Running, game.GameStatus);
 
+            run.Agents.LetRandomAgentDisappear(DisappearingReason.Unknown);
             game.EndRun();
-            game.GameOver(SuccessStatus.Defeat);
 
-            Assert.Equal((GameStatus.GameOver, SuccessStatus.Abandoned), (game.GameStatus, game.SuccessStatus));
-            Assert.Equal(new[] { SuccessStatus.Abandoned }, endings);
+            Assert.Equal((GameStatus.GameOver, SuccessStatus.Defeat), (game.GameStatus, game.SuccessStatus));
+            Assert.Equal(new[] { SuccessStatus.Defeat }, endings);
             Assert.True(uiElements.IsVisible(UIElementId.ResultWindow) || uiElements.IsVisible(UIElementId.ResultWindowDisclaimer));
+            var abandoned = new GameService(new UIElementService(), new RunServices(NewFolder()).Agents);
+            abandoned.EndRun();
+            Assert.Equal(SuccessStatus.Abandoned, abandoned.SuccessStatus);
         }
 
         [Fact]

@@ -7,7 +7,7 @@ namespace RALVALOR.Tests
 {
     /// <summary>
     /// The jobs of the Main scene's run, run from the game's start: a new run, its ticks, saving and continuing,
-    /// hotkeys, the camera, cheats and the string checks.
+    /// hotkeys, the camera, cheats, the string checks and the audio.
     /// </summary>
     public class MainSceneTests
     {
@@ -21,6 +21,16 @@ namespace RALVALOR.Tests
         private static string Quadrant(string screen) => Regex.Match(screen, @"#previous-quadrant-button\n\s+(\w+)").Groups[1].Value;
 
         private static int Count(string output, string text) => Regex.Matches(output, Regex.Escape(text)).Count;
+
+        /// <summary>
+        /// A save game of a continued run in the small hours of its third day, just before the locusts come.
+        /// </summary>
+        private static GameProcess GameBeforeTheLocusts(GameProcess game)
+        {
+            File.WriteAllText(Path.Combine(game.DataFolder, "savegame.json"),
+                "{\"version\":\"0.9.0\",\"gameData\":{\"tick\":{\"round\":1435,\"speedLevel\":3}}}");
+            return game;
+        }
 
         [Fact]
         public void ANewRunPlaysTheIntroAndTheChoiceThenPlacesTheTribeAndTicks()
@@ -130,6 +140,37 @@ namespace RALVALOR.Tests
             Assert.Contains("Missing loca key(s)!\n- GameData\nevent.quarrel.title\n", game.Log);
             Assert.Equal(1, Count(game.Log, "Missing loca key(s)!"));
             Assert.DoesNotContain("Unused loca key", game.Log);
+        }
+
+        [Fact]
+        public void TheMusicFollowsTheTimeOfDayThePauseAndTheDisasters()
+        {
+            string output = GameBeforeTheLocusts(new GameProcess()).RunUntil(printed => printed.Contains("timeOfDay=Dawn"),
+                Then(ToMainMenu, "click continue-game", "frames 60", "key Space"));
+
+            Assert.Contains("~ GlobalParameter SetGlobalSwitch CurrentView__AudioPrioritySwitch=Menu", output);
+            int locusts = output.IndexOf("~ GlobalParameter SetGlobalSwitch LOCUSTS=true");
+            Assert.True(locusts > 0);
+            Assert.Contains("~ GlobalParameter SetGlobalSwitch isUnderAttack=Locust", output);
+            Assert.True(output.IndexOf("~ GlobalParameter SetGlobalSwitch timeOfDay=Dawn") > locusts);
+        }
+
+        [Fact]
+        public void TheSoundsOfRisingWaterDisastersAndTheLostRunArePlayed()
+        {
+            var game = GameBeforeTheLocusts(new GameProcess(assetsFolder: GameProcess.AssetsWithSettings(("cheatsEnabled", "true"))));
+            string output = game.RunUntil(printed => printed.Contains("~ WEATHERLOCUSTSTART PlaySound"),
+                Then(ToMainMenu, "click continue-game", "frames 60", "key LeftControl+W", "key Space"));
+
+            Assert.Contains("~ SFX_StayOutOfWater PlaySound", output);
+            Assert.Contains("~ disaster_stinger_MUSIC_PLAY PlaySound", output);
+            Assert.Contains("~ WEATHERLOCUSTSTART PlaySound", output);
+
+            output = new GameProcess(assetsFolder: game.AssetsFolder).Run(Then(NewRun,
+                Enumerable.Repeat("key LeftControl+Alpha7", 6).Append("frames 30").ToArray()));
+
+            Assert.Contains("~ disaster_stinger_MUSIC_PLAY PlaySound", output);
+            Assert.Contains("== resultWindowDisclaimer", GameProcess.LastScreen(output));
         }
     }
 }

@@ -1,21 +1,25 @@
 using System;
 using RALVALOR.Core.Localization;
+using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.UI;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Game
 {
     /// <summary>
-    /// Whether the run goes on; when it is over, the result is shown (a demo's or playtest's disclaimer first).
+    /// Whether the run goes on; when it is over, the result is shown (a demo's or playtest's disclaimer first). The
+    /// run is lost when its last member is.
     /// </summary>
     public class GameService : IGameService
     {
         private readonly IUIElementService _uiElementService;
         private readonly Subject<SuccessStatus> _gameOver = new();
 
-        public GameService(IUIElementService uiElementService)
+        public GameService(IUIElementService uiElementService, IAgentService agentService)
         {
             _uiElementService = uiElementService;
+            agentService.AliveAgents.ObserveCountChanged().Where(count => count == 0)
+                .Subscribe(_ => GameOver(SuccessStatus.Defeat));
         }
 
         public GameStatus GameStatus { get; private set; } = GameStatus.Running;
