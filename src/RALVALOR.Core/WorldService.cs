@@ -69,7 +69,8 @@ namespace RALVALOR.Core
             _placeBuildingService.PlaceStartingBuildings(start);
             yield return null;
             _agentService.SpawnStartingTribe(start, QuadrantIdRegister.Main);
-            foreach (ITile tile in _tileService.Tiles.Where(tile => tile.QuadrantId == QuadrantIdRegister.Main && tile.Position != start)
+            foreach (ITile tile in _tileService.Tiles
+                         .Where(tile => tile.QuadrantId == QuadrantIdRegister.Main && tile.Position != start)
                          .TakeRandom(_tribeBalancing.StartingAnimalCount))
             {
                 _animalService.Spawn(tile.Position);

@@ -47,6 +47,7 @@ namespace RALVALOR.Tests
             Assert.True(output.IndexOf("~ SFX_TheFire_AmbientFire PlayEvent @TheFire") > loading);
             Assert.Equal(6, Count(output, "~ Gender SetSwitch"));
             Assert.Contains("~ GlobalParameter SetGlobalSwitch timeOfDay=Night", output);
+            Assert.Contains("~ GlobalParameter SetGlobalParameter rpmFear=0.1", output);
             string screen = GameProcess.LastScreen(output);
             Assert.DoesNotContain("== loadingScreen", screen);
             Assert.Contains("Telemetry event RunStarted sent", game.Log);
@@ -65,6 +66,7 @@ namespace RALVALOR.Tests
 
             output = game.Run(Then(ToMainMenu, "click continue-game", "frames 120"));
 
+            Assert.Contains("[CONTINUE] #continue-game", output);
             Assert.DoesNotContain("== introCutScene", output);
             Assert.DoesNotContain("== startingChoiceWindow", output);
             Assert.Contains("~ SFX_TheFire_AmbientFire PlayEvent @TheFire", output);
