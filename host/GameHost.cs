@@ -21,6 +21,10 @@ namespace RALVALOR.Host
 
         public GameHost(string assetsFolder, string dataFolder)
         {
+            // Unity runs in its project's folder, where the paths the game reads from (its style sheets) start.
+            assetsFolder = Path.GetFullPath(assetsFolder);
+            dataFolder = Path.GetFullPath(dataFolder);
+            Directory.SetCurrentDirectory(assetsFolder);
             PlayerLoop.Initialize();
             Application.SetPersistentDataPath(dataFolder);
             Application.SetStreamingAssetsPath(assetsFolder);
@@ -103,6 +107,15 @@ namespace RALVALOR.Host
             Frames(2);
         }
 
+        /// <summary>
+        /// Moves the mouse over the element (a tooltip it binds shows), off the one it was over; none: over nothing.
+        /// </summary>
+        public void Point(string name)
+        {
+            ClickSimulator.Point(string.IsNullOrEmpty(name) ? null : Find(name));
+            Frames(1);
+        }
+
         public void Set(string name, string value)
         {
             switch (Find(name))
@@ -130,21 +143,19 @@ namespace RALVALOR.Host
         }
 
         /// <summary>
-        /// The element of that name in the front-most shown document that has one.
+        /// The element of that name in the front-most shown document that has one, else the one showing that text.
         /// </summary>
         private static VisualElement Find(string name)
         {
-            foreach (UIDocument document in ScreenPrinter.ShownDocuments().Reverse())
-            {
-                VisualElement element = document.rootVisualElement.Query<VisualElement>(name).ToList()
-                    .FirstOrDefault(e => ShownInHierarchy(e));
-                if (element != null)
-                {
-                    return element;
-                }
-            }
-
-            throw new ArgumentException($"No element '{name}' is shown");
+            UIDocument[] documents = ScreenPrinter.ShownDocuments().Reverse().ToArray();
+            VisualElement element = documents
+                .Select(document => document.rootVisualElement.Query<VisualElement>(name).ToList().FirstOrDefault(ShownInHierarchy))
+                .FirstOrDefault(e => e != null);
+            element ??= documents
+                .Select(document => document.rootVisualElement.Query<TextElement>().ToList()
+                    .FirstOrDefault(e => ScreenPrinter.Render(e.text) == name && ShownInHierarchy(e)))
+                .FirstOrDefault(e => e != null);
+            return element ?? throw new ArgumentException($"No element '{name}' is shown");
         }
 
         private static bool ShownInHierarchy(VisualElement element)

@@ -66,13 +66,14 @@ namespace RALVALOR.Host
             Set(entityInstaller, "monumentScaffolds", Child(monument, "Scaffolds"));
             Set(entityInstaller, "deathTentaclePrefabs", _prefabs.DeathTentaclePrefabs);
             _assets.Fill(entityInstaller);
-            WorldEntities(world);
+            GameObject ground = Child(world, "Ground");
+            WorldEntities(world, ground);
             Volumes();
             _assets.Add<GroundInteractionEntity>(new GameObject("GroundInteraction"));
 
             var uiInstaller = context.AddComponent<UIInstaller>();
             Set(uiInstaller, "uiParent", ui);
-            Set(uiInstaller, "world", world);
+            Set(uiInstaller, "world", ground);
             Set(uiInstaller, "agentsStageParent", new GameObject("AgentsStage"));
             Set(uiInstaller, "quadrantUnlockViewParent", new GameObject("QuadrantUnlockViews"));
             Set(uiInstaller, "introCutScenePlayer", IntroCutScenePlayer());
@@ -90,17 +91,18 @@ namespace RALVALOR.Host
         }
 
         /// <summary>
-        /// The entities of the world that the bindings find in the scene.
+        /// The entities of the world that the bindings find in the scene; those of the ground (what the fake world
+        /// stands in for) under their own parent, the entities' parents stay active.
         /// </summary>
-        private void WorldEntities(GameObject world)
+        private void WorldEntities(GameObject world, GameObject ground)
         {
-            _assets.Add<FogOfWarEntity>(Child(world, "FogOfWar"));
-            _assets.Add<FogEntity>(Child(world, "Fog"));
-            GameObject tilemaps = Child(world, "Tilemaps");
+            _assets.Add<FogOfWarEntity>(Child(ground, "FogOfWar"));
+            _assets.Add<FogEntity>(Child(ground, "Fog"));
+            GameObject tilemaps = Child(ground, "Tilemaps");
             Grid grid = tilemaps.AddComponent<Grid>();
             Set(_assets.Add<TilemapsEntity>(tilemaps), "grid", grid);
-            _assets.Add<TileTypeMeshesEntity>(Child(world, "TileTypeMeshes"));
-            _assets.Add<MacroTileDebugMeshesEntity>(Child(world, "MacroTileDebugMeshes"));
+            _assets.Add<TileTypeMeshesEntity>(Child(ground, "TileTypeMeshes"));
+            _assets.Add<MacroTileDebugMeshesEntity>(Child(ground, "MacroTileDebugMeshes"));
             GameObject wind = Child(world, "Wind");
             WindZone windZone = wind.AddComponent<WindZone>();
             Set(_assets.Add<WindEntity>(wind), "windZone", windZone);

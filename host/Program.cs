@@ -9,7 +9,7 @@ namespace RALVALOR.Host
     /// <summary>
     /// The start: runs the game and reads commands, one a line, from the standard input:
     /// frames N | click NAME | key KEYCODE[+KEYCODE...] | hold KEYCODE N | wheel NOTCHES | move X Y | mouse BUTTON |
-    /// set NAME VALUE | screen | quit.
+    /// point [NAME] | set NAME VALUE | screen | quit. An element is named by its name, else by the text it shows.
     /// After each command it prints what was heard and the screen.
     /// Options: --data FOLDER (where the player prefs and save game go), --assets FOLDER.
     /// </summary>
@@ -43,6 +43,8 @@ namespace RALVALOR.Host
                     continue;
                 }
 
+                string element = line.Trim()[words[0].Length..].Trim();
+
                 try
                 {
                     switch (words[0])
@@ -51,7 +53,7 @@ namespace RALVALOR.Host
                             game.Frames(int.Parse(words[1]));
                             break;
                         case "click":
-                            game.Click(words[1]);
+                            game.Click(element);
                             break;
                         case "key":
                             game.Press(words[1].Split('+').Select(key => Enum.Parse<KeyCode>(key, true)).ToArray());
@@ -67,6 +69,9 @@ namespace RALVALOR.Host
                             break;
                         case "mouse":
                             game.PressMouse(int.Parse(words[1]));
+                            break;
+                        case "point":
+                            game.Point(element);
                             break;
                         case "set":
                             game.Set(words[1], words.Length > 2 ? words[2] : "");

@@ -7,15 +7,19 @@ using UnityEngine.UIElements;
 namespace RALVALOR.Host
 {
     /// <summary>
-    /// The screen as text: the shown documents, back to front, with their labels, buttons and fields.
+    /// The screen as text: the shown documents, back to front, with their labels, buttons and fields; an element the
+    /// game marks active (its "active" class, lit on the screen) says so.
     /// </summary>
     public static class ScreenPrinter
     {
+        /// <summary>
+        /// The documents in their panel's order, as it draws them (the sorting order places them, the game may move them).
+        /// </summary>
         public static UIDocument[] ShownDocuments()
         {
             return Object.FindObjectsOfType<UIDocument>()
                 .Where(document => document.rootVisualElement?.panel != null)
-                .OrderBy(document => document.sortingOrder)
+                .OrderBy(document => document.rootVisualElement.hierarchy.parent.IndexOf(document.rootVisualElement))
                 .ToArray();
         }
 
@@ -47,7 +51,8 @@ namespace RALVALOR.Host
             if (line != null)
             {
                 string disabled = element.enabledInHierarchy ? "" : " (disabled)";
-                builder.Append(new string(' ', 2 * depth)).Append(line).AppendLine(disabled);
+                string active = element.ClassListContains("active") ? " (active)" : "";
+                builder.Append(new string(' ', 2 * depth)).Append(line).Append(active).AppendLine(disabled);
             }
 
             if (element is TextElement or BaseField<bool> or BaseField<float> or BaseField<int> or BaseField<string>)

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using RALVALOR.Core.Localization;
+using RALVALOR.Core.Util;
 using UnityEngine;
 
 namespace RALVALOR.Core.UI
@@ -29,9 +32,15 @@ namespace RALVALOR.Core.UI
             };
         }
 
+        /// <summary>
+        /// Made with the class, as the string checks look for the keys the code holds.
+        /// </summary>
+        private static readonly Dictionary<MapMode, LocaKey> NameLocaKeys = Enums.GetValues<MapMode>()
+            .ToDictionary(mapMode => mapMode, mapMode => new LocaKey(TableReferenceId.Hud, $"map-mode.{mapMode}.name"));
+
         public static LocaKey ToNameLocaKey(this MapMode mapMode)
         {
-            return new LocaKey(TableReferenceId.Hud, $"map-mode.{mapMode}.name");
+            return NameLocaKeys[mapMode];
         }
     }
 }

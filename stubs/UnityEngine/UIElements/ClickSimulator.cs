@@ -1,5 +1,6 @@
-// Stand-in only (no Unity counterpart): lets the host click an element, see README.md.
+// Stand-in only (no Unity counterpart): lets the host click an element and point at one, see README.md.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine.UIElements
 {
@@ -30,6 +31,56 @@ namespace UnityEngine.UIElements
             Send(PointerUpEvent.GetPooled(), element, position, local, button);
             Send(MouseUpEvent.GetPooled(), element, position, local, button);
             Send(ClickEvent.GetPooled(), element, position, local, button);
+        }
+
+        private static VisualElement _pointed;
+
+        // The pointer leaves the element it was over (out, then leave to it and each ancestor it leaves) and goes
+        // over the given one (over, then enter to each ancestor it enters and to it); null: over no element.
+        public static void Point(VisualElement element)
+        {
+            var left = Lineage(_pointed?.panel != null ? _pointed : null);
+            var entered = Lineage(element);
+            if (_pointed != null && _pointed.panel != null && _pointed != element)
+            {
+                Send(PointerOutEvent.GetPooled(), _pointed, Vector2.zero, Vector2.zero, 0);
+                Send(MouseOutEvent.GetPooled(), _pointed, Vector2.zero, Vector2.zero, 0);
+                foreach (var leaving in left.FindAll(e => !entered.Contains(e)))
+                {
+                    Send(PointerLeaveEvent.GetPooled(), leaving, Vector2.zero, Vector2.zero, 0);
+                    Send(MouseLeaveEvent.GetPooled(), leaving, Vector2.zero, Vector2.zero, 0);
+                }
+            }
+
+            if (element != null && element != _pointed)
+            {
+                var bound = element.worldBound;
+                var position = new Vector2(bound.x + bound.width / 2f, bound.y + bound.height / 2f);
+                var local = new Vector2(bound.width / 2f, bound.height / 2f);
+                Send(PointerOverEvent.GetPooled(), element, position, local, 0);
+                Send(MouseOverEvent.GetPooled(), element, position, local, 0);
+                for (var i = entered.Count - 1; i >= 0; i--)
+                {
+                    if (!left.Contains(entered[i]))
+                    {
+                        Send(PointerEnterEvent.GetPooled(), entered[i], position, local, 0);
+                        Send(MouseEnterEvent.GetPooled(), entered[i], position, local, 0);
+                    }
+                }
+            }
+
+            _pointed = element;
+        }
+
+        private static List<VisualElement> Lineage(VisualElement element)
+        {
+            var lineage = new List<VisualElement>();
+            for (var e = element; e != null; e = e.hierarchy.parent)
+            {
+                lineage.Add(e);
+            }
+
+            return lineage;
         }
 
         private static void Send<T>(PointerEventBase<T> evt, VisualElement element, Vector2 position, Vector2 local, int button)

@@ -4,10 +4,13 @@ using UniRx;
 
 namespace RALVALOR.Core.Models.Tutorials
 {
+    /// <summary>
+    /// The tutorial being played: it goes on step by step, and from one tutorial to the next.
+    /// </summary>
     public class Tutorial : ITutorial
     {
-        private readonly ITutorialDefinition _definition;
         private readonly Subject<ITutorial> _changed = new();
+        private ITutorialDefinition _definition;
 
         public Tutorial(ITutorialDefinition definition, int stepIndex)
         {
@@ -24,8 +27,14 @@ namespace RALVALOR.Core.Models.Tutorials
 
         public void NextStep()
         {
-            StepIndex++;
-            CurrentStep = new TutorialStep(_definition.Steps[StepIndex]);
+            Show(_definition, StepIndex + 1);
+        }
+
+        public void Show(ITutorialDefinition definition, int stepIndex)
+        {
+            _definition = definition;
+            StepIndex = stepIndex;
+            CurrentStep = new TutorialStep(definition.Steps[stepIndex]);
             _changed.OnNext(this);
         }
 

@@ -11,8 +11,8 @@ using UniRx;
 namespace RALVALOR.Core.Models.Tutorials
 {
     /// <summary>
-    /// Plays the tutorials one after the other from the start of a run; the conditions of the current step are
-    /// checked after every tick.
+    /// Plays the tutorials one after the other from the start of a run, as one active tutorial that goes on until
+    /// they are done; the conditions of the current step are checked after every tick.
     /// </summary>
     public class TutorialsService : ITutorialsService, IPersistentService, ITimeDependent
     {
@@ -80,9 +80,18 @@ namespace RALVALOR.Core.Models.Tutorials
         private void Start(int tutorialIndex, int stepIndex)
         {
             _tutorialIndex = tutorialIndex;
-            _activeTutorial.Value = tutorialIndex < _definitions.Count && stepIndex < _definitions[tutorialIndex].Steps.Count
-                ? new Tutorial(_definitions[tutorialIndex], stepIndex)
-                : null;
+            if (tutorialIndex >= _definitions.Count || stepIndex >= _definitions[tutorialIndex].Steps.Count)
+            {
+                _activeTutorial.Value = null;
+            }
+            else if (_activeTutorial.Value == null)
+            {
+                _activeTutorial.Value = new Tutorial(_definitions[tutorialIndex], stepIndex);
+            }
+            else
+            {
+                _activeTutorial.Value.Show(_definitions[tutorialIndex], stepIndex);
+            }
         }
 
         private void UpdateConditions()

@@ -29,7 +29,7 @@ namespace RALVALOR.Core.Models.StartingChoices.Options.Effects
 
         public LocaKey ToDescriptionLocaKey()
         {
-            return new LocaKey(TableReferenceId.Settings, $"{StartingChoiceEffectResultExtensions.DescriptionKeyPrefix}{type}");
+            return type.ToDescriptionLocaKey();
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Localization;
+using RALVALOR.Core.Util;
 
 namespace RALVALOR.Core.Models.StartingChoices.Options.Effects
 {
@@ -8,12 +9,17 @@ namespace RALVALOR.Core.Models.StartingChoices.Options.Effects
     {
         public const string DescriptionKeyPrefix = "startingChoiceEffect.";
 
+        public static LocaKey ToDescriptionLocaKey(this StartingChoiceEffectType type)
+        {
+            return new LocaKey(TableReferenceId.Settings, $"{DescriptionKeyPrefix}{type}");
+        }
+
         /// <summary>
-        /// The description keys of the starting choice effects: the keys of the Settings table that start with the prefix.
+        /// The description keys of the starting choice effects, one for each type of effect.
         /// </summary>
         public static IEnumerable<LocaKey> AllDescriptionLocaKeys()
         {
-            return LocaKey.Instances.Where(key => key.TableReferenceId == TableReferenceId.Settings && key.Key.StartsWith(DescriptionKeyPrefix));
+            return Enums.GetValues<StartingChoiceEffectType>().Select(ToDescriptionLocaKey);
         }
     }
 }
