@@ -1,7 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Fabric;
 using RALVALOR.Game.Localization;
 using UnityEngine;
@@ -144,18 +146,32 @@ namespace RALVALOR.Host
 
         /// <summary>
         /// The element of that name in the front-most shown document that has one, else the one showing that text.
+        /// As a player waits for what is still loading (the game reads files on other threads, in real time), frames
+        /// run until it shows, for ten seconds at most.
         /// </summary>
-        private static VisualElement Find(string name)
+        private VisualElement Find(string name)
+        {
+            var watch = Stopwatch.StartNew();
+            VisualElement element;
+            while ((element = Shown(name)) == null && watch.Elapsed.TotalSeconds < 10 && !PlayerLoop.QuitRequested)
+            {
+                Thread.Sleep(1);
+                Frames(1);
+            }
+
+            return element ?? throw new ArgumentException($"No element '{name}' is shown");
+        }
+
+        private static VisualElement Shown(string name)
         {
             UIDocument[] documents = ScreenPrinter.ShownDocuments().Reverse().ToArray();
-            VisualElement element = documents
-                .Select(document => document.rootVisualElement.Query<VisualElement>(name).ToList().FirstOrDefault(ShownInHierarchy))
-                .FirstOrDefault(e => e != null);
-            element ??= documents
-                .Select(document => document.rootVisualElement.Query<TextElement>().ToList()
-                    .FirstOrDefault(e => ScreenPrinter.Render(e.text) == name && ShownInHierarchy(e)))
-                .FirstOrDefault(e => e != null);
-            return element ?? throw new ArgumentException($"No element '{name}' is shown");
+            return documents
+                       .Select(document => document.rootVisualElement.Query<VisualElement>(name).ToList().FirstOrDefault(ShownInHierarchy))
+                       .FirstOrDefault(e => e != null)
+                   ?? documents
+                       .Select(document => document.rootVisualElement.Query<TextElement>().ToList()
+                           .FirstOrDefault(e => ScreenPrinter.Render(e.text) == name && ShownInHierarchy(e)))
+                       .FirstOrDefault(e => e != null);
         }
 
         private static bool ShownInHierarchy(VisualElement element)

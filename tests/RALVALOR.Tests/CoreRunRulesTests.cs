@@ -256,6 +256,24 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
+        public void TheTutorialsGoOnAsOneActiveTutorialUntilTheyAreFinished()
+        {
+            TutorialsService tutorials = new RunServices(NewFolder()).Tutorials;
+            var active = new List<ITutorial>();
+            var steps = new List<TutorialStepId>();
+            tutorials.OnActiveTutorialChangedAsObservable().Subscribe(active.Add);
+            ITutorial tutorial = tutorials.ActiveTutorial;
+            tutorial.OnChangedAsObservable().Subscribe(changed => steps.Add(changed.CurrentStep.Id));
+
+            tutorials.Continue();
+            tutorials.Continue();
+            tutorials.Finish();
+
+            Assert.Equal(new[] { TutorialStepId.Welcome, TutorialStepId.BuildTent, TutorialStepId.BuildLumberCamp }, steps);
+            Assert.Equal(new[] { tutorial, null }, active);
+        }
+
+        [Fact]
         public void ABrokenOrMissingSaveIsNotRestored()
         {
             string folder = NewFolder();

@@ -78,6 +78,14 @@ namespace RALVALOR.Tests
         /// </summary>
         public string RunUntil(Func<string, bool> done, params string[] commands)
         {
+            return RunUntil(done, commands, Array.Empty<string>());
+        }
+
+        /// <summary>
+        /// As above, then types the further commands once what it printed is done.
+        /// </summary>
+        public string RunUntil(Func<string, bool> done, string[] commands, string[] then)
+        {
             using Process process = Start();
             var output = new StringBuilder();
             int screens = 0;
@@ -109,6 +117,11 @@ namespace RALVALOR.Tests
 
                 process.StandardInput.WriteLine(sent < commands.Length ? commands[sent] : "frames 1000");
                 sent++;
+            }
+
+            foreach (string command in then)
+            {
+                process.StandardInput.WriteLine(command);
             }
 
             process.StandardInput.WriteLine("quit");
