@@ -18,6 +18,7 @@ namespace RALVALOR.Host
     public class GameHost
     {
         private int _heardEvents;
+        private VisualElement _hovered;
 
         public GameHost(string assetsFolder, string dataFolder)
         {
@@ -97,9 +98,38 @@ namespace RALVALOR.Host
             Frames(1);
         }
 
-        public void Click(string name)
+        /// <summary>
+        /// Clicks the shown element of that name; without one, the thing of that name in the world (see
+        /// <see cref="WorldClick"/>).
+        /// </summary>
+        public void Click(string name, int index = 1)
         {
-            ClickSimulator.Click(Find(name));
+            if (FindOrNull(name, index) is { } element)
+            {
+                ClickSimulator.Click(element);
+            }
+            else
+            {
+                WorldClick.Click(name, index);
+            }
+
+            Frames(2);
+        }
+
+        /// <summary>
+        /// Points the mouse at the shown element of that name (MouseOverEvent), leaving the one pointed at before
+        /// (MouseOutEvent), as for a tooltip.
+        /// </summary>
+        public void Hover(string name, int index = 1)
+        {
+            VisualElement element = Find(name, index);
+            if (_hovered != null)
+            {
+                ClickSimulator.Hover(_hovered, false);
+            }
+
+            _hovered = element;
+            ClickSimulator.Hover(element);
             Frames(2);
         }
 
@@ -130,21 +160,26 @@ namespace RALVALOR.Host
         }
 
         /// <summary>
-        /// The element of that name in the front-most shown document that has one.
+        /// The element of that name in the front-most shown document that has one (the index-th of them, from 1).
         /// </summary>
-        private static VisualElement Find(string name)
+        private static VisualElement Find(string name, int index = 1)
+        {
+            return FindOrNull(name, index) ?? throw new ArgumentException($"No element '{name}' is shown");
+        }
+
+        private static VisualElement FindOrNull(string name, int index)
         {
             foreach (UIDocument document in ScreenPrinter.ShownDocuments().Reverse())
             {
                 VisualElement element = document.rootVisualElement.Query<VisualElement>(name).ToList()
-                    .FirstOrDefault(e => ShownInHierarchy(e));
+                    .Where(e => ShownInHierarchy(e)).Skip(index - 1).FirstOrDefault();
                 if (element != null)
                 {
                     return element;
                 }
             }
 
-            throw new ArgumentException($"No element '{name}' is shown");
+            return null;
         }
 
         private static bool ShownInHierarchy(VisualElement element)

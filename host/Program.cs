@@ -8,8 +8,8 @@ namespace RALVALOR.Host
 {
     /// <summary>
     /// The start: runs the game and reads commands, one a line, from the standard input:
-    /// frames N | click NAME | key KEYCODE[+KEYCODE...] | hold KEYCODE N | wheel NOTCHES | move X Y | mouse BUTTON |
-    /// set NAME VALUE | screen | quit.
+    /// frames N | click NAME [N] | hover NAME [N] | key KEYCODE[+KEYCODE...] | hold KEYCODE N | wheel NOTCHES |
+    /// move X Y | mouse BUTTON | set NAME VALUE | screen | quit.
     /// After each command it prints what was heard and the screen.
     /// Options: --data FOLDER (where the player prefs and save game go), --assets FOLDER.
     /// </summary>
@@ -51,7 +51,10 @@ namespace RALVALOR.Host
                             game.Frames(int.Parse(words[1]));
                             break;
                         case "click":
-                            game.Click(words[1]);
+                            game.Click(words[1], words.Length > 2 ? int.Parse(words[2]) : 1);
+                            break;
+                        case "hover":
+                            game.Hover(words[1], words.Length > 2 ? int.Parse(words[2]) : 1);
                             break;
                         case "key":
                             game.Press(words[1].Split('+').Select(key => Enum.Parse<KeyCode>(key, true)).ToArray());

@@ -50,7 +50,7 @@ namespace RALVALOR.Host
                 builder.Append(new string(' ', 2 * depth)).Append(line).AppendLine(disabled);
             }
 
-            if (element is TextElement or BaseField<bool> or BaseField<float> or BaseField<int> or BaseField<string>)
+            if (element is TextElement and not Button or BaseField<bool> or BaseField<float> or BaseField<int> or BaseField<string>)
             {
                 return;
             }

@@ -68,7 +68,7 @@ namespace RALVALOR.Core.UI
                 UIElementId.Agents => KeyCode.G,
                 UIElementId.CohesionWindow => KeyCode.C,
                 UIElementId.PhilosophyPanel => KeyCode.P,
-                UIElementId.SpiritualUpgradesWindow => KeyCode.F,
+                UIElementId.SpiritualUpgradesWindow => KeyCode.K,
                 UIElementId.ActsWindow => KeyCode.J,
                 UIElementId.CheatWindow => KeyCode.Y,
                 UIElementId.DebugWindow => KeyCode.F3,

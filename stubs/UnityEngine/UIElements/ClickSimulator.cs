@@ -32,6 +32,22 @@ namespace UnityEngine.UIElements
             Send(ClickEvent.GetPooled(), element, position, local, button);
         }
 
+        // The mouse comes over the element (MouseOverEvent) or leaves it (MouseOutEvent), at its middle.
+        public static void Hover(VisualElement element, bool over = true)
+        {
+            var bound = element.worldBound;
+            var position = new Vector2(bound.x + bound.width / 2f, bound.y + bound.height / 2f);
+            var local = new Vector2(bound.width / 2f, bound.height / 2f);
+            if (over)
+            {
+                Send(MouseOverEvent.GetPooled(), element, position, local, 0);
+            }
+            else
+            {
+                Send(MouseOutEvent.GetPooled(), element, position, local, 0);
+            }
+        }
+
         private static void Send<T>(PointerEventBase<T> evt, VisualElement element, Vector2 position, Vector2 local, int button)
             where T : PointerEventBase<T>, new()
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.UI;
 using RALVALOR.Core.Util;
 using UniRx;
 using UnityEngine;
@@ -9,16 +10,19 @@ namespace RALVALOR.Core.Models.Agents
 {
     /// <summary>
     /// Follows the <see cref="Tag.Selected"/> of the active members: the last member tagged is the selected one and
-    /// the others lose the tag. Next and previous go round the active members in their order.
+    /// the others lose the tag, and its panel is shown; closing the panel deselects it. Next and previous go round the
+    /// active members in their order.
     /// </summary>
     public class SelectedAgentService : ISelectedAgentService
     {
         private readonly IAgentService _agentService;
+        private readonly IUIElementService _uiElementService;
         private readonly ReactiveProperty<Optional<Agent>> _selected = new(Optional<Agent>.Empty);
 
-        public SelectedAgentService(IAgentService agentService)
+        public SelectedAgentService(IAgentService agentService, IUIElementService uiElementService)
         {
             _agentService = agentService;
+            _uiElementService = uiElementService;
             foreach (Agent agent in agentService.ActiveAgents)
             {
                 Follow(agent);
@@ -26,6 +30,9 @@ namespace RALVALOR.Core.Models.Agents
 
             agentService.ActiveAgents.ObserveAdd().Subscribe(added => Follow(added.Value));
             agentService.ActiveAgents.ObserveRemove().Subscribe(removed => Deselect(removed.Value));
+            uiElementService.OnUIElementHiddenAsObservable()
+                .Where(id => id == UIElementId.SelectedAgent && SelectedAgent.IsPresent)
+                .Subscribe(_ => Deselect(SelectedAgent.Value));
         }
 
         public Optional<Agent> SelectedAgent => _selected.Value;
@@ -68,6 +75,7 @@ namespace RALVALOR.Core.Models.Agents
             }
 
             agent.Tags.Add(Tag.Selected);
+            _uiElementService.ShowUiElement(UIElementId.SelectedAgent);
         }
 
         private void Deselect(Agent agent)
@@ -76,6 +84,7 @@ namespace RALVALOR.Core.Models.Agents
             {
                 agent.Tags.Remove(Tag.Selected);
                 _selected.Value = Optional<Agent>.Empty;
+                _uiElementService.HideUiElement(UIElementId.SelectedAgent);
             }
         }
 

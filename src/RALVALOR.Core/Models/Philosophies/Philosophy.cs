@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using RALVALOR.Core.Localization;
 using RALVALOR.Core.Models.Agents.Opinions;
 using RALVALOR.Core.Models.Factions.Philosophical;
 using RALVALOR.Core.Models.Philosophies.Definitions;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Modifications;
+using RALVALOR.Core.Util;
 using UniRx;
 using UnityEngine;
 
@@ -16,6 +19,12 @@ namespace RALVALOR.Core.Models.Philosophies
     /// </summary>
     public class Philosophy : IPhilosophy
     {
+        /// <summary>
+        /// Made up front, so that the string checks know them.
+        /// </summary>
+        private static readonly Dictionary<PhilosophyType, LocaKey> EffectLocaKeys = Enums.GetValues<PhilosophyType>()
+            .ToDictionary(type => type, type => new LocaKey(TableReferenceId.Factions, $"philosophy.{type}.effect"));
+
         private readonly IPhilosophyDefinition _definition;
         private readonly Subject<IPhilosophy> _changed = new();
         private int _ticksUntilChange;
@@ -74,6 +83,6 @@ namespace RALVALOR.Core.Models.Philosophies
             return _changed.StartWith(this);
         }
 
-        private LocaKey EffectLocaKey => new(TableReferenceId.Factions, $"philosophy.{Type}.effect");
+        private LocaKey EffectLocaKey => EffectLocaKeys[Type];
     }
 }

@@ -26,20 +26,20 @@ namespace RALVALOR.Core.Models.Tribe
         private readonly IAgentService _agentService;
         private readonly IResourceAccountService _resourceAccountService;
         private readonly TribeBalancing _balancing;
-        private readonly string _name;
+        private readonly LocaKey[] _effectLocaKeys;
         private bool _changeCostsAgentLoss;
         private bool _canBeIncremented;
         private bool _canBeDecremented;
 
         protected TribeScaleValue(IAgentService agentService, IResourceAccountService resourceAccountService,
-            TribeBalancing balancing, string name, IModifications valueModifications,
+            TribeBalancing balancing, LocaKey[] effectLocaKeys, IModifications valueModifications,
             IModifications cannotBecomeNegativeModifications, IModifications changeCostsModifications,
             IModifications changeCostsAgentLossModifications)
         {
             _agentService = agentService;
             _resourceAccountService = resourceAccountService;
             _balancing = balancing;
-            _name = name;
+            _effectLocaKeys = effectLocaKeys;
             ValueModifications = valueModifications;
             CannotBecomeNegativeModifications = cannotBecomeNegativeModifications;
             ChangeCostsModifications = changeCostsModifications;
@@ -116,7 +116,17 @@ namespace RALVALOR.Core.Models.Tribe
         /// </summary>
         public string LocalizeEffect()
         {
-            return new LocaKey(TableReferenceId.Tribe, $"{_name}.effect.{Value}").Localize();
+            return _effectLocaKeys[Value - MinValue].Localize();
+        }
+
+        /// <summary>
+        /// The keys of what each value of the named value does, from the lowest value up (made by the subclasses'
+        /// static fields, so that the string checks know them).
+        /// </summary>
+        protected static LocaKey[] EffectLocaKeys(string name)
+        {
+            return Enumerable.Range(MinValue, MaxValue - MinValue + 1)
+                .Select(value => new LocaKey(TableReferenceId.Tribe, $"{name}.effect.{value}")).ToArray();
         }
 
         /// <summary>

@@ -73,7 +73,7 @@ namespace RALVALOR.Game.UI.Buildings
                 BuildingType.Excavator => Position.Right,
                 BuildingType.Dragline => Position.Right,
                 BuildingType.BucketEscalator => Position.Right,
-                _ => throw new ArgumentOutOfRangeException(nameof(type), type, null)
+                _ => Position.Left
             };
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for Unity Localization's SmartFormat (UnityEngine.Localization.SmartFormat.Smart): {0}, {Name}, {Name.Sub}, {0:N1}, nested {Name:{Sub}}; see README.md.
+// Stand-in for Unity Localization's SmartFormat (UnityEngine.Localization.SmartFormat.Smart): {0}, {Name}, {Name.Sub}, {0:N1}, nested {Name:{Sub}}, {Items:list:{}|, }, {Flag:yes|no}; see README.md.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -85,6 +85,17 @@ namespace UnityEngine.Localization.SmartFormat
             string itemFormat = colon >= 0 ? placeholder.Substring(colon + 1) : null;
             object value = Evaluate(selector.Trim(), args, format, position);
 
+            if (itemFormat != null && itemFormat.StartsWith("list:") && value is IEnumerable items)
+            {
+                return FormatList(itemFormat.Substring(5), items);
+            }
+
+            if (itemFormat != null && value is bool condition && itemFormat.IndexOf('|') >= 0)
+            {
+                int bar = itemFormat.IndexOf('|');
+                return FormatWith(condition ? itemFormat.Substring(0, bar) : itemFormat.Substring(bar + 1), args);
+            }
+
             if (itemFormat != null && itemFormat.IndexOf('{') >= 0)
             {
                 return FormatWith(itemFormat, new[] { value });
@@ -101,6 +112,21 @@ namespace UnityEngine.Localization.SmartFormat
             }
 
             return value.ToString();
+        }
+
+        // The list formatter, {items:list:template|separator}: each item formatted with the template, joined.
+        private static string FormatList(string format, IEnumerable items)
+        {
+            int bar = format.LastIndexOf('|');
+            string template = bar >= 0 ? format.Substring(0, bar) : format;
+            string separator = bar >= 0 ? format.Substring(bar + 1) : string.Empty;
+            var parts = new List<string>();
+            foreach (object item in items)
+            {
+                parts.Add(FormatWith(template, new[] { item }));
+            }
+
+            return string.Join(separator, parts);
         }
 
         private static object Evaluate(string selector, object[] args, string format, int position)

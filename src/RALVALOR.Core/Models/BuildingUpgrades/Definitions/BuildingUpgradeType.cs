@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using RALVALOR.Core.Localization;
 using RALVALOR.Core.Util;
 
@@ -13,6 +15,12 @@ namespace RALVALOR.Core.Models.BuildingUpgrades.Definitions
 
     public static class BuildingUpgradeTypeExtensions
     {
+        /// <summary>
+        /// Made up front, so that the string checks know them.
+        /// </summary>
+        private static readonly Dictionary<BuildingUpgradeType, LocaKey> EffectLocaKeys = Enums.GetValues<BuildingUpgradeType>()
+            .ToDictionary(type => type, type => new LocaKey(TableReferenceId.Buildings, $"building-upgrade.{type}.effect"));
+
         public static LocaKey ToNameLocaKey(this BuildingUpgradeType value)
         {
             return new LocaKey(TableReferenceId.Buildings, $"building-upgrade.{value}.name");
@@ -33,7 +41,7 @@ namespace RALVALOR.Core.Models.BuildingUpgrades.Definitions
 
         public static LocaKey ToEffectLocaKey(this BuildingUpgradeType value)
         {
-            return new LocaKey(TableReferenceId.Buildings, $"building-upgrade.{value}.effect");
+            return EffectLocaKeys[value];
         }
 
         /// <summary>

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using RALVALOR.Core.Localization;
 using RALVALOR.Core.Util;
 
@@ -18,6 +20,13 @@ namespace RALVALOR.Core.Models.SpiritualUpgrades.Definitions
 
     public static class SpiritualUpgradeTypeExtensions
     {
+        /// <summary>
+        /// Made up front, so that the string checks know them.
+        /// </summary>
+        private static readonly Dictionary<SpiritualUpgradeType, LocaKey> EffectLocaKeys = Enums
+            .GetValues<SpiritualUpgradeType>()
+            .ToDictionary(type => type, type => new LocaKey(TableReferenceId.SpiritualUpgradesChooseUpgrade, $"spiritual-upgrade.{type}.effect"));
+
         public static LocaKey ToNameLocaKey(this SpiritualUpgradeType value)
         {
             return new LocaKey(TableReferenceId.SpiritualUpgradesChooseUpgrade, $"spiritual-upgrade.{value}.name");
@@ -46,7 +55,7 @@ namespace RALVALOR.Core.Models.SpiritualUpgrades.Definitions
 
         public static LocaKey ToEffectLocaKey(this SpiritualUpgradeType value)
         {
-            return new LocaKey(TableReferenceId.SpiritualUpgradesChooseUpgrade, $"spiritual-upgrade.{value}.effect");
+            return EffectLocaKeys[value];
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using RALVALOR.Core.Localization;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Persistence;
@@ -36,9 +37,11 @@ namespace RALVALOR.Core.Models.Tribe.Stability
 
         private class TribeStability : TribeScaleValue, IStability
         {
+            private static readonly LocaKey[] Effects = EffectLocaKeys("stability");
+
             public TribeStability(IAgentService agentService, IResourceAccountService resourceAccountService,
                 TribeBalancing balancing, TribeModifiers modifiers)
-                : base(agentService, resourceAccountService, balancing, "stability", modifiers.StabilityValueModifications,
+                : base(agentService, resourceAccountService, balancing, Effects, modifiers.StabilityValueModifications,
                     modifiers.StabilityCannotBecomeNegativeModifications, modifiers.StabilityChangeCostsModifications,
                     modifiers.StabilityChangeCostsAgentLossModifications)
             {

@@ -1,4 +1,5 @@
 using System;
+using RALVALOR.Core.Localization;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Modifications;
@@ -37,9 +38,11 @@ namespace RALVALOR.Core.Models.Tribe.Tolerance
 
         private class TribeTolerance : TribeScaleValue, ITolerance
         {
+            private static readonly LocaKey[] Effects = EffectLocaKeys("tolerance");
+
             public TribeTolerance(IAgentService agentService, IResourceAccountService resourceAccountService,
                 TribeBalancing balancing, TribeModifiers modifiers)
-                : base(agentService, resourceAccountService, balancing, "tolerance", modifiers.ToleranceValueModifications,
+                : base(agentService, resourceAccountService, balancing, Effects, modifiers.ToleranceValueModifications,
                     modifiers.ToleranceCannotBecomeNegativeModifications, modifiers.ToleranceChangeCostsModifications,
                     new BoolModifications())
             {

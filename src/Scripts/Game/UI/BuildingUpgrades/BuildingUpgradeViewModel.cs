@@ -16,7 +16,7 @@ namespace RALVALOR.Game.UI.BuildingUpgrades
     public class BuildingUpgradeViewModel
     {
         private static readonly LocaKey RequiresLocaKey =
-            new(TableReferenceId.UI, "requires");
+            new(TableReferenceId.UI, "upgradeRequires");
 
         private static readonly LocaKey GainLocaKey =
             new(TableReferenceId.UI, "nextLevel");
