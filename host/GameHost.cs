@@ -160,7 +160,8 @@ namespace RALVALOR.Host
         }
 
         /// <summary>
-        /// The element of that name in the front-most shown document that has one (the index-th of them, from 1).
+        /// The element of that name in the front-most shown document that has one (the index-th of them, from 1); a
+        /// name "outer.inner" is an element named inner within one named outer.
         /// </summary>
         private static VisualElement Find(string name, int index = 1)
         {
@@ -171,8 +172,9 @@ namespace RALVALOR.Host
         {
             foreach (UIDocument document in ScreenPrinter.ShownDocuments().Reverse())
             {
-                VisualElement element = document.rootVisualElement.Query<VisualElement>(name).ToList()
-                    .Where(e => ShownInHierarchy(e)).Skip(index - 1).FirstOrDefault();
+                string[] path = name.Split('.');
+                VisualElement element = document.rootVisualElement.Query<VisualElement>(path[^1]).ToList()
+                    .Where(e => ShownInHierarchy(e) && Within(e, path[..^1])).Skip(index - 1).FirstOrDefault();
                 if (element != null)
                 {
                     return element;
@@ -180,6 +182,17 @@ namespace RALVALOR.Host
             }
 
             return null;
+        }
+
+        private static bool Within(VisualElement element, string[] outerNames)
+        {
+            int next = outerNames.Length - 1;
+            for (VisualElement e = element.hierarchy.parent; e != null && next >= 0; e = e.hierarchy.parent)
+            {
+                next -= e.name == outerNames[next] ? 1 : 0;
+            }
+
+            return next < 0;
         }
 
         private static bool ShownInHierarchy(VisualElement element)

@@ -1,13 +1,15 @@
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UIElements;
 
 namespace RALVALOR.Host
 {
     /// <summary>
-    /// The screen as text: the shown documents, back to front, with their labels, buttons and fields.
+    /// The screen as text: the shown documents, back to front, with their labels, buttons (and other elements that
+    /// take clicks) and fields, then the world-space canvases that are not faded out.
     /// </summary>
     public static class ScreenPrinter
     {
@@ -28,7 +30,50 @@ namespace RALVALOR.Host
                 Print(document.rootVisualElement, builder, 1);
             }
 
+            foreach (Canvas canvas in Object.FindObjectsOfType<Canvas>())
+            {
+                if (canvas.GetComponent<CanvasGroup>() is not { alpha: > 0f } group)
+                {
+                    continue;
+                }
+
+                builder.AppendLine($"== {(canvas.transform.parent ?? canvas.transform).name.Replace("(Clone)", "")} (in the world)");
+                Print(canvas.transform, group.interactable, builder, 1);
+            }
+
             return builder.ToString();
+        }
+
+        /// <summary>
+        /// A world-space canvas (uGUI): its active texts and buttons, "[text] #name" (disabled when it or the canvas
+        /// group takes no clicks).
+        /// </summary>
+        private static void Print(Transform transform, bool interactable, StringBuilder builder, int depth)
+        {
+            for (int i = 0; i < transform.childCount; i++)
+            {
+                GameObject child = transform.GetChild(i).gameObject;
+                if (!child.activeSelf)
+                {
+                    continue;
+                }
+
+                string indent = new string(' ', 2 * depth);
+                if (child.GetComponent<UnityEngine.UI.Button>() is { } button)
+                {
+                    string text = Render(child.GetComponentInChildren<TMP_Text>(true)?.text);
+                    string disabled = button.interactable && interactable ? "" : " (disabled)";
+                    builder.AppendLine($"{indent}[{text}] #{child.name}{disabled}");
+                    continue;
+                }
+
+                if (child.GetComponent<TMP_Text>() is { text.Length: > 0 } label)
+                {
+                    builder.AppendLine(indent + Render(label.text));
+                }
+
+                Print(child.transform, interactable, builder, depth + 1);
+            }
         }
 
         public static bool IsShown(VisualElement element)
@@ -73,6 +118,7 @@ namespace RALVALOR.Host
                 SliderInt slider => $"{Render(slider.label)}: {slider.value}{name}",
                 DropdownField dropdown => $"{Render(dropdown.label)}: <{Render(dropdown.value)}>{name}",
                 TextField textField => $"{Render(textField.label)}: [{textField.value}]{name}",
+                _ when ClickSimulator.Clickable(element) => $"[]{name}",
                 _ => null
             };
         }

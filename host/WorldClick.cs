@@ -8,16 +8,16 @@ namespace RALVALOR.Host
 {
     /// <summary>
     /// A left click on a thing in the world, found by its name (without "(Clone)") or its kind (its entity's type
-    /// without "Entity": Agent, Building, Caravan, LocustHive), the index-th of them from 1: it gets the pointer down
-    /// and click as from Unity's raycaster; a button of a world-space canvas is pressed if it and its canvas group are
-    /// interactable.
+    /// without "Entity": Agent, Building, Caravan, LocustHive), the index-th of them from 1 (leaving out what a canvas
+    /// group fades out): it gets the pointer down and click as from Unity's raycaster; a button of a world-space canvas
+    /// is pressed if it and its canvas group are interactable.
     /// </summary>
     public static class WorldClick
     {
         public static void Click(string name, int index)
         {
             GameObject thing = UnityEngine.Object.FindObjectsOfType<Transform>().Select(transform => transform.gameObject)
-                .Where(gameObject => Matches(gameObject, name)).Skip(index - 1).FirstOrDefault()
+                .Where(gameObject => Matches(gameObject, name) && Shown(gameObject.transform)).Skip(index - 1).FirstOrDefault()
                 ?? throw new ArgumentException($"No element or thing '{name}' is shown");
             if (thing.GetComponent<Button>() is { } button)
             {
@@ -39,6 +39,19 @@ namespace RALVALOR.Host
             {
                 handler.OnPointerClick(data);
             }
+        }
+
+        private static bool Shown(Transform transform)
+        {
+            for (; transform != null; transform = transform.parent)
+            {
+                if (transform.GetComponent<CanvasGroup>() is { alpha: <= 0f })
+                {
+                    return false;
+                }
+            }
+
+            return true;
         }
 
         private static bool Interactable(Transform transform)

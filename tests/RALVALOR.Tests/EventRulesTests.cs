@@ -228,7 +228,7 @@ namespace RALVALOR.Tests
             Assert.True(all[2].Tags.Contains(Tag.Selected));
             all[2].Damage(1000);
 
-            Assert.Equal(new[] { all[0], all[1], all[0], all[2], null }, selected);
+            Assert.Equal(new[] { null, all[0], all[1], all[0], all[2], null }, selected);
             Assert.All(all, hive => Assert.False(hive.Tags.Contains(Tag.Selected)));
         }
     }

@@ -10,7 +10,6 @@ namespace RALVALOR.Core.UI
     {
         ActsWindow,
         Agents,
-        AreaExplorationResultsSplash,
         BuildingUpgrades,
         Buildings,
         CheatWindow,
@@ -27,7 +26,6 @@ namespace RALVALOR.Core.UI
         ResultWindow,
         ResultWindowDisclaimer,
         SaveGameOverlay,
-        SelectAgent,
         SelectedAgent,
         SelectedBuilding,
         SelectedCaravanHud,
@@ -39,16 +37,18 @@ namespace RALVALOR.Core.UI
         TradeCaravan,
         Tribe,
         Upgrades,
-        ViewJourney,
 
         Act = ActsWindow,
         AgentManagement = Agents,
+        AreaExplorationResultsSplash = JourneyWindow,
         BuildingBlueprints = Buildings,
         BuildingUpgrade = BuildingUpgrades,
         Cohesion = CohesionWindow,
         Philosophies = PhilosophyPanel,
+        SelectAgent = SelectedBuilding,
         SendCaravanPanel = SendOutpostCaravan,
         SendOutpostCaravanPopup = SendOutpostCaravan,
+        ViewJourney = JourneyWindow,
         Worship = SpiritualUpgradesWindow
     }
 

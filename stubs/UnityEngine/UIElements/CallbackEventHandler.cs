@@ -58,6 +58,11 @@ namespace UnityEngine.UIElements
                                                  && registration.Callback.Equals(callback));
         }
 
+        internal bool HasCallback(Type eventType)
+        {
+            return _callbacks != null && _callbacks.Exists(registration => registration.EventType == eventType);
+        }
+
         // Calls this handler's callbacks for the event: trickle-down ones, bubble-up ones, or both (at the target).
         internal void InvokeCallbacks(EventBase evt, bool trickleDownCallbacks, bool bubbleUpCallbacks)
         {

@@ -32,6 +32,13 @@ namespace UnityEngine.UIElements
             Send(ClickEvent.GetPooled(), element, position, local, button);
         }
 
+        // Whether the element itself listens to a click or a mouse or pointer press.
+        public static bool Clickable(VisualElement element)
+        {
+            return element.HasCallback(typeof(ClickEvent)) || element.HasCallback(typeof(MouseDownEvent)) ||
+                   element.HasCallback(typeof(PointerDownEvent));
+        }
+
         // The mouse comes over the element (MouseOverEvent) or leaves it (MouseOutEvent), at its middle.
         public static void Hover(VisualElement element, bool over = true)
         {

@@ -8,12 +8,13 @@ using UnityEngine;
 namespace RALVALOR.Core.Models.Locust.Selection
 {
     /// <summary>
-    /// The hive the player selected (tagged so); it is unselected when it is destroyed.
+    /// The hive the player selected (tagged so); it is unselected when it is destroyed. A new observer of the selection
+    /// gets the current one at once.
     /// </summary>
     public class SelectedLocustHiveService : ISelectedLocustHiveService
     {
         private readonly ILocustHiveService _locustHiveService;
-        private readonly Subject<(ILocustHive Previous, ILocustHive Selected)> _selectionChanged = new();
+        private readonly ReactiveProperty<(ILocustHive Previous, ILocustHive Selected)> _selectionChanged = new();
         private ILocustHive _selected;
 
         public SelectedLocustHiveService(ILocustHiveService locustHiveService)
@@ -41,7 +42,7 @@ namespace RALVALOR.Core.Models.Locust.Selection
             previous?.Tags.Remove(Tag.Selected);
             _selected = hive;
             hive?.Tags.Add(Tag.Selected);
-            _selectionChanged.OnNext((previous, hive));
+            _selectionChanged.Value = (previous, hive);
         }
 
         public void ClearSelection()

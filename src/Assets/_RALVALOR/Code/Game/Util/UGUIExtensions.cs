@@ -57,7 +57,7 @@ namespace RALVALOR.Game.Util.UGUI
         alpha.SmartObserveOnMainThread().Subscribe(value =>
         {
           fade?.Kill();
-          fade = canvasGroup.DOFadeAlpha(value, AlphaFadeDuration);
+          fade = canvasGroup.DOFadeAlpha(value, AlphaFadeDuration).SetUpdate(true);
         }),
         Disposable.Create(() => fade?.Kill()));
     }

@@ -79,7 +79,7 @@ namespace RALVALOR.Game.UI.SelectedBuilding.ExplorerPlatform.Journey
         public string SectorsUncoveredName => JourneyHeadlineViewModel.SectorsUncoveredNameLocaKey.Localize();
         public IObservable<string> SectorsUncoveredValue => OngoingJourney
             .Localize(journey => JourneyHeadlineViewModel.SectorsUncoveredValueLocaKey
-                .Format(new {count = journey.SectorsExplored}));
+                .Format(new {sectors = journey.SectorsExplored}));
         
         private IObservable<IJourney> OngoingJourney => ((IJourneyBuilding)_building).Journey
             .OnChangedAsObservable()
