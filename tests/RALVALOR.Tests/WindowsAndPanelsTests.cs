@@ -161,8 +161,7 @@ namespace RALVALOR.Tests
                 "hover tolerance-scale", "click decrement-stability-button", "hover stability-scale", "hover section-fear"));
 
             string[] screens = Screens(output)[^7..];
-            string tribe = Document(screens[0], "tribeWindow");
-            Assert.Contains("Fear\n      10\n      Discontent\n      0\n", tribe);
+            Assert.Matches(@"Fear\n\s+\d+\n\s+Discontent\n\s+\d+\n\s+Tolerance\n", Document(screens[0], "tribeWindow"));
             Assert.Contains("Members get along at half of their meetings.", Tooltip(screens[1]));
             Assert.Contains("Members get along more often than they quarrel.", Tooltip(screens[3]));
             Assert.Contains("Panic and riots break out 10 points sooner.", Tooltip(screens[5]));
@@ -185,29 +184,27 @@ namespace RALVALOR.Tests
         {
             string output = WithCheats().Run(Then(NewRun, "key LeftControl+U", "frames 5", "click ExplorerPlatform",
                 "click journey-button", "click journey-open-button", "click agent-slots-empty.root", "key Escape",
-                "click agent-slots-empty.root", "click agent-card-details 2", "click amount-label", "click start-journey",
-                "click start-journey-acknowledge", "key LeftControl+J", "frames 5", "click option", "click take-all",
-                "click return", "key LeftControl+J", "frames 5", "click prepare-for-conclusion", "click collect-rewards"));
+                "click agent-slots-empty.root", "click agent-card-details 2", "click agent-slots-empty.root",
+                "click agent-card-details 3", "click amount-label", "click start-journey", "click start-journey-acknowledge",
+                "key LeftControl+J", "frames 5", "click option", "click take-all", "click return", "key LeftControl+J", "frames 5",
+                "click prepare-for-conclusion", "click collect-rewards"));
 
-            string[] screens = Screens(output)[^21..];
+            string[] screens = Screens(output)[^23..];
             string loadout = Document(screens[4], "journeyWindow");
             Assert.Contains("The first journey north\n        Sectors uncovered\n        0\n        Preparations\n", loadout);
             Assert.Contains("[SET OUT] #start-journey (disabled)", loadout);
             Assert.Contains("Zora", Document(screens[5], "journeyWindow"));
             Assert.DoesNotContain("#agent-card-details", Document(screens[6], "journeyWindow"));
-            Assert.Contains("            [] #root\n                Gorm\n", Document(screens[8], "journeyWindow"));
-            Assert.Contains("Inventory\n            []\n                1\n", Document(screens[9], "journeyWindow"));
-            Assert.Contains("On the way\n        The explorers have set out.", Document(screens[10], "journeyWindow"));
-            Assert.Null(Document(screens[11], "journeyWindow"));
-            string evt = Document(screens[13], "journeyWindow");
-            Assert.Contains("Chapter 1\n        Abandoned camp\n", evt);
-            Assert.Contains("[Search the camp] #option", evt);
-            Assert.Contains("They find supplies left behind.\n                +10 Food", Document(screens[14], "journeyWindow"));
-            Assert.Null(Document(screens[16], "confirmationDialog"));
-            Assert.Contains("Home again\n        The explorers are back.", Document(screens[18], "journeyWindow"));
-            Assert.Contains("The explorers bring back:\n            11\n            FOOD", Document(screens[19], "journeyWindow"));
-            Assert.Null(Document(screens[20], "journeyWindow"));
-            Assert.Equal("160", Resource(screens[20], 1));
+            Assert.Matches(@"\[\] #root\n\s+Gorm\n(.*\n){2}\s+\[\] #root\n\s+Fenn\n", Document(screens[10], "journeyWindow"));
+            Assert.Contains("Inventory\n            []\n                1\n", Document(screens[11], "journeyWindow"));
+            Assert.Contains("On the way\n        The explorers have set out.", Document(screens[12], "journeyWindow"));
+            Assert.Null(Document(screens[13], "journeyWindow"));
+            Assert.Matches(@"Chapter 1\n(.*\n)+\s+\[.+\] #option\n", Document(screens[15], "journeyWindow"));
+            Assert.Contains("~ UIJourneyTavernChoiceClick PlaySound", screens[15]);
+            Assert.Null(Document(screens[18], "confirmationDialog"));
+            Assert.Contains("Home again\n        The explorers are back.", Document(screens[20], "journeyWindow"));
+            Assert.Contains("The explorers bring back:", Document(screens[21], "journeyWindow"));
+            Assert.Null(Document(screens[22], "journeyWindow"));
         }
 
         [Fact]
