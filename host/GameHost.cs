@@ -103,18 +103,30 @@ namespace RALVALOR.Host
             Frames(1);
         }
 
-        public void Click(string name)
+        /// <summary>
+        /// Clicks the shown element of that name (the index-th of them, from 1); without one, the thing of that name
+        /// in the world (see <see cref="WorldClick"/>).
+        /// </summary>
+        public void Click(string name, int index = 1)
         {
-            ClickSimulator.Click(Find(name));
+            if (Shown(name, index) is null && WorldClick.Find(name, index) is { } thing)
+            {
+                WorldClick.Click(thing);
+            }
+            else
+            {
+                ClickSimulator.Click(Find(name, index));
+            }
+
             Frames(2);
         }
 
         /// <summary>
         /// Moves the mouse over the element (a tooltip it binds shows), off the one it was over; none: over nothing.
         /// </summary>
-        public void Point(string name)
+        public void Point(string name, int index = 1)
         {
-            ClickSimulator.Point(string.IsNullOrEmpty(name) ? null : Find(name));
+            ClickSimulator.Point(string.IsNullOrEmpty(name) ? null : Find(name, index));
             Frames(1);
         }
 
@@ -145,15 +157,16 @@ namespace RALVALOR.Host
         }
 
         /// <summary>
-        /// The element of that name in the front-most shown document that has one, else the one showing that text.
-        /// As a player waits for what is still loading (the game reads files on other threads, in real time), frames
-        /// run until it shows, for ten seconds at most.
+        /// The element of that name in the front-most shown document that has one (the index-th of them, from 1; a name
+        /// "outer.inner" is an element named inner within one named outer), else the one showing that text. As a
+        /// player waits for what is still loading (the game reads files on other threads, in real time), frames run
+        /// until it shows, for ten seconds at most.
         /// </summary>
-        private VisualElement Find(string name)
+        private VisualElement Find(string name, int index = 1)
         {
             var watch = Stopwatch.StartNew();
             VisualElement element;
-            while ((element = Shown(name)) == null && watch.Elapsed.TotalSeconds < 10 && !PlayerLoop.QuitRequested)
+            while ((element = Shown(name, index)) == null && watch.Elapsed.TotalSeconds < 10 && !PlayerLoop.QuitRequested)
             {
                 Thread.Sleep(1);
                 Frames(1);
@@ -162,16 +175,29 @@ namespace RALVALOR.Host
             return element ?? throw new ArgumentException($"No element '{name}' is shown");
         }
 
-        private static VisualElement Shown(string name)
+        private static VisualElement Shown(string name, int index)
         {
             UIDocument[] documents = ScreenPrinter.ShownDocuments().Reverse().ToArray();
+            string[] path = name.Split('.');
             return documents
-                       .Select(document => document.rootVisualElement.Query<VisualElement>(name).ToList().FirstOrDefault(ShownInHierarchy))
+                       .Select(document => document.rootVisualElement.Query<VisualElement>(path[^1]).ToList()
+                           .Where(e => ShownInHierarchy(e) && Within(e, path[..^1])).Skip(index - 1).FirstOrDefault())
                        .FirstOrDefault(e => e != null)
                    ?? documents
                        .Select(document => document.rootVisualElement.Query<TextElement>().ToList()
                            .FirstOrDefault(e => ScreenPrinter.Render(e.text) == name && ShownInHierarchy(e)))
                        .FirstOrDefault(e => e != null);
+        }
+
+        private static bool Within(VisualElement element, string[] outerNames)
+        {
+            int next = outerNames.Length - 1;
+            for (VisualElement e = element.hierarchy.parent; e != null && next >= 0; e = e.hierarchy.parent)
+            {
+                next -= e.name == outerNames[next] ? 1 : 0;
+            }
+
+            return next < 0;
         }
 
         private static bool ShownInHierarchy(VisualElement element)

@@ -8,8 +8,9 @@ namespace RALVALOR.Host
 {
     /// <summary>
     /// The start: runs the game and reads commands, one a line, from the standard input:
-    /// frames N | click NAME | key KEYCODE[+KEYCODE...] | hold KEYCODE N | wheel NOTCHES | move X Y | mouse BUTTON |
-    /// point [NAME] | set NAME VALUE | screen | quit. An element is named by its name, else by the text it shows.
+    /// frames N | click NAME [N] | key KEYCODE[+KEYCODE...] | hold KEYCODE N | wheel NOTCHES | move X Y | mouse BUTTON |
+    /// point [NAME [N]] | set NAME VALUE | screen | quit. An element is named by its name, else by the text it shows;
+    /// N picks the N-th of that name.
     /// After each command it prints what was heard and the screen.
     /// Options: --data FOLDER (where the player prefs and save game go), --assets FOLDER.
     /// </summary>
@@ -44,6 +45,12 @@ namespace RALVALOR.Host
                 }
 
                 string element = line.Trim()[words[0].Length..].Trim();
+                int index = 1;
+                int lastSpace = element.LastIndexOf(' ');
+                if (lastSpace > 0 && int.TryParse(element[(lastSpace + 1)..], out int n))
+                {
+                    (element, index) = (element[..lastSpace], n);
+                }
 
                 try
                 {
@@ -53,7 +60,7 @@ namespace RALVALOR.Host
                             game.Frames(int.Parse(words[1]));
                             break;
                         case "click":
-                            game.Click(element);
+                            game.Click(element, index);
                             break;
                         case "key":
                             game.Press(words[1].Split('+').Select(key => Enum.Parse<KeyCode>(key, true)).ToArray());
@@ -71,7 +78,7 @@ namespace RALVALOR.Host
                             game.PressMouse(int.Parse(words[1]));
                             break;
                         case "point":
-                            game.Point(element);
+                            game.Point(element, index);
                             break;
                         case "set":
                             game.Set(words[1], words.Length > 2 ? words[2] : "");

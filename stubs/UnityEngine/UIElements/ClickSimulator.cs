@@ -83,6 +83,13 @@ namespace UnityEngine.UIElements
             return lineage;
         }
 
+        // Whether the element itself listens to a click or a mouse or pointer press.
+        public static bool Clickable(VisualElement element)
+        {
+            return element.HasCallback(typeof(ClickEvent)) || element.HasCallback(typeof(MouseDownEvent)) ||
+                   element.HasCallback(typeof(PointerDownEvent));
+        }
+
         private static void Send<T>(PointerEventBase<T> evt, VisualElement element, Vector2 position, Vector2 local, int button)
             where T : PointerEventBase<T>, new()
         {
