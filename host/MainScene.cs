@@ -9,6 +9,7 @@ using RALVALOR.Game.Entities.Weather;
 using RALVALOR.Game.Scenes;
 using RALVALOR.Game.UI.CutScenes.Intro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.Rendering;
 using UnityEngine.Rendering.Universal;
 using UnityEngine.Video;
@@ -33,7 +34,12 @@ namespace RALVALOR.Host
         private Prefabs _prefabs;
 
         /// <summary>
-        /// The Main scene: the camera with its states, the world (the parents of the entities and the scene's own
+        /// The world of the Main scene last made.
+        /// </summary>
+        internal static GameObject World { get; private set; }
+
+        /// <summary>
+        /// The Main scene: the camera with its states and the raycaster of the event system, the world (the parents of the entities and the scene's own
         /// entities: fog, tilemaps, meshes, wind, sun), the volumes, the ground interaction, the intro's video
         /// player, and the SceneContext with the Main installers.
         /// </summary>
@@ -44,8 +50,11 @@ namespace RALVALOR.Host
             camera.transform.rotation = PositionConstants.OrthogonalToCamera;
             Child<AudioListener>(camera, "AudioListener");
             _assets.Add<CameraController>(camera);
+            camera.AddComponent<Physics2DRaycaster>();
+            new GameObject("EventSystem").AddComponent<EventSystem>();
             GameObject ui = new("UI");
             GameObject world = new("World");
+            World = world;
             GameObject context = new("SceneContext");
             var sceneContext = context.AddComponent<SceneContext>();
 

@@ -7,7 +7,7 @@ using UnityEngine.UIElements;
 namespace RALVALOR.Host
 {
     /// <summary>
-    /// The screen as text: the shown documents, back to front, with their labels, buttons and fields.
+    /// The screen as text: the shown documents, back to front, with their labels, buttons and fields, then the world.
     /// </summary>
     public static class ScreenPrinter
     {
@@ -28,6 +28,7 @@ namespace RALVALOR.Host
                 Print(document.rootVisualElement, builder, 1);
             }
 
+            WorldPrinter.Print(builder);
             return builder.ToString();
         }
 

@@ -28,6 +28,7 @@ using RALVALOR.Core.Models.Tribe.Stability;
 using RALVALOR.Core.Models.Tribe.Tolerance;
 using RALVALOR.Core.Modifications;
 using RALVALOR.Core.Time;
+using RALVALOR.Core.UI;
 using RALVALOR.Core.Util.Randomness.RandomNameGenerator;
 using RALVALOR.Game.UI.Tribe.Stability;
 using RALVALOR.Game.UI.Tribe.Tolerance;
@@ -96,7 +97,7 @@ namespace RALVALOR.Tests
         public void SelectionGoesRoundTheLivingMembers()
         {
             List<Agent> agents = Spawn(3);
-            var selection = new SelectedAgentService(_agents);
+            var selection = new SelectedAgentService(_agents, new UIElementService());
 
             selection.SelectPrevious();
             Assert.Same(agents[0], selection.SelectedAgent.Value);

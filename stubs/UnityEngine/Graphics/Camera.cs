@@ -33,6 +33,16 @@ namespace UnityEngine
         public int pixelWidth => targetTexture != null ? targetTexture.width : Screen.width;
         public int pixelHeight => targetTexture != null ? targetTexture.height : Screen.height;
 
+        // The screen point (pixels from the bottom left) a world point is seen at, z its depth in front of the camera.
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float halfHeight = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * Mathf.Deg2Rad * 0.5f) * local.z;
+            float aspect = (float)pixelWidth / pixelHeight;
+            return new Vector3((local.x / (halfHeight * aspect) + 1f) * 0.5f * pixelWidth,
+                (local.y / halfHeight + 1f) * 0.5f * pixelHeight, local.z);
+        }
+
         public Ray ScreenPointToRay(Vector3 pos)
         {
             float width = Mathf.Max(1, pixelWidth);

@@ -214,6 +214,8 @@ namespace UnityEngine
             rotation = q * rotation;
         }
 
+        public Vector3 InverseTransformPoint(Vector3 position) => InverseTransformPointInternal(position);
+
         private Vector3 TransformPointInternal(Vector3 local) => position + rotation * Vector3.Scale(lossyScale, local);
 
         private Vector3 InverseTransformPointInternal(Vector3 world)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.UI;
 using RALVALOR.Core.Util;
 using UniRx;
 using UnityEngine;
@@ -9,16 +10,18 @@ namespace RALVALOR.Core.Models.Agents
 {
     /// <summary>
     /// Follows the <see cref="Tag.Selected"/> of the active members: the last member tagged is the selected one and
-    /// the others lose the tag. Next and previous go round the active members in their order.
+    /// the others lose the tag, and its panel is shown. Next and previous go round the active members in their order.
     /// </summary>
     public class SelectedAgentService : ISelectedAgentService
     {
         private readonly IAgentService _agentService;
+        private readonly IUIElementService _uiElementService;
         private readonly ReactiveProperty<Optional<Agent>> _selected = new(Optional<Agent>.Empty);
 
-        public SelectedAgentService(IAgentService agentService)
+        public SelectedAgentService(IAgentService agentService, IUIElementService uiElementService)
         {
             _agentService = agentService;
+            _uiElementService = uiElementService;
             foreach (Agent agent in agentService.ActiveAgents)
             {
                 Follow(agent);
@@ -68,6 +71,7 @@ namespace RALVALOR.Core.Models.Agents
             }
 
             agent.Tags.Add(Tag.Selected);
+            _uiElementService.ShowUiElement(UIElementId.SelectedAgent);
         }
 
         private void Deselect(Agent agent)

@@ -1,0 +1,178 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using RALVALOR.Core;
+using RALVALOR.Core.Util;
+using RALVALOR.Game.Entities;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Rendering;
+using UnityEngine.VFX;
+
+namespace RALVALOR.Host
+{
+    /// <summary>
+    /// The world as text, after the documents: the view, the light, the fog of war, what the mouse points at, the
+    /// tiles by type with their resources, and the shown objects by kind with their tile, the screen point they are
+    /// seen at and their state.
+    /// </summary>
+    public static class WorldPrinter
+    {
+        private static readonly (string Parent, string Kind)[] Kinds =
+        {
+            ("Agents", "members"), ("Animals", "animals"), ("Buildings", "buildings"), ("Caravans", "caravans"),
+            ("LocustHives", "locust hives"), ("Weather", "weather"), ("Fx", "effects"), ("Tentacles", "tentacles"),
+            ("Quadrants", "quadrants"), ("WorldIcons", "world icons"), ("Monument", "monument"),
+            ("MacroTileDebugMeshes", "macro tile debug meshes")
+        };
+
+        private static readonly Regex Resource = new(@"^(\w+)-\d+$");
+
+        public static void Print(StringBuilder builder)
+        {
+            GameObject world = Scenes.World;
+            Camera camera = Camera.main;
+            if (world == null || camera == null)
+            {
+                return;
+            }
+
+            Dictionary<Position, string> fog = FogOfWar(world);
+            builder.AppendLine("== world");
+            string view = world.transform.Find("Fog")?.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf)?.name;
+            builder.AppendLine($"  camera over {Ground(camera, Centre(camera))}, {view ?? "no view fog"}; light: {Light()}");
+            builder.AppendLine($"  fog of war: {fog.Values.Count(s => s == "clear")} tiles clear, {fog.Values.Count(s => s == "dim")} dim");
+            Dictionary<Position, GameObject> tiles = world.transform.Find("Tiles").Cast<Transform>()
+                .Where(t => !fog.TryGetValue(t.position.ToPosition(), out string status) || status != "covered")
+                .GroupBy(t => t.position.ToPosition())
+                .ToDictionary(g => g.Key, g => g.Last().gameObject);
+            Position mouse = Ground(camera, Input.mousePosition);
+            string over = camera.GetComponent<Physics2DRaycaster>()?.Raycast(Input.mousePosition).gameObject?.GetComponentInParent<MonoBehaviour>()?.name;
+            builder.AppendLine($"  mouse over {mouse} {(tiles.TryGetValue(mouse, out GameObject tile) ? Describe(new[] { tile }) : "no tile")}" +
+                               (over == null ? "" : $", on {over}"));
+            builder.AppendLine($"  tiles: {string.Join(", ", tiles.Values.GroupBy(t => t.name).OrderBy(g => g.Key).Select(Describe))}");
+            foreach ((string parent, string kind) in Kinds)
+            {
+                Transform holder = world.transform.Find(parent);
+                string[] shown = holder == null ? new string[0] : Items(holder)
+                    .Where(item => item.activeInHierarchy && Visible(item) && OnScreen(camera, item.transform.position))
+                    .Select(item => Describe(camera, item))
+                    .GroupBy(description => description)
+                    .Select(same => same.Count() > 1 ? $"{same.Key} x{same.Count()}" : same.Key).ToArray();
+                if (shown.Length > 0)
+                {
+                    builder.AppendLine($"  {kind}: {string.Join("; ", shown)}");
+                }
+            }
+        }
+
+        /// <summary>
+        /// The tiles of the fog of war's meshes: covered where the hidden mesh shows, dim where only the explored one
+        /// does, clear where neither.
+        /// </summary>
+        private static Dictionary<Position, string> FogOfWar(GameObject world)
+        {
+            Mesh hidden = world.transform.Find("FogOfWar/hidden")?.GetComponent<MeshFilter>().mesh;
+            Mesh explored = world.transform.Find("FogOfWar/explored")?.GetComponent<MeshFilter>().mesh;
+            var fog = new Dictionary<Position, string>();
+            for (int i = 0; hidden != null && explored != null && i + 6 <= hidden.vertexCount; i += 6)
+            {
+                Vector3 centre = hidden.vertices.Skip(i).Take(6).Aggregate(Vector3.zero, (sum, v) => sum + v) / 6f;
+                fog[centre.ToPosition()] = hidden.colors[i].a > 0f ? "covered" : explored.colors[i].a > 0f ? "dim" : "clear";
+            }
+
+            return fog;
+        }
+
+        private static string Light()
+        {
+            Light sun = Object.FindObjectOfType<SunlightEntity>()?.GetComponent<Light>();
+            IEnumerable<string> volumes = Object.FindObjectsOfType<Volume>().Where(v => v.weight > 0.005f).Select(v => $"{v.name} {v.weight:0.##}");
+            return $"sun {sun?.intensity:0.##}, {string.Join(", ", volumes)}";
+        }
+
+        /// <summary>
+        /// Tiles of a type with the count of the resources on them (named kind-index).
+        /// </summary>
+        private static string Describe(IEnumerable<GameObject> tiles)
+        {
+            List<GameObject> list = tiles.ToList();
+            IEnumerable<string> resources = list.SelectMany(t => t.transform.Cast<Transform>())
+                .Where(r => r.gameObject.activeSelf && Resource.IsMatch(r.name))
+                .GroupBy(r => Resource.Match(r.name).Groups[1].Value)
+                .Select(g => $"{g.Count()} {g.Key}");
+            string count = list.Count > 1 ? $"{list.Count} " : "";
+            return $"{count}{list[0].name}{string.Concat(resources.Select(r => " " + r))}";
+        }
+
+        /// <summary>
+        /// The entities under a holder: its children, and those of children that only group others.
+        /// </summary>
+        private static IEnumerable<GameObject> Items(Transform holder)
+        {
+            foreach (Transform child in holder)
+            {
+                if (child.GetComponent<MonoBehaviour>() == null && child.childCount > 0 && child.GetComponent<Renderer>() == null)
+                {
+                    foreach (GameObject item in Items(child))
+                    {
+                        yield return item;
+                    }
+                }
+                else
+                {
+                    yield return child.gameObject;
+                }
+            }
+        }
+
+        private static bool Visible(GameObject item)
+        {
+            return item.GetComponentsInChildren<Renderer>().Any(r => r.enabled && r is not SpriteMask) ||
+                   item.GetComponentsInChildren<ParticleSystem>().Any() ||
+                   item.GetComponentsInChildren<VisualEffect>().Any(v => v.enabled);
+        }
+
+        private static string Describe(Camera camera, GameObject item)
+        {
+            Vector3 position = item.transform.position;
+            string state = "";
+            Mesh shape = item.GetComponentInChildren<ParticleSystem>()?.shape.mesh;
+            if (shape != null && shape.vertexCount > 0)
+            {
+                position = shape.vertices.Aggregate(Vector3.zero, (sum, v) => sum + v) / shape.vertexCount;
+                state = $" over {shape.vertices.Select(v => v.ToPosition()).Distinct().Count()} tiles";
+            }
+            else if (item.GetComponent<AgentEntity>() != null)
+            {
+                SpriteRenderer icon = item.transform.Find("Behaviour")?.GetComponentsInChildren<SpriteRenderer>().FirstOrDefault(r => r.sprite != null);
+                state = icon == null ? "" : $" {(icon.name == "BehaviourFailedIcon" ? "failed " : "")}{icon.sprite.name}";
+            }
+            else if (item.GetComponent<PlaceBuildingEntity>() != null)
+            {
+                state = " being placed";
+            }
+
+            Vector3 screen = camera.WorldToScreenPoint(position);
+            return $"{item.name} {position.ToPosition()} @{screen.x:0},{screen.y:0}{state}";
+        }
+
+        private static Vector3 Centre(Camera camera)
+        {
+            return new Vector3(camera.pixelWidth / 2f, camera.pixelHeight / 2f);
+        }
+
+        private static Position Ground(Camera camera, Vector3 screenPoint)
+        {
+            Ray ray = camera.ScreenPointToRay(screenPoint);
+            return ray.GetPoint(-ray.origin.y / ray.direction.y).ToPosition();
+        }
+
+        private static bool OnScreen(Camera camera, Vector3 position)
+        {
+            Vector3 screen = camera.WorldToScreenPoint(position);
+            return screen.z > 0f && screen.x >= 0f && screen.y >= 0f && screen.x <= camera.pixelWidth && screen.y <= camera.pixelHeight;
+        }
+    }
+}
