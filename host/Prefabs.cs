@@ -138,7 +138,7 @@ namespace RALVALOR.Host
         private GameObject Agent()
         {
             AgentEntity agent = Prefab<AgentEntity>("Agent");
-            Collider(agent.gameObject);
+            Collider(agent.gameObject, 0.5f);
             GameObject body = Child(agent.gameObject, "Body");
             GameObject augmentation = Child(body, "Augmentation");
             GameObject variations = Child(augmentation, "AgentVariations");
@@ -469,12 +469,12 @@ namespace RALVALOR.Host
         }
 
         /// <summary>
-        /// What the pointer hits over a world object: its tile's hexagon.
+        /// What the pointer hits over a world object: its tile's hexagon, or a part of it (a member is half as wide).
         /// </summary>
-        private static void Collider(GameObject gameObject)
+        private static void Collider(GameObject gameObject, float size = 1f)
         {
             Child<PolygonCollider2D>(gameObject, "Collider").points =
-                PositionConstants.Corners.All.Select(corner => new Vector2(corner.x, corner.z)).ToArray();
+                PositionConstants.Corners.All.Select(corner => new Vector2(corner.x, corner.z) * size).ToArray();
         }
     }
 }

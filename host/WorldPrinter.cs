@@ -42,44 +42,71 @@ namespace RALVALOR.Host
             builder.AppendLine("== world");
             string view = world.transform.Find("Fog")?.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf)?.name;
             builder.AppendLine($"  camera over {Ground(camera, Centre(camera))}, {view ?? "no view fog"}; light: {Light()}");
-            builder.AppendLine($"  fog of war: {fog.Values.Count(s => s == "clear")} tiles clear, {fog.Values.Count(s => s == "dim")} dim");
+            builder.AppendLine($"  fog of war: {string.Join(", ", new[] { "clear", "dim", "at its edge" }.Select(s => $"{fog.Values.Count(f => f == s)} {s}"))}");
             Dictionary<Position, GameObject> tiles = world.transform.Find("Tiles").Cast<Transform>()
                 .Where(t => !fog.TryGetValue(t.position.ToPosition(), out string status) || status != "covered")
                 .GroupBy(t => t.position.ToPosition())
                 .ToDictionary(g => g.Key, g => g.Last().gameObject);
             Position mouse = Ground(camera, Input.mousePosition);
             string over = camera.GetComponent<Physics2DRaycaster>()?.Raycast(Input.mousePosition).gameObject?.GetComponentInParent<MonoBehaviour>()?.name;
-            builder.AppendLine($"  mouse over {mouse} {(tiles.TryGetValue(mouse, out GameObject tile) ? Describe(new[] { tile }) : "no tile")}" +
+            string fogged = fog.TryGetValue(mouse, out string status) && status != "clear" ? $" ({status})" : "";
+            builder.AppendLine($"  mouse over {mouse} {(tiles.TryGetValue(mouse, out GameObject tile) ? Describe(new[] { tile }) : "no tile")}{fogged}" +
                                (over == null ? "" : $", on {over}"));
-            builder.AppendLine($"  tiles: {string.Join(", ", tiles.Values.GroupBy(t => t.name).OrderBy(g => g.Key).Select(Describe))}");
+            if (tiles.Count > 0)
+            {
+                builder.AppendLine($"  tiles: {string.Join(", ", tiles.Values.GroupBy(t => t.name).OrderBy(g => g.Key).Select(Describe))}");
+            }
             foreach ((string parent, string kind) in Kinds)
             {
                 Transform holder = world.transform.Find(parent);
-                string[] shown = holder == null ? new string[0] : Items(holder)
-                    .Where(item => item.activeInHierarchy && Visible(item) && OnScreen(camera, item.transform.position))
-                    .Select(item => Describe(camera, item))
-                    .GroupBy(description => description)
-                    .Select(same => same.Count() > 1 ? $"{same.Key} x{same.Count()}" : same.Key).ToArray();
-                if (shown.Length > 0)
-                {
-                    builder.AppendLine($"  {kind}: {string.Join("; ", shown)}");
-                }
+                Line(builder, camera, kind, holder == null ? Enumerable.Empty<GameObject>() : Items(holder));
+            }
+
+            // The effects the game spawns from its pools, kept outside the scenes.
+            Line(builder, camera, "visual effects", Object.FindObjectsOfType<VisualEffect>()
+                .Where(effect => effect.transform.parent?.parent?.name == "VisualEffectFactories")
+                .Select(effect => effect.gameObject));
+        }
+
+        private static void Line(StringBuilder builder, Camera camera, string kind, IEnumerable<GameObject> items)
+        {
+            string[] shown = items
+                .Where(item => item.activeInHierarchy && Visible(item) && OnScreen(camera, item.transform.position))
+                .Select(item => Describe(camera, item))
+                .GroupBy(description => description)
+                .Select(same => same.Count() > 1 ? $"{same.Key} x{same.Count()}" : same.Key).ToArray();
+            if (shown.Length > 0)
+            {
+                builder.AppendLine($"  {kind}: {string.Join("; ", shown)}");
             }
         }
 
         /// <summary>
-        /// The tiles of the fog of war's meshes: covered where the hidden mesh shows, dim where only the explored one
-        /// does, clear where neither.
+        /// The tiles of the fog of war's meshes: covered where the hidden mesh shows, at its edge where the edge's
+        /// meshes cover a part, dim where the explored mesh shows, clear where none does.
         /// </summary>
         private static Dictionary<Position, string> FogOfWar(GameObject world)
         {
             Mesh hidden = world.transform.Find("FogOfWar/hidden")?.GetComponent<MeshFilter>().mesh;
             Mesh explored = world.transform.Find("FogOfWar/explored")?.GetComponent<MeshFilter>().mesh;
             var fog = new Dictionary<Position, string>();
-            for (int i = 0; hidden != null && explored != null && i + 6 <= hidden.vertexCount; i += 6)
+            if (hidden == null || explored == null)
             {
-                Vector3 centre = hidden.vertices.Skip(i).Take(6).Aggregate(Vector3.zero, (sum, v) => sum + v) / 6f;
-                fog[centre.ToPosition()] = hidden.colors[i].a > 0f ? "covered" : explored.colors[i].a > 0f ? "dim" : "clear";
+                return fog;
+            }
+
+            for (int i = 0; i + 6 <= hidden.vertexCount; i += 6)
+            {
+                Position position = (hidden.vertices.Skip(i).Take(6).Aggregate(Vector3.zero, (sum, v) => sum + v) / 6f).ToPosition();
+                fog[position] = hidden.colors[i].a > 0f ? "covered" : explored.colors[i].a > 0f ? "dim" : "clear";
+            }
+
+            foreach (Position position in Tiles(world.transform.Find("FogOfWar/hidden/extension").GetComponent<MeshFilter>().mesh))
+            {
+                if (fog.TryGetValue(position, out string status) && status != "covered")
+                {
+                    fog[position] = "at its edge";
+                }
             }
 
             return fog;
@@ -138,11 +165,11 @@ namespace RALVALOR.Host
         {
             Vector3 position = item.transform.position;
             string state = "";
-            Mesh shape = item.GetComponentInChildren<ParticleSystem>()?.shape.mesh;
+            Mesh shape = item.GetComponentInChildren<ParticleSystem>()?.shape.mesh ?? item.GetComponent<MeshFilter>()?.mesh;
             if (shape != null && shape.vertexCount > 0)
             {
                 position = shape.vertices.Aggregate(Vector3.zero, (sum, v) => sum + v) / shape.vertexCount;
-                state = $" over {shape.vertices.Select(v => v.ToPosition()).Distinct().Count()} tiles";
+                state = $" over {Tiles(shape).Count()} tiles";
             }
             else if (item.GetComponent<AgentEntity>() != null)
             {
@@ -156,6 +183,18 @@ namespace RALVALOR.Host
 
             Vector3 screen = camera.WorldToScreenPoint(position);
             return $"{item.name} {position.ToPosition()} @{screen.x:0},{screen.y:0}{state}";
+        }
+
+        /// <summary>
+        /// The tiles a mesh lies over: those of its triangles, or of its points if it has none.
+        /// </summary>
+        private static IEnumerable<Position> Tiles(Mesh mesh)
+        {
+            Vector3[] vertices = mesh.vertices;
+            int[] triangles = mesh.triangles;
+            return (triangles.Length == 0 ? vertices : Enumerable.Range(0, triangles.Length / 3)
+                    .Select(i => (vertices[triangles[3 * i]] + vertices[triangles[3 * i + 1]] + vertices[triangles[3 * i + 2]]) / 3f))
+                .Select(point => point.ToPosition()).Distinct();
         }
 
         private static Vector3 Centre(Camera camera)

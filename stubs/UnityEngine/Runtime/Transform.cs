@@ -193,7 +193,7 @@ namespace UnityEngine
             set => rotation = Quaternion.Euler(value);
         }
 
-        internal Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
+        public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
 
         public Vector3 forward
         {

@@ -109,8 +109,8 @@ namespace UnityEngine.EventSystems
     }
 
     /// <summary>
-    /// Finds the nearest 2D collider under a point of its camera's screen (of equally near ones the last made, drawn
-    /// in front): each collider's polygon stands in the plane of its transform (its local x and y), as Unity's 2D
+    /// Finds the nearest 2D collider under a point of its camera's screen (of equally near ones the smallest, the one
+    /// aimed at): each collider's polygon stands in the plane of its transform (its local x and y), as Unity's 2D
     /// physics lays colliders out.
     /// </summary>
     public class Physics2DRaycaster : UIBehaviour
@@ -119,25 +119,40 @@ namespace UnityEngine.EventSystems
         {
             Ray ray = GetComponent<Camera>().ScreenPointToRay(screenPoint);
             var nearest = new RaycastResult { distance = float.MaxValue };
+            float nearestArea = float.MaxValue;
             foreach (PolygonCollider2D collider in FindObjectsOfType<PolygonCollider2D>())
             {
                 Transform t = collider.transform;
                 Vector3 normal = t.forward;
                 float facing = Vector3.Dot(ray.direction, normal);
                 float distance = facing == 0f ? -1f : Vector3.Dot(t.position - ray.origin, normal) / facing;
-                if (!collider.enabled || distance < 0f || distance > nearest.distance)
+                Vector2[] points = collider.points;
+                float area = Area(points, t.lossyScale);
+                if (!collider.enabled || distance < 0f || distance > nearest.distance || (distance == nearest.distance && area >= nearestArea))
                 {
                     continue;
                 }
 
                 Vector3 local = t.InverseTransformPoint(ray.GetPoint(distance));
-                if (Inside(collider.points, new Vector2(local.x, local.y)))
+                if (Inside(points, new Vector2(local.x, local.y)))
                 {
                     nearest = new RaycastResult { gameObject = collider.gameObject, distance = distance };
+                    nearestArea = area;
                 }
             }
 
             return nearest;
+        }
+
+        private static float Area(Vector2[] polygon, Vector3 scale)
+        {
+            float area = 0f;
+            for (int i = 0, j = polygon.Length - 1; i < polygon.Length; j = i++)
+            {
+                area += polygon[j].x * polygon[i].y - polygon[i].x * polygon[j].y;
+            }
+
+            return Mathf.Abs(area * scale.x * scale.y) / 2f;
         }
 
         private static bool Inside(Vector2[] polygon, Vector2 point)

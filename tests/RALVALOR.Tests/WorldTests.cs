@@ -1,0 +1,202 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace RALVALOR.Tests
+{
+    /// <summary>
+    /// The jobs of the Main scene's world, run from the game's start and read from the world the screen shows: its
+    /// tiles, members, animals, buildings, caravans, hives, weather, water, light, fog and effects, pointed at and
+    /// clicked with the mouse.
+    /// </summary>
+    public class WorldTests
+    {
+        private static readonly string[] NewRun =
+        {
+            "frames 600", "click confirm-button", "frames 120", "click start-game", "frames 60", "click skip-button",
+            "click option-1", "frames 60"
+        };
+
+        private static readonly string[] Continue = { "frames 600", "click confirm-button", "frames 120", "click continue-game", "frames 60" };
+
+        private static readonly Lazy<string> CheatsEnabled = new(() => GameProcess.AssetsWithSettings(("cheatsEnabled", "true")));
+
+        private static string[] Then(string[] start, params string[] commands) => start.Concat(commands).ToArray();
+
+        /// <summary>
+        /// A run continued from a save game of the given game data.
+        /// </summary>
+        private static GameProcess Saved(string gameData, string assets = null)
+        {
+            var game = new GameProcess(assetsFolder: assets);
+            File.WriteAllText(Path.Combine(game.DataFolder, "savegame.json"), $"{{\"version\":\"0.9.0\",\"gameData\":{{{gameData}}}}}");
+            return game;
+        }
+
+        /// <summary>
+        /// The saved tiles of the home quadrant, explored.
+        /// </summary>
+        private static string Home => "\"map\":{\"tiles\":[" + string.Join(",", Enumerable.Range(-3, 7)
+            .SelectMany(q => Enumerable.Range(-3, 7).Where(r => Math.Abs(q + r) <= 3).Select(r => $"{{\"q\":{q},\"r\":{r},\"exploration\":2}}"))) + "]}";
+
+        /// <summary>
+        /// The world's lines of a kind on each screen, in order.
+        /// </summary>
+        private static string[] Lines(string output, string kind) =>
+            Regex.Matches(output, $@"\n  {kind}: (.*)").Select(match => match.Groups[1].Value).ToArray();
+
+        private static int[] Trees(string output) => Lines(output, "tiles").Where(tiles => tiles.Contains("ForestTile"))
+            .Select(tiles => int.Parse(Regex.Match(tiles, @"ForestTile (\d+) Tree").Groups[1].Value)).Distinct().ToArray();
+
+        [Fact]
+        public void TheTilesShowTheirResourcesHarvestedTreesGoAndGrowBack()
+        {
+            string output = new GameProcess(assetsFolder: CheatsEnabled.Value).RunUntil(
+                printed => Trees(printed).Length == 3,
+                Then(NewRun, "key LeftControl+U", "frames 60", "key Alpha3", "key LeftControl+Alpha4"));
+
+            int[] trees = Trees(output);
+            Assert.Matches(@"\d+ ForestTile \d+ Tree, \d+ MushroomSwampTile \d+ Mushroom, \d+ PlainTile, \d+ PoppyFieldTile \d+ Poppy", Lines(output, "tiles").First(tiles => tiles != ""));
+            Assert.True(trees[1] < trees[0] && trees[2] == trees[1] + 1, string.Join(", ", trees));
+        }
+
+        [Fact]
+        public void AMemberIsPointedAtAndClickedAndWalksToItsWorkWithItsBehaviourIcon()
+        {
+            string output = Saved("\"tick\":{\"round\":100}," + Home + ",\"buildings\":{\"buildings\":[{\"type\":39,\"active\":true,\"fireRadius\":1},{\"type\":21,\"q\":3,\"active\":true}]}," +
+                                  "\"tribe\":{\"nextAgentId\":2,\"agents\":[{\"id\":1,\"name\":\"Zora\",\"body\":\"A1\",\"hair\":\"Hair2\",\"clothing\":\"Clothing2\",\"active\":true,\"assigned\":true,\"buildingQ\":3}]}")
+                .RunUntil(printed => printed.Contains("members: Agent 1 (3, 0) @1034,540 lumberCamp"),
+                    Then(Continue, "move 960 540", "mouse 0", "frames 2", "click map-mode-behaviour-map", "key Space"));
+
+            Assert.Contains("mouse over (0, 0) PlainTile, on Agent 1", output);
+            Assert.Contains("== selectedAgent", output);
+            Assert.Contains("Zora", output);
+            Assert.Contains("members: Agent 1 (0, 0) @960,540\n", output);
+        }
+
+        [Fact]
+        public void TheAnimalsRoamTheHomeQuadrant()
+        {
+            string output = new GameProcess().RunUntil(printed => Lines(printed, "animals").Select(Tiles).Distinct().Count() > 1,
+                Then(NewRun, "key Alpha3"));
+
+            Assert.Matches(@"^Animal-1-Antelope \(-?\d+, -?\d+\) @\d+,\d+; Animal-2-Antelope \(", Lines(output, "animals")[0]);
+        }
+
+        /// <summary>
+        /// The tiles a line names, without the screen points (which follow the camera).
+        /// </summary>
+        private static string Tiles(string line) => Regex.Replace(line, "@[0-9,]+", "");
+
+        [Fact]
+        public void ACaravanIsClickedAndMovesAlongItsWayToTheOutpost()
+        {
+            var moved = new Regex(@"caravans: Outpost-caravan-1 \(0, [1-9]\)");
+            string output = Saved("\"tick\":{\"round\":100},\"journeys\":{\"outpostCaravans\":[{\"destination\":3}]}")
+                .RunUntil(moved.IsMatch, Then(Continue, "move 960 540", "mouse 0", "frames 2", "key Space", "frames 100", "frames 100", "frames 100"));
+
+            Assert.Contains("on Outpost-caravan-1\n", output);
+            Assert.Contains("caravans: Outpost-caravan-1 (0, 0) @960,540\n", output);
+            Assert.Contains("== selectedCaravan", output);
+        }
+
+        [Fact]
+        public void TheFogOfWarLiftsFromAQuadrantAsItIsExplored()
+        {
+            string output = new GameProcess(assetsFolder: CheatsEnabled.Value).Run(Then(NewRun, "hold W 200", "key LeftControl+E", "frames 400"));
+
+            string[] fog = Lines(output, "fog of war").Where(line => !line.StartsWith("0 clear")).ToArray();
+            Assert.Equal("37 clear, 0 dim, 24 at its edge", fog[0]);
+            Assert.Matches(@", [1-9]\d* dim", fog[^1]);
+            Assert.True(Lines(output, "tiles")[^1].Length > Lines(output, "tiles")[0].Length);
+        }
+
+        [Fact]
+        public void TheStrategyViewShowsItsFogTheQuadrantPointedAtAndTheWorldIcons()
+        {
+            string output = new GameProcess().Run(Then(NewRun, "wheel -60", "frames 40", "wheel -1", "frames 100", "move 951 537",
+                "frames 60", "wheel 1", "frames 100"));
+
+            string[] screens = output.Split("-- frame ").Skip(1).ToArray();
+            string strategy = screens[^5], west = screens[^3], normal = screens[^1];
+            Assert.Contains("camera over (0, 0), Normal view mesh", output);
+            Assert.Contains("Strategy view mesh", strategy);
+            Assert.Contains("quadrants: Quadrant_Center (0, 0) @960,540\n", strategy);
+            Assert.Contains("world icons: Forest Resource Cluster Icon (Center)", strategy);
+            Assert.Matches(@"quadrants: Quadrant_West \(-4, -3\) @\d+,\d+\n", west);
+            Assert.Contains("Normal view mesh", normal);
+            Assert.DoesNotContain("quadrants:", normal);
+            Assert.DoesNotContain("world icons:", normal);
+        }
+
+        [Fact]
+        public void TheRainStopsAtTheEndOfTheDay()
+        {
+            string output = Saved("\"tick\":{\"round\":475},\"map\":{\"weather\":1,\"weatherIntensity\":1}")
+                .RunUntil(printed => printed.Split("-- frame ")[..^1].Any(screen => screen.Contains("DAYS\n    2") && !screen.Contains("weather:")),
+                    Then(Continue, "key Space"));
+
+            Assert.Contains("weather: Weather - LightRain (0, 0) @960,540", output);
+        }
+
+        [Fact]
+        public void TheFloodRaisesTheWaterOverTiles()
+        {
+            string output = Saved("\"tick\":{\"round\":2878}," + Home).RunUntil(printed => printed.Contains("WaterAnimationEntity"),
+                Then(Continue, "key Space"));
+
+            Assert.Matches(@"effects: WaterAnimationEntity \(-?\d+, -?\d+\) @\d+,\d+ over \d+ tiles", output);
+        }
+
+        [Fact]
+        public void TheLightFollowsTheTimeOfDay()
+        {
+            string output = Saved("\"tick\":{\"round\":1435,\"speedLevel\":3}").RunUntil(printed => Regex.IsMatch(printed, @"light: sun (?!0,)[\d.]+, Day"),
+                Then(Continue, "key Space"));
+
+            Assert.Contains("light: sun 0, Night 1\n", output);
+        }
+
+        [Fact]
+        public void AMemberTakenByTheShadowIsGrabbedByATentacle()
+        {
+            string output = new GameProcess(assetsFolder: CheatsEnabled.Value).Run(Then(NewRun, "key LeftControl+Alpha6", "frames 200"));
+
+            Assert.Matches(@"tentacles: Shadow tentacle for Agent \d \(0, 0\) @960,540", output);
+            Assert.Equal(5, Lines(output, "members")[^1].Split(';').Length);
+            Assert.DoesNotContain("tentacles:", GameProcess.LastScreen(output));
+        }
+
+        [Fact]
+        public void LocustHivesArePointedAtAndClickedAndSpawnWithTheLocusts()
+        {
+            string output = Saved("\"tick\":{\"round\":1435}," + Home + ",\"eventsAndDisasters\":{\"locustHives\":[{\"q\":2,\"r\":-1,\"health\":100}]}")
+                .RunUntil(printed => Lines(printed, "locust hives").Any(hives => hives.Split(';').Length == 4),
+                    Then(Continue, "move 997 535", "mouse 0", "frames 2", "key Space"));
+
+            Assert.Contains("on Locust Hive(0)\n", output);
+            Assert.Contains("== selectedLocustHive", output);
+            Assert.Contains("locust hives: Locust Hive(0) (1, 0) @997,535\n", output);
+        }
+
+        [Fact]
+        public void AClickOnTheGroundShowsTheEffectOfItsKindOfTile()
+        {
+            string output = new GameProcess().Run(Then(NewRun, "move 1000 560", "mouse 0", "frames 2"));
+
+            Assert.Contains("mouse over (1, 1) PlainTile\n", output);
+            Assert.Contains("visual effects: Plain (1, 1) @1000,560", GameProcess.LastScreen(output));
+            Assert.Contains("~ Player_Footstep PlaySound @Plain", output);
+        }
+
+        [Fact]
+        public void WithTheMacroTileDebugMeshesOnTheyAreDrawnOverTheTiles()
+        {
+            string output = new GameProcess(assetsFolder: GameProcess.AssetsWithSettings(("drawMacroTileDebugMeshes", "true"))).Run(NewRun);
+
+            Assert.Matches(@"macro tile debug meshes: .*MacroTileMesh-Small \(0, 0\) @\d+,\d+ over \d+ tiles", GameProcess.LastScreen(output));
+        }
+    }
+}
