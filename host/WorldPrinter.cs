@@ -71,7 +71,7 @@ namespace RALVALOR.Host
         private static void Line(StringBuilder builder, Camera camera, string kind, IEnumerable<GameObject> items)
         {
             string[] shown = items
-                .Where(item => item.activeInHierarchy && Visible(item) && OnScreen(camera, item.transform.position))
+                .Where(item => item.activeInHierarchy && Visible(item) && OnScreen(camera, Where(item)))
                 .Select(item => Describe(camera, item))
                 .GroupBy(description => description)
                 .Select(same => same.Count() > 1 ? $"{same.Key} x{same.Count()}" : same.Key).ToArray();
@@ -156,14 +156,31 @@ namespace RALVALOR.Host
 
         private static bool Visible(GameObject item)
         {
-            return item.GetComponentsInChildren<Renderer>().Any(r => r.enabled && r is not SpriteMask) ||
-                   item.GetComponentsInChildren<ParticleSystem>().Any() ||
-                   item.GetComponentsInChildren<VisualEffect>().Any(v => v.enabled);
+            return Visuals(item).Any();
+        }
+
+        /// <summary>
+        /// What shows of an object: its enabled renderers (but masks), particle systems and visual effects.
+        /// </summary>
+        private static IEnumerable<Component> Visuals(GameObject item)
+        {
+            return item.GetComponentsInChildren<Renderer>().Where(r => r.enabled && r is not SpriteMask)
+                .Concat<Component>(item.GetComponentsInChildren<ParticleSystem>())
+                .Concat(item.GetComponentsInChildren<VisualEffect>().Where(v => v.enabled));
+        }
+
+        /// <summary>
+        /// Where an object is seen: amid what shows of it.
+        /// </summary>
+        private static Vector3 Where(GameObject item)
+        {
+            Vector3[] points = Visuals(item).Select(visual => visual.transform.position).ToArray();
+            return points.Length == 0 ? item.transform.position : points.Aggregate(Vector3.zero, (sum, p) => sum + p) / points.Length;
         }
 
         private static string Describe(Camera camera, GameObject item)
         {
-            Vector3 position = item.transform.position;
+            Vector3 position = Where(item);
             string state = "";
             Mesh shape = item.GetComponentInChildren<ParticleSystem>()?.shape.mesh ?? item.GetComponent<MeshFilter>()?.mesh;
             if (shape != null && shape.vertexCount > 0)

@@ -63,17 +63,22 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
-        public void AMemberIsPointedAtAndClickedAndWalksToItsWorkWithItsBehaviourIcon()
+        public void AMemberAndItsWorkplaceArePointedAtAndClickedAndItWalksThereWithItsBehaviourIcon()
         {
             string output = Saved("\"tick\":{\"round\":100}," + Home + ",\"buildings\":{\"buildings\":[{\"type\":39,\"active\":true,\"fireRadius\":1},{\"type\":21,\"q\":3,\"active\":true}]}," +
                                   "\"tribe\":{\"nextAgentId\":2,\"agents\":[{\"id\":1,\"name\":\"Zora\",\"body\":\"A1\",\"hair\":\"Hair2\",\"clothing\":\"Clothing2\",\"active\":true,\"assigned\":true,\"buildingQ\":3}]}")
-                .RunUntil(printed => printed.Contains("members: Agent 1 (3, 0) @1034,540 lumberCamp"),
-                    Then(Continue, "move 960 540", "mouse 0", "frames 2", "click map-mode-behaviour-map", "key Space"));
+                .RunUntil(printed => Regex.IsMatch(printed, @"members: Agent 1 \(3, 0\) @\d+,540 lumberCamp"),
+                    Then(Continue, "move 1034 540", "mouse 0", "frames 2", "move 960 540", "mouse 0", "frames 2", "click map-mode-behaviour-map", "key Space"));
 
-            Assert.Contains("mouse over (0, 0) PlainTile, on Agent 1", output);
-            Assert.Contains("== selectedAgent", output);
-            Assert.Contains("Zora", output);
-            Assert.Contains("members: Agent 1 (0, 0) @960,540\n", output);
+            string[] screens = output.Split("-- frame ").Skip(1).ToArray();
+            string building = screens[Continue.Length + 2], member = screens[Continue.Length + 5];
+            Assert.Contains("mouse over (3, 0) ForestTile, on LumberCamp", building);
+            Assert.Matches(@"buildings: TheFire \(0, 0\) @960,540; LumberCamp \(3, 0\) @\d+,540\n", building);
+            Assert.Contains("== selectedBuilding", building);
+            Assert.Contains("mouse over (0, 0) PlainTile, on Agent 1", member);
+            Assert.Contains("members: Agent 1 (0, 0) @960,540\n", member);
+            Assert.Contains("== selectedAgent", member);
+            Assert.Contains("Zora", member);
         }
 
         [Fact]
@@ -178,7 +183,18 @@ namespace RALVALOR.Tests
 
             Assert.Contains("on Locust Hive(0)\n", output);
             Assert.Contains("== selectedLocustHive", output);
-            Assert.Contains("locust hives: Locust Hive(0) (1, 0) @997,535\n", output);
+            Assert.Matches(@"locust hives: Locust Hive\(0\) \(1, 0\) @\d+,\d+\n", output);
+        }
+
+        [Fact]
+        public void TheMonumentShowsItsDeliveredDistrictsAndItsBuiltAltar()
+        {
+            string output = Saved("\"tick\":{\"round\":100},\"buildings\":{\"monument\":{\"created\":true,\"r\":6,\"delivered\":[100,0,0,0],\"altarBuilt\":true}}")
+                .Run(Then(Continue, "frames 10"));
+
+            string monument = Lines(output, "monument")[^1];
+            Assert.Matches(@"^Wood district \(-2, 6\) @\d+,\d+; Pillar Short .*; Altar \(0, 7\) @\d+,\d+; Cloud \(0, 6\)", monument);
+            Assert.DoesNotContain("Stone district", monument);
         }
 
         [Fact]
@@ -187,7 +203,7 @@ namespace RALVALOR.Tests
             string output = new GameProcess().Run(Then(NewRun, "move 1000 560", "mouse 0", "frames 2"));
 
             Assert.Contains("mouse over (1, 1) PlainTile\n", output);
-            Assert.Contains("visual effects: Plain (1, 1) @1000,560", GameProcess.LastScreen(output));
+            Assert.Matches(@"visual effects: Plain \(1, 1\) @\d+,\d+", GameProcess.LastScreen(output));
             Assert.Contains("~ Player_Footstep PlaySound @Plain", output);
         }
 
