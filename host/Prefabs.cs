@@ -106,7 +106,7 @@ namespace RALVALOR.Host
             _assets.AddPrefab("monumentCloudPrefab", MonumentCloud());
             _assets.AddPrefab("shadowFogPrefab", Particles<ShadowFogEntity>("ShadowFog", "fogParticleSystem"));
             _assets.AddPrefab("shadowTentaclePrefab", Particles<ShadowTentacleEntity>("ShadowTentacle", "tentacleParticleSystem"));
-            _assets.AddPrefab("lightningPrefab", Prefab<LightningEntity>("Lightning").gameObject);
+            _assets.AddPrefab("lightningPrefab", Effect(Prefab<LightningEntity>("Lightning").gameObject));
             _assets.AddPrefab("waterAnimationPrefab", Particles<WaterAnimationEntity>("WaterAnimation", "waterParticleSystem"));
             _assets.AddPrefab("spiritsOfTheForestPrefab", SpiritsOfTheForest());
             DeathTentaclePrefabs = ScriptableObject.CreateInstance<DeathTentaclePrefabs>();
@@ -353,10 +353,17 @@ namespace RALVALOR.Host
             return cloud.gameObject;
         }
 
+        /// <summary>
+        /// The spirits: their mist flows, their wisps come in bursts.
+        /// </summary>
         private GameObject SpiritsOfTheForest()
         {
             SpiritsOfTheForestEntity spirits = Prefab<SpiritsOfTheForestEntity>("SpiritsOfTheForest");
-            Set(spirits, "wispsParticleSystem", Child<ParticleSystem>(spirits.gameObject, "Wisps"));
+            var wisps = Child<ParticleSystem>(spirits.gameObject, "Wisps");
+            ParticleSystem.EmissionModule wispsEmission = wisps.emission;
+            wispsEmission.rateOverTime = 0f;
+            wispsEmission.SetBursts(new[] { new ParticleSystem.Burst(0f, 10f) });
+            Set(spirits, "wispsParticleSystem", wisps);
             Set(spirits, "mistParticleSystem", Child<ParticleSystem>(spirits.gameObject, "Mist"));
             return spirits.gameObject;
         }

@@ -165,8 +165,15 @@ namespace RALVALOR.Host
         private static IEnumerable<Component> Visuals(GameObject item)
         {
             return item.GetComponentsInChildren<Renderer>().Where(r => r.enabled && r is not SpriteMask)
-                .Concat<Component>(item.GetComponentsInChildren<ParticleSystem>())
+                .Concat<Component>(item.GetComponentsInChildren<ParticleSystem>().Where(Emitting))
                 .Concat(item.GetComponentsInChildren<VisualEffect>().Where(v => v.enabled));
+        }
+
+        private static bool Emitting(ParticleSystem particles)
+        {
+            ParticleSystem.EmissionModule emission = particles.emission;
+            return particles.isPlaying && emission.enabled && (emission.rateOverTime.constantMax > 0f ||
+                   Enumerable.Range(0, emission.burstCount).Any(i => emission.GetBurst(i).count.constantMax > 0f));
         }
 
         /// <summary>
@@ -182,7 +189,7 @@ namespace RALVALOR.Host
         {
             Vector3 position = Where(item);
             string state = "";
-            Mesh shape = item.GetComponentInChildren<ParticleSystem>()?.shape.mesh ?? item.GetComponent<MeshFilter>()?.mesh;
+            Mesh shape = item.GetComponentsInChildren<ParticleSystem>().FirstOrDefault(Emitting)?.shape.mesh ?? item.GetComponent<MeshFilter>()?.mesh;
             if (shape != null && shape.vertexCount > 0)
             {
                 position = shape.vertices.Aggregate(Vector3.zero, (sum, v) => sum + v) / shape.vertexCount;

@@ -198,6 +198,17 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
+        public void TheSpiritsOfTheForestChosenInARunComeOverItsTreesAtNoon()
+        {
+            string output = Saved("\"tick\":{\"round\":235},\"map\":{\"tiles\":[{\"q\":3,\"exploration\":2,\"resources\":4},{\"r\":3,\"exploration\":2,\"resources\":2}]}," +
+                                  "\"journeys\":{\"spiritualUpgradeTrees\":[{\"treeType\":1,\"chosenUpgrades\":[3,5]}]}")
+                .RunUntil(printed => printed.Contains("effects: SpiritsOfTheForest"), Then(Continue, "key Space"));
+
+            Assert.Matches(@"effects: SpiritsOfTheForest VFX \(Center\) \(\d, \d\) @\d+,\d+ over 2 tiles\n", output);
+            Assert.True(output.IndexOf("effects: SpiritsOfTheForest") > output.IndexOf("~ GlobalParameter SetGlobalSwitch timeOfDay=Noon"));
+        }
+
+        [Fact]
         public void AClickOnTheGroundShowsTheEffectOfItsKindOfTile()
         {
             string output = new GameProcess().Run(Then(NewRun, "move 1000 560", "mouse 0", "frames 2"));

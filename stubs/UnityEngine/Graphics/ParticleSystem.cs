@@ -29,7 +29,8 @@ namespace UnityEngine
         private bool _colorOverLifetimeEnabled;
         private MinMaxGradient _colorOverLifetime = new MinMaxGradient(Color.white);
 
-        public bool isPlaying { get; private set; }
+        // As Unity's default (play on awake), a system plays from the start.
+        public bool isPlaying { get; private set; } = true;
         public float time { get; private set; }
 
         public MainModule main => new MainModule(this);
@@ -69,6 +70,8 @@ namespace UnityEngine
             public int burstCount => _ps._bursts.Length;
 
             public Burst GetBurst(int index) => _ps._bursts[index];
+
+            public void SetBursts(Burst[] bursts) => _ps._bursts = (Burst[])bursts.Clone();
 
             public void SetBurst(int index, Burst burst)
             {

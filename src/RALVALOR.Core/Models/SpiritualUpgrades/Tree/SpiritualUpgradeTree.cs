@@ -151,13 +151,14 @@ namespace RALVALOR.Core.Models.SpiritualUpgrades.Tree
         }
 
         /// <summary>
-        /// Takes over the points and the chosen upgrades of a saved run.
+        /// Takes over the points and the chosen upgrades of a saved run, which are told as chosen again.
         /// </summary>
         public void Restore(float spiritualPoints, IEnumerable<SpiritualUpgradeType> chosenUpgrades)
         {
             SpiritualPointsCurrent = spiritualPoints;
             _chosenUpgrades.Clear();
             _chosenUpgrades.AddRange(chosenUpgrades.Select(GetUpgrade));
+            _chosenUpgrades.ForEach(upgrade => _upgradeChosen.OnNext(upgrade.Definition.Type));
             _changed.OnNext(this);
         }
 
