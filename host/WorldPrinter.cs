@@ -41,7 +41,7 @@ namespace RALVALOR.Host
             Dictionary<Position, string> fog = FogOfWar(world);
             builder.AppendLine("== world");
             string view = world.transform.Find("Fog")?.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf)?.name;
-            builder.AppendLine($"  camera over {Ground(camera, Centre(camera))}, {view ?? "no view fog"}; light: {Light()}");
+            builder.AppendLine($"  camera over {Ground(camera, Centre(camera))}; view fog: {view?.Replace(" view mesh", "").ToLowerInvariant() ?? "none"}; light: {Light()}");
             builder.AppendLine($"  fog of war: {string.Join(", ", new[] { "clear", "dim", "at its edge" }.Select(s => $"{fog.Values.Count(f => f == s)} {s}"))}");
             Dictionary<Position, GameObject> tiles = world.transform.Find("Tiles").Cast<Transform>()
                 .Where(t => !fog.TryGetValue(t.position.ToPosition(), out string status) || status != "covered")
@@ -56,6 +56,7 @@ namespace RALVALOR.Host
             {
                 builder.AppendLine($"  tiles: {string.Join(", ", tiles.Values.GroupBy(t => t.name).OrderBy(g => g.Key).Select(Describe))}");
             }
+
             foreach ((string parent, string kind) in Kinds)
             {
                 Transform holder = world.transform.Find(parent);
@@ -95,10 +96,12 @@ namespace RALVALOR.Host
                 return fog;
             }
 
-            for (int i = 0; i + 6 <= hidden.vertexCount; i += 6)
+            Vector3[] vertices = hidden.vertices;
+            Color[] hiddenColors = hidden.colors, exploredColors = explored.colors;
+            for (int i = 0; i + 6 <= vertices.Length; i += 6)
             {
-                Position position = (hidden.vertices.Skip(i).Take(6).Aggregate(Vector3.zero, (sum, v) => sum + v) / 6f).ToPosition();
-                fog[position] = hidden.colors[i].a > 0f ? "covered" : explored.colors[i].a > 0f ? "dim" : "clear";
+                Position position = (vertices.Skip(i).Take(6).Aggregate(Vector3.zero, (sum, v) => sum + v) / 6f).ToPosition();
+                fog[position] = hiddenColors[i].a > 0f ? "covered" : exploredColors[i].a > 0f ? "dim" : "clear";
             }
 
             foreach (Position position in Tiles(world.transform.Find("FogOfWar/hidden/extension").GetComponent<MeshFilter>().mesh))

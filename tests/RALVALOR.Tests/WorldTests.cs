@@ -126,12 +126,12 @@ namespace RALVALOR.Tests
 
             string[] screens = output.Split("-- frame ").Skip(1).ToArray();
             string strategy = screens[^5], west = screens[^3], normal = screens[^1];
-            Assert.Contains("camera over (0, 0), Normal view mesh", output);
-            Assert.Contains("Strategy view mesh", strategy);
+            Assert.Contains("camera over (0, 0); view fog: normal;", output);
+            Assert.Contains("view fog: strategy;", strategy);
             Assert.Contains("quadrants: Quadrant_Center (0, 0) @960,540\n", strategy);
             Assert.Contains("world icons: Forest Resource Cluster Icon (Center)", strategy);
             Assert.Matches(@"quadrants: Quadrant_West \(-4, -3\) @\d+,\d+\n", west);
-            Assert.Contains("Normal view mesh", normal);
+            Assert.Contains("view fog: normal;", normal);
             Assert.DoesNotContain("quadrants:", normal);
             Assert.DoesNotContain("world icons:", normal);
         }
