@@ -9,8 +9,8 @@ namespace RALVALOR.Host
 {
     /// <summary>
     /// The screen as text: the shown documents, back to front, with their labels, buttons (and other elements that
-    /// take clicks) and fields, then the world-space canvases that are not faded out; an element the game marks active
-    /// (its "active" class, lit on the screen) says so.
+    /// take clicks) and fields, then the world-space canvases that are not faded out, then the world; an element the
+    /// game marks active (its "active" class, lit on the screen) says so.
     /// </summary>
     public static class ScreenPrinter
     {
@@ -45,6 +45,7 @@ namespace RALVALOR.Host
                 Print(canvas.transform, group.interactable, builder, 1);
             }
 
+            WorldPrinter.Print(builder);
             return builder.ToString();
         }
 

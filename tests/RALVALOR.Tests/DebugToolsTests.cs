@@ -39,7 +39,7 @@ namespace RALVALOR.Tests
 
             string[] screens = Screens(output);
             Assert.Equal("", Document(screens[NewRun.Length], "debugWindow"));
-            Assert.Matches(@"^\d+ Target: 60 - -?\d+ ms / \d+ ms - - \(0, 0\) 00:00:0\d -$", Labels(screens[NewRun.Length + 1], "debugWindow"));
+            Assert.Matches(@"^\d+ Target: 60 - -?\d+ ms / \d+ ms - - \(0, 0\)( Agent)? 00:00:0\d -$", Labels(screens[NewRun.Length + 1], "debugWindow"));
             Assert.Contains("\"tick\":{\"round\":", File.ReadAllText(save));
             Assert.Contains("[SaveGameOverlayController] Binding took", game.Log);
         }

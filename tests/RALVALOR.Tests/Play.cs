@@ -27,13 +27,14 @@ namespace RALVALOR.Tests
         /// What a shown document holds on a screen ("" when it is not shown).
         /// </summary>
         public static string Document(string screen, string name) =>
-            Regex.Match(screen, $@"\n== {name}\n(.*?)(?=\n==|\n~|$)", RegexOptions.Singleline).Groups[1].Value;
+            Regex.Match(screen, $@"\n== {name}(?:\n(.*?))??(?=\n==|\n~|$)", RegexOptions.Singleline).Groups[1].Value;
 
         /// <summary>
         /// The shown documents of a screen, back to front.
         /// </summary>
         public static string[] Documents(string screen) =>
-            Regex.Matches(screen, @"^== (\w+)", RegexOptions.Multiline).Select(match => match.Groups[1].Value).ToArray();
+            Regex.Matches(screen, @"^== (\w+)", RegexOptions.Multiline).Select(match => match.Groups[1].Value)
+                .Where(name => name != "world").ToArray();
 
         /// <summary>
         /// The texts a document shows but its buttons', one after the other.

@@ -193,7 +193,7 @@ namespace UnityEngine
             set => rotation = Quaternion.Euler(value);
         }
 
-        internal Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
+        public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
 
         public Vector3 forward
         {
@@ -213,6 +213,8 @@ namespace UnityEngine
             position = point + q * (position - point);
             rotation = q * rotation;
         }
+
+        public Vector3 InverseTransformPoint(Vector3 position) => InverseTransformPointInternal(position);
 
         private Vector3 TransformPointInternal(Vector3 local) => position + rotation * Vector3.Scale(lossyScale, local);
 
