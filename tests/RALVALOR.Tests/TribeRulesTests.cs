@@ -26,6 +26,7 @@ using RALVALOR.Core.Models.Tribe.Fear;
 using RALVALOR.Core.Models.Tribe.Growth;
 using RALVALOR.Core.Models.Tribe.Stability;
 using RALVALOR.Core.Models.Tribe.Tolerance;
+using RALVALOR.Core.Models.Water;
 using RALVALOR.Core.Modifications;
 using RALVALOR.Core.Time;
 using RALVALOR.Core.UI;
@@ -104,7 +105,7 @@ namespace RALVALOR.Tests
             selection.SelectPrevious();
             Assert.Same(agents[2], selection.SelectedAgent.Value);
 
-            new DeathService().Kill(agents[1], DeathType.Shadow);
+            new DeathService(_agents, null).Kill(agents[1], DeathType.Shadow);
             selection.SelectNext();
             Assert.Same(agents[0], selection.SelectedAgent.Value);
             selection.SelectNext();
@@ -118,7 +119,7 @@ namespace RALVALOR.Tests
             List<Agent> agents = Spawn(2);
             agents[0].Opinions.ChangeOpinion(agents[1].Id, 30);
             var deaths = new List<(DeathType DeathType, Agent Agent, Position Position)>();
-            var death = new DeathService();
+            var death = new DeathService(_agents, null);
             death.OnDeathAppearedAsObservable().Subscribe(deaths.Add);
 
             death.Kill(agents[1], DeathType.Water);
@@ -128,6 +129,31 @@ namespace RALVALOR.Tests
             Assert.Equal(new[] { agents[0] }, _agents.ActiveAgents);
             Assert.Equal(new[] { agents[0] }, _agents.AliveAgents);
             Assert.Empty(agents[0].Opinions.Agents);
+        }
+
+        [Fact]
+        public void MembersStandingInDeepWaterDrownAtTheChecks()
+        {
+            List<Agent> agents = Spawn(3);
+            var tiles = new TileService(new PlaygroundMap(JsonUtility.FromJson<MapConfiguration>(
+                    "{\"playground\": {\"quadrants\": [{\"quadrant\": \"Center\", \"rows\": [\"PP\", \"PPP\", \"PP\"]}]}}")),
+                new GrowingResourcesBalancing(), new PositionService(), new Given<IBuildingService>(new BuildingService(_accounts)));
+            tiles.PlaceTiles();
+            var water = new WaterService(tiles);
+            var death = new DeathService(_agents, tiles);
+            var tick = new Tick();
+            var deaths = new List<(DeathType DeathType, int Round)>();
+            death.OnDeathAppearedAsObservable().Subscribe(appeared => deaths.Add((appeared.DeathType, tick.Round)));
+
+            for (int level = 0; level < 3; level++)
+            {
+                water.RaiseWaterLevels(1f);
+            }
+
+            Run(death, 20 * death.WaterDeathCheckIntervalInTicks, tick);
+
+            Assert.All(agents, agent => Assert.True(agent.IsDead));
+            Assert.All(deaths, appeared => Assert.Equal((DeathType.Water, 0), (appeared.DeathType, appeared.Round % death.WaterDeathCheckIntervalInTicks)));
         }
 
         [Fact]

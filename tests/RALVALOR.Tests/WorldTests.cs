@@ -152,7 +152,7 @@ namespace RALVALOR.Tests
             string output = Saved("\"tick\":{\"round\":2878}," + Home).RunUntil(printed => printed.Contains("WaterAnimationEntity"),
                 Then(Continue, "key Space"));
 
-            Assert.Matches(@"effects: WaterAnimationEntity \(-?\d+, -?\d+\) @\d+,\d+ over \d+ tiles", output);
+            Assert.Matches(@"effects: .*WaterAnimationEntity \(-?\d+, -?\d+\) @\d+,\d+ over \d+ tiles", output);
         }
 
         [Fact]
@@ -163,6 +163,39 @@ namespace RALVALOR.Tests
 
             Assert.Contains("light: sun 0, Night 1\n", output);
         }
+
+        [Fact]
+        public void AtNightTheShadowFogCoversTheUnlitTilesItsTentaclesReachOutAtTheFiresLightAndTheStormsLightningStrikes()
+        {
+            string output = Saved("\"tick\":{\"round\":400,\"speedLevel\":3}," + Home[..^1] + ",\"weather\":2,\"weatherIntensity\":2}," +
+                                  "\"buildings\":{\"buildings\":[{\"type\":39,\"active\":true,\"fireRadius\":1}],\"accounts\":[{\"amounts\":{\"amounts\":[{\"type\":22,\"amount\":100}]}}]}")
+                .RunUntil(printed => printed.Contains("ShadowTentacle") && printed.Contains("~ Lightning PlaySound @Lightning"), Then(Continue, "key Space"));
+
+            string[] screens = Play.Screens(output);
+            string night = screens.First(screen => screen.Contains("effects: ShadowFog"));
+            Assert.Contains("HOURS\n    20\n", screens[Continue.Length]);
+            Assert.DoesNotContain("ShadowFog", screens[Continue.Length]);
+            Assert.Contains("ShadowFog (0, 0) @960,540 over 30 tiles", night);
+            Assert.Contains("ShadowTentacle (0, 0) @960,540 over 12 tiles", night);
+            Assert.Contains("~ Lightning PlaySound @Lightning", output);
+        }
+
+        [Fact]
+        public void ABuildingChosenInTheBuildMenuFollowsTheMouseTellsWhereItCannotStandAndAClickPlacesAndPaysForIt()
+        {
+            string output = new GameProcess().Run(Then(NewRun, "key B", "click root", "move 960 540", "move 1034 540", "mouse 0", "frames 2"));
+
+            string[] screens = Play.Screens(output)[^4..];
+            Assert.Contains("buildings: PlaceBuildingEntity-LumberCamp (0, 0) @960,540 being placed;", screens[0]);
+            Assert.Equal("Cannot be placed here", Play.Document(screens[0], "tooltip").Trim());
+            Assert.Contains("buildings: PlaceBuildingEntity-LumberCamp (3, 0) @1034,540 being placed;", screens[1]);
+            Assert.Empty(Play.Document(screens[1], "tooltip"));
+            Assert.Contains("buildings: TheFire (0, 0) @960,540; LumberCamp (3, 0) @1034,540\n", screens[3]);
+            Assert.Contains("== selectedBuilding", screens[3]);
+            Assert.Equal(("100", "70"), (Wood(screens[0]), Wood(screens[3])));
+        }
+
+        private static string Wood(string screen) => Regex.Match(Play.Document(screen, "resourcesBar"), @"\d+").Value;
 
         [Fact]
         public void AMemberTakenByTheShadowIsGrabbedByATentacle()

@@ -1,13 +1,27 @@
 using System;
 using RALVALOR.Core.Models.Agents;
+using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Water;
+using RALVALOR.Core.Time;
 using UniRx;
+using Random = RALVALOR.Core.Util.Randomness.Random;
 
 namespace RALVALOR.Core.Models.Death
 {
-    public class DeathService : IDeathService
+    /// <summary>
+    /// Every check interval, each member standing in water drowns with the chance of its level.
+    /// </summary>
+    public class DeathService : IDeathService, ITimeDependent
     {
         private readonly Subject<(DeathType DeathType, Agent Agent, Position Position)> _deathAppeared = new();
+        private readonly IAgentService _agentService;
+        private readonly ITileService _tileService;
+
+        public DeathService(IAgentService agentService, ITileService tileService)
+        {
+            _agentService = agentService;
+            _tileService = tileService;
+        }
 
         public int WaterDeathCheckIntervalInTicks => 60;
 
@@ -35,5 +49,22 @@ namespace RALVALOR.Core.Models.Death
 
         public IObservable<(DeathType DeathType, Agent Agent, Position Position)> OnDeathAppearedAsObservable() =>
             _deathAppeared;
+
+        public void DoTick(Tick tick)
+        {
+            if (tick.Round % WaterDeathCheckIntervalInTicks != 0)
+            {
+                return;
+            }
+
+            foreach (Agent agent in _agentService.ActiveAgentsSnapshot)
+            {
+                if (_tileService.Exists(agent.CurrentPosition) &&
+                    Random.Range(0f, 1f) < GetWaterProbability(_tileService.Get(agent.CurrentPosition).TileWater.WaterLevel))
+                {
+                    Kill(agent, DeathType.Water);
+                }
+            }
+        }
     }
 }

@@ -7,6 +7,7 @@ namespace RALVALOR.Core.Util.UniRx
     public class ShadowTentacleService : IShadowTentacleService
     {
         private readonly Subject<ISet<Position>> _shadowTentacleChanged = new();
+        private ISet<Position> _reached = new HashSet<Position>();
 
         public IObservable<ISet<Position>> OnShadowTentacleChangedAsObservable()
         {
@@ -15,7 +16,12 @@ namespace RALVALOR.Core.Util.UniRx
 
         public void Reach(IEnumerable<Position> positions)
         {
-            _shadowTentacleChanged.OnNext(new HashSet<Position>(positions));
+            var reached = new HashSet<Position>(positions);
+            if (!reached.SetEquals(_reached))
+            {
+                _reached = reached;
+                _shadowTentacleChanged.OnNext(reached);
+            }
         }
     }
 }
