@@ -20,8 +20,7 @@ namespace RALVALOR.Core.Models.Weather
         IObservable<float> OnWeatherIntensityChangedAsObservable();
 
         /// <summary>
-        /// Starts the weather with the severity as its intensity. Unless forced, a present other weather stays; by
-        /// force, the new weather takes over from it.
+        /// Starts the weather with the severity as its intensity; a present other weather gives way to it.
         /// </summary>
         void Start(WeatherType weather, bool force, float severity);
 

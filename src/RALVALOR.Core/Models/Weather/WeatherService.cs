@@ -37,11 +37,6 @@ namespace RALVALOR.Core.Models.Weather
             WeatherType previous = Current;
             if (previous != weather)
             {
-                if (previous != WeatherType.Clear && !force)
-                {
-                    return;
-                }
-
                 Current = weather;
                 if (previous == WeatherType.Clear)
                 {
