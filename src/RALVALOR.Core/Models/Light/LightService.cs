@@ -38,7 +38,7 @@ namespace RALVALOR.Core.Models.Light
         public IEnumerable<(IBuilding Building, int LightIntensity)> FindBuildingsLightEmittingOn(Position position)
         {
             return _buildingService.Buildings
-                .Where(building => building is IHasLightEmitting { Light: var light } && position.DistanceTo(building.Center) <= light.EffectiveRadius)
+                .Where(building => building is IHasLightEmitting { Light: { Active: true } light } && position.DistanceTo(building.Center) <= light.EffectiveRadius)
                 .Select(building => (building, 1));
         }
 
