@@ -21,7 +21,6 @@ using RALVALOR.Core.Models.Maps;
 using RALVALOR.Core.Models.NightHorn;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceClusters;
-using RALVALOR.Core.Models.ResourceDeduction;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Sectors;
 using RALVALOR.Core.Models.Tiers;
@@ -194,28 +193,6 @@ namespace RALVALOR.Tests
 
             Assert.Equal(5, west.Amount(ResourceType.Wood));
             Assert.Equal(0, world.Wood);
-        }
-
-        [Fact]
-        public void ADeductionOverTimeTakesItsShareEachTickUntilTheStockIsGoneOrItStops()
-        {
-            var accounts = new ResourceAccountService();
-            var deductions = new ResourceDeductionOverTimeService(accounts);
-            accounts.Center.Add(ResourceType.Food, 10);
-            IResourceDeductionOverTime deduction =
-                deductions.Start(QuadrantId.Center, ResourceType.Food, ResourceDeductionReason.Locusts, Tick.RoundsPerHour);
-
-            for (int round = 0; round < 15; round++)
-            {
-                deductions.DoTick(new Tick());
-            }
-
-            Assert.Equal(0, accounts.Center.Amount(ResourceType.Food));
-            Assert.Equal(10, deduction.TotalDeduction);
-            deductions.Stop(deduction);
-            accounts.Center.Add(ResourceType.Food, 10);
-            deductions.DoTick(new Tick());
-            Assert.Equal(10, accounts.Center.Amount(ResourceType.Food));
         }
 
         [Fact]

@@ -8,7 +8,5 @@ namespace RALVALOR.Core.Localization
         /// A value, signed, green when it is positive and red when it is negative.
         /// </summary>
         public static string Colorize(this float value, string format = "0") => value.ColorizeSigned(format, value > 0f, value < 0f);
-
-        public static string Colorize(this int value, string format = "0") => ((float)value).Colorize(format);
     }
 }

@@ -8,11 +8,6 @@ namespace RALVALOR.Core.Models
     public interface IPositionService
     {
         /// <summary>
-        /// The tile in the middle of the camera's view (null before the camera has looked anywhere).
-        /// </summary>
-        Position Focused { get; }
-
-        /// <summary>
         /// The tile under the mouse pointer.
         /// </summary>
         void Hover(Position position);

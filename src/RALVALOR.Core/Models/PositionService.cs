@@ -8,15 +8,9 @@ namespace RALVALOR.Core.Models
         private readonly Subject<Position> _hovered = new();
         private readonly Subject<Position> _focused = new();
 
-        public Position Focused { get; private set; }
-
         public void Hover(Position position) => _hovered.OnNext(position);
 
-        public void Focus(Position position)
-        {
-            Focused = position;
-            _focused.OnNext(position);
-        }
+        public void Focus(Position position) => _focused.OnNext(position);
 
         public IObservable<Position> OnPositionHoveredAsObservable() => _hovered.DistinctUntilChanged();
 

@@ -18,8 +18,6 @@ namespace RALVALOR.Core.Persistence
             this.gameData = gameData;
         }
 
-        public string Version => version;
-
         public GameData GameData => gameData;
 
         public string ToJson()

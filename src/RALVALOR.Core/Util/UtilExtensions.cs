@@ -64,14 +64,10 @@ namespace RALVALOR.Core.Util
         /// </summary>
         public static string ColorizeNegativeIsGood(this float value, string format = "0") => value.ColorizeSigned(format, value < 0f, value > 0f);
 
-        public static string ColorizeNegativeIsGood(this int value, string format = "0") => ((float)value).ColorizeNegativeIsGood(format);
-
         /// <summary>
         /// A fear value: red when there is fear.
         /// </summary>
         public static string ColorizeFear(this float fear) => fear > 0f ? fear.ToString("0", CultureInfo.InvariantCulture).ToRed() : fear.ToString("0", CultureInfo.InvariantCulture);
-
-        public static string ColorizeFear(this int fear) => ((float)fear).ColorizeFear();
 
         /// <summary>
         /// A change of fear, signed: red when fear grows, green when it falls.

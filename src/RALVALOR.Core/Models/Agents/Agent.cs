@@ -279,11 +279,6 @@ namespace RALVALOR.Core.Models.Agents
             _behaviourFailed.OnNext(behaviourType);
         }
 
-        public void ChangeBehaviourStep(BehaviourStep step)
-        {
-            _currentBehaviourStep.Value = step;
-        }
-
         /// <summary>
         /// The agent met another one and may interact with it.
         /// </summary>
@@ -310,14 +305,6 @@ namespace RALVALOR.Core.Models.Agents
 
             _interactionPerformed.OnNext(interaction);
             _interactionStatsChanged.OnNext(Unit.Default);
-        }
-
-        /// <summary>
-        /// The agent goes for another agent (to brawl with it).
-        /// </summary>
-        public void Target(Agent other)
-        {
-            _newTarget.OnNext(other.Id);
         }
 
         public void ChangeSpriteLibrary(AgentSpriteLibraryChange change)

@@ -14,7 +14,7 @@ namespace RALVALOR.Core.Models.Agents
     public class AgentBasicTraits
     {
         private readonly IReadOnlyDictionary<BasicTraitType, BasicTrait> _traits =
-            Enums.GetValues<BasicTraitType>().ToDictionary(type => type, type => new BasicTrait(type));
+            Enums.GetValues<BasicTraitType>().ToDictionary(type => type, _ => new BasicTrait());
 
         private readonly ReactiveProperty<bool> _isDisabled = new(false);
 

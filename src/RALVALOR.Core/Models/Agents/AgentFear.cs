@@ -54,14 +54,6 @@ namespace RALVALOR.Core.Models.Agents
         }
 
         /// <summary>
-        /// Frightens (a positive amount) or calms the agent at once.
-        /// </summary>
-        public void ChangeBy(float amount)
-        {
-            Set(Value + amount);
-        }
-
-        /// <summary>
         /// The current value, then each new one.
         /// </summary>
         public IObservable<float> OnValueChangedAsObservable() => _value;

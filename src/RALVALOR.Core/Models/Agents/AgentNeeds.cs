@@ -17,8 +17,6 @@ namespace RALVALOR.Core.Models.Agents
 
         public Need Food => _needs[NeedType.Food];
 
-        public Need Sleep => _needs[NeedType.Sleep];
-
         public Need Spiritual => _needs[NeedType.Spiritual];
 
         public IEnumerable<Need> All => _needs.Values;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using RALVALOR.Core.Attributes;
 using RALVALOR.Core.Balancings;
 using RALVALOR.Core.Balancings.Agents;
 using RALVALOR.Core.Models.Agents.Variations;
@@ -61,8 +60,6 @@ namespace RALVALOR.Core.Models.Agents
 
         public IEnumerable<Agent> SafeAgentsToDisappear =>
             _activeAgents.Where(agent => !agent.CurrentBehaviourCannotBeInterrupted).ToList();
-
-        public int SpawnedAgentCount => _nextId - 1;
 
         public bool Exists(int id)
         {

@@ -1,5 +1,4 @@
 using System;
-using RALVALOR.Core.Attributes;
 using RALVALOR.Core.Localization;
 using RALVALOR.Core.Modifications;
 using UniRx;
@@ -18,13 +17,10 @@ namespace RALVALOR.Core.Models.Agents
 
         private readonly Subject<IBasicTrait> _changed = new();
 
-        public BasicTrait(BasicTraitType type)
+        public BasicTrait()
         {
-            Type = type;
             Modifications.OnChangedAsObservable().Subscribe(_ => _changed.OnNext(this));
         }
-
-        public BasicTraitType Type { get; }
 
         public int BaseValue { get; private set; } = MinValue;
 

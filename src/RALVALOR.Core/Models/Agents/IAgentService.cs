@@ -26,11 +26,6 @@ namespace RALVALOR.Core.Models.Agents
         /// </summary>
         IEnumerable<Agent> SafeAgentsToDisappear { get; }
 
-        /// <summary>
-        /// How many members the tribe has had in the run, the dead and gone with the living.
-        /// </summary>
-        int SpawnedAgentCount { get; }
-
         bool Exists(int id);
 
         Optional<Agent> FindById(int id);

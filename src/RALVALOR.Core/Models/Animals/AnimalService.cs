@@ -30,8 +30,6 @@ namespace RALVALOR.Core.Models.Animals
             _tileService = tileService;
         }
 
-        public IEnumerable<IAnimal> Animals => _animals.ToList();
-
         public IAnimal Spawn(Position position)
         {
             var antelope = new Antelope(_nextId++, position, VisibilityStatus.Visible);

@@ -61,16 +61,6 @@ namespace RALVALOR.Core.Models.Animals
             }
         }
 
-        /// <summary>
-        /// The animal is hunted down: it dies and is gone.
-        /// </summary>
-        public void Deplete()
-        {
-            IsDepleted = true;
-            Animate(AnimalAnimation.Dead);
-            _depleted.OnNext(Unit.Default);
-        }
-
         public IObservable<Position> OnCurrentPositionChangedAsObservable() => _currentPosition;
 
         public IObservable<BehaviourStep> OnCurrentBehaviourStepChangedAsObservable() => _currentBehaviourStep;

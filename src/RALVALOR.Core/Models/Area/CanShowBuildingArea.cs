@@ -7,12 +7,6 @@ namespace RALVALOR.Core.Models.Area
     {
         private readonly ReactiveProperty<bool> _shown = new(false);
 
-        public bool Shown
-        {
-            get => _shown.Value;
-            set => _shown.Value = value;
-        }
-
         public IObservable<bool> OnStatusChangedAsObservable()
         {
             return _shown;

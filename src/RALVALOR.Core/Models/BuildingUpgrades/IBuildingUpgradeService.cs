@@ -8,8 +8,6 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
     {
         IList<IBuildingUpgrade> Upgrades { get; }
 
-        BuildingUpgradeCostsModifiers CostsModifiers { get; }
-
         /// <summary>
         /// After each unlock of an upgrade.
         /// </summary>

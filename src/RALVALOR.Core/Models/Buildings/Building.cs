@@ -50,13 +50,6 @@ namespace RALVALOR.Core.Models.Buildings
 
         public bool CanBeDestroyed => _canBeDestroyed.Value;
 
-        public bool IsDestroyed { get; private set; }
-
-        protected void SetCanBeDestroyed(bool canBeDestroyed)
-        {
-            _canBeDestroyed.Value = canBeDestroyed && this is IDestroyableBuilding;
-        }
-
         public IObservable<bool> OnCanBeDestroyedChangedAsObservable()
         {
             return _canBeDestroyed;
@@ -64,7 +57,6 @@ namespace RALVALOR.Core.Models.Buildings
 
         public void Destroy()
         {
-            IsDestroyed = true;
             Tags.Remove(Tag.Selected);
             _destroyed.OnNext(Unit.Default);
         }

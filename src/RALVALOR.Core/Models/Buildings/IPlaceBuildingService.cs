@@ -24,11 +24,6 @@ namespace RALVALOR.Core.Models.Buildings
         void Initiate(BuildingType type);
 
         /// <summary>
-        /// The tile under the pointer (the position service's hovered tile).
-        /// </summary>
-        void Hover(Position position);
-
-        /// <summary>
         /// Pays, places and selects the building and ends the placement.
         /// </summary>
         void Place();
@@ -44,11 +39,6 @@ namespace RALVALOR.Core.Models.Buildings
         /// Gives the refund of a building that is torn down to its quadrant.
         /// </summary>
         void Refund(IBuilding building);
-
-        /// <summary>
-        /// What a tile shows during the placement: whether the building could stand on it, highlighted under the pointer.
-        /// </summary>
-        BuildingCanBePlacedStatus StatusAt(Position position);
 
         IObservable<bool> OnPlacementOngoingChangedAsObservable();
 

@@ -114,15 +114,10 @@ namespace RALVALOR.Core.Models.Factions
 
             public int Size => _size.Value;
 
-            public int Strength => _strength.Value;
-
-            public float AverageOpinion { get; private set; }
-
             public void Update(IReadOnlyList<Agent> agents)
             {
                 List<int> opinions = agents.Where(agent => agent.Opinions.Exists(Type))
                     .Select(agent => agent.Opinions.GetOpinion(Type)).ToList();
-                AverageOpinion = opinions.Count == 0 ? 0f : (float)opinions.Average();
                 _size.Value = opinions.Count(opinion => opinion.ToFactionOpinionCategory() == FactionOpinionCategory.Devoted);
                 _strength.Value = agents.Count == 0 ? 0 : 100 * Size / agents.Count;
                 if (Status == FactionStatus.Active && Size > 0)

@@ -19,16 +19,6 @@ namespace RALVALOR.Core.Models.Factions
         int Size { get; }
 
         /// <summary>
-        /// The share of the tribe among its members, in percent.
-        /// </summary>
-        int Strength { get; }
-
-        /// <summary>
-        /// The average opinion of the tribe's members of the faction.
-        /// </summary>
-        float AverageOpinion { get; }
-
-        /// <summary>
         /// The status now, then each new one.
         /// </summary>
         IObservable<FactionStatus> OnStatusChangedAsObservable();

@@ -24,7 +24,5 @@ namespace RALVALOR.Core.Models.Game
         /// The player ends the run.
         /// </summary>
         void EndRun();
-
-        void GameOver(SuccessStatus successStatus);
     }
 }

@@ -8,8 +8,6 @@ namespace RALVALOR.Core.Models.GlobalFireControl
     /// </summary>
     public interface IGlobalFireControlService
     {
-        GlobalFireControlStatus Status { get; }
-
         KeyCode Hotkey { get; }
 
         /// <summary>

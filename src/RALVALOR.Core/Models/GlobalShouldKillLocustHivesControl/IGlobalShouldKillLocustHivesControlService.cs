@@ -7,8 +7,6 @@ namespace RALVALOR.Core.Models.GlobalShouldKillLocustHivesControl
     /// </summary>
     public interface IGlobalShouldKillLocustHivesControlService
     {
-        GlobalShouldKillLocustHivesControlStatus Status { get; }
-
         void Toggle();
 
         /// <summary>

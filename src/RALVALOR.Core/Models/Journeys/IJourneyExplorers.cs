@@ -16,8 +16,6 @@ namespace RALVALOR.Core.Models.Journeys
         /// </summary>
         IRegistration<Agent> Registration { get; }
 
-        int Count { get; }
-
         /// <summary>
         /// The explorers' average fear; none without explorers.
         /// </summary>

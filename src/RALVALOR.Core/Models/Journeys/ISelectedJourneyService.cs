@@ -4,8 +4,6 @@ namespace RALVALOR.Core.Models.Journeys
 {
     public interface ISelectedJourneyService
     {
-        IJourney Selected { get; }
-
         /// <summary>
         /// Selects the journey and opens its window.
         /// </summary>

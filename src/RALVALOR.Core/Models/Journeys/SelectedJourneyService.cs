@@ -24,8 +24,6 @@ namespace RALVALOR.Core.Models.Journeys
                 .Subscribe(Select);
         }
 
-        public IJourney Selected => _selected.Value;
-
         public void Select(IJourney journey)
         {
             _selected.Value = journey;

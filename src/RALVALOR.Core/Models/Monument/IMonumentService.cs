@@ -10,8 +10,6 @@ namespace RALVALOR.Core.Models.Monument
         /// </summary>
         Optional<IMonument> Monument { get; }
 
-        void CreateMonument(Position center);
-
         IObservable<IMonument> OnMonumentCreatedAsObservable();
     }
 }

@@ -8,8 +8,6 @@ namespace RALVALOR.Core.Models.Philosophies
     /// </summary>
     public interface IPhilosophyService
     {
-        QuadrantId SelectedQuadrant { get; }
-
         /// <summary>
         /// Improvement (upper) against protection (lower) in the selected quadrant.
         /// </summary>

@@ -7,11 +7,6 @@ namespace RALVALOR.Core.Models.ResourceDeduction
 {
     public interface IResourceDeductionOverTimeService
     {
-        IResourceDeductionOverTime Start(QuadrantId quadrantId, ResourceType type, ResourceDeductionReason reason,
-            float deductionPerHour);
-
-        void Stop(IResourceDeductionOverTime deduction);
-
         /// <summary>
         /// The deductions of the resource in the quadrant now, then after each tick and each change.
         /// </summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Time;
@@ -8,68 +7,23 @@ using UniRx;
 
 namespace RALVALOR.Core.Models.ResourceDeduction
 {
+    /// <summary>
+    /// The losses of resources over time: none is started in the run, so each quadrant's list is empty, told again
+    /// after each tick.
+    /// </summary>
     public class ResourceDeductionOverTimeService : IResourceDeductionOverTimeService, ITimeDependent
     {
-        private readonly IResourceAccountService _resourceAccountService;
-        private readonly List<ResourceDeductionOverTime> _deductions = new();
         private readonly Subject<Unit> _changed = new();
 
-        public ResourceDeductionOverTimeService(IResourceAccountService resourceAccountService)
-        {
-            _resourceAccountService = resourceAccountService;
-        }
-
-        public IResourceDeductionOverTime Start(QuadrantId quadrantId, ResourceType type,
-            ResourceDeductionReason reason, float deductionPerHour)
-        {
-            var deduction = new ResourceDeductionOverTime(quadrantId, type, reason, deductionPerHour);
-            lock (_deductions)
-            {
-                _deductions.Add(deduction);
-            }
-
-            _changed.OnNext(Unit.Default);
-            return deduction;
-        }
-
-        public void Stop(IResourceDeductionOverTime deduction)
-        {
-            lock (_deductions)
-            {
-                _deductions.Remove((ResourceDeductionOverTime)deduction);
-            }
-
-            _changed.OnNext(Unit.Default);
-        }
-
-        /// <summary>
-        /// Every deduction takes its share of the tick.
-        /// </summary>
         public void DoTick(Tick tick)
         {
-            lock (_deductions)
-            {
-                foreach (ResourceDeductionOverTime deduction in _deductions)
-                {
-                    deduction.Deduct(_resourceAccountService.GetAccount(deduction.QuadrantId), Tick.RoundsPerHour);
-                }
-            }
-
             _changed.OnNext(Unit.Default);
         }
 
         public IObservable<IList<IResourceDeductionOverTime>> OnChangedAsObservable(QuadrantId quadrantId,
             ResourceType type)
         {
-            return _changed.StartWith(Unit.Default).Select(_ =>
-            {
-                lock (_deductions)
-                {
-                    return (IList<IResourceDeductionOverTime>)_deductions
-                        .Where(deduction => deduction.QuadrantId == quadrantId && deduction.Type == type)
-                        .ToList<IResourceDeductionOverTime>();
-                }
-            });
+            return _changed.StartWith(Unit.Default).Select(_ => (IList<IResourceDeductionOverTime>)new List<IResourceDeductionOverTime>());
         }
     }
 }

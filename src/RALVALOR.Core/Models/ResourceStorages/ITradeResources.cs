@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace RALVALOR.Core.Models.ResourceStorages
 {
@@ -8,8 +7,6 @@ namespace RALVALOR.Core.Models.ResourceStorages
     /// </summary>
     public interface ITradeResources
     {
-        IReadOnlyDictionary<ResourceType, int> Resources { get; }
-
         int Amount(ResourceType resourceType);
 
         bool CanAdd(ResourceType resourceType, int amount);

@@ -21,16 +21,6 @@ namespace RALVALOR.Core.Models.ResourceStorages
         public int Count => _count.Value;
 
         /// <summary>
-        /// Takes as much of the amount as is left and returns what it took.
-        /// </summary>
-        public int TakeUpTo(int amount)
-        {
-            int taken = Math.Min(amount, Count);
-            _count.Value -= taken;
-            return taken;
-        }
-
-        /// <summary>
         /// The count now, then each new count.
         /// </summary>
         public IObservable<int> OnCountChangedAsObservable()

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RALVALOR.Core.BehaviourTree;
 using RALVALOR.Core.Maps;
 using RALVALOR.Core.Models.Area;
 using RALVALOR.Core.Models.Buildings;
@@ -103,12 +102,6 @@ namespace RALVALOR.Core.Models.Tiles
             Building = Optional<IBuilding>.Of(building);
             building.OnDestroyedAsObservable().Subscribe(_ => Building = Optional<IBuilding>.Empty);
             _buildingPlaced.OnNext(building);
-        }
-
-        internal void MakeHole()
-        {
-            HoleState = TileHoleState.Hole;
-            _holeMade.OnNext(Unit.Default);
         }
 
         internal TileData ToData()

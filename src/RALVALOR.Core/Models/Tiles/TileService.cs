@@ -73,16 +73,6 @@ namespace RALVALOR.Core.Models.Tiles
         }
 
         /// <summary>
-        /// Punches holes into the tiles at the positions: what stood and grew on them goes.
-        /// </summary>
-        public void PunchTiles(IEnumerable<Position> positions)
-        {
-            List<Position> punched = positions.Where(Exists).ToList();
-            punched.ForEach(position => _tiles[position].MakeHole());
-            _tilesPunched.OnNext(punched);
-        }
-
-        /// <summary>
         /// The resources of the tiles grow.
         /// </summary>
         public void DoTick(Tick tick)

@@ -4,8 +4,6 @@ namespace RALVALOR.Core.Models.TradeRoutes
 {
     public interface ISelectedTradeRouteService
     {
-        ITradeRoute Selected { get; }
-
         /// <summary>
         /// Whether another trade post of the selected one's quadrant can be selected.
         /// </summary>

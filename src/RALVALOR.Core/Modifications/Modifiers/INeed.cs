@@ -7,8 +7,6 @@ namespace RALVALOR.Core.Modifications.Modifiers
     /// </summary>
     public interface INeed
     {
-        int Value { get; }
-
         bool Enabled { get; set; }
 
         IModifications NeedIncreaseModifications { get; }
@@ -16,8 +14,6 @@ namespace RALVALOR.Core.Modifications.Modifiers
         IModifications NeedSatisfactionModifications { get; }
 
         IBoolModifications IsFullySatisfiedModification { get; }
-
-        void Set(int value);
 
         /// <summary>
         /// The value now, then each new one.

@@ -1,6 +1,3 @@
-using RALVALOR.Core.Models.ResourceStorages;
-using RALVALOR.Core.Models.Tiers;
-
 namespace RALVALOR.Core.Models.BuildingUpgrades.Definitions
 {
     /// <summary>
@@ -8,8 +5,5 @@ namespace RALVALOR.Core.Models.BuildingUpgrades.Definitions
     /// </summary>
     public interface ITierDefinition
     {
-        TierId Id { get; }
-
-        Resources CostsToUnlock { get; }
     }
 }

@@ -19,8 +19,6 @@ namespace RALVALOR.Core.Models.Journeys.Events
 
         IReadOnlyList<IJourneyEventOption> Options { get; }
 
-        JourneyEventStatus Status { get; }
-
         bool WasChosen { get; }
 
         IJourneyEventOption ChosenOption { get; }

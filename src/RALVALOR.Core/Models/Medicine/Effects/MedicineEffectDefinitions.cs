@@ -10,8 +10,6 @@ namespace RALVALOR.Core.Models.Medicine.Effects
     {
         [SerializeField] private List<MedicineEffectDefinition> effects = new();
 
-        public IReadOnlyList<MedicineEffectDefinition> Effects => effects;
-
         public MedicineEffectDefinition Get(MedicineConsumptionType type)
         {
             return effects.First(effect => effect.Type == type);

@@ -14,10 +14,6 @@ namespace RALVALOR.Core.Models.Monument.Sacrificing
         /// </summary>
         Agent Victim { get; }
 
-        void Start(Agent victim);
-
-        void Complete();
-
         IObservable<Unit> OnSacrificeStartedAsObservable();
 
         IObservable<Agent> OnVictimSacrificedAsObservable();

@@ -11,17 +11,6 @@ namespace RALVALOR.Core.Models.Monument.Sacrificing
 
         public Agent Victim { get; private set; }
 
-        public void Start(Agent victim)
-        {
-            Victim = victim;
-            _started.OnNext(Unit.Default);
-        }
-
-        public void Complete()
-        {
-            _sacrificed.OnNext(Victim);
-        }
-
         public IObservable<Unit> OnSacrificeStartedAsObservable()
         {
             return _started;

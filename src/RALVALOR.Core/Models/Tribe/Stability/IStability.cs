@@ -12,10 +12,6 @@ namespace RALVALOR.Core.Models.Tribe.Stability
     {
         int Value { get; }
 
-        float ChangeCosts { get; }
-
-        int AgentLossCount { get; }
-
         bool ChangeCostsAgentLoss { get; set; }
 
         bool CanBeIncremented { get; }
@@ -25,8 +21,6 @@ namespace RALVALOR.Core.Models.Tribe.Stability
         IModifications ValueModifications { get; }
 
         IModifications CannotBecomeNegativeModifications { get; }
-
-        IModifications ChangeCostsModifications { get; }
 
         IModifications ChangeCostsAgentLossModifications { get; }
 

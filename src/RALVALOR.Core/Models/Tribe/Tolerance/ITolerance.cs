@@ -11,10 +11,6 @@ namespace RALVALOR.Core.Models.Tribe.Tolerance
     {
         int Value { get; }
 
-        float ChangeCosts { get; }
-
-        int AgentLossCount { get; }
-
         bool ChangeCostsAgentLoss { get; set; }
 
         bool CanBeIncremented { get; }
@@ -24,8 +20,6 @@ namespace RALVALOR.Core.Models.Tribe.Tolerance
         IModifications ValueModifications { get; }
 
         IModifications CannotBecomeNegativeModifications { get; }
-
-        IModifications ChangeCostsModifications { get; }
 
         void Increment();
 

@@ -27,8 +27,6 @@ namespace RALVALOR.Core.Models.Messages.Events.Definitions
 
         bool HasLore { get; }
 
-        bool HasPreview { get; }
-
         BackgroundId BackgroundId { get; }
 
         bool ForcePause { get; }

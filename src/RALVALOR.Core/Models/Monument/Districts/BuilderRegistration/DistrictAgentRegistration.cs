@@ -7,11 +7,6 @@ namespace RALVALOR.Core.Models.Monument.Districts.BuilderRegistration
     {
         private readonly Subject<int> _builderRegistered = new();
 
-        public void RegisterBuilder(int agentId)
-        {
-            _builderRegistered.OnNext(agentId);
-        }
-
         public IObservable<int> OnBuilderRegisteredAsObservable()
         {
             return _builderRegistered;

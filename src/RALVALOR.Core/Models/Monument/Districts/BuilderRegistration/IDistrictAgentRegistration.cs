@@ -7,8 +7,6 @@ namespace RALVALOR.Core.Models.Monument.Districts.BuilderRegistration
     /// </summary>
     public interface IDistrictAgentRegistration
     {
-        void RegisterBuilder(int agentId);
-
         /// <summary>
         /// The id of each member who registers as a builder.
         /// </summary>
