@@ -83,6 +83,16 @@ namespace RALVALOR.Core.Util
         public static string JoinNonEmpty(this IEnumerable<string> texts, string separator) =>
             string.Join(separator, texts.Where(text => !string.IsNullOrEmpty(text)));
 
+        /// <summary>
+        /// The element the offset away from the current one, round the list (from one not in the list, counted from
+        /// just before the first).
+        /// </summary>
+        internal static T AtOffset<T>(this IReadOnlyList<T> list, T current, int offset)
+        {
+            int index = list.ToList().IndexOf(current);
+            return list[((index + offset) % list.Count + list.Count) % list.Count];
+        }
+
         public static void ForEach<T>(this IEnumerable<T> enumerable, Action<T> action)
         {
             foreach (T element in enumerable)

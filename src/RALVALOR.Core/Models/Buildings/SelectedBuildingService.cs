@@ -64,8 +64,7 @@ namespace RALVALOR.Core.Models.Buildings
                 return;
             }
 
-            int index = Current == null ? -1 : buildings.ToList().IndexOf(Current);
-            buildings[((index + step) % buildings.Count + buildings.Count) % buildings.Count].Tags.Add(Tag.Selected);
+            buildings.AtOffset(Current, step).Tags.Add(Tag.Selected);
         }
 
         private void OnTagsChanged(IBuilding building, ISet<Tag> tags)

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using RALVALOR.Core.Util;
 using UniRx;
 using UnityEngine;
 
@@ -60,8 +61,7 @@ namespace RALVALOR.Core.Models.Caravan
                 return;
             }
 
-            int index = caravans.IndexOf(Selected);
-            Select(caravans[((index + offset) % caravans.Count + caravans.Count) % caravans.Count]);
+            Select(caravans.AtOffset(Selected, offset));
         }
     }
 }

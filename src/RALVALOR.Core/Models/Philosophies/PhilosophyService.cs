@@ -9,6 +9,7 @@ using RALVALOR.Core.Models.Philosophies.Definitions;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Time;
+using RALVALOR.Core.Util;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Philosophies
@@ -121,8 +122,7 @@ namespace RALVALOR.Core.Models.Philosophies
 
         private void SelectAtOffset(int offset)
         {
-            int index = _quadrants.IndexOf(SelectedQuadrant);
-            _selectedQuadrant.Value = _quadrants[((index + offset) % _quadrants.Count + _quadrants.Count) % _quadrants.Count];
+            _selectedQuadrant.Value = _quadrants.AtOffset(SelectedQuadrant, offset);
         }
     }
 }

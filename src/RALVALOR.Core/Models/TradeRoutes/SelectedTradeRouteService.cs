@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.UI;
+using RALVALOR.Core.Util;
 using UniRx;
 
 namespace RALVALOR.Core.Models.TradeRoutes
@@ -66,7 +67,7 @@ namespace RALVALOR.Core.Models.TradeRoutes
         {
             if (CanChangeSelection)
             {
-                Select(AtOffset(RoutesOfSelectedQuadrant, Selected, offset));
+                Select(RoutesOfSelectedQuadrant.AtOffset(Selected, offset));
             }
         }
 
@@ -74,15 +75,9 @@ namespace RALVALOR.Core.Models.TradeRoutes
         {
             if (Selected != null && CanChangeQuadrant)
             {
-                var origin = AtOffset(Origins, Selected.Origin, offset);
+                var origin = Origins.AtOffset(Selected.Origin, offset);
                 Select(_tradeRouteService.TradeRoutes.First(route => route.Origin == origin));
             }
-        }
-
-        private static T AtOffset<T>(IReadOnlyList<T> list, T current, int offset)
-        {
-            int index = list.ToList().IndexOf(current);
-            return list[((index + offset) % list.Count + list.Count) % list.Count];
         }
     }
 }

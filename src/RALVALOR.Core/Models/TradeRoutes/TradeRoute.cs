@@ -7,6 +7,7 @@ using RALVALOR.Core.Models.Caravan;
 using RALVALOR.Core.Models.Journeys;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Util;
 using UniRx;
 
 namespace RALVALOR.Core.Models.TradeRoutes
@@ -170,9 +171,7 @@ namespace RALVALOR.Core.Models.TradeRoutes
                 return;
             }
 
-            var destinations = _destinations().ToList();
-            int index = destinations.IndexOf(NextTrade.Destination);
-            var destination = destinations[((index + offset) % destinations.Count + destinations.Count) % destinations.Count];
+            var destination = _destinations().ToList().AtOffset(NextTrade.Destination, offset);
             NextTrade = CreateTrade(destination, NextTrade.Passengers);
             _changed.OnNext(this);
         }
