@@ -4,7 +4,7 @@ using UniRx;
 namespace RALVALOR.Core.Models.Buildings
 {
     /// <summary>
-    /// The mark of one tile; the placement sets it from <see cref="IPlaceBuildingService.StatusAt"/>.
+    /// The mark of one tile; the placement sets it from <see cref="PlaceBuildingService.StatusAt"/>.
     /// </summary>
     public class BuildingCanBePlacedIndicator : ICanShowIfBuildingCanBePlaced
     {
