@@ -64,14 +64,10 @@ namespace RALVALOR.Core.Util
         /// </summary>
         public static string ColorizeNegativeIsGood(this float value, string format = "0") => value.ColorizeSigned(format, value < 0f, value > 0f);
 
-        public static string ColorizeNegativeIsGood(this int value, string format = "0") => ((float)value).ColorizeNegativeIsGood(format);
-
         /// <summary>
         /// A fear value: red when there is fear.
         /// </summary>
         public static string ColorizeFear(this float fear) => fear > 0f ? fear.ToString("0", CultureInfo.InvariantCulture).ToRed() : fear.ToString("0", CultureInfo.InvariantCulture);
-
-        public static string ColorizeFear(this int fear) => ((float)fear).ColorizeFear();
 
         /// <summary>
         /// A change of fear, signed: red when fear grows, green when it falls.
@@ -86,6 +82,16 @@ namespace RALVALOR.Core.Util
 
         public static string JoinNonEmpty(this IEnumerable<string> texts, string separator) =>
             string.Join(separator, texts.Where(text => !string.IsNullOrEmpty(text)));
+
+        /// <summary>
+        /// The element the offset away from the current one, round the list (from one not in the list, counted from
+        /// just before the first).
+        /// </summary>
+        internal static T AtOffset<T>(this IReadOnlyList<T> list, T current, int offset)
+        {
+            int index = list.ToList().IndexOf(current);
+            return list[((index + offset) % list.Count + list.Count) % list.Count];
+        }
 
         public static void ForEach<T>(this IEnumerable<T> enumerable, Action<T> action)
         {
