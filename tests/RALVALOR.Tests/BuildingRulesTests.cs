@@ -21,6 +21,7 @@ using RALVALOR.Core.Models.Maps;
 using RALVALOR.Core.Models.NightHorn;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceClusters;
+using RALVALOR.Core.Models.ResourceDeduction;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Sectors;
 using RALVALOR.Core.Models.Tiers;
@@ -48,7 +49,7 @@ namespace RALVALOR.Tests
                 { ""type"": ""LumberCamp"", ""visible"": false, ""workers"": 2, ""productionTimeInTicks"": 2, ""productionOutcome"": 5 }
             ],
             ""refundFraction"": 0.5,
-            ""fireLight"": { ""minRadius"": 1, ""maxRadius"": 2, ""burnIntervalInTicks"": 1, ""burningCostInWoodPerRadius"": 1 }
+            ""fireLight"": { ""minRadius"": 1, ""maxRadius"": 2, ""burnIntervalInTicks"": 2, ""burningCostInWoodPerRadius"": 1 }
         }";
 
         private static readonly Position Free = new(1, 0);
@@ -75,6 +76,7 @@ namespace RALVALOR.Tests
         private sealed class World
         {
             public readonly ResourceAccountService Accounts = new();
+            public readonly ResourceDeductionOverTimeService Deductions;
             public readonly BuildingsModifiers Modifiers = new();
             public readonly BuildingFactory Factory;
             public readonly BuildingService Buildings;
@@ -85,6 +87,7 @@ namespace RALVALOR.Tests
             {
                 var map = new Map();
                 var definitions = JsonUtility.FromJson<BuildingDefinitions>(Definitions);
+                Deductions = new ResourceDeductionOverTimeService(Accounts);
                 Buildings = new BuildingService(Accounts);
                 Tiles = new TileService(map, new GrowingResourcesBalancing(), new PositionService(), new Given<IBuildingService>(Buildings));
                 var exploration = new TileExplorationService(Tiles);
@@ -95,7 +98,7 @@ namespace RALVALOR.Tests
                 var quadrants = new QuadrantService(map, quadrantsBalancing, Tiles, exploration,
                     new SectorExplorationService(Tiles, exploration, new MapShapeService(map)),
                     new ResourceClusterService(Tiles, quadrantsBalancing), Accounts);
-                Factory = new BuildingFactory(definitions, Modifiers, Accounts, null, Tiles, null, null);
+                Factory = new BuildingFactory(definitions, Modifiers, Accounts, Deductions, null, Tiles, null, null);
                 var buildingsToPlace = new BuildingToPlaceService(definitions, Modifiers, Buildings,
                     new ActService(new Balancing(), new TickService(), null), quadrants);
                 Placement = new PlaceBuildingService(Buildings, buildingsToPlace, Factory, Accounts, definitions,
@@ -103,6 +106,18 @@ namespace RALVALOR.Tests
             }
 
             public float Wood => Accounts.Center.Amount(ResourceType.Wood);
+
+            /// <summary>
+            /// Ticks of the buildings, each followed by the deductions', as the installer binds them.
+            /// </summary>
+            public void Tick(int ticks = 1)
+            {
+                for (var tick = 0; tick < ticks; tick++)
+                {
+                    Buildings.DoTick(new Tick());
+                    Deductions.DoTick(new Tick());
+                }
+            }
 
             public BuildingCanBePlacedStatus StatusOfTile(Position position)
             {
@@ -196,6 +211,30 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
+        public void ABurningFireTakesItsWoodAsAFireDeductionTickByTickAndNoneOnceItIsOut()
+        {
+            var world = new World();
+            world.Accounts.Center.Add(ResourceType.Wood, 2);
+            var fire = world.Place<TheFire>(BuildingType.TheFire, Position.Origin);
+            IList<IResourceDeductionOverTime> burning = null;
+            world.Deductions.OnChangedAsObservable(QuadrantId.Center, ResourceType.Wood).Subscribe(list => burning = list);
+
+            world.Tick();
+            Assert.Equal(1.5f, world.Wood);
+            IResourceDeductionOverTime deduction = Assert.Single(burning);
+            Assert.Equal((ResourceDeductionReason.Fire, 0.5f * Tick.RoundsPerHour, 0.5f),
+                (deduction.Reason, deduction.DeductionPerHour, deduction.TotalDeduction));
+            world.Tick(3);
+            Assert.Equal((0f, 2f, true), (world.Wood, deduction.TotalDeduction, fire.Active));
+            world.Tick();
+            Assert.False(fire.Active);
+            Assert.Empty(burning);
+            world.Accounts.Center.Add(ResourceType.Wood, 1);
+            world.Tick();
+            Assert.Equal(1, world.Wood);
+        }
+
+        [Fact]
         public void UnlockingATierAndAnUpgradePaysOnceAndIsRefusedASecondTimeOrWithoutResources()
         {
             var accounts = new ResourceAccountService();
@@ -257,8 +296,7 @@ namespace RALVALOR.Tests
             Assert.Equal(GlobalShouldKillLocustHivesControlStatus.Enable, hivesControl.Status);
             Assert.True(hall.ShouldKillLocustHives);
 
-            world.Buildings.DoTick(new Tick());
-            world.Buildings.DoTick(new Tick());
+            world.Tick(3);
             fireControl.Toggle();
             Assert.False(fireControl.CanBeToggled);
             fireControl.Toggle();

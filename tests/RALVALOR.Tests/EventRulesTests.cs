@@ -17,6 +17,7 @@ using RALVALOR.Core.Models.Messages.Events.Definitions;
 using RALVALOR.Core.Models.Messages.Notifications;
 using RALVALOR.Core.Models.Messages.Notifications.Definitions;
 using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceDeduction;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Tiles.GrowingResources;
@@ -44,11 +45,13 @@ namespace RALVALOR.Tests
         }
 
         private readonly ResourceAccountService _accounts = new();
+        private readonly ResourceDeductionOverTimeService _deductions;
         private readonly TileService _tiles;
         private readonly Tick _tick = new();
 
         public EventRulesTests()
         {
+            _deductions = new ResourceDeductionOverTimeService(_accounts);
             _tiles = new TileService(new Map(), new GrowingResourcesBalancing(), new PositionService(),
                 new Given<IBuildingService>(new BuildingService(_accounts)));
             _tiles.PlaceTiles();
@@ -75,16 +78,22 @@ namespace RALVALOR.Tests
             var hives = new LocustHiveService(_tiles, definitions);
             var selection = new SelectedLocustHiveService(hives);
             var disasters = new DisasterService(definitions, hives, new WaterService(_tiles), new AgentService(null, new BasicTraitsBalancing(), new TribeBalancing(), new Modifiers()), _accounts,
-                notifications, selection);
+                notifications, selection, _deductions);
             return (disasters, notifications, selection, hives);
         }
 
-        private void TickUntil(ITimeDependent service, int round)
+        /// <summary>
+        /// Ticks the services in the order the installer binds them up to the round.
+        /// </summary>
+        private void TickUntil(int round, params ITimeDependent[] services)
         {
             while (_tick.Round < round)
             {
                 _tick.Increment();
-                service.DoTick(_tick);
+                foreach (ITimeDependent service in services)
+                {
+                    service.DoTick(_tick);
+                }
             }
         }
 
@@ -98,9 +107,9 @@ namespace RALVALOR.Tests
             events.OnTriggeredAsObservable().Subscribe(evt => triggered.Add((evt.EventDefinition.Id.ToString(), _tick.Round)));
             _accounts.Center.Add(ResourceType.Food, 10);
 
-            TickUntil(events, Tick.RoundsPerDay + 10);
+            TickUntil(Tick.RoundsPerDay + 10, events);
             _accounts.Center.Add(ResourceType.Food, 40);
-            TickUntil(events, 3 * Tick.RoundsPerDay);
+            TickUntil(3 * Tick.RoundsPerDay, events);
 
             Assert.Equal(new[] { ("harvest", Tick.RoundsPerDay), ("feast", 2 * Tick.RoundsPerDay) }, triggered);
         }
@@ -152,7 +161,7 @@ namespace RALVALOR.Tests
 
             for (var round = 1; round <= 5; round++)
             {
-                TickUntil(disasters, round);
+                TickUntil(round, disasters);
                 levels.Add(_tiles.Tiles.Select(tile => tile.TileWater.WaterLevel).Distinct().Single());
             }
 
@@ -171,8 +180,10 @@ namespace RALVALOR.Tests
             var reasons = new List<LocustHiveDestroyReason>();
             hives.OnAnyHiveDestroyedAsObservable().Subscribe(destruction => reasons.Add(destruction.Reason));
             _accounts.Center.Add(ResourceType.Food, 100);
+            IList<IResourceDeductionOverTime> eating = null;
+            _deductions.OnChangedAsObservable(QuadrantId.Center, ResourceType.Food).Subscribe(list => eating = list);
 
-            TickUntil(disasters, 1);
+            TickUntil(1, _deductions, disasters);
             Assert.Equal(2, hives.Count);
             Assert.Equal(new[] { NotificationId.DisasterTriggered, NotificationId.LocustHivesSpawned },
                 notifications.ActiveNotifications.Select(notification => notification.Definition.Id));
@@ -181,12 +192,14 @@ namespace RALVALOR.Tests
             hivesNotification.InvokeClickAction();
             Assert.True(hives.Hives[0].Tags.Contains(Tag.Selected));
 
-            TickUntil(disasters, 3);
-            Assert.Equal(50, _accounts.Center.Amount(ResourceType.Food));
+            TickUntil(3, _deductions, disasters);
+            Assert.Equal(ResourceDeductionReason.Locusts, Assert.Single(eating).Reason);
             Assert.Equal(new[] { LocustHiveDestroyReason.Cleared, LocustHiveDestroyReason.Cleared }, reasons);
             Assert.Equal(new[] { NotificationId.DisasterTriggered }, notifications.ActiveNotifications.Select(notification => notification.Definition.Id));
 
-            TickUntil(disasters, 4);
+            TickUntil(4, _deductions, disasters);
+            Assert.Equal(50, _accounts.Center.Amount(ResourceType.Food));
+            Assert.Empty(eating);
             Assert.Empty(notifications.ActiveNotifications);
         }
 

@@ -22,10 +22,10 @@ namespace RALVALOR.Tests
                 "frames 200"));
 
             string[] screens = Screens(output)[^5..];
-            Assert.Equal("100 150 30 20 0 0 0 0 0 0 0 6 0 6 Center", Labels(screens[0], "resourcesBar"));
+            Assert.Equal("99 150 30 20 0 0 0 0 0 0 0 6 0 6 Center", Labels(screens[0], "resourcesBar"));
             Assert.Equal("Food /  / Production / 0.0 Last day", Labels(screens[0], "tooltip"));
             Assert.Equal("0 0 0 20 0 0 0 0 0 0 0 6 0 0 North", Labels(screens[1], "resourcesBar"));
-            Assert.Equal("100 150 30 20 0 0 0 0 0 0 0 6 0 6 Center", Labels(screens[4], "resourcesBar"));
+            Assert.Equal("99 150 30 20 0 0 0 0 0 0 0 6 0 6 Center", Labels(screens[4], "resourcesBar"));
         }
 
         [Fact]
@@ -154,12 +154,12 @@ namespace RALVALOR.Tests
             Assert.Equal("PAUSED", Speed(screens[0]));
             Assert.Equal("The visitors stay The strangers thank the tribe with wood.", Labels(screens[1], "eventWindowSmall"));
             Assert.Equal("", Document(screens[1], "eventWindowMedium"));
-            Assert.StartsWith("115 140", Labels(screens[2], "resourcesBar"));
+            Assert.StartsWith("114 140", Labels(screens[2], "resourcesBar"));
             Assert.Equal("", Document(screens[2], "eventWindowSmall"));
             Assert.Equal("Lost in the forest A member lost the way in the forest and came back with something. The trees whisper to those who listen.",
                 Labels(screens[7], "eventWindowFullScreen"));
             Assert.Contains("[Search for a relic]", screens[7]);
-            Assert.StartsWith("125 140", Labels(screens[8], "resourcesBar"));
+            Assert.StartsWith("124 140", Labels(screens[8], "resourcesBar"));
             Assert.Equal("", Document(screens[8], "eventWindowFullScreen"));
         }
 

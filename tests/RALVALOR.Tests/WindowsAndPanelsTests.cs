@@ -94,7 +94,7 @@ namespace RALVALOR.Tests
             Assert.Equal("10", Resource(screens[3], 3));
             Assert.StartsWith("Lumber camps yield +10% wood. /  / 30 Wood  10 Research points", Tooltip(screens[4]));
             Assert.Single(Regex.Matches(string.Concat(screens), "~ Ui_Click"));
-            Assert.Equal("100", Resource(screens[5], 0));
+            Assert.Equal("99", Resource(screens[5], 0));
         }
 
         [Fact]
@@ -208,7 +208,8 @@ namespace RALVALOR.Tests
         public void TheSelectedBuildingShowsItsPartsGoesRoundTheBuildingsAndTakesWorkers()
         {
             string output = Saved(Members + ",\"buildings\":{\"buildings\":[{\"type\":\"TheFire\",\"active\":true,\"fireRadius\":2}," +
-                                  "{\"type\":\"LumberCamp\",\"q\":3,\"r\":-1,\"active\":true}]}")
+                                  "{\"type\":\"LumberCamp\",\"q\":3,\"r\":-1,\"active\":true}]," +
+                                  "\"accounts\":[{\"quadrant\":\"Center\",\"amounts\":{\"amounts\":[{\"type\":\"Wood\",\"amount\":100}]}}]}")
                 .Run(Then(Continue, "click TheFire", "click increment", "key E", "click agents-empty-rows.root", "click agent 2",
                     "key Q", "click active-toggle", "click close-button"));
 

@@ -192,7 +192,7 @@ namespace RALVALOR.Tests
             Assert.Empty(Play.Document(screens[1], "tooltip"));
             Assert.Contains("buildings: TheFire (0, 0) @960,540; LumberCamp (3, 0) @1034,540\n", screens[3]);
             Assert.Contains("== selectedBuilding", screens[3]);
-            Assert.Equal(("100", "70"), (Wood(screens[0]), Wood(screens[3])));
+            Assert.Equal(("99", "69"), (Wood(screens[0]), Wood(screens[3])));
         }
 
         private static string Wood(string screen) => Regex.Match(Play.Document(screen, "resourcesBar"), @"\d+").Value;

@@ -7,6 +7,7 @@ using RALVALOR.Core.Models.EclipseRituals;
 using RALVALOR.Core.Models.Journeys;
 using RALVALOR.Core.Models.Medicine.Distribution;
 using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceDeduction;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Tiles.Water;
@@ -20,13 +21,15 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
         private readonly BuildingDefinitions _definitions;
         private readonly BuildingsModifiers _modifiers;
         private readonly IResourceAccountService _resourceAccountService;
+        private readonly IResourceDeductionOverTimeService _resourceDeductionOverTimeService;
         private readonly IMedicineDistributionService _medicineDistributionService;
         private readonly ITileService _tileService;
         private readonly ILazyInject<IJourneyService> _journeyService;
         private readonly ILazyInject<ITradeRouteService> _tradeRouteService;
 
         public BuildingFactory(BuildingDefinitions definitions, BuildingsModifiers modifiers,
-            IResourceAccountService resourceAccountService, IMedicineDistributionService medicineDistributionService,
+            IResourceAccountService resourceAccountService, IResourceDeductionOverTimeService resourceDeductionOverTimeService,
+            IMedicineDistributionService medicineDistributionService,
             ITileService tileService, ILazyInject<IJourneyService> journeyService,
             ILazyInject<ITradeRouteService> tradeRouteService)
         {
@@ -36,6 +39,7 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
             _definitions = definitions;
             _modifiers = modifiers;
             _resourceAccountService = resourceAccountService;
+            _resourceDeductionOverTimeService = resourceDeductionOverTimeService;
             _medicineDistributionService = medicineDistributionService;
         }
 
@@ -52,8 +56,9 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
             return type switch
             {
                 BuildingType.TheFire => new TheFire(centerPosition, quadrantId, water, _definitions.FireLight, account,
-                    new EclipseRitual(_definitions.EclipseRitual, _resourceAccountService.Center)),
-                BuildingType.OutpostFire => new OutpostFire(centerPosition, quadrantId, water, _definitions.FireLight, account),
+                    _resourceDeductionOverTimeService, new EclipseRitual(_definitions.EclipseRitual, _resourceAccountService.Center)),
+                BuildingType.OutpostFire => new OutpostFire(centerPosition, quadrantId, water, _definitions.FireLight, account,
+                    _resourceDeductionOverTimeService),
                 BuildingType.SpiritLodge => new SpiritLodge(centerPosition, quadrantId, water, definition,
                     _definitions.Ritual, _modifiers.SpiritLodge.Ritual, account,
                     _medicineDistributionService.GetDistributions(quadrantId)),

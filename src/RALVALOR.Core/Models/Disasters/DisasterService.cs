@@ -9,6 +9,8 @@ using RALVALOR.Core.Models.Locust.Hives;
 using RALVALOR.Core.Models.Locust.Selection;
 using RALVALOR.Core.Models.Messages.Notifications;
 using RALVALOR.Core.Models.Messages.Notifications.Definitions;
+using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceDeduction;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Water;
 using RALVALOR.Core.Persistence;
@@ -29,6 +31,7 @@ namespace RALVALOR.Core.Models.Disasters
         private readonly IResourceAccountService _resourceAccountService;
         private readonly INotificationService _notificationService;
         private readonly ISelectedLocustHiveService _selectedLocustHiveService;
+        private readonly IResourceDeductionOverTimeService _resourceDeductionOverTimeService;
         private readonly Subject<DisasterDefinition> _triggered = new();
         private readonly Subject<DisasterDefinition> _ended = new();
         private readonly Subject<(DisasterType Type, bool IsActive)> _stateChanged = new();
@@ -37,10 +40,12 @@ namespace RALVALOR.Core.Models.Disasters
         private int _stageIndex;
         private INotification _disasterNotification;
         private INotification _hivesNotification;
+        private ResourceDeductionOverTime _locusts;
 
         public DisasterService(DisasterDefinitions definitions, ILocustHiveService locustHiveService, IWaterService waterService,
             IAgentService agentService, IResourceAccountService resourceAccountService, INotificationService notificationService,
-            ISelectedLocustHiveService selectedLocustHiveService)
+            ISelectedLocustHiveService selectedLocustHiveService,
+            IResourceDeductionOverTimeService resourceDeductionOverTimeService)
         {
             _definitions = definitions;
             _locustHiveService = locustHiveService;
@@ -49,6 +54,7 @@ namespace RALVALOR.Core.Models.Disasters
             _resourceAccountService = resourceAccountService;
             _notificationService = notificationService;
             _selectedLocustHiveService = selectedLocustHiveService;
+            _resourceDeductionOverTimeService = resourceDeductionOverTimeService;
             locustHiveService.OnCountChangedAsObservable()
                 .Where(count => count == 0 && _hivesNotification != null)
                 .Subscribe(_ =>
@@ -90,8 +96,8 @@ namespace RALVALOR.Core.Models.Disasters
         }
 
         /// <summary>
-        /// Advances the current disaster by a tick, goes to its next stage or ends it when its stage is over, and
-        /// starts the disaster that starts at the round.
+        /// Advances the current disaster by a tick, goes to its next stage or ends it when its stage is over (which
+        /// ends the locusts' deduction of a wave), and starts the disaster that starts at the round.
         /// </summary>
         public void DoTick(Tick tick)
         {
@@ -100,6 +106,12 @@ namespace RALVALOR.Core.Models.Disasters
                 _stage.Value.Advance();
                 if (_stage.Value.IsOver)
                 {
+                    if (_locusts != null)
+                    {
+                        _resourceDeductionOverTimeService.Stop(_locusts);
+                        _locusts = null;
+                    }
+
                     if (_stageIndex + 1 < _disaster.Stages.Count)
                     {
                         StartStage(_stageIndex + 1);
@@ -178,8 +190,10 @@ namespace RALVALOR.Core.Models.Disasters
                     NotifyHives();
                     break;
                 case WaveLocustDisasterStageDefinition wave:
-                    IResourceStorage center = _resourceAccountService.Center;
-                    center.RemoveUpTo(ResourceType.Food, center.Amount(ResourceType.Food) * wave.CalculateFoodLossFraction(_locustHiveService.Count));
+                    float loss = _resourceAccountService.Center.Amount(ResourceType.Food) *
+                                 wave.CalculateFoodLossFraction(_locustHiveService.Count);
+                    _locusts = _resourceDeductionOverTimeService.Start(QuadrantId.Center, ResourceType.Food,
+                        ResourceDeductionReason.Locusts, loss / wave.DurationInTicks * Tick.RoundsPerHour);
                     _locustHiveService.ClearAllHives();
                     break;
                 case RaiseWaterLevelsFloodDisasterStageDefinition raise:

@@ -7,6 +7,11 @@ namespace RALVALOR.Core.Models.ResourceDeduction
 {
     public interface IResourceDeductionOverTimeService
     {
+        ResourceDeductionOverTime Start(QuadrantId quadrantId, ResourceType type, ResourceDeductionReason reason,
+            float deductionPerHour);
+
+        void Stop(ResourceDeductionOverTime deduction);
+
         /// <summary>
         /// The deductions of the resource in the quadrant now, then after each tick and each change.
         /// </summary>

@@ -1,6 +1,7 @@
 using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
 using RALVALOR.Core.Models.Light;
 using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceDeduction;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiles.Water;
 
@@ -13,10 +14,10 @@ namespace RALVALOR.Core.Models.Buildings.Types
     public abstract class FireBuilding : Building, IActivatableBuilding, ITickingBuilding, IHasLightEmitting
     {
         protected FireBuilding(BuildingType type, Position center, QuadrantId quadrantId, ITileWater water,
-            FireLightDefinition lightDefinition, IResourceStorage account)
+            FireLightDefinition lightDefinition, IResourceStorage account, IResourceDeductionOverTimeService deductions)
             : base(type, center, quadrantId, water)
         {
-            Light = new FireLight(lightDefinition, Activatable, account);
+            Light = new FireLight(lightDefinition, Activatable, account, deductions, quadrantId);
         }
 
         public FireLight Light { get; }

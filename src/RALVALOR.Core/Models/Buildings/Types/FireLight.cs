@@ -1,5 +1,7 @@
 using System;
 using RALVALOR.Core.Models.Light;
+using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceDeduction;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Modifications;
 using UniRx;
@@ -7,24 +9,29 @@ using UniRx;
 namespace RALVALOR.Core.Models.Buildings.Types
 {
     /// <summary>
-    /// The light of a fire: the player sets its radius, and every burn interval it burns wood of its quadrant, more
-    /// the wider it is. Without the wood it goes out and cannot be lit again until there is enough.
+    /// The light of a fire: the player sets its radius, and while it burns it burns wood of its quadrant over time,
+    /// more the wider it is. Without the wood it goes out and cannot be lit again until there is enough.
     /// </summary>
     public class FireLight : ILightEmitting
     {
         private readonly FireLightDefinition _definition;
         private readonly Activatable _activatable;
         private readonly IResourceStorage _account;
+        private readonly IResourceDeductionOverTimeService _deductions;
+        private readonly QuadrantId _quadrantId;
         private readonly Subject<ILightEmitting> _changed = new();
         private readonly Subject<ILightEmitting> _radiusChanged = new();
         private int _radius;
-        private int _ticksSinceBurn;
+        private ResourceDeductionOverTime _burning;
 
-        public FireLight(FireLightDefinition definition, Activatable activatable, IResourceStorage account)
+        public FireLight(FireLightDefinition definition, Activatable activatable, IResourceStorage account,
+            IResourceDeductionOverTimeService deductions, QuadrantId quadrantId)
         {
             _definition = definition;
             _activatable = activatable;
             _account = account;
+            _deductions = deductions;
+            _quadrantId = quadrantId;
             _radius = definition.MinRadius;
             activatable.OnChangedAsObservable().Subscribe(_ => _changed.OnNext(this));
         }
@@ -80,21 +87,28 @@ namespace RALVALOR.Core.Models.Buildings.Types
         public bool EnoughWoodToActivate => _account.Has(ResourceType.Wood, BurningCostInWood);
 
         /// <summary>
-        /// A tick passes: at the end of each interval a burning fire takes its wood, or goes out without it.
+        /// A tick passes: a burning fire goes out when its quadrant lacks a tick's share of its burning cost, else it
+        /// has a Fire deduction of wood at its burning cost per interval, which the deductions take tick by tick after
+        /// the buildings; an out fire has none.
         /// </summary>
         public void Tick()
         {
-            if (Active && ++_ticksSinceBurn >= BurnIntervalInTicks)
+            float woodPerTick = BurningCostInWood / BurnIntervalInTicks;
+            if (Active && !_account.Has(ResourceType.Wood, woodPerTick))
             {
-                _ticksSinceBurn = 0;
-                if (EnoughWoodToActivate)
-                {
-                    _account.Remove(ResourceType.Wood, BurningCostInWood);
-                }
-                else
-                {
-                    _activatable.SetActive(false);
-                }
+                _activatable.SetActive(false);
+            }
+
+            float woodPerHour = woodPerTick * Time.Tick.RoundsPerHour;
+            if (Active)
+            {
+                _burning ??= _deductions.Start(_quadrantId, ResourceType.Wood, ResourceDeductionReason.Fire, woodPerHour);
+                _burning.DeductionPerHour = woodPerHour;
+            }
+            else if (_burning != null)
+            {
+                _deductions.Stop(_burning);
+                _burning = null;
             }
 
             _activatable.CanBeActivated = _activatable.Active || EnoughWoodToActivate;

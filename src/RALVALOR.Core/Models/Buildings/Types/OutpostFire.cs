@@ -1,4 +1,5 @@
 using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceDeduction;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiles.Water;
 
@@ -10,8 +11,8 @@ namespace RALVALOR.Core.Models.Buildings.Types
     public class OutpostFire : FireBuilding
     {
         public OutpostFire(Position center, QuadrantId quadrantId, ITileWater water, FireLightDefinition lightDefinition,
-            IResourceStorage account)
-            : base(BuildingType.OutpostFire, center, quadrantId, water, lightDefinition, account)
+            IResourceStorage account, IResourceDeductionOverTimeService deductions)
+            : base(BuildingType.OutpostFire, center, quadrantId, water, lightDefinition, account, deductions)
         {
         }
     }

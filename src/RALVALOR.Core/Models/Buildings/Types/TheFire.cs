@@ -1,5 +1,6 @@
 using RALVALOR.Core.Models.EclipseRituals;
 using RALVALOR.Core.Models.Quadrants;
+using RALVALOR.Core.Models.ResourceDeduction;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiles.Water;
 
@@ -11,8 +12,8 @@ namespace RALVALOR.Core.Models.Buildings.Types
     public class TheFire : FireBuilding, IHasNightHornAutomationControlBuilding
     {
         public TheFire(Position center, QuadrantId quadrantId, ITileWater water, FireLightDefinition lightDefinition,
-            IResourceStorage account, EclipseRitual eclipseRitual)
-            : base(BuildingType.TheFire, center, quadrantId, water, lightDefinition, account)
+            IResourceStorage account, IResourceDeductionOverTimeService deductions, EclipseRitual eclipseRitual)
+            : base(BuildingType.TheFire, center, quadrantId, water, lightDefinition, account, deductions)
         {
             EclipseRitual = eclipseRitual;
         }

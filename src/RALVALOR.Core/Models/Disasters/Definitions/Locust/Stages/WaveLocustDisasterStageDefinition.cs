@@ -4,7 +4,8 @@ using UnityEngine;
 namespace RALVALOR.Core.Models.Disasters.Definitions.Locust.Stages
 {
     /// <summary>
-    /// A locust stage in which the swarm of the hives left eats a part of the food: the hives leave with it.
+    /// A locust stage in which the swarm of the hives left eats a part of the food over the stage: the hives leave
+    /// with it.
     /// </summary>
     [Serializable]
     public class WaveLocustDisasterStageDefinition : DisasterStageDefinition
