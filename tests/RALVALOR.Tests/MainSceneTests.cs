@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static RALVALOR.Tests.Play;
 
 namespace RALVALOR.Tests
 {
@@ -11,13 +12,6 @@ namespace RALVALOR.Tests
     /// </summary>
     public class MainSceneTests
     {
-        private static readonly string[] ToMainMenu = { "frames 600", "click confirm-button", "frames 120" };
-
-        private static readonly string[] NewRun =
-            ToMainMenu.Concat(new[] { "click start-game", "frames 60", "click skip-button", "click option-1", "frames 60" }).ToArray();
-
-        private static string[] Then(string[] start, params string[] commands) => start.Concat(commands).ToArray();
-
         private static string Quadrant(string screen) => Regex.Match(screen, @"#previous-quadrant-button\n\s+(\w+)").Groups[1].Value;
 
         private static int Count(string output, string text) => Regex.Matches(output, Regex.Escape(text)).Count;
@@ -25,12 +19,7 @@ namespace RALVALOR.Tests
         /// <summary>
         /// A save game of a continued run in the small hours of its third day, just before the locusts come.
         /// </summary>
-        private static GameProcess GameBeforeTheLocusts(GameProcess game)
-        {
-            File.WriteAllText(Path.Combine(game.DataFolder, "savegame.json"),
-                "{\"version\":\"0.9.0\",\"gameData\":{\"tick\":{\"round\":1435,\"speedLevel\":3}}}");
-            return game;
-        }
+        private static GameProcess GameBeforeTheLocusts(GameProcess game) => WithSave(game, AtRound(1435));
 
         [Fact]
         public void ANewRunPlaysTheIntroAndTheChoiceThenPlacesTheTribeAndTicks()

@@ -1,8 +1,8 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static RALVALOR.Tests.Play;
 
 namespace RALVALOR.Tests
 {
@@ -13,26 +13,14 @@ namespace RALVALOR.Tests
     /// </summary>
     public class WorldTests
     {
-        private static readonly string[] NewRun =
-        {
-            "frames 600", "click confirm-button", "frames 120", "click start-game", "frames 60", "click skip-button",
-            "click option-1", "frames 60"
-        };
-
-        private static readonly string[] Continue = { "frames 600", "click confirm-button", "frames 120", "click continue-game", "frames 60" };
-
         private static readonly Lazy<string> CheatsEnabled = new(() => GameProcess.AssetsWithSettings(("cheatsEnabled", "true")));
-
-        private static string[] Then(string[] start, params string[] commands) => start.Concat(commands).ToArray();
 
         /// <summary>
         /// A run continued from a save game of the given game data.
         /// </summary>
         private static GameProcess Saved(string gameData, string assets = null)
         {
-            var game = new GameProcess(assetsFolder: assets);
-            File.WriteAllText(Path.Combine(game.DataFolder, "savegame.json"), $"{{\"version\":\"0.9.0\",\"gameData\":{{{gameData}}}}}");
-            return game;
+            return WithSave(new GameProcess(assetsFolder: assets), $"{{{gameData}}}");
         }
 
         /// <summary>
@@ -171,7 +159,7 @@ namespace RALVALOR.Tests
                                   "\"buildings\":{\"buildings\":[{\"type\":39,\"active\":true,\"fireRadius\":1}],\"accounts\":[{\"amounts\":{\"amounts\":[{\"type\":22,\"amount\":100}]}}]}")
                 .RunUntil(printed => printed.Contains("ShadowTentacle") && printed.Contains("~ Lightning PlaySound @Lightning"), Then(Continue, "key Space"));
 
-            string[] screens = Play.Screens(output);
+            string[] screens = Screens(output);
             string night = screens.First(screen => screen.Contains("effects: ShadowFog"));
             Assert.Contains("HOURS\n    20\n", screens[Continue.Length]);
             Assert.DoesNotContain("ShadowFog", screens[Continue.Length]);
@@ -185,17 +173,17 @@ namespace RALVALOR.Tests
         {
             string output = new GameProcess().Run(Then(NewRun, "key B", "click root", "move 960 540", "move 1034 540", "mouse 0", "frames 2"));
 
-            string[] screens = Play.Screens(output)[^4..];
+            string[] screens = Screens(output)[^4..];
             Assert.Contains("buildings: PlaceBuildingEntity-LumberCamp (0, 0) @960,540 being placed;", screens[0]);
-            Assert.Equal("Cannot be placed here", Play.Document(screens[0], "tooltip").Trim());
+            Assert.Equal("Cannot be placed here", Document(screens[0], "tooltip").Trim());
             Assert.Contains("buildings: PlaceBuildingEntity-LumberCamp (3, 0) @1034,540 being placed;", screens[1]);
-            Assert.Empty(Play.Document(screens[1], "tooltip"));
+            Assert.Empty(Document(screens[1], "tooltip"));
             Assert.Contains("buildings: TheFire (0, 0) @960,540; LumberCamp (3, 0) @1034,540\n", screens[3]);
             Assert.Contains("== selectedBuilding", screens[3]);
             Assert.Equal(("99", "69"), (Wood(screens[0]), Wood(screens[3])));
         }
 
-        private static string Wood(string screen) => Regex.Match(Play.Document(screen, "resourcesBar"), @"\d+").Value;
+        private static string Wood(string screen) => Regex.Match(Document(screen, "resourcesBar"), @"\d+").Value;
 
         [Fact]
         public void AMemberTakenByTheShadowIsGrabbedByATentacle()
