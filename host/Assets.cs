@@ -66,14 +66,15 @@ namespace RALVALOR.Host
         /// <summary>
         /// As Unity leaves no serialized field empty: a missing reference is resolved by field name, a missing
         /// array or list is made empty, a missing plain serializable object is made with its defaults, and what
-        /// they hold is filled in turn (inside them only prefabs and art are resolved).
+        /// they hold is filled in turn (inside them only prefabs and art are resolved, and the text asset of the
+        /// Nth element of a list, from data/LIST/N.json).
         /// </summary>
-        private void FillFields(object target, int depth, HashSet<Type> path)
+        private void FillFields(object target, int depth, HashSet<Type> path, string element = null)
         {
             foreach (FieldInfo field in SerializedFields(target.GetType()))
             {
                 object value = field.GetValue(target);
-                object filled = FillValue(field.FieldType, field.Name, value, depth, path);
+                object filled = FillValue(field.FieldType, field.Name, value, depth, path, element);
                 if (!ReferenceEquals(filled, value) || field.FieldType.IsValueType)
                 {
                     field.SetValue(target, filled);
@@ -81,11 +82,16 @@ namespace RALVALOR.Host
             }
         }
 
-        private object FillValue(Type type, string name, object value, int depth, HashSet<Type> path)
+        private object FillValue(Type type, string name, object value, int depth, HashSet<Type> path, string element = null)
         {
             if (typeof(Object).IsAssignableFrom(type))
             {
                 bool missing = value is Object unityObject ? unityObject == null : value == null;
+                if (missing && type == typeof(TextAsset) && element != null && File.Exists(PathOf("data", element + ".json")))
+                {
+                    return Resolve(type, element);
+                }
+
                 bool asset = typeof(ScriptableObject).IsAssignableFrom(type) || type == typeof(TextAsset) || type == typeof(AudioMixer);
                 return missing && (depth == 0 || !asset) ? Resolve(type, name) ?? value : value;
             }
@@ -100,7 +106,7 @@ namespace RALVALOR.Host
                 var array = (Array)value ?? Array.CreateInstance(type.GetElementType(), 0);
                 for (int i = 0; i < array.Length; i++)
                 {
-                    array.SetValue(FillValue(type.GetElementType(), name, array.GetValue(i), depth + 1, path), i);
+                    array.SetValue(FillValue(type.GetElementType(), name, array.GetValue(i), depth + 1, path, $"{name}/{i}"), i);
                 }
 
                 return array;
@@ -111,7 +117,7 @@ namespace RALVALOR.Host
                 var list = (IList)(value ?? Activator.CreateInstance(type));
                 for (int i = 0; i < list.Count; i++)
                 {
-                    list[i] = FillValue(type.GetGenericArguments()[0], name, list[i], depth + 1, path);
+                    list[i] = FillValue(type.GetGenericArguments()[0], name, list[i], depth + 1, path, $"{name}/{i}");
                 }
 
                 return list;
@@ -134,7 +140,7 @@ namespace RALVALOR.Host
             }
 
             bool entered = path.Add(type);
-            FillFields(value, depth + 1, path);
+            FillFields(value, depth + 1, path, element);
             if (entered)
             {
                 path.Remove(type);

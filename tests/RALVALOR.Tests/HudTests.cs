@@ -18,12 +18,12 @@ namespace RALVALOR.Tests
         {
             var game = new GameProcess(assetsFolder: GameProcess.AssetsWithSettings(("cheatsEnabled", "true")));
 
-            string output = game.Run(Then(NewRun, "point food", "hold W 300", "key LeftControl+M", "click previous-quadrant-button",
+            string output = game.Run(Then(NewRun, "point wood", "hold W 300", "key LeftControl+M", "click previous-quadrant-button",
                 "frames 200"));
 
             string[] screens = Screens(output)[^5..];
             Assert.Equal("99 150 30 20 0 0 0 0 0 0 0 6 0 6 Center", Labels(screens[0], "resourcesBar"));
-            Assert.Equal("Food /  / Production / 0.0 Last day", Labels(screens[0], "tooltip"));
+            Assert.Matches(@"^Wood /  / Production / 0.0 Last day /  / Losses / Fire: -\d+ \(-1 / 1h\)$", Labels(screens[0], "tooltip"));
             Assert.Equal("0 0 0 20 0 0 0 0 0 0 0 6 0 0 North", Labels(screens[1], "resourcesBar"));
             Assert.Equal("99 150 30 20 0 0 0 0 0 0 0 6 0 6 Center", Labels(screens[4], "resourcesBar"));
         }

@@ -156,15 +156,18 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
-        public void WithCheatsEnabledPressingYTwiceShowsTheCheatWindowWithThePlayerPrefs()
+        public void WithCheatsEnabledPressingYTwiceShowsTheCheatWindowWithThePlayerPrefsAndLoadsABundledSaveGame()
         {
             var game = new GameProcess(assetsFolder: GameProcess.AssetsWithSettings(("cheatsEnabled", "true")));
 
-            string screen = GameProcess.LastScreen(game.Run(InMainMenu("click settings", "set master-volume 40", "click close-button", "key Y", "key Y")));
+            string output = game.Run(InMainMenu("click settings", "set master-volume 40", "click close-button", "key Y", "key Y",
+                "set load-save-game-dropdown-field Before the locusts", "click load-save-game-button", "frames 120"));
 
+            string screen = Play.Screens(output)[^3];
             Assert.Contains("== mainMenuCheatWindow", screen);
             Assert.Contains("MasterVolume: 0.4", screen);
             Assert.Contains("[Load Save Game] #load-save-game-button", screen);
+            Assert.Matches(@"DAYS\n\s+3\n", GameProcess.LastScreen(output));
         }
 
         [Fact]

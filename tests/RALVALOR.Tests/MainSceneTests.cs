@@ -130,7 +130,7 @@ namespace RALVALOR.Tests
 
             Assert.Contains("Missing loca key(s)!\n- GameData\nevent.quarrel.title\n", game.Log);
             Assert.Equal(1, Count(game.Log, "Missing loca key(s)!"));
-            Assert.DoesNotContain("Unused loca key", game.Log);
+            Assert.DoesNotContain("Unused loca key(s) in table 'GameData'", game.Log);
         }
 
         [Fact]

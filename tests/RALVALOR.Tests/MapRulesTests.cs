@@ -236,7 +236,7 @@ namespace RALVALOR.Tests
                 (WeatherType.Clear, WeatherType.Rain, WeatherStatus.Start, false),
                 (WeatherType.Rain, WeatherType.Storm, WeatherStatus.Stop, false),
                 (WeatherType.Rain, WeatherType.Storm, WeatherStatus.Continue, false),
-                (WeatherType.Storm, WeatherType.Clear, WeatherStatus.Stop, true)
+                (WeatherType.Storm, WeatherType.Clear, WeatherStatus.Stop, false)
             }, changes);
             Assert.Equal(WeatherType.Clear, weather.Current);
         }

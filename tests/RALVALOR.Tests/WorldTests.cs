@@ -132,6 +132,7 @@ namespace RALVALOR.Tests
                     Then(Continue, "key Space"));
 
             Assert.Contains("weather: Weather - LightRain (0, 0) @960,540", output);
+            Assert.True(output.LastIndexOf("SetGlobalSwitch RAIN=0") > output.LastIndexOf("SetGlobalSwitch RAIN=1"));
         }
 
         [Fact]
@@ -141,6 +142,16 @@ namespace RALVALOR.Tests
                 Then(Continue, "key Space"));
 
             Assert.Matches(@"effects: .*WaterAnimationEntity \(-?\d+, -?\d+\) @\d+,\d+ over \d+ tiles", output);
+        }
+
+        [Fact]
+        public void ResourcesOfTilesSavedUnderWaterStayHiddenAfterAContinue()
+        {
+            string output = Saved("\"tick\":{\"round\":100}," + Home.Replace("\"exploration\":2", "\"exploration\":2,\"water\":3,\"resources\":2"))
+                .Run(Then(Continue, "frames 2"));
+
+            Assert.Contains("ForestTile 10 Tree", Lines(output, "tiles")[^1]);
+            Assert.DoesNotMatch(@"PoppyFieldTile \d+ Poppy", Lines(output, "tiles")[^1]);
         }
 
         [Fact]

@@ -61,7 +61,7 @@ namespace RALVALOR.Core.Models.Weather
             }
 
             Current = WeatherType.Clear;
-            _weatherChanged.OnNext((previous, WeatherType.Clear, WeatherStatus.Stop, !forced));
+            _weatherChanged.OnNext((previous, WeatherType.Clear, WeatherStatus.Stop, false));
             SetIntensity(0f);
         }
 
