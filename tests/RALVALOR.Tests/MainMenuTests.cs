@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace RALVALOR.Tests
@@ -160,10 +161,11 @@ namespace RALVALOR.Tests
         {
             var game = new GameProcess(assetsFolder: GameProcess.AssetsWithSettings(("cheatsEnabled", "true")));
 
-            string output = game.Run(InMainMenu("click settings", "set master-volume 40", "click close-button", "key Y", "key Y",
-                "set load-save-game-dropdown-field Before the locusts", "click load-save-game-button", "frames 120"));
+            string output = game.RunUntil(printed => Regex.IsMatch(printed, @"DAYS\n\s+3\n"), InMainMenu("click settings",
+                "set master-volume 40", "click close-button", "key Y", "key Y", "set load-save-game-dropdown-field Before the locusts",
+                "click load-save-game-button"));
 
-            string screen = Play.Screens(output)[^3];
+            string screen = Play.Screens(output)[7];
             Assert.Contains("== mainMenuCheatWindow", screen);
             Assert.Contains("MasterVolume: 0.4", screen);
             Assert.Contains("[Load Save Game] #load-save-game-button", screen);
