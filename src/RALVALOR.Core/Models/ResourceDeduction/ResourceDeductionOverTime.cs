@@ -1,5 +1,6 @@
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Time;
 
 namespace RALVALOR.Core.Models.ResourceDeduction
 {
@@ -30,9 +31,9 @@ namespace RALVALOR.Core.Models.ResourceDeduction
         /// <summary>
         /// Takes one tick's share from the account, as much of it as the account holds.
         /// </summary>
-        public void Deduct(IResourceStorage account, int ticksPerHour)
+        public void Deduct(IResourceStorage account)
         {
-            TotalDeduction += account.RemoveUpTo(Type, DeductionPerHour / ticksPerHour);
+            TotalDeduction += account.RemoveUpTo(Type, DeductionPerHour / Tick.RoundsPerHour);
         }
     }
 }

@@ -55,7 +55,7 @@ namespace RALVALOR.Core.Models.ResourceDeduction
             {
                 foreach (ResourceDeductionOverTime deduction in _deductions)
                 {
-                    deduction.Deduct(_resourceAccountService.GetAccount(deduction.QuadrantId), Tick.RoundsPerHour);
+                    deduction.Deduct(_resourceAccountService.GetAccount(deduction.QuadrantId));
                 }
             }
 
