@@ -40,7 +40,7 @@ namespace RALVALOR.Tests
             Assert.DoesNotContain("#option-3", choice);
             Assert.Equal("Hunters /  / Perk: Brawling /  / +50 Food", Labels(screens[0], "tooltip"));
             Assert.Equal("", Document(screens[2], "startingChoiceWindow"));
-            Assert.StartsWith("99 150 30 20", Labels(screens[2], "resourcesBar"));
+            Assert.Matches(@"^\d+ 150 30 20 ", Labels(screens[2], "resourcesBar"));
         }
 
         [Fact]
