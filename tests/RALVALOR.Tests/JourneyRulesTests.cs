@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core;
 using RALVALOR.Core.Balancings;
+using RALVALOR.Core.Balancings.Buildings;
 using RALVALOR.Core.Maps;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Buildings;
@@ -263,8 +264,12 @@ namespace RALVALOR.Tests
         {
             var accounts = new ResourceAccountService();
             var tree = Data<SpiritualUpgradesTree>("{'treeType':'Red','steps':[{'firstOption':'EmberBlessing','secondOption':'AshBlessing'," +
-                                                   "'spiritualPointsGoal':50}],'finalOption':'FireSpirit','finalSpiritualPointsGoal':100,'finalRelicsGoal':1}");
-            var service = new SpiritualUpgradesService(new Dictionary<SpiritualUpgradeTreeType, SpiritualUpgradesTree> { { tree.TreeType, tree } }, accounts);
+                                                   "'spiritualPointsGoal':50}],'finalOption':'FireSpirit','finalSpiritualPointsGoal':100,'finalRelicsGoal':1," +
+                                                   "'effects':[{'upgrade':'AshBlessing','buildingType':'CropFarm','category':'Production','value':0.25}," +
+                                                   "{'upgrade':'FireSpirit','ritualsUseAllMedicines':true}]}");
+            var modifiers = new BuildingsModifiers();
+            var service = new SpiritualUpgradesService(new Dictionary<SpiritualUpgradeTreeType, SpiritualUpgradesTree> { { tree.TreeType, tree } },
+                accounts, modifiers, new BuildingService(accounts));
             var red = service.GetTree(SpiritualUpgradeTreeType.Plague);
             int offers = 0;
             red.OnChooseNextUpgradeAsObservable().Subscribe(_ => offers++);
@@ -279,6 +284,7 @@ namespace RALVALOR.Tests
             red.SecondOptionChosen();
             Assert.True(red.IsUnlocked(SpiritualUpgradeType.AshBlessing));
             Assert.Equal((0f, true), (red.SpiritualPointsCurrent, red.NextUpgradeIsFinal));
+            Assert.Equal(0.25f, modifiers.GetTaskModifiers(BuildingType.CropFarm).ProductionOutcomeModifications.Sum());
 
             service.IncrementProgress(SpiritualUpgradeTreeType.Red, 100);
             Assert.False(red.NextUpgradeCanBeUnlocked);
@@ -286,6 +292,7 @@ namespace RALVALOR.Tests
             red.FinalChosen();
             Assert.True(red.IsUnlocked(SpiritualUpgradeType.FireSpirit));
             Assert.True(red.NextUpgradeIsComingSoon);
+            Assert.True(modifiers.SpiritLodge.Ritual.UseAllMedicines);
         }
 
         [Fact]

@@ -3,10 +3,12 @@ using System.Linq;
 using RALVALOR.Core;
 using RALVALOR.Core.BehaviourTree;
 using RALVALOR.Core.Balancings;
+using RALVALOR.Core.Balancings.Buildings;
 using RALVALOR.Core.Maps;
 using RALVALOR.Core.Models;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Buildings;
+using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
 using RALVALOR.Core.Models.Buildings.Types;
 using RALVALOR.Core.Models.Cohesion;
 using RALVALOR.Core.Models.Death;
@@ -14,9 +16,13 @@ using RALVALOR.Core.Models.Factions;
 using RALVALOR.Core.Models.InnerConflict;
 using RALVALOR.Core.Models.InnerConflict.Definitions;
 using RALVALOR.Core.Models.Light;
+using RALVALOR.Core.Models.Medicine;
 using RALVALOR.Core.Models.Maps;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Models.Rituals;
+using RALVALOR.Core.Models.SpiritualUpgrades;
+using RALVALOR.Core.Models.SpiritualUpgrades.Definitions;
 using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Tiles.GrowingResources;
 using RALVALOR.Core.Models.Tiles.Water;
@@ -182,6 +188,44 @@ namespace RALVALOR.Tests
             Assert.True(agent.Needs.Food.IsFullySatisfied);
             Assert.Equal(6f, food.Amount(ResourceType.Food));
             Assert.Equal(BehaviourType.Idle, agent.CurrentBehaviourType);
+        }
+
+        [Fact]
+        public void ARitualMeetsTheSpiritualNeedOfItsAttendeesAndFeedsTheTreeOfItsMedicine()
+        {
+            List<Agent> agents = Spawn(2);
+            var buildings = new BuildingService(_accounts);
+            var tiles = new TileService(new NoMap(), new GrowingResourcesBalancing(), new PositionService(), new Given<IBuildingService>(buildings));
+            var tree = new AgentBehaviourTree(_agents, buildings, _accounts, tiles, new SunlightService(new TickService(), null), _balancing);
+            var trees = JsonUtility.FromJson<SpiritualUpgrades>("{\"trees\":[{\"treeType\":\"Red\"},{\"treeType\":\"Yellow\"},{\"treeType\":\"Green\"}]}");
+            var spiritual = new SpiritualUpgradesService(trees.Trees, _accounts, new BuildingsModifiers(), buildings);
+            var lodge = new SpiritLodge(Home, QuadrantId.Center, new TileWater(), JsonUtility.FromJson<BuildingDefinition>("{\"workers\":1}"),
+                JsonUtility.FromJson<RitualDefinition>("{\"medicineCosts\":5,\"attendeesRequestDurationInTicks\":40,\"durationInTicks\":120," +
+                                                       "\"endingStepDurationInTicks\":20,\"cooldownInTicks\":10,\"spiritualPoints\":25}"),
+                new RitualModifiers(), _accounts.Center, null);
+            buildings.PlaceBuilding(lodge, false);
+            agents[0].AssignToBuilding(lodge);
+            _accounts.Center.Add(ResourceType.MedicineRed, 5f);
+            lodge.Ritual.MedicineType = MedicineType.Red;
+            agents[1].Needs.Spiritual.Set(-1);
+            var tick = new Tick();
+
+            lodge.Ritual.Start();
+            Assert.Equal(0f, _accounts.Center.Amount(ResourceType.MedicineRed));
+            for (int i = 0; i < 179; i++)
+            {
+                tick.Increment();
+                buildings.DoTick(tick);
+                tree.DoTick(tick);
+                Assert.Equal(i < 159 ? 0f : 25f, spiritual.GetTree(SpiritualUpgradeTreeType.Red).SpiritualPointsCurrent);
+            }
+
+            Assert.Equal(agents, lodge.Ritual.Attendees);
+            Assert.True(agents[1].Needs.Spiritual.IsFullySatisfied);
+            Assert.Equal(0f, spiritual.GetTree(SpiritualUpgradeTreeType.Yellow).SpiritualPointsCurrent + spiritual.GetTree(SpiritualUpgradeTreeType.Green).SpiritualPointsCurrent);
+            tick.Increment();
+            buildings.DoTick(tick);
+            Assert.Equal((RitualStatus.Ready, 10f), (lodge.Ritual.Status, lodge.Ritual.CooldownLeftInTicks));
         }
 
         [Fact]

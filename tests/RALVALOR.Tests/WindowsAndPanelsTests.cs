@@ -108,12 +108,12 @@ namespace RALVALOR.Tests
             Assert.Contains("Path of fire\n        0\n        50\n", Document(screens[0], "spiritualUpgrades"));
             Assert.Contains("Path of fire\n        50\n        50\n      [] #spiritual-upgrade-1\n        PICK A NEW UPGRADE", Document(screens[1], "spiritualUpgrades"));
             Assert.Contains("First gift of the sun", Document(screens[2], "spiritualUpgradesChooseUpgrade"));
-            Assert.Equal("The sun blesses the tribe. /  / The sun rises for those who wait for it.", Tooltip(screens[3]));
+            Assert.Equal("Yellow medicine farms yield +25% medicine. /  / The sun rises for those who wait for it.", Tooltip(screens[3]));
             Assert.Empty(Document(screens[4], "spiritualUpgradesChooseUpgrade"));
             Assert.Contains("ROOT BLESSING", Document(screens[5], "spiritualUpgradesChooseUpgrade"));
             Assert.Contains("EMBER BLESSING", Document(screens[7], "spiritualUpgradesChooseUpgrade"));
             Assert.Contains("Path of fire\n        0\n        100\n", Document(screens[9], "spiritualUpgrades"));
-            Assert.StartsWith("Ember blessing /  / The embers of the fire bless the tribe.", Tooltip(screens[9]));
+            Assert.StartsWith("Ember blessing /  / Red medicine farms yield +25% medicine.", Tooltip(screens[9]));
         }
 
         [Fact]

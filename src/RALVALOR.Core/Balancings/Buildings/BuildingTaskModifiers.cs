@@ -1,5 +1,6 @@
 using System;
 using RALVALOR.Core.Modifications;
+using RALVALOR.Core.Modifications.Modifiers;
 
 namespace RALVALOR.Core.Balancings.Buildings
 {
@@ -15,5 +16,19 @@ namespace RALVALOR.Core.Balancings.Buildings
         public IModifications ProductionTimeModifications { get; } = new ModificationCollection();
 
         public IModifications ResearchPointsOutcomeModifications { get; } = new ModificationCollection();
+
+        /// <summary>
+        /// The modifications of the category; none for a category that is not of the work.
+        /// </summary>
+        public IModifications Get(ModifierCategoryId category)
+        {
+            return category switch
+            {
+                ModifierCategoryId.Production => ProductionOutcomeModifications,
+                ModifierCategoryId.ProductionTime => ProductionTimeModifications,
+                ModifierCategoryId.Research => ResearchPointsOutcomeModifications,
+                _ => null
+            };
+        }
     }
 }

@@ -1,6 +1,7 @@
 using RALVALOR.Core.Localization;
 using RALVALOR.Core.Models.Medicine.Effects;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Models.SpiritualUpgrades;
 
 namespace RALVALOR.Core.Models.Medicine
 {
@@ -41,6 +42,19 @@ namespace RALVALOR.Core.Models.Medicine
                 MedicineType.Green => MedicineConsumptionType.Green,
                 MedicineType.Red => MedicineConsumptionType.Red,
                 _ => MedicineConsumptionType.Yellow
+            };
+        }
+
+        /// <summary>
+        /// The spiritual tree a ritual with the medicine feeds: the tree of the medicine's colour.
+        /// </summary>
+        public static SpiritualUpgradeTreeType ToSpiritualUpgradeTreeType(this MedicineType value)
+        {
+            return value switch
+            {
+                MedicineType.Green => SpiritualUpgradeTreeType.Green,
+                MedicineType.Red => SpiritualUpgradeTreeType.Red,
+                _ => SpiritualUpgradeTreeType.Yellow
             };
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Medicine;
+using RALVALOR.Core.Models.SpiritualUpgrades;
 
 namespace RALVALOR.Core.Models.Rituals
 {
@@ -39,5 +40,10 @@ namespace RALVALOR.Core.Models.Rituals
         IObservable<IRitual> OnChangedAsObservable();
 
         IObservable<RitualStatus> OnRitualStatusChangedAsObservable();
+
+        /// <summary>
+        /// The spiritual points a held ritual gives a tree, one tree for each medicine it used.
+        /// </summary>
+        IObservable<(SpiritualUpgradeTreeType Tree, int Points)> OnSpiritualPointsGainedAsObservable();
     }
 }

@@ -7,6 +7,7 @@ using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Buildings.Registrations;
 using RALVALOR.Core.Models.Medicine;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Models.SpiritualUpgrades;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Rituals
@@ -20,8 +21,10 @@ namespace RALVALOR.Core.Models.Rituals
         private readonly IResourceStorage _account;
         private readonly List<Agent> _attendees = new();
         private readonly Subject<IRitual> _changed = new();
+        private readonly Subject<(SpiritualUpgradeTreeType, int)> _spiritualPointsGained = new();
         private readonly ReactiveProperty<RitualStatus> _status = new(RitualStatus.Ready);
         private MedicineType _medicineType = MedicineType.Yellow;
+        private MedicineType[] _paidMedicines = Array.Empty<MedicineType>();
         private int _ticksLeftInStep;
 
         public Ritual(RitualDefinition definition, IRegistration<Agent> shamans, Activatable activatable,
@@ -89,7 +92,8 @@ namespace RALVALOR.Core.Models.Rituals
                 return;
             }
 
-            foreach (MedicineType type in UsedMedicines)
+            _paidMedicines = UsedMedicines.ToArray();
+            foreach (MedicineType type in _paidMedicines)
             {
                 _account.Remove(type.ToResourceType(), _definition.MedicineCosts);
             }
@@ -108,7 +112,8 @@ namespace RALVALOR.Core.Models.Rituals
         }
 
         /// <summary>
-        /// The current step or the cooldown goes on; a step that is over gives way to the next one.
+        /// The current step or the cooldown goes on; a step that is over gives way to the next one. Once the ritual has
+        /// gone on, the spiritual tree of each medicine it used gains its points.
         /// </summary>
         public void Tick()
         {
@@ -134,6 +139,11 @@ namespace RALVALOR.Core.Models.Rituals
                     ChangeStatus(RitualStatus.Ongoing, _definition.DurationInTicks);
                     break;
                 case RitualStatus.Ongoing:
+                    foreach (MedicineType type in _paidMedicines)
+                    {
+                        _spiritualPointsGained.OnNext((type.ToSpiritualUpgradeTreeType(), _definition.SpiritualPoints));
+                    }
+
                     ChangeStatus(RitualStatus.Ending, _definition.EndingStepDurationInTicks);
                     break;
                 default:
@@ -152,6 +162,11 @@ namespace RALVALOR.Core.Models.Rituals
         public IObservable<RitualStatus> OnRitualStatusChangedAsObservable()
         {
             return _status.Skip(1);
+        }
+
+        public IObservable<(SpiritualUpgradeTreeType Tree, int Points)> OnSpiritualPointsGainedAsObservable()
+        {
+            return _spiritualPointsGained;
         }
 
         private IEnumerable<MedicineType> UsedMedicines => _modifiers.UseAllMedicines

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace RALVALOR.Core.Models.Rituals
 {
     /// <summary>
-    /// How long the steps of a ritual last and the medicine it uses.
+    /// How long the steps of a ritual last, the medicine it uses and the spiritual points it gives.
     /// </summary>
     [Serializable]
     public class RitualDefinition
@@ -14,6 +14,7 @@ namespace RALVALOR.Core.Models.Rituals
         [SerializeField] private int durationInTicks;
         [SerializeField] private int endingStepDurationInTicks;
         [SerializeField] private int cooldownInTicks;
+        [SerializeField] private int spiritualPoints;
 
         public float MedicineCosts => medicineCosts;
 
@@ -24,5 +25,10 @@ namespace RALVALOR.Core.Models.Rituals
         public int EndingStepDurationInTicks => endingStepDurationInTicks;
 
         public int CooldownInTicks => cooldownInTicks;
+
+        /// <summary>
+        /// The points a held ritual gives the spiritual tree of each medicine it used.
+        /// </summary>
+        public int SpiritualPoints => spiritualPoints;
     }
 }

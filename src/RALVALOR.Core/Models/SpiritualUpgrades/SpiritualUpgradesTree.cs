@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using RALVALOR.Core.Models.SpiritualUpgrades.Definitions;
 using UnityEngine;
 
 namespace RALVALOR.Core.Models.SpiritualUpgrades
 {
     /// <summary>
-    /// A tree of spiritual upgrades as the data describes it: its steps of two options, then the final upgrade.
+    /// A tree of spiritual upgrades as the data describes it: its steps of two options, then the final upgrade, and what
+    /// its upgrades do.
     /// </summary>
     [Serializable]
     public class SpiritualUpgradesTree
@@ -17,6 +19,7 @@ namespace RALVALOR.Core.Models.SpiritualUpgrades
         [SerializeField] private SpiritualUpgradeType finalOption;
         [SerializeField] private int finalSpiritualPointsGoal;
         [SerializeField] private int finalRelicsGoal;
+        [SerializeField] private List<SpiritualUpgradeEffectDefinition> effects = new();
 
         public SpiritualUpgradeTreeType TreeType => treeType;
 
@@ -29,5 +32,13 @@ namespace RALVALOR.Core.Models.SpiritualUpgrades
         public int FinalSpiritualPointsGoal => finalSpiritualPointsGoal;
 
         public int FinalRelicsGoal => finalRelicsGoal;
+
+        /// <summary>
+        /// What the upgrade does in the model, if anything.
+        /// </summary>
+        public SpiritualUpgradeEffectDefinition GetEffect(SpiritualUpgradeType upgrade)
+        {
+            return effects.FirstOrDefault(effect => effect.Upgrade == upgrade);
+        }
     }
 }

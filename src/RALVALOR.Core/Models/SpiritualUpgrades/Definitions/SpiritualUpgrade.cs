@@ -15,16 +15,22 @@ namespace RALVALOR.Core.Models.SpiritualUpgrades.Definitions
 
     public class SpiritualUpgradeDefinition : ISpiritualUpgradeDefinition
     {
-        public SpiritualUpgradeDefinition(SpiritualUpgradeType type)
+        public SpiritualUpgradeDefinition(SpiritualUpgradeType type, SpiritualUpgradeEffectDefinition effect)
         {
             Type = type;
+            Effect = effect;
         }
 
         public SpiritualUpgradeType Type { get; }
 
+        public SpiritualUpgradeEffectDefinition Effect { get; }
+
+        /// <summary>
+        /// What the upgrade does, with the value of its effect.
+        /// </summary>
         public string LocalizedEffect()
         {
-            return Type.ToEffectLocaKey().Localize();
+            return Type.ToEffectLocaKey().Format(new { value = Effect?.Value ?? 0f });
         }
     }
 

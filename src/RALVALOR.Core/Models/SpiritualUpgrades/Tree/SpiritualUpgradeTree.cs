@@ -136,7 +136,7 @@ namespace RALVALOR.Core.Models.SpiritualUpgrades.Tree
 
         public ISpiritualUpgrade GetUpgrade(SpiritualUpgradeType type)
         {
-            return new SpiritualUpgrade(new SpiritualUpgradeDefinition(type));
+            return new SpiritualUpgrade(new SpiritualUpgradeDefinition(type, _definition.GetEffect(type)));
         }
 
         public bool IsUnlocked(SpiritualUpgradeType type)
