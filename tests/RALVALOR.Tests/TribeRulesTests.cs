@@ -17,6 +17,8 @@ using RALVALOR.Core.Models.InnerConflict;
 using RALVALOR.Core.Models.InnerConflict.Definitions;
 using RALVALOR.Core.Models.Light;
 using RALVALOR.Core.Models.Medicine;
+using RALVALOR.Core.Models.Medicine.Distribution;
+using RALVALOR.Core.Models.Medicine.Effects;
 using RALVALOR.Core.Models.Maps;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
@@ -226,6 +228,31 @@ namespace RALVALOR.Tests
             tick.Increment();
             buildings.DoTick(tick);
             Assert.Equal((RitualStatus.Ready, 10f), (lodge.Ritual.Status, lodge.Ritual.CooldownLeftInTicks));
+        }
+
+        [Fact]
+        public void TakenMedicineHealsTheSickOrEasesTheMembersWhileItWorks()
+        {
+            List<Agent> members = Spawn(3);
+            members.ForEach(member => member.SetCondition(AgentCondition.Sick, true));
+            var distributions = new MedicineDistributions(JsonUtility.FromJson<MedicineEffectDefinitions>(
+                "{\"effects\":[{\"type\":\"Green\",\"enabled\":true,\"consumptionPerPeriod\":1,\"consumptionLastsInTicks\":2,\"effectStrength\":2}," +
+                "{\"type\":\"Red\",\"enabled\":true,\"consumptionPerPeriod\":1,\"consumptionLastsInTicks\":2,\"effectStrength\":25},{\"type\":\"Yellow\"}]}"));
+            IResourceStorage account = _accounts.Center;
+            account.Add(ResourceType.MedicineGreen, 2f);
+            account.Add(ResourceType.MedicineRed, 1f);
+
+            distributions.Tick(account, members);
+            Assert.Equal(3, members.Count(member => member.HasCondition(AgentCondition.Sick)));
+            distributions.Tick(account, members);
+            Assert.Equal(1, members.Count(member => member.HasCondition(AgentCondition.Sick)));
+            Assert.All(members, member => Assert.Equal(-0.25f, member.Fear.FearGainModifications.Sum()));
+            Assert.Equal(0.5f, account.Amount(ResourceType.MedicineRed));
+
+            account.Remove(ResourceType.MedicineRed, 0.5f);
+            distributions.Tick(account, members);
+            distributions.Tick(account, members);
+            Assert.All(members, member => Assert.Empty(member.Fear.FearGainModifications));
         }
 
         [Fact]

@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Medicine.Effects;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Modifications;
 using UniRx;
 
 namespace RALVALOR.Core.Models.Medicine.Distribution
@@ -37,9 +41,9 @@ namespace RALVALOR.Core.Models.Medicine.Distribution
 
         /// <summary>
         /// When a period is over, the next one starts by taking its consumption from the share of the stock that is
-        /// not kept for the rituals.
+        /// not kept for the rituals; what was taken acts on the members for the period.
         /// </summary>
-        public void Tick(IResourceStorage account)
+        public void Tick(IResourceStorage account, IReadOnlyList<Agent> members)
         {
             if (!Enabled || ++_ticksInPeriod < ConsumptionLastsInTicks)
             {
@@ -51,6 +55,7 @@ namespace RALVALOR.Core.Models.Medicine.Distribution
             float available = account.Amount(type) * (1 - StorageForRitualRatio);
             _consumedAmountInCurrentPeriod.Value =
                 account.RemoveUpTo(type, Math.Min(Definition.ConsumptionPerPeriod, available));
+            Act(members, ConsumedAmountInCurrentPeriod > 0);
             _changed.OnNext(this);
         }
 
@@ -62,6 +67,41 @@ namespace RALVALOR.Core.Models.Medicine.Distribution
         public IObservable<float> OnConsumedAmountInCurrentPeriodChangedAsObservable()
         {
             return _consumedAmountInCurrentPeriod;
+        }
+
+        /// <summary>
+        /// Green medicine heals as many sick members as its strength; while red medicine works, the members' fear
+        /// rises by its strength in percent less, while yellow works, their needs run low by its strength in percent
+        /// slower.
+        /// </summary>
+        private void Act(IReadOnlyList<Agent> members, bool works)
+        {
+            if (Definition.Type == MedicineConsumptionType.Green)
+            {
+                foreach (Agent sick in members.Where(agent => works && agent.HasCondition(AgentCondition.Sick))
+                             .Take((int)Definition.EffectStrength))
+                {
+                    sick.SetCondition(AgentCondition.Sick, false);
+                }
+
+                return;
+            }
+
+            foreach (Agent member in members)
+            {
+                IEnumerable<IModifications> modified = Definition.Type == MedicineConsumptionType.Red
+                    ? new[] { member.Fear.FearGainModifications }
+                    : member.Needs.All.Select(need => need.NeedIncreaseModifications);
+                foreach (IModifications modifications in modified)
+                {
+                    modifications.Remove(Definition.Type);
+                    if (works)
+                    {
+                        modifications.Add(new Modification(Definition.Type, Definition.Type.ToNameLocaKey(),
+                            -Definition.EffectStrength / 100f));
+                    }
+                }
+            }
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Medicine.Effects;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
@@ -11,12 +12,14 @@ namespace RALVALOR.Core.Models.Medicine.Distribution
     public class MedicineDistributionService : IMedicineDistributionService, ITimeDependent
     {
         private readonly IResourceAccountService _resourceAccountService;
+        private readonly IAgentService _agentService;
         private readonly Dictionary<QuadrantId, MedicineDistributions> _distributions;
 
         public MedicineDistributionService(MedicineEffectDefinitions definitions,
-            IResourceAccountService resourceAccountService)
+            IResourceAccountService resourceAccountService, IAgentService agentService)
         {
             _resourceAccountService = resourceAccountService;
+            _agentService = agentService;
             _distributions = Enum.GetValues(typeof(QuadrantId)).Cast<QuadrantId>().Distinct()
                 .ToDictionary(quadrantId => quadrantId, _ => new MedicineDistributions(definitions));
         }
@@ -27,13 +30,14 @@ namespace RALVALOR.Core.Models.Medicine.Distribution
         }
 
         /// <summary>
-        /// Each quadrant's tribe consumes its medicines.
+        /// Each quadrant's tribe consumes its medicines, which act on the quadrant's members.
         /// </summary>
         public void DoTick(Tick tick)
         {
             foreach ((QuadrantId quadrantId, MedicineDistributions distributions) in _distributions)
             {
-                distributions.Tick(_resourceAccountService.GetAccount(quadrantId));
+                distributions.Tick(_resourceAccountService.GetAccount(quadrantId),
+                    _agentService.ActiveAgents.Where(agent => agent.QuadrantId == quadrantId).ToList());
             }
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Medicine.Effects;
 using RALVALOR.Core.Models.ResourceStorages;
 
@@ -21,11 +22,11 @@ namespace RALVALOR.Core.Models.Medicine.Distribution
             return _distributions[type];
         }
 
-        public void Tick(IResourceStorage account)
+        public void Tick(IResourceStorage account, IReadOnlyList<Agent> members)
         {
             foreach (MedicineDistribution distribution in _distributions.Values)
             {
-                distribution.Tick(account);
+                distribution.Tick(account, members);
             }
         }
     }
