@@ -205,15 +205,15 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
-        public void TheSelectedBuildingShowsItsPartsGoesRoundTheBuildingsAndTakesWorkers()
+        public void TheSelectedBuildingShowsItsPartsGoesRoundTheBuildingsAndTakesWorkersAndListsSleepers()
         {
             string output = Saved(Members + ",\"buildings\":{\"buildings\":[{\"type\":\"TheFire\",\"active\":true,\"fireRadius\":2}," +
-                                  "{\"type\":\"LumberCamp\",\"q\":3,\"r\":-1,\"active\":true}]," +
+                                  "{\"type\":\"LumberCamp\",\"q\":3,\"r\":-1,\"active\":true},{\"type\":\"Tent\",\"q\":-2,\"r\":1,\"active\":true}]," +
                                   "\"accounts\":[{\"quadrant\":\"Center\",\"amounts\":{\"amounts\":[{\"type\":\"Wood\",\"amount\":100}]}}]}")
                 .Run(Then(Continue, "click TheFire", "click increment", "key E", "click agents-empty-rows.root", "click agent 2",
-                    "key Q", "click active-toggle", "click close-button"));
+                    "key Q", "click active-toggle", "key Q", "click close-button"));
 
-            string[] screens = Screens(output)[^8..];
+            string[] screens = Screens(output)[^9..];
             string fire = Document(screens[0], "selectedBuilding");
             Assert.Contains("The fire\n      [] #next-building\n      [] #active-toggle (active)\n          Light radius\n            [] #decrement\n            2\n", fire);
             Assert.Contains("2.0 Wood / 1h\n          Night horn settings", fire);
@@ -223,7 +223,8 @@ namespace RALVALOR.Tests
             Assert.Contains("Workers\n          1\n          3\n              [] #root\n                Aila\n", Document(screens[4], "selectedBuilding"));
             Assert.Contains("The fire", Document(screens[5], "selectedBuilding"));
             Assert.Contains("~ Building_Active_State SetSwitch Inactive @TheFire", screens[5]);
-            Assert.Empty(Document(screens[7], "selectedBuilding"));
+            Assert.Contains("Beds\n          0\n          4\n          [] #button-pillage", Document(screens[7], "selectedBuilding"));
+            Assert.Empty(Document(screens[8], "selectedBuilding"));
         }
 
         [Fact]

@@ -91,7 +91,16 @@ namespace UnityEngine.UIElements
                     continue;
                 }
 
-                registration.Invoke(evt);
+                // As Unity's event dispatcher: an exception of a callback is logged and the event goes on.
+                try
+                {
+                    registration.Invoke(evt);
+                }
+                catch (Exception exception)
+                {
+                    Debug.LogException(exception);
+                }
+
                 if (evt.isImmediatePropagationStopped)
                 {
                     return;

@@ -20,7 +20,7 @@ namespace RALVALOR.Core.Models.Buildings.Registrations
         IList<T> Registrants { get; }
 
         /// <summary>
-        /// Whether free members register by themselves.
+        /// Whether the player picks the registrants: a click on a registrant or on a free place opens the selection.
         /// </summary>
         bool IsAutoRegister { get; }
 

@@ -63,7 +63,7 @@ namespace RALVALOR.Game.UI.SelectedBuilding.Agents
             {
                 if (!Registration.IsAutoRegister && !Registration.CanManuallyUnregister)
                 {
-                    return Observable.Empty<IEnumerable<AgentRowEmptyViewModel>>();
+                    return Observable.Return(Enumerable.Empty<AgentRowEmptyViewModel>());
                 }
 
                 return Registration
