@@ -280,7 +280,8 @@ namespace RALVALOR.Tests
             var run = new RunServices(folder);
             Assert.False(run.Restore());
 
-            foreach (string content in new[] { "{ not json", "{\"version\":\"1.0.0\",\"gameData\":{\"run\":{}}}" })
+            foreach (string content in new[] { "{ not json", "{\"version\":\"1.0.0\",\"gameData\":{\"run\":{}}}",
+                         "{\"version\":\"1.0.0\",\"gameData\":{\"tick\":{\"round\":\"abc\"}}}" })
             {
                 File.WriteAllText(Path.Combine(folder, "savegame.json"), content);
                 Assert.False(run.Restore());

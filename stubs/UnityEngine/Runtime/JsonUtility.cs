@@ -12,24 +12,7 @@ namespace UnityEngine
 
         private static object FromJson(string json, Type type)
         {
-            if (string.IsNullOrEmpty(json))
-            {
-                return null;
-            }
-            JsonNode node;
-            try
-            {
-                node = JsonNode.Parse(json);
-            }
-            catch (JsonException e)
-            {
-                throw new ArgumentException("JSON parse error: " + e.Message, e);
-            }
-            if (node is not JsonObject obj)
-            {
-                throw new ArgumentException("JSON must represent an object type.");
-            }
-            return ReadObject(obj, type);
+            return string.IsNullOrEmpty(json) ? null : Read(json, obj => ReadObject(obj, type));
         }
 
         public static string ToJson(object obj)
@@ -43,11 +26,27 @@ namespace UnityEngine
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
-            if (JsonNode.Parse(json) is not JsonObject obj)
+            Read(json, obj =>
             {
-                throw new ArgumentException("JSON must represent an object type.");
+                ReadFields(obj, objectToOverwrite.GetType(), objectToOverwrite);
+                return objectToOverwrite;
+            });
+        }
+
+        // As Unity's: JSON that is not an object, does not parse or holds a value of the wrong type for its field
+        // throws an ArgumentException.
+        private static object Read(string json, Func<JsonObject, object> read)
+        {
+            try
+            {
+                return JsonNode.Parse(json) is JsonObject obj
+                    ? read(obj)
+                    : throw new ArgumentException("JSON must represent an object type.");
             }
-            ReadFields(obj, objectToOverwrite.GetType(), objectToOverwrite);
+            catch (Exception e) when (e is JsonException or InvalidOperationException or FormatException)
+            {
+                throw new ArgumentException("JSON parse error: " + e.Message, e);
+            }
         }
 
         private static object ReadObject(JsonObject obj, Type type)
