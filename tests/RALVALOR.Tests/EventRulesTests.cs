@@ -23,6 +23,7 @@ using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Tiles.GrowingResources;
 using RALVALOR.Core.Models.Tribe;
 using RALVALOR.Core.Models.Water;
+using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Time;
 using UniRx;
 using UnityEngine;
@@ -144,6 +145,26 @@ namespace RALVALOR.Tests
             Assert.Equal(15, _accounts.Center.Amount(ResourceType.Food));
             Assert.Equal(new[] { "offer", "thanks" }, triggered);
             Assert.Equal(new[] { EventOption.A }, chosen);
+        }
+
+        [Fact]
+        public void AnEventOpenAtTheSaveOpensAgainOnceTheRunIsRestoredAndOneAnsweredDoesNot()
+        {
+            const string definitions = "{\"id\": \"gift\", \"day\": 1, \"options\": [{\"option\": \"A\"}]}, {\"id\": \"visitors\", \"day\": 2}";
+            EventService events = Events(definitions);
+            TickUntil(1, events);
+            events.Events[0].ChooseOption(EventOption.A);
+            TickUntil(Tick.RoundsPerDay, events);
+            var saved = new GameData();
+            events.WriteTo(saved);
+
+            EventService restored = Events(definitions);
+            var triggered = new List<string>();
+            restored.OnTriggeredAsObservable().Subscribe(evt => triggered.Add(evt.EventDefinition.Id.ToString()));
+            restored.ReadFrom(saved);
+            TickScheduler.Instance.ExecuteAll();
+
+            Assert.Equal(new[] { "visitors" }, triggered);
         }
 
         [Fact]

@@ -29,6 +29,11 @@ namespace RALVALOR.Core.Models.Messages.Events
 
         public bool HasTriggered { get; internal set; }
 
+        /// <summary>
+        /// Whether the event is open: triggered, and no option chosen yet.
+        /// </summary>
+        internal bool IsOpen => _isOpen;
+
         public bool ConditionsFulfilled => EventDefinition.Conditions.All(_eventService.IsFulfilled);
 
         /// <summary>

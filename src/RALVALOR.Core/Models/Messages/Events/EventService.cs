@@ -59,17 +59,28 @@ namespace RALVALOR.Core.Models.Messages.Events
 
         public void WriteTo(GameData gameData)
         {
-            gameData.eventsAndDisasters.triggeredEvents = _events.Where(evt => evt.HasTriggered)
-                .Select(evt => evt.EventDefinition.Id.ToString())
-                .ToList();
+            gameData.eventsAndDisasters.triggeredEvents = _events.Where(evt => evt.HasTriggered).Select(Name).ToList();
+            gameData.eventsAndDisasters.openEvents = _events.Where(evt => evt.IsOpen).Select(Name).ToList();
         }
 
+        /// <summary>
+        /// The events that were open open again once the whole run is restored.
+        /// </summary>
         public void ReadFrom(GameData gameData)
         {
             foreach (Event evt in _events)
             {
-                evt.HasTriggered = gameData.eventsAndDisasters.triggeredEvents.Contains(evt.EventDefinition.Id.ToString());
+                evt.HasTriggered = gameData.eventsAndDisasters.triggeredEvents.Contains(Name(evt));
+                if (gameData.eventsAndDisasters.openEvents.Contains(Name(evt)))
+                {
+                    TickScheduler.Instance.Schedule(() => Trigger(evt));
+                }
             }
+        }
+
+        private static string Name(Event evt)
+        {
+            return evt.EventDefinition.Id.ToString();
         }
 
         /// <summary>
