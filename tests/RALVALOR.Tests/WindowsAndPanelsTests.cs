@@ -119,15 +119,16 @@ namespace RALVALOR.Tests
         [Fact]
         public void PhilosophiesTellTheirEffectsAndGoRoundTheQuadrantsOnceAnOutpostIsUnlocked()
         {
-            string output = WithCheats().Run(Then(NewRun, "key P", "point philosophy-control", "key P", "hold W 300",
-                "key LeftControl+M", "key P", "click next-quadrant", "click next-quadrant"));
+            string output = WithCheats().Run(Then(NewRun, "key P", "point philosophy-control", "point axis-indicator-tooltip-parent",
+                "key P", "hold W 300", "key LeftControl+M", "key P", "click next-quadrant", "click next-quadrant"));
 
-            string[] screens = Screens(output)[^8..];
+            string[] screens = Screens(output)[^9..];
             Assert.DoesNotContain("#next-quadrant", Document(screens[0], "philosophies"));
             Assert.StartsWith("Control bias /  / In Center the control faction's sentiment rises up to 10.", Tooltip(screens[1]));
-            Assert.Contains("[] #prev-quadrant\n      Center\n", Document(screens[5], "philosophies"));
-            Assert.Contains("[] #prev-quadrant\n      North\n", Document(screens[6], "philosophies"));
-            Assert.Contains("[] #prev-quadrant\n      Center\n", Document(screens[7], "philosophies"));
+            Assert.EndsWith("In Center the improvement faction's sentiment rises up to 0.", Tooltip(screens[2]));
+            Assert.Contains("[] #prev-quadrant\n      Center\n", Document(screens[6], "philosophies"));
+            Assert.Contains("[] #prev-quadrant\n      North\n", Document(screens[7], "philosophies"));
+            Assert.Contains("[] #prev-quadrant\n      Center\n", Document(screens[8], "philosophies"));
         }
 
         [Fact]

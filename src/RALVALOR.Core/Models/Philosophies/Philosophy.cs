@@ -58,7 +58,7 @@ namespace RALVALOR.Core.Models.Philosophies
 
         public string LocalizedEffect(Func<int> tolerance)
         {
-            return EffectLocaKey.Format(new { sentiment = Sentiment, tolerance = tolerance() });
+            return EffectLocaKey.Format(new { sentiment = Sentiment, tolerance = tolerance(), quadrant = QuadrantId.ToNameLocaKey().Localize() });
         }
 
         public string LocalizedMaxEffect(QuadrantId quadrantId, Func<int> tolerance)
