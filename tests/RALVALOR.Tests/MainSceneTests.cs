@@ -59,8 +59,9 @@ namespace RALVALOR.Tests
             Assert.DoesNotContain("== introCutScene", output);
             Assert.DoesNotContain("== startingChoiceWindow", output);
             Assert.Contains("~ SFX_TheFire_AmbientFire PlayEvent @TheFire", output);
-            Assert.Equal(6, Count(output, "~ Gender SetSwitch"));
+            Assert.Equal(6 + 2, Count(output, "~ Gender SetSwitch")); // the members, and the two on the stage of the event
             Assert.Matches(@"DAYS\n\s+2\n", GameProcess.LastScreen(output));
+            Assert.StartsWith("Visitors", Labels(GameProcess.LastScreen(output), "eventWindowMedium"));
         }
 
         [Fact]
