@@ -86,10 +86,12 @@ namespace RALVALOR.Host
         }
 
         /// <summary>
-        /// Moves the mouse to a point of the screen (pixels from the bottom left); it starts in the middle.
+        /// Moves the mouse to a point of the screen (pixels from the bottom left; it starts in the middle), off the
+        /// element it was over.
         /// </summary>
         public void MoveMouse(float x, float y)
         {
+            ClickSimulator.Point(null);
             Input.SetMousePosition(new Vector3(x, y));
             Frames(1);
         }

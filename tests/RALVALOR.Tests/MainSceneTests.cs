@@ -90,13 +90,15 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
-        public void TheCameraFollowsTheAxesAndTheScreenEdgeAndTheWheelZoomsIntoTheStrategyView()
+        public void TheCameraFollowsTheAxesAndTheScreenEdgeAndTheWheelZoomsIntoTheStrategyViewButNotOverTheUI()
         {
             string output = new GameProcess().Run(Then(NewRun, "hold W 300", "hold S 600", "move 960 1079", "frames 600",
-                "move 960 540", "wheel -60", "frames 40", "wheel -1", "frames 60", "wheel 1", "frames 60"));
+                "point speed-1-button", "wheel -5", "move 960 540", "wheel -60", "frames 40", "wheel -1", "frames 60", "wheel 1", "frames 60"));
 
             string[] screens = output.Split("-- frame ").Skip(1).ToArray();
-            Assert.Equal(new[] { "North", "South", "North" }, new[] { screens[^11], screens[^10], screens[^8] }.Select(Quadrant));
+            Assert.Equal(new[] { "North", "South", "North" }, new[] { screens[^13], screens[^12], screens[^10] }.Select(Quadrant));
+            Assert.DoesNotContain("CameraZoom", screens[^9]);
+            Assert.Contains("CameraZoom", screens[^7]);
             Assert.DoesNotContain("strategy_view", string.Concat(screens[^7..^4]));
             string zoomedOut = string.Concat(screens[^4..^2]);
             Assert.Contains("~ Sfx_toggle_strategy_view_on PlaySound", zoomedOut);

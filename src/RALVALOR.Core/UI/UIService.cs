@@ -1,5 +1,6 @@
 using System;
 using UniRx;
+using UnityEngine.EventSystems;
 
 namespace RALVALOR.Core.UI
 {
@@ -29,11 +30,18 @@ namespace RALVALOR.Core.UI
     }
 
     /// <summary>
-    /// What the pointer is over; the world's entities tell it while the player hovers them.
+    /// What the pointer is over; the world's entities tell it while the player hovers them, the scene's event system
+    /// each frame whether the UI is under it.
     /// </summary>
     public class UIService : IUIService
     {
         private readonly ReactiveProperty<bool> _mouseIsOverUI = new(false);
+
+        public UIService()
+        {
+            Observable.EveryUpdate()
+                .Subscribe(_ => _mouseIsOverUI.Value = EventSystem.current != null && EventSystem.current.IsPointerOverGameObject());
+        }
 
         public bool MouseIsOverUI => _mouseIsOverUI.Value;
 

@@ -72,6 +72,16 @@ namespace UnityEngine.UIElements
             _pointed = element;
         }
 
+        // What UI Toolkit's picking finds under the pointer: the element pointed at or its nearest ancestor whose
+        // picking mode is Position, while it is shown in a panel; null over none.
+        internal static VisualElement Picked()
+        {
+            var lineage = Lineage(_pointed?.panel != null ? _pointed : null);
+            return lineage.Exists(e => e.resolvedStyle.display == DisplayStyle.None)
+                ? null
+                : lineage.Find(e => e.pickingMode == PickingMode.Position && e.visible);
+        }
+
         private static List<VisualElement> Lineage(VisualElement element)
         {
             var lineage = new List<VisualElement>();

@@ -21,7 +21,7 @@ namespace UnityEngine.UIElements
 
         public Panel(string name)
         {
-            visualTree = new VisualElement { name = name };
+            visualTree = new VisualElement { name = name, pickingMode = PickingMode.Ignore };
             visualTree.SetPanel(this);
             Panels.Add(this);
             if (!_hooked)

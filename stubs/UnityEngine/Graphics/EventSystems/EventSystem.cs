@@ -6,8 +6,9 @@ using System.Linq;
 namespace UnityEngine.EventSystems
 {
     /// <summary>
-    /// The scene's event system: each frame it takes the nearest world object the raycasters find under the mouse,
-    /// sends pointer exit to the one it leaves and enter to the one it reaches (each up to their common parent), down
+    /// The scene's event system: each frame it takes the nearest world object the raycasters find under the mouse
+    /// (none while a UI Toolkit element is picked there: the UI takes the pointer first), sends pointer exit to the
+    /// one it leaves and enter to the one it reaches (each up to their common parent), down
     /// when a mouse button goes down, and click when it goes up over the object that takes the click it went down on.
     /// Down and click go to the nearest object up the hierarchy that handles them.
     /// </summary>
@@ -16,9 +17,26 @@ namespace UnityEngine.EventSystems
         private readonly GameObject[] _pressed = new GameObject[3];
         private GameObject _over;
 
+        public static EventSystem current { get; private set; }
+
+        /// <summary>
+        /// Whether the pointer is over a UI element, which takes it before the world.
+        /// </summary>
+        public bool IsPointerOverGameObject() => UIElements.ClickSimulator.Picked() != null;
+
+        private void OnEnable() => current = this;
+
+        private void OnDisable()
+        {
+            if (current == this)
+            {
+                current = null;
+            }
+        }
+
         private void Update()
         {
-            GameObject hit = FindObjectsOfType<Physics2DRaycaster>()
+            GameObject hit = IsPointerOverGameObject() ? null : FindObjectsOfType<Physics2DRaycaster>()
                 .Where(raycaster => raycaster.enabled)
                 .Select(raycaster => raycaster.Raycast(Input.mousePosition))
                 .Where(result => result.gameObject != null)
