@@ -108,7 +108,8 @@ namespace DG.Tweening
     }
 
     // Keeps the standalone tweens and advances them once per frame from UnityEngine.PlayerLoop.Update,
-    // with Time.deltaTime, or Time.unscaledDeltaTime for SetUpdate(true).
+    // with Time.deltaTime, or Time.unscaledDeltaTime for SetUpdate(true). Tweens may be made on any thread (the game
+    // makes some on the world's tick thread): the list is locked.
     internal static class TweenManager
     {
         private static readonly List<Tween> Tweens = new List<Tween>();
@@ -117,31 +118,38 @@ namespace DG.Tweening
         internal static T Add<T>(T tween) where T : Tween
         {
             Hook();
-            Tweens.Add(tween);
+            lock (Tweens)
+            {
+                Tweens.Add(tween);
+            }
+
             return tween;
         }
 
         internal static void Hook()
         {
-            if (_hooked)
+            lock (Tweens)
             {
-                return;
-            }
+                if (_hooked)
+                {
+                    return;
+                }
 
-            _hooked = true;
-            PlayerLoop.Update += Tick;
+                _hooked = true;
+                PlayerLoop.Update += Tick;
+            }
         }
 
         private static void Tick()
         {
-            if (Tweens.Count == 0)
+            Tween[] tweens;
+            lock (Tweens)
             {
-                return;
+                tweens = Tweens.ToArray();
             }
 
             float deltaTime = Time.deltaTime;
             float unscaledDeltaTime = Time.unscaledDeltaTime;
-            Tween[] tweens = Tweens.ToArray();
             foreach (Tween tween in tweens)
             {
                 if (!tween.active || tween.IsSequenced || !tween.isPlaying)
@@ -159,7 +167,10 @@ namespace DG.Tweening
                 }
             }
 
-            Tweens.RemoveAll(tween => !tween.active || tween.IsSequenced);
+            lock (Tweens)
+            {
+                Tweens.RemoveAll(tween => !tween.active || tween.IsSequenced);
+            }
         }
     }
 }
