@@ -14,18 +14,19 @@ namespace RALVALOR.Tests
         private static string Speed(string screen) => Labels(screen, "speedControlBar").Replace("SPEED ", "");
 
         [Fact]
-        public void TheResourcesBarShowsTheAmountsOfTheQuadrantInViewTheirProductionAndThePopulation()
+        public void TheResourcesBarShowsTheAmountsOfTheQuadrantInViewTheirProductionAndThePopulationWithTheResourcesOfOtherNames()
         {
             var game = new GameProcess(assetsFolder: GameProcess.AssetsWithSettings(("cheatsEnabled", "true")));
 
             string output = game.Run(Then(NewRun, "point wood", "hold W 300", "key LeftControl+M", "click previous-quadrant-button",
-                "frames 200"));
+                "frames 200", "key LeftControl+Alpha0", "frames 300"));
 
-            string[] screens = Screens(output)[^5..];
+            string[] screens = Screens(output)[^7..];
             Assert.Equal("99 150 30 20 0 0 0 0 0 0 0 6 0 6 Center", Labels(screens[0], "resourcesBar"));
             Assert.Matches(@"^Wood /  / Production / 0.0 Last day /  / Losses / Fire: -\d+ \(-1 / 1h\)$", Labels(screens[0], "tooltip"));
             Assert.Equal("0 0 0 20 0 0 0 0 0 0 0 6 0 0 North", Labels(screens[1], "resourcesBar"));
             Assert.Equal("99 150 30 20 0 0 0 0 0 0 0 6 0 6 Center", Labels(screens[4], "resourcesBar"));
+            Assert.Matches("^14[89] 300 131 20 0 50 0 0 0 0 0 6 0 6 Center$", Labels(screens[6], "resourcesBar"));
         }
 
         [Fact]

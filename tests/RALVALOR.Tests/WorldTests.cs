@@ -167,7 +167,7 @@ namespace RALVALOR.Tests
         public void AtNightTheShadowFogCoversTheUnlitTilesItsTentaclesReachOutAtTheFiresLightAndTheStormsLightningStrikes()
         {
             string output = Saved("\"tick\":{\"round\":400,\"speedLevel\":3}," + Home[..^1] + ",\"weather\":2,\"weatherIntensity\":2}," +
-                                  "\"buildings\":{\"buildings\":[{\"type\":39,\"active\":true,\"fireRadius\":1}],\"accounts\":[{\"amounts\":{\"amounts\":[{\"type\":22,\"amount\":100}]}}]}")
+                                  "\"buildings\":{\"buildings\":[{\"type\":39,\"active\":true,\"fireRadius\":1}],\"accounts\":[{\"amounts\":{\"amounts\":[{\"type\":12,\"amount\":100}]}}]}")
                 .RunUntil(printed => printed.Contains("ShadowTentacle") && printed.Contains("~ Lightning PlaySound @Lightning"), Then(Continue, "key Space"));
 
             string[] screens = Screens(output);

@@ -140,7 +140,7 @@ namespace RALVALOR.Core.Util
 
         public static string ToKebabCase(this Enum value, bool permitDigits = false)
         {
-            return value.ToString().ToKebabCase(permitDigits);
+            return Enums.NameOf(value).ToKebabCase(permitDigits);
         }
 
         /// <summary>

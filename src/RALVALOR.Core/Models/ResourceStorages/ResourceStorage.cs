@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.Util;
 using UniRx;
 
 namespace RALVALOR.Core.Models.ResourceStorages
@@ -16,7 +17,7 @@ namespace RALVALOR.Core.Models.ResourceStorages
 
         public ResourceStorage()
         {
-            _amounts = Enum.GetValues(typeof(ResourceType)).Cast<ResourceType>()
+            _amounts = Enums.GetValues<ResourceType>()
                 .ToDictionary(type => type, _ => new ReactiveProperty<float>());
         }
 

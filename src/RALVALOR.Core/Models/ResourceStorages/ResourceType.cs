@@ -4,43 +4,48 @@ using RALVALOR.Core.Util;
 
 namespace RALVALOR.Core.Models.ResourceStorages
 {
+    /// <summary>
+    /// The resources the stores keep. The names after Wood are other names of the same values: what is gathered
+    /// (fruits, berries, mushrooms) is food, hide wood, bricks and mortar stone, and the medicinal herbs (calendula,
+    /// echinacea, burdock) and medicine the medicines they give. <see cref="Enums.NameOf"/> gives a value's first name.
+    /// </summary>
     public enum ResourceType
     {
-        Berries,
-        Bricks,
-        Burdock,
-        Calendula,
         Coal,
         Copper,
         CopperOre,
-        Echinacea,
         Food,
-        Fruits,
         Grass,
-        Hide,
         Influence,
-        Medicine,
         MedicineGreen,
         MedicineRed,
         MedicineYellow,
-        Mortar,
-        Mushrooms,
         Relic,
         ResearchPoints,
         Stone,
-        Wood
+        Wood,
+        Berries = Food,
+        Fruits = Food,
+        Mushrooms = Food,
+        Hide = Wood,
+        Bricks = Stone,
+        Mortar = Stone,
+        Burdock = MedicineGreen,
+        Calendula = MedicineYellow,
+        Echinacea = MedicineRed,
+        Medicine = MedicineYellow
     }
 
     public static class ResourceTypeExtensions
     {
         public static LocaKey ToNameLocaKey(this ResourceType value)
         {
-            return new LocaKey(TableReferenceId.GameUI, $"resource.{value}.name");
+            return new LocaKey(TableReferenceId.GameUI, $"resource.{Enums.NameOf(value)}.name");
         }
 
         public static LocaKey ToDescriptionLocaKey(this ResourceType value)
         {
-            return new LocaKey(TableReferenceId.GameUI, $"resource.{value}.description");
+            return new LocaKey(TableReferenceId.GameUI, $"resource.{Enums.NameOf(value)}.description");
         }
 
         public static string Localize(this ResourceType value)
