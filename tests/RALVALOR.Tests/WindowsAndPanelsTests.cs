@@ -252,7 +252,7 @@ namespace RALVALOR.Tests
             string output = Saved(Members + ",\"map\":{\"quadrants\":[{\"id\":\"North\",\"status\":\"Unlocked\"}]}," +
                                   "\"buildings\":{\"buildings\":[{\"type\":\"TradePost\",\"q\":3,\"r\":-1,\"active\":true}]," +
                                   "\"accounts\":[{\"quadrant\":\"Center\",\"amounts\":{\"amounts\":[{\"type\":\"Wood\",\"amount\":100}]}}]}")
-                .Run(Then(Continue, "click TradePost", "click open-trade-route-button", "click increment-amount-to-trade 21",
+                .Run(Then(Continue, "click TradePost", "click open-trade-route-button", "click increment-amount-to-trade 11",
                     "click agent-slots-empty.root", "click agent-card-details", "click toggle-route", "click open-trade-route-button",
                     "click toggle-route"));
 
