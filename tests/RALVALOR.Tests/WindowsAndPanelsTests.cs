@@ -71,9 +71,9 @@ namespace RALVALOR.Tests
 
             string[] screens = Screens(output)[^7..];
             Assert.Equal(24, Regex.Matches(Document(screens[0], "buildingWindow"), "#root").Count);
-            Assert.Equal("Hunters hall /  / 30 Wood  10 Stone    /  / Hunters hall description /  / Requires: Lumber camp /  / " +
+            Assert.Equal("Hunters hall /  / 30 Wood  10 Stone    /  / Its workers hunt and bring in food. /  / Requires: Lumber camp /  / " +
                          "The hunters share the meat and keep the bones.", Tooltip(screens[1]));
-            Assert.StartsWith("Tent /  / 20 Wood    /  / Tent description /  / Limit: 6 per camp", Tooltip(screens[2]));
+            Assert.StartsWith("Tent /  / 20 Wood    /  / Members sleep here at night, one to a bed. /  / Limit: 6 per camp", Tooltip(screens[2]));
             Assert.DoesNotContain("~ uiClick", screens[2]);
             Assert.Contains("~ uiClick PlaySound", screens[3]);
             Assert.NotEmpty(Document(screens[5], "buildingWindow"));
