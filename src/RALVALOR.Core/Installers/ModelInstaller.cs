@@ -11,6 +11,7 @@ using RALVALOR.Core.Models.Caravan;
 using RALVALOR.Core.Models.CutScenes.Intro;
 using RALVALOR.Core.Models.Disasters;
 using RALVALOR.Core.Models.EclipseRituals;
+using RALVALOR.Core.Models.FX;
 using RALVALOR.Core.Models.Game;
 using RALVALOR.Core.Models.GlobalFireControl;
 using RALVALOR.Core.Models.GlobalShouldKillLocustHivesControl;

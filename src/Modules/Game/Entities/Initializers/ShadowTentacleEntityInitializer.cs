@@ -1,3 +1,4 @@
+using RALVALOR.Core.Models.FX;
 using RALVALOR.Core.Util.UniRx;
 using RALVALOR.Game.Entities.Factories;
 using UniRx;

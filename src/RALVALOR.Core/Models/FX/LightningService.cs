@@ -7,7 +7,7 @@ using RALVALOR.Core.Util.Randomness;
 using UniRx;
 using Random = RALVALOR.Core.Util.Randomness.Random;
 
-namespace RALVALOR.Core.Util.UniRx
+namespace RALVALOR.Core.Models.FX
 {
     /// <summary>
     /// During a storm lightning strikes now and then, at a random explored tile.

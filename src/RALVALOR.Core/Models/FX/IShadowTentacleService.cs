@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace RALVALOR.Core.Util.UniRx
+namespace RALVALOR.Core.Models.FX
 {
     /// <summary>
     /// The tiles the shadow tentacles reach out of.

@@ -6,7 +6,7 @@ using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Time;
 using UniRx;
 
-namespace RALVALOR.Core.Util.UniRx
+namespace RALVALOR.Core.Models.FX
 {
     /// <summary>
     /// The shadow is the dark: while the sun gives no light, its fog covers the explored tiles no light falls on, and

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UniRx;
 
-namespace RALVALOR.Core.Util.UniRx
+namespace RALVALOR.Core.Models.FX
 {
     public class ShadowTentacleService : IShadowTentacleService
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace RALVALOR.Core.Util.UniRx
+namespace RALVALOR.Core.Models.FX
 {
     public interface ILightningService
     {
