@@ -71,9 +71,9 @@ namespace RALVALOR.Tests
 
             string[] screens = Screens(output)[^7..];
             Assert.Equal(24, Regex.Matches(Document(screens[0], "buildingWindow"), "#root").Count);
-            Assert.Equal("Hunters hall /  / 30 Wood  10 Stone    /  / Hunters hall description /  / Requires: Lumber camp /  / " +
+            Assert.Equal("Hunters hall /  / 30 Wood  10 Stone    /  / Its workers hunt and bring in food. /  / Requires: Lumber camp /  / " +
                          "The hunters share the meat and keep the bones.", Tooltip(screens[1]));
-            Assert.StartsWith("Tent /  / 20 Wood    /  / Tent description /  / Limit: 6 per camp", Tooltip(screens[2]));
+            Assert.StartsWith("Tent /  / 20 Wood    /  / Members sleep here at night, one to a bed. /  / Limit: 6 per camp", Tooltip(screens[2]));
             Assert.DoesNotContain("~ uiClick", screens[2]);
             Assert.Contains("~ uiClick PlaySound", screens[3]);
             Assert.NotEmpty(Document(screens[5], "buildingWindow"));
@@ -119,15 +119,16 @@ namespace RALVALOR.Tests
         [Fact]
         public void PhilosophiesTellTheirEffectsAndGoRoundTheQuadrantsOnceAnOutpostIsUnlocked()
         {
-            string output = WithCheats().Run(Then(NewRun, "key P", "point philosophy-control", "key P", "hold W 300",
-                "key LeftControl+M", "key P", "click next-quadrant", "click next-quadrant"));
+            string output = WithCheats().Run(Then(NewRun, "key P", "point philosophy-control", "point axis-indicator-tooltip-parent",
+                "key P", "hold W 300", "key LeftControl+M", "key P", "click next-quadrant", "click next-quadrant"));
 
-            string[] screens = Screens(output)[^8..];
+            string[] screens = Screens(output)[^9..];
             Assert.DoesNotContain("#next-quadrant", Document(screens[0], "philosophies"));
             Assert.StartsWith("Control bias /  / In Center the control faction's sentiment rises up to 10.", Tooltip(screens[1]));
-            Assert.Contains("[] #prev-quadrant\n      Center\n", Document(screens[5], "philosophies"));
-            Assert.Contains("[] #prev-quadrant\n      North\n", Document(screens[6], "philosophies"));
-            Assert.Contains("[] #prev-quadrant\n      Center\n", Document(screens[7], "philosophies"));
+            Assert.EndsWith("In Center the improvement faction's sentiment rises up to 0.", Tooltip(screens[2]));
+            Assert.Contains("[] #prev-quadrant\n      Center\n", Document(screens[6], "philosophies"));
+            Assert.Contains("[] #prev-quadrant\n      North\n", Document(screens[7], "philosophies"));
+            Assert.Contains("[] #prev-quadrant\n      Center\n", Document(screens[8], "philosophies"));
         }
 
         [Fact]
@@ -205,15 +206,15 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
-        public void TheSelectedBuildingShowsItsPartsGoesRoundTheBuildingsAndTakesWorkers()
+        public void TheSelectedBuildingShowsItsPartsGoesRoundTheBuildingsAndTakesWorkersAndListsSleepers()
         {
             string output = Saved(Members + ",\"buildings\":{\"buildings\":[{\"type\":\"TheFire\",\"active\":true,\"fireRadius\":2}," +
-                                  "{\"type\":\"LumberCamp\",\"q\":3,\"r\":-1,\"active\":true}]," +
+                                  "{\"type\":\"LumberCamp\",\"q\":3,\"r\":-1,\"active\":true},{\"type\":\"Tent\",\"q\":-2,\"r\":1,\"active\":true}]," +
                                   "\"accounts\":[{\"quadrant\":\"Center\",\"amounts\":{\"amounts\":[{\"type\":\"Wood\",\"amount\":100}]}}]}")
                 .Run(Then(Continue, "click TheFire", "click increment", "key E", "click agents-empty-rows.root", "click agent 2",
-                    "key Q", "click active-toggle", "click close-button"));
+                    "key Q", "click active-toggle", "key Q", "click close-button"));
 
-            string[] screens = Screens(output)[^8..];
+            string[] screens = Screens(output)[^9..];
             string fire = Document(screens[0], "selectedBuilding");
             Assert.Contains("The fire\n      [] #next-building\n      [] #active-toggle (active)\n          Light radius\n            [] #decrement\n            2\n", fire);
             Assert.Contains("2.0 Wood / 1h\n          Night horn settings", fire);
@@ -223,7 +224,8 @@ namespace RALVALOR.Tests
             Assert.Contains("Workers\n          1\n          3\n              [] #root\n                Aila\n", Document(screens[4], "selectedBuilding"));
             Assert.Contains("The fire", Document(screens[5], "selectedBuilding"));
             Assert.Contains("~ Building_Active_State SetSwitch Inactive @TheFire", screens[5]);
-            Assert.Empty(Document(screens[7], "selectedBuilding"));
+            Assert.Contains("Beds\n          0\n          4\n          [] #button-pillage", Document(screens[7], "selectedBuilding"));
+            Assert.Empty(Document(screens[8], "selectedBuilding"));
         }
 
         [Fact]
@@ -250,7 +252,7 @@ namespace RALVALOR.Tests
             string output = Saved(Members + ",\"map\":{\"quadrants\":[{\"id\":\"North\",\"status\":\"Unlocked\"}]}," +
                                   "\"buildings\":{\"buildings\":[{\"type\":\"TradePost\",\"q\":3,\"r\":-1,\"active\":true}]," +
                                   "\"accounts\":[{\"quadrant\":\"Center\",\"amounts\":{\"amounts\":[{\"type\":\"Wood\",\"amount\":100}]}}]}")
-                .Run(Then(Continue, "click TradePost", "click open-trade-route-button", "click increment-amount-to-trade 21",
+                .Run(Then(Continue, "click TradePost", "click open-trade-route-button", "click increment-amount-to-trade 11",
                     "click agent-slots-empty.root", "click agent-card-details", "click toggle-route", "click open-trade-route-button",
                     "click toggle-route"));
 
