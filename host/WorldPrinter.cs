@@ -14,8 +14,8 @@ namespace RALVALOR.Host
 {
     /// <summary>
     /// The world as text, after the documents: the view, the light, the fog of war, what the mouse points at, the
-    /// tiles by type with their resources, and the shown objects by kind with their tile, the screen point they are
-    /// seen at and their state.
+    /// tiles by type with their resources and the tiles that show a building's area, and the shown objects by kind
+    /// with their tile, the screen point they are seen at and their state.
     /// </summary>
     public static class WorldPrinter
     {
@@ -55,6 +55,9 @@ namespace RALVALOR.Host
             if (tiles.Count > 0)
             {
                 builder.AppendLine($"  tiles: {string.Join(", ", tiles.Values.GroupBy(t => t.name).OrderBy(g => g.Key).Select(Describe))}");
+                int area = tiles.Values.Count(t => t.transform.Cast<Transform>()
+                    .Any(child => child.name == "BuildingAreaMesh" && child.GetComponent<MeshFilter>() != null));
+                builder.Append(area > 0 ? $"  building area: {area} tiles\n" : "");
             }
 
             foreach ((string parent, string kind) in Kinds)

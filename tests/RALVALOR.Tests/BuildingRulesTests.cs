@@ -10,6 +10,7 @@ using RALVALOR.Core.Models;
 using RALVALOR.Core.Models.Acts;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Agents.Variations;
+using RALVALOR.Core.Models.Animals;
 using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
 using RALVALOR.Core.Models.Buildings.Types;
@@ -28,6 +29,7 @@ using RALVALOR.Core.Models.Tiers;
 using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Tiles.Exploration;
 using RALVALOR.Core.Models.Tiles.GrowingResources;
+using RALVALOR.Core.Models.Tiles.GrowingResources.Forest;
 using RALVALOR.Core.Models.Visibility;
 using RALVALOR.Core.Time;
 using RALVALOR.Core.UI;
@@ -46,7 +48,8 @@ namespace RALVALOR.Tests
         private const string Definitions = @"{
             ""buildings"": [
                 { ""type"": ""Tent"", ""costs"": { ""amounts"": [ { ""type"": ""Wood"", ""amount"": 20 } ] }, ""beds"": 2 },
-                { ""type"": ""LumberCamp"", ""visible"": false, ""workers"": 2, ""productionTimeInTicks"": 2, ""productionOutcome"": 5 }
+                { ""type"": ""LumberCamp"", ""workers"": 2, ""productionTimeInTicks"": 2, ""productionOutcome"": 5, ""areaRadius"": 1 },
+                { ""type"": ""HuntersHall"", ""workers"": 1, ""productionTimeInTicks"": 1, ""productionOutcome"": 6, ""areaRadius"": 1 }
             ],
             ""refundFraction"": 0.5,
             ""fireLight"": { ""minRadius"": 1, ""maxRadius"": 2, ""burnIntervalInTicks"": 2, ""burningCostInWoodPerRadius"": 1 }
@@ -60,18 +63,19 @@ namespace RALVALOR.Tests
         {
             public IReadOnlyList<MapTile> Tiles { get; } = new[]
             {
-                Tile(Position.Origin, QuadrantId.Center), Tile(Free, QuadrantId.Center), Tile(Hidden, QuadrantId.Center),
-                Tile(Outpost, QuadrantId.West)
+                Tile(Position.Origin, QuadrantId.Center), Tile(Free, QuadrantId.Center, TileType.Forest),
+                Tile(Hidden, QuadrantId.Center), Tile(Outpost, QuadrantId.West)
             };
 
-            private static MapTile Tile(Position position, QuadrantId quadrant)
+            private static MapTile Tile(Position position, QuadrantId quadrant, TileType type = TileType.Plain)
             {
-                return new MapTile(position, TileType.Plain, quadrant, Biome.Fertile, TileStyle.Style1);
+                return new MapTile(position, type, quadrant, Biome.Fertile, TileStyle.Style1);
             }
         }
 
         /// <summary>
-        /// The services of the buildings on a map of four plain tiles, all explored but one, as the installer binds them.
+        /// The services of the buildings on a map of four tiles, a forest and plains, all explored but one, as the installer
+        /// binds them.
         /// </summary>
         private sealed class World
         {
@@ -82,6 +86,7 @@ namespace RALVALOR.Tests
             public readonly BuildingService Buildings;
             public readonly PlaceBuildingService Placement;
             public readonly TileService Tiles;
+            public readonly AnimalService Animals;
 
             public World()
             {
@@ -98,11 +103,12 @@ namespace RALVALOR.Tests
                 var quadrants = new QuadrantService(map, quadrantsBalancing, Tiles, exploration,
                     new SectorExplorationService(Tiles, exploration, new MapShapeService(map)),
                     new ResourceClusterService(Tiles, quadrantsBalancing), Accounts);
-                Factory = new BuildingFactory(definitions, Modifiers, Accounts, Deductions, null, Tiles, null, null);
+                Animals = new AnimalService(Tiles);
+                Factory = new BuildingFactory(definitions, Modifiers, Accounts, Deductions, null, Tiles, null, null, Buildings, Animals);
                 var buildingsToPlace = new BuildingToPlaceService(definitions, Modifiers, Buildings,
                     new ActService(new Balancing(), new TickService(), null), quadrants);
                 Placement = new PlaceBuildingService(Buildings, buildingsToPlace, Factory, Accounts, definitions,
-                    Modifiers, Tiles, new PositionService());
+                    Modifiers, Tiles, new PositionService(), quadrants, new MapShapeService(map));
             }
 
             public float Wood => Accounts.Center.Amount(ResourceType.Wood);
@@ -194,20 +200,45 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
-        public void AStaffedBuildingProducesIntoItsQuadrantsAccountAndAnUnstaffedOneDoesNot()
+        public void WorkersProduceOnlyWhileAtWorkWhereTheAreaHoldsWhatTheyTakeAndOnlyThatCountsAsTheDaysProduction()
         {
             var world = new World();
-            var staffed = world.Place<ProductionBuilding>(BuildingType.LumberCamp, Outpost, QuadrantId.West);
-            world.Place<ProductionBuilding>(BuildingType.LumberCamp, Free);
-            staffed.Workers.Register(new Agent(1, "Ada", AgentVariation.CreateRandom(), Outpost, QuadrantId.West, VisibilityStatus.Visible));
-            IResourceStorage west = world.Accounts.GetAccount(QuadrantId.West);
+            var camp = world.Place<ProductionBuilding>(BuildingType.LumberCamp, Position.Origin);
+            var ada = new Agent(1, "Ada", AgentVariation.CreateRandom(), Position.Origin, QuadrantId.Center, VisibilityStatus.Visible);
+            camp.Workers.Register(ada);
+            world.Accounts.Center.Add(ResourceType.Wood, 10);
+            GrowingResources<Tree> trees = world.Tiles.Get(Free).Resources.Trees;
 
-            world.Buildings.DoTick(new Tick());
-            Assert.Equal(0, west.Amount(ResourceType.Wood));
-            world.Buildings.DoTick(new Tick());
+            Assert.Equal(Free, camp.WorkPlaceOf(ada));
+            Work(camp, ada, world, 2);
+            Assert.Equal(10, world.Wood);
+            ada.PlaceAt(Free);
+            Work(camp, ada, world, 8);
+            Assert.Equal((30, 0), (world.Wood, trees.Count));
+            Assert.Equal(Position.Origin, camp.WorkPlaceOf(ada));
+            Work(camp, ada, world, 2);
+            Assert.Equal(30, world.Wood);
+            ((ResourceStorage)world.Accounts.Center).EndDay();
+            Assert.Equal(20, world.Accounts.Center.DailyProduction(ResourceType.Wood));
 
-            Assert.Equal(5, west.Amount(ResourceType.Wood));
-            Assert.Equal(0, world.Wood);
+            var hall = world.Place<ProductionBuilding>(BuildingType.HuntersHall, Hidden);
+            hall.Workers.Register(ada);
+            IAnimal antelope = world.Animals.Spawn(Free);
+            Work(hall, ada, world, 1);
+            Assert.Equal((6, true), (world.Accounts.Center.Amount(ResourceType.Food), antelope.IsDepleted));
+            Assert.Empty(world.Animals.Animals);
+        }
+
+        /// <summary>
+        /// The member works where it stands for so many ticks, as the behaviour tree has it do there.
+        /// </summary>
+        private static void Work(ProductionBuilding building, Agent agent, World world, int ticks)
+        {
+            for (var tick = 0; tick < ticks; tick++)
+            {
+                building.Work(agent);
+                world.Tick();
+            }
         }
 
         [Fact]

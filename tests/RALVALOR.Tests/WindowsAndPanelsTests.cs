@@ -71,7 +71,7 @@ namespace RALVALOR.Tests
 
             string[] screens = Screens(output)[^7..];
             Assert.Equal(24, Regex.Matches(Document(screens[0], "buildingWindow"), "#root").Count);
-            Assert.Equal("Hunters hall /  / 30 Wood  10 Stone    /  / Hunters hall description /  / Requires: Lumber camp /  / " +
+            Assert.Equal("Hunters hall /  / 30 Wood  10 Stone    /  / Hunters hall description /  / Requires: Arrival, Lumber camp /  / " +
                          "The hunters share the meat and keep the bones.", Tooltip(screens[1]));
             Assert.StartsWith("Tent /  / 20 Wood    /  / Tent description /  / Limit: 6 per camp", Tooltip(screens[2]));
             Assert.DoesNotContain("~ uiClick", screens[2]);

@@ -22,7 +22,8 @@ namespace RALVALOR.Core.BehaviourTree
     /// Drives the active members tick by tick. Their needs run low over time. A member whose need has run low (below
     /// 0) goes to meet it until it is fully met: it eats at a granary of its quadrant (a food of the quadrant each
     /// step), sleeps in its bed (or where it stands) and attends a ritual a spirit lodge calls for; a need it cannot
-    /// meet fails. Otherwise it works where it is assigned or idles. Members walk the quickest way
+    /// meet fails. Otherwise it works where it is assigned (at a production building, where the building's area holds
+    /// what it takes) or idles. Members walk the quickest way
     /// (<see cref="Pathfinder"/>) to where they act. Members that panic or riot run about until that ends. In the dark
     /// of the night a member's fear rises, in the light it calms down.
     /// </summary>
@@ -170,9 +171,11 @@ namespace RALVALOR.Core.BehaviourTree
             }
 
             IBuilding place = PlaceOf(agent, buildings);
-            Position next = place == null ? null : _pathfinder.NextStep(agent.CurrentPosition, place.Center);
+            Position target = place is ProductionBuilding work ? work.WorkPlaceOf(agent) : place?.Center;
+            Position next = target == null ? null : _pathfinder.NextStep(agent.CurrentPosition, target);
             if (next == null)
             {
+                (place as ProductionBuilding)?.Work(agent);
                 Animate(agent, AgentAnimation.Idle);
                 return true;
             }

@@ -4,6 +4,7 @@ using RALVALOR.Core.Balancings.Buildings;
 using RALVALOR.Core.Camera;
 using RALVALOR.Core.Models;
 using RALVALOR.Core.Models.Acts;
+using RALVALOR.Core.Models.Area;
 using RALVALOR.Core.Models.BuildingUpgrades;
 using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
@@ -144,6 +145,7 @@ namespace RALVALOR.Core.Installers
             container.BindInterfacesAndSelfTo<BuildingToPlaceService>().AsSingle();
             container.BindInterfacesAndSelfTo<PlaceBuildingService>().AsSingle();
             container.BindInterfacesAndSelfTo<SelectedBuildingService>().AsSingle();
+            container.BindInterfacesAndSelfTo<BuildingAreaService>().AsSingle().NonLazy();
             container.BindInterfacesAndSelfTo<TheFireService>().AsSingle();
             container.BindInterfacesAndSelfTo<BuildingUpgradeService>().AsSingle();
             container.BindInterfacesAndSelfTo<ResourceDeductionOverTimeService>().AsSingle();

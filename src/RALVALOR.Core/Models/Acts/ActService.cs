@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using RALVALOR.Core.Balancings;
+using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Perks.Definitions;
 using RALVALOR.Core.Models.Perks.Services;
 using RALVALOR.Core.Time;
@@ -26,6 +27,9 @@ namespace RALVALOR.Core.Models.Acts
         }
 
         public IObservable<Act> OnCurrentActAsObservable() => _currentAct;
+
+        public ActId? ActUnlocking(BuildingType type) =>
+            _balancing.Acts.FirstOrDefault(act => act.UnlockedBuildings.Contains(type))?.Id;
 
         public void DoTick(Tick tick)
         {

@@ -1,4 +1,5 @@
 using System;
+using RALVALOR.Core.Models.Buildings;
 
 namespace RALVALOR.Core.Models.Acts
 {
@@ -8,5 +9,10 @@ namespace RALVALOR.Core.Models.Acts
         /// The act the run is in, now and on every change.
         /// </summary>
         IObservable<Act> OnCurrentActAsObservable();
+
+        /// <summary>
+        /// The act whose unlocked buildings hold the type, if one does.
+        /// </summary>
+        ActId? ActUnlocking(BuildingType type);
     }
 }

@@ -30,6 +30,8 @@ namespace RALVALOR.Core.Models.Animals
             _tileService = tileService;
         }
 
+        public IEnumerable<IAnimal> Animals => _animals.Where(animal => !animal.IsDepleted).ToList();
+
         public IAnimal Spawn(Position position)
         {
             var antelope = new Antelope(_nextId++, position, VisibilityStatus.Visible);

@@ -33,6 +33,12 @@ namespace RALVALOR.Core.Models.Animals
 
         public bool IsDepleted { get; private set; }
 
+        public void Deplete()
+        {
+            IsDepleted = true;
+            _depleted.OnNext(Unit.Default);
+        }
+
         public void Move(Movement movement)
         {
             CurrentMovement = movement;

@@ -18,6 +18,16 @@ namespace RALVALOR.Core.Models.Animals
 
         SubjectVisibility Visibility { get; }
 
+        /// <summary>
+        /// Whether it has been hunted down.
+        /// </summary>
+        bool IsDepleted { get; }
+
+        /// <summary>
+        /// It is hunted down, and is gone from the map.
+        /// </summary>
+        void Deplete();
+
         IObservable<Movement> OnMovedAsObservable();
 
         IObservable<AnimalAnimation> OnAnimationAsObservable();

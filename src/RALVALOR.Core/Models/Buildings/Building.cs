@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.Tiles.Water;
@@ -35,6 +36,10 @@ namespace RALVALOR.Core.Models.Buildings
         public IReadOnlyList<Position> Positions { get; }
 
         public QuadrantId QuadrantId { get; }
+
+        public virtual int AreaRadius => 0;
+
+        public IReadOnlyList<Position> Area => AreaAround(Center, AreaRadius);
 
         public Tags Tags { get; } = new();
 
@@ -77,6 +82,14 @@ namespace RALVALOR.Core.Models.Buildings
         public IObservable<Unit> OnFocusedAsObservable()
         {
             return _focused;
+        }
+
+        /// <summary>
+        /// The positions at most the radius away from the centre, none for a radius of 0.
+        /// </summary>
+        public static IReadOnlyList<Position> AreaAround(Position center, int radius)
+        {
+            return radius > 0 ? center.Hexagon(radius).ToList() : Array.Empty<Position>();
         }
 
         public override string ToString()

@@ -35,6 +35,7 @@ namespace RALVALOR.Core.Models.Buildings
             public QuadrantId quadrant;
             public bool active;
             public int fireRadius;
+            public int stock;
         }
 
         [Serializable]

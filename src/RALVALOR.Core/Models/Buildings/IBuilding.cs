@@ -20,6 +20,16 @@ namespace RALVALOR.Core.Models.Buildings
 
         QuadrantId QuadrantId { get; }
 
+        /// <summary>
+        /// How many steps from the building its area reaches (0: it has none).
+        /// </summary>
+        int AreaRadius { get; }
+
+        /// <summary>
+        /// The positions of its area, where its workers work.
+        /// </summary>
+        IReadOnlyList<Position> Area { get; }
+
         Tags Tags { get; }
 
         /// <summary>

@@ -4,6 +4,7 @@ using RALVALOR.Core.Balancings.Buildings;
 using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
 using RALVALOR.Core.Models.Buildings.Types;
 using RALVALOR.Core.Models.BuildingUpgrades;
+using RALVALOR.Core.Models.Maps;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiles;
@@ -13,7 +14,8 @@ using UniRx;
 namespace RALVALOR.Core.Models.Buildings
 {
     /// <summary>
-    /// Places the buildings: those the player chooses, those of the run's start and those of a saved run.
+    /// Places the buildings: those the player chooses (a crop farm with its fields), those of the run's start, the
+    /// fire of an outpost when its caravan sets it up, and those of a saved run.
     /// </summary>
     public class PlaceBuildingService : IPlaceBuildingService, IPersistentService
     {
@@ -32,7 +34,7 @@ namespace RALVALOR.Core.Models.Buildings
         public PlaceBuildingService(IBuildingService buildingService, IBuildingToPlaceService buildingToPlaceService,
             IBuildingFactory buildingFactory, IResourceAccountService resourceAccountService,
             BuildingDefinitions definitions, BuildingsModifiers modifiers, ITileService tileService,
-            IPositionService positionService)
+            IPositionService positionService, IQuadrantService quadrantService, IMapShapeService mapShapeService)
         {
             _tileService = tileService;
             _buildingService = buildingService;
@@ -42,6 +44,12 @@ namespace RALVALOR.Core.Models.Buildings
             _definitions = definitions;
             _modifiers = modifiers;
             positionService.OnPositionHoveredAsObservable().Subscribe(Hover);
+            foreach (IQuadrant quadrant in quadrantService.Quadrants)
+            {
+                quadrant.OnChangedAsObservable().Select(changed => changed.Status).DistinctUntilChanged().Pairwise()
+                    .Where(status => status.Previous == QuadrantStatus.Discovered && status.Current == QuadrantStatus.Unlocked)
+                    .Subscribe(_ => PlaceOutpostFire(quadrant.Id, mapShapeService.Shape.GetQuadrant(quadrant.Id).Center));
+            }
         }
 
         public bool PlacementOngoing => _placementOngoing.Value;
@@ -163,7 +171,8 @@ namespace RALVALOR.Core.Models.Buildings
                 r = building.Center.R,
                 quadrant = building.QuadrantId,
                 active = building.Active,
-                fireRadius = building is FireBuilding fire ? fire.Light.Radius : 0
+                fireRadius = building is FireBuilding fire ? fire.Light.Radius : 0,
+                stock = building is IResourceCountingBuilding counting ? counting.ResourceCounter.Count : 0
             }).ToList();
         }
 
@@ -176,6 +185,11 @@ namespace RALVALOR.Core.Models.Buildings
                 if (building is FireBuilding fire)
                 {
                     fire.Light.Radius = entry.fireRadius;
+                }
+
+                if (building is IResourceCountingBuilding counting)
+                {
+                    counting.ResourceCounter.Count = entry.stock;
                 }
 
                 _buildingService.PlaceBuilding(building, false);
@@ -191,8 +205,33 @@ namespace RALVALOR.Core.Models.Buildings
 
             QuadrantId quadrantId = QuadrantAt(HoveredPosition);
             _resourceAccountService.GetAccount(quadrantId).Remove(BuildingTypeToPlace.Costs);
-            _buildingService.PlaceBuilding(_buildingFactory.Create(_type, HoveredPosition, quadrantId), select);
+            Building building = _buildingFactory.Create(_type, HoveredPosition, quadrantId);
+            _buildingService.PlaceBuilding(building, select);
+            if (_type == BuildingType.CropFarm)
+            {
+                foreach (Position field in building.Area.Where(position => position != building.Center && IsFreeAndExplored(position)))
+                {
+                    _buildingService.PlaceBuilding(_buildingFactory.Create(BuildingType.CropField, field, QuadrantAt(field)), false);
+                }
+            }
+
             return true;
+        }
+
+        /// <summary>
+        /// The outpost's fire stands at the centre of its quadrant, unless a building stands there already.
+        /// </summary>
+        private void PlaceOutpostFire(QuadrantId quadrantId, Position center)
+        {
+            if (!_buildingService.IsOccupied(center))
+            {
+                _buildingService.PlaceBuilding(_buildingFactory.Create(BuildingType.OutpostFire, center, quadrantId), false);
+            }
+        }
+
+        private bool IsFreeAndExplored(Position position)
+        {
+            return _tileService.Exists(position) && _tileService.Get(position).IsExplored && !_buildingService.IsOccupied(position);
         }
 
         /// <summary>
@@ -202,13 +241,13 @@ namespace RALVALOR.Core.Models.Buildings
         private bool CanBePlacedAt(Position position)
         {
             IBuildingToPlace buildingToPlace = BuildingTypeToPlace;
-            if (!_tileService.Exists(position) || !_tileService.Get(position).IsExplored)
+            if (!IsFreeAndExplored(position))
             {
                 return false;
             }
 
             QuadrantId quadrantId = QuadrantAt(position);
-            return buildingToPlace.CanBePlaced && !_buildingService.IsOccupied(position) &&
+            return buildingToPlace.CanBePlaced &&
                    (!buildingToPlace.MustBeInOutpost || quadrantId.IsOutpostQuadrant()) &&
                    (!buildingToPlace.MustBePlacedInCenter || !quadrantId.IsOutpostQuadrant()) &&
                    (!buildingToPlace.HasLimit || _buildingService.Buildings.Count(building =>

@@ -3,12 +3,12 @@ using System;
 namespace RALVALOR.Core.Models.ResourceStorages
 {
     /// <summary>
-    /// A store that remembers what came into it on the last day.
+    /// A store that remembers what the buildings produced into it on the last day.
     /// </summary>
     public interface IHistoryResourceStorage
     {
         /// <summary>
-        /// The amount of the type added on the last full day.
+        /// The amount of the type the buildings produced on the last full day.
         /// </summary>
         float DailyProduction(ResourceType type);
 

@@ -15,6 +15,11 @@ namespace RALVALOR.Core.Models.ResourceStorages
         void Add(Resources resources);
 
         /// <summary>
+        /// Adds what a building produced, which counts to the day's production (what is only added does not).
+        /// </summary>
+        void Produce(ResourceType type, float amount);
+
+        /// <summary>
         /// Takes the amount; callers check with <see cref="Has(ResourceType, float)"/> first.
         /// </summary>
         void Remove(ResourceType type, float amount);

@@ -18,7 +18,14 @@ namespace RALVALOR.Core.Models.ResourceStorages
 
         public int OriginalCount { get; }
 
-        public int Count => _count.Value;
+        /// <summary>
+        /// How much is left.
+        /// </summary>
+        public int Count
+        {
+            get => _count.Value;
+            set => _count.Value = value;
+        }
 
         /// <summary>
         /// The count now, then each new count.

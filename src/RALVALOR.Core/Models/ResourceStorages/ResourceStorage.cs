@@ -6,7 +6,7 @@ using UniRx;
 namespace RALVALOR.Core.Models.ResourceStorages
 {
     /// <summary>
-    /// The resources of a quadrant (or of the tribe's centre), with what was added each day.
+    /// The resources of a quadrant (or of the tribe's centre), with what the buildings produced into it each day.
     /// </summary>
     public class ResourceStorage : IResourceStorage
     {
@@ -39,8 +39,16 @@ namespace RALVALOR.Core.Models.ResourceStorages
         {
             lock (_amounts)
             {
-                _addedToday[type] = _addedToday.GetValueOrDefault(type) + amount;
                 _amounts[type].Value += amount;
+            }
+        }
+
+        public void Produce(ResourceType type, float amount)
+        {
+            lock (_amounts)
+            {
+                _addedToday[type] = _addedToday.GetValueOrDefault(type) + amount;
+                Add(type, amount);
             }
         }
 
@@ -87,7 +95,7 @@ namespace RALVALOR.Core.Models.ResourceStorages
         }
 
         /// <summary>
-        /// A day is over: what was added today becomes the last day's production.
+        /// A day is over: what was produced today becomes the last day's production.
         /// </summary>
         public void EndDay()
         {

@@ -73,6 +73,14 @@ namespace RALVALOR.Game.UI.Buildings
                 BuildingType.Excavator => Position.Right,
                 BuildingType.Dragline => Position.Right,
                 BuildingType.BucketEscalator => Position.Right,
+                BuildingType.Granary => Position.Right,
+                BuildingType.Stockpile => Position.Right,
+                BuildingType.SpiritLodge => Position.Right,
+                BuildingType.TradePost => Position.Right,
+                BuildingType.ExplorerPlatform => Position.Right,
+                BuildingType.ShepherdsGateway => Position.Right,
+                BuildingType.Beacon => Position.Right,
+                BuildingType.FloodBarrier => Position.Right,
                 _ => Position.Left
             };
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RALVALOR.Core.Models.Acts;
 using RALVALOR.Core.Models.ResourceStorages;
 using UnityEngine;
 
@@ -21,12 +20,13 @@ namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
         [SerializeField] private bool mustBePlacedInCenter;
         [SerializeField] private bool outpostMustHaveBeenUnlocked;
         [SerializeField] private List<BuildingType> requires = new();
-        [SerializeField] private bool requiresAnAct;
-        [SerializeField] private ActId requiredAct;
         [SerializeField] private int workers;
         [SerializeField] private int beds;
         [SerializeField] private float productionTimeInTicks;
         [SerializeField] private float productionOutcome;
+        [SerializeField] private Resources productionInput = new();
+        [SerializeField] private int areaRadius;
+        [SerializeField] private int stock;
 
         public BuildingDefinition()
         {
@@ -68,8 +68,6 @@ namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
         /// </summary>
         public IReadOnlyList<BuildingType> Requires => requires;
 
-        public ActId? RequiresAct => requiresAnAct ? requiredAct : null;
-
         public int Workers => workers;
 
         public int Beds => beds;
@@ -83,5 +81,20 @@ namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
         /// What a round of production yields.
         /// </summary>
         public float ProductionOutcome => productionOutcome;
+
+        /// <summary>
+        /// What a round of production uses up from the quadrant's account.
+        /// </summary>
+        public Resources ProductionInput => productionInput;
+
+        /// <summary>
+        /// How many steps from the building its area reaches, where its workers take what they work on (0: no area).
+        /// </summary>
+        public int AreaRadius => areaRadius;
+
+        /// <summary>
+        /// How much a building that works through a limited stock holds at first.
+        /// </summary>
+        public int Stock => stock;
     }
 }

@@ -17,9 +17,10 @@ namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
         private bool _actReached;
         private bool _outpostUnlocked;
 
-        public BuildingToPlace(BuildingDefinition definition, Func<float> refundFraction)
+        public BuildingToPlace(BuildingDefinition definition, ActId? requiresAct, Func<float> refundFraction)
         {
             _definition = definition;
+            RequiresAct = requiresAct;
             _refundFraction = refundFraction;
             CostsModifications.OnChangedAsObservable().Merge(DisablingModifications.OnChangedAsObservable())
                 .Subscribe(_ => _changed.OnNext(this));
@@ -54,7 +55,10 @@ namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
 
         public IEnumerable<BuildingType> Requires => _definition.Requires;
 
-        public ActId? RequiresAct => _definition.RequiresAct;
+        /// <summary>
+        /// The act that unlocks the type.
+        /// </summary>
+        public ActId? RequiresAct { get; }
 
         public bool RequiresFulfilled => Requires.All(_placedTypes.Contains);
 

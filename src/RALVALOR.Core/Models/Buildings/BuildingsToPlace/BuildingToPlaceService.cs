@@ -9,8 +9,9 @@ using UniRx;
 namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
 {
     /// <summary>
-    /// One entry per building type (the defined ones first, in their order), kept up to date with the buildings that
-    /// stand, the current act and the outposts; the build menu offers the visible ones.
+    /// One entry per building type (the defined ones first, in their order), each unlocked by the act that lists it,
+    /// kept up to date with the buildings that stand, the current act and the outposts; the build menu offers the
+    /// visible ones.
     /// </summary>
     public class BuildingToPlaceService : IBuildingToPlaceService
     {
@@ -22,7 +23,7 @@ namespace RALVALOR.Core.Models.Buildings.BuildingsToPlace
             _buildings = definitions.Buildings.Select(definition => definition.Type)
                 .Concat(Enum.GetValues(typeof(BuildingType)).Cast<BuildingType>())
                 .Distinct()
-                .Select(type => new BuildingToPlace(definitions.Get(type),
+                .Select(type => new BuildingToPlace(definitions.Get(type), actService.ActUnlocking(type),
                     () => definitions.RefundFraction + modifiers.AllBuildings.RefundFractionModifications.Sum()))
                 .ToList();
 

@@ -22,6 +22,11 @@ namespace RALVALOR.Core.Models.Buildings.Types
 
         public FireLight Light { get; }
 
+        /// <summary>
+        /// The fire's reach: as far as its light goes.
+        /// </summary>
+        public override int AreaRadius => Light.OuterRadius;
+
         ILightEmitting IHasLightEmitting.Light => Light;
 
         public virtual void Tick(IResourceStorage account)

@@ -8,15 +8,15 @@ using UniRx;
 namespace RALVALOR.Core.Models.Buildings.Types
 {
     /// <summary>
-    /// The hunters make food and, if told to, go and destroy locust hives.
+    /// The hunters make food of the animals of the hall's area and, if told to, go and destroy locust hives.
     /// </summary>
     public class HuntersHall : ProductionBuilding, IShouldKillLocustHivesBuilding
     {
         private readonly ReactiveProperty<bool> _shouldKillLocustHives = new();
 
         public HuntersHall(Position center, QuadrantId quadrantId, ITileWater water, BuildingDefinition definition,
-            BuildingsModifiers modifiers)
-            : base(BuildingType.HuntersHall, center, quadrantId, water, definition, modifiers)
+            BuildingsModifiers modifiers, IProductionSource animals)
+            : base(BuildingType.HuntersHall, center, quadrantId, water, definition, modifiers, animals, null)
         {
         }
 

@@ -1,4 +1,5 @@
 using System;
+using RALVALOR.Core.Models.Animals;
 using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
@@ -7,19 +8,25 @@ using UniRx;
 
 namespace RALVALOR.Core.Models.Buildings.Types
 {
+    /// <summary>
+    /// The way to the shepherd goes through the gateway; at its end the shepherd sends animals back through it, for
+    /// the hunters, and the gateway cools down.
+    /// </summary>
     public class ShepherdsGateway : Building, IShepherdsGateway, IDestroyableBuilding, ITickingBuilding
     {
         private readonly ShepherdsGatewayDefinition _definition;
         private readonly ReactiveProperty<ShepherdsGatewayStatus> _status = new(ShepherdsGatewayStatus.Ready);
         private readonly ReactiveProperty<float> _cooldown = new();
         private readonly Subject<Unit> _finished = new();
+        private readonly IAnimalService _animalService;
         private int _ticksToShepherd;
 
         public ShepherdsGateway(Position center, QuadrantId quadrantId, ITileWater water,
-            ShepherdsGatewayDefinition definition)
+            ShepherdsGatewayDefinition definition, IAnimalService animalService)
             : base(BuildingType.ShepherdsGateway, center, quadrantId, water)
         {
             _definition = definition;
+            _animalService = animalService;
         }
 
         public ShepherdsGatewayStatus Status => _status.Value;
@@ -54,6 +61,11 @@ namespace RALVALOR.Core.Models.Buildings.Types
             {
                 _cooldown.Value = _definition.CooldownInTicks;
                 _status.Value = ShepherdsGatewayStatus.Cooldown;
+                for (int animal = 0; animal < _definition.Animals; animal++)
+                {
+                    _animalService.Spawn(Center);
+                }
+
                 _finished.OnNext(Unit.Default);
             }
             else if (Status == ShepherdsGatewayStatus.Cooldown && --_cooldown.Value <= 0)

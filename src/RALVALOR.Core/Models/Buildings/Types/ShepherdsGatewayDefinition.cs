@@ -8,6 +8,7 @@ namespace RALVALOR.Core.Models.Buildings.Types
     {
         [SerializeField] private int journeyDurationInTicks;
         [SerializeField] private int cooldownInTicks;
+        [SerializeField] private int animals;
 
         /// <summary>
         /// How long the way to the shepherd takes.
@@ -15,5 +16,10 @@ namespace RALVALOR.Core.Models.Buildings.Types
         public int JourneyDurationInTicks => journeyDurationInTicks;
 
         public int CooldownInTicks => cooldownInTicks;
+
+        /// <summary>
+        /// How many animals the shepherd sends back through the gateway, for the hunters.
+        /// </summary>
+        public int Animals => animals;
     }
 }

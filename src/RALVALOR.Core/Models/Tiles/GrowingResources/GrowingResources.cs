@@ -30,6 +30,8 @@ namespace RALVALOR.Core.Models.Tiles.GrowingResources
 
         public bool HasAnyResourceToHarvest => _resources.Any(resource => resource.Harvester == null);
 
+        public bool IsBeingHarvestedBy(int harvesterId) => _resources.Any(resource => resource.Harvester == harvesterId);
+
         public IObservable<IGrowingResource<T>> OnResourceSpawnedAsObservable()
         {
             return _resourceSpawned;
