@@ -49,7 +49,8 @@ namespace RALVALOR.Tests
             ""buildings"": [
                 { ""type"": ""Tent"", ""costs"": { ""amounts"": [ { ""type"": ""Wood"", ""amount"": 20 } ] }, ""beds"": 2 },
                 { ""type"": ""LumberCamp"", ""workers"": 2, ""productionTimeInTicks"": 2, ""productionOutcome"": 5, ""areaRadius"": 1 },
-                { ""type"": ""HuntersHall"", ""workers"": 1, ""productionTimeInTicks"": 1, ""productionOutcome"": 6, ""areaRadius"": 1 }
+                { ""type"": ""HuntersHall"", ""workers"": 1, ""productionTimeInTicks"": 1, ""productionOutcome"": 6, ""areaRadius"": 1 },
+                { ""type"": ""CropFarm"", ""workers"": 1, ""areaRadius"": 1 }
             ],
             ""refundFraction"": 0.5,
             ""fireLight"": { ""minRadius"": 1, ""maxRadius"": 2, ""burnIntervalInTicks"": 2, ""burningCostInWoodPerRadius"": 1 }
@@ -87,6 +88,7 @@ namespace RALVALOR.Tests
             public readonly PlaceBuildingService Placement;
             public readonly TileService Tiles;
             public readonly AnimalService Animals;
+            public readonly QuadrantService Quadrants;
 
             public World()
             {
@@ -100,7 +102,7 @@ namespace RALVALOR.Tests
                 exploration.SetStatus(map.Tiles.Select(tile => tile.Position).Where(position => position != Hidden),
                     TileExplorationStatus.Explored);
                 var quadrantsBalancing = new QuadrantsBalancing();
-                var quadrants = new QuadrantService(map, quadrantsBalancing, Tiles, exploration,
+                var quadrants = Quadrants = new QuadrantService(map, quadrantsBalancing, Tiles, exploration,
                     new SectorExplorationService(Tiles, exploration, new MapShapeService(map)),
                     new ResourceClusterService(Tiles, quadrantsBalancing), Accounts);
                 Animals = new AnimalService(Tiles);
@@ -227,6 +229,22 @@ namespace RALVALOR.Tests
             Work(hall, ada, world, 1);
             Assert.Equal((6, true), (world.Accounts.Center.Amount(ResourceType.Food), antelope.IsDepleted));
             Assert.Empty(world.Animals.Animals);
+        }
+
+        [Fact]
+        public void ASetUpOutpostGetsItsFireAndACropFarmIsPlacedWithFieldsOnTheFreeExploredTilesOfItsArea()
+        {
+            var world = new World();
+            world.Accounts.Center.Add(ResourceType.Influence, 10);
+            IQuadrant west = world.Quadrants.GetQuadrant(QuadrantId.West);
+            west.PayCostAndPrepareToSetup();
+            west.Unlock();
+            world.Placement.Initiate(BuildingType.CropFarm);
+            world.Placement.Hover(Position.Origin);
+            world.Placement.Place();
+
+            Assert.Equal(new[] { (BuildingType.OutpostFire, Outpost), (BuildingType.CropFarm, Position.Origin), (BuildingType.CropField, Free) },
+                world.Buildings.Buildings.Select(building => (building.Type, building.Center)));
         }
 
         /// <summary>

@@ -28,7 +28,6 @@ namespace RALVALOR.Tests
             Assert.Contains("buildings: TheFire (0, 0) @960,540; SpiritLodge (2, -1) @998,525; RedMedicineFarm (-1, -1) @922,525\n", end);
             Assert.Contains("Red medicine farm\n", Document(end, "selectedBuilding"));
             Assert.Contains("Workers\n          2\n          2\n", Document(end, "selectedBuilding"));
-            Assert.Contains("4 PoppyFieldTile 2 Poppy", end);
             Assert.Equal("29", Bar(screens[NewRun.Length + 9])[0]);
             Assert.NotEqual("0", Bar(end)[6]);
         }

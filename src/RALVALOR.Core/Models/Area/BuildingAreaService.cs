@@ -20,6 +20,7 @@ namespace RALVALOR.Core.Models.Area
         private readonly ISelectedBuildingService _selectedBuildingService;
         private readonly IMapModeService _mapModeService;
         private readonly IBuildingService _buildingService;
+        private readonly object _showing = new();
         private Position _hovered = Position.Origin;
 
         public BuildingAreaService(ITileService tileService, IPlaceBuildingService placeBuildingService,
@@ -53,7 +54,7 @@ namespace RALVALOR.Core.Models.Area
             }
 
             var shown = new HashSet<Position>(area);
-            lock (this)
+            lock (_showing)
             {
                 foreach (ITile tile in _tileService.Tiles)
                 {
