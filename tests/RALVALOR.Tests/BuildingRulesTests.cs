@@ -56,6 +56,11 @@ namespace RALVALOR.Tests
             ""fireLight"": { ""minRadius"": 1, ""maxRadius"": 2, ""burnIntervalInTicks"": 2, ""burningCostInWoodPerRadius"": 1 }
         }";
 
+        private const string Acts = @"{ ""acts"": [
+            { ""id"": ""Arrival"", ""unlockedBuildings"": [ ""Tent"" ] },
+            { ""id"": ""Expansion"", ""startDay"": 2, ""unlockedBuildings"": [ ""HuntersHall"" ] }
+        ] }";
+
         private static readonly Position Free = new(1, 0);
         private static readonly Position Hidden = new(2, 0);
         private static readonly Position Outpost = new(0, 1);
@@ -89,6 +94,7 @@ namespace RALVALOR.Tests
             public readonly TileService Tiles;
             public readonly AnimalService Animals;
             public readonly QuadrantService Quadrants;
+            public readonly TickService Time = new();
 
             public World()
             {
@@ -108,7 +114,7 @@ namespace RALVALOR.Tests
                 Animals = new AnimalService(Tiles);
                 Factory = new BuildingFactory(definitions, Modifiers, Accounts, Deductions, null, Tiles, null, null, Buildings, Animals);
                 var buildingsToPlace = new BuildingToPlaceService(definitions, Modifiers, Buildings,
-                    new ActService(new Balancing(), new TickService(), null), quadrants);
+                    new ActService(JsonUtility.FromJson<Balancing>(Acts), Time, null), quadrants);
                 Placement = new PlaceBuildingService(Buildings, buildingsToPlace, Factory, Accounts, definitions,
                     Modifiers, Tiles, new PositionService(), quadrants, new MapShapeService(map));
             }
@@ -229,6 +235,18 @@ namespace RALVALOR.Tests
             Work(hall, ada, world, 1);
             Assert.Equal((6, true), (world.Accounts.Center.Amount(ResourceType.Food), antelope.IsDepleted));
             Assert.Empty(world.Animals.Animals);
+        }
+
+        [Fact]
+        public void ABuildingThatALaterActUnlocksCanBePlacedFromTheStartDayOfTheActOn()
+        {
+            var world = new World();
+            world.Placement.Initiate(BuildingType.HuntersHall);
+            world.Placement.Hover(Free);
+            Assert.False(world.Placement.CanBePlaced);
+
+            world.Time.Tick.Restore(JsonUtility.FromJson<Tick>("{\"round\":480,\"speedLevel\":1}"));
+            Assert.True(world.Placement.CanBePlaced);
         }
 
         [Fact]
