@@ -10,6 +10,7 @@ using RALVALOR.Core.Models;
 using RALVALOR.Core.Models.Acts;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Agents.Variations;
+using RALVALOR.Core.Models.Animals;
 using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
 using RALVALOR.Core.Models.Buildings.Types;
@@ -28,6 +29,7 @@ using RALVALOR.Core.Models.Tiers;
 using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Tiles.Exploration;
 using RALVALOR.Core.Models.Tiles.GrowingResources;
+using RALVALOR.Core.Models.Tiles.GrowingResources.Forest;
 using RALVALOR.Core.Models.Visibility;
 using RALVALOR.Core.Time;
 using RALVALOR.Core.UI;
@@ -46,11 +48,18 @@ namespace RALVALOR.Tests
         private const string Definitions = @"{
             ""buildings"": [
                 { ""type"": ""Tent"", ""costs"": { ""amounts"": [ { ""type"": ""Wood"", ""amount"": 20 } ] }, ""beds"": 2 },
-                { ""type"": ""LumberCamp"", ""visible"": false, ""workers"": 2, ""productionTimeInTicks"": 2, ""productionOutcome"": 5 }
+                { ""type"": ""LumberCamp"", ""workers"": 2, ""productionTimeInTicks"": 2, ""productionOutcome"": 5, ""areaRadius"": 1 },
+                { ""type"": ""HuntersHall"", ""workers"": 1, ""productionTimeInTicks"": 1, ""productionOutcome"": 6, ""areaRadius"": 1 },
+                { ""type"": ""CropFarm"", ""workers"": 1, ""areaRadius"": 1 }
             ],
             ""refundFraction"": 0.5,
             ""fireLight"": { ""minRadius"": 1, ""maxRadius"": 2, ""burnIntervalInTicks"": 2, ""burningCostInWoodPerRadius"": 1 }
         }";
+
+        private const string Acts = @"{ ""acts"": [
+            { ""id"": ""Arrival"", ""unlockedBuildings"": [ ""Tent"" ] },
+            { ""id"": ""Expansion"", ""startDay"": 2, ""unlockedBuildings"": [ ""HuntersHall"" ] }
+        ] }";
 
         private static readonly Position Free = new(1, 0);
         private static readonly Position Hidden = new(2, 0);
@@ -60,18 +69,19 @@ namespace RALVALOR.Tests
         {
             public IReadOnlyList<MapTile> Tiles { get; } = new[]
             {
-                Tile(Position.Origin, QuadrantId.Center), Tile(Free, QuadrantId.Center), Tile(Hidden, QuadrantId.Center),
-                Tile(Outpost, QuadrantId.West)
+                Tile(Position.Origin, QuadrantId.Center), Tile(Free, QuadrantId.Center, TileType.Forest),
+                Tile(Hidden, QuadrantId.Center), Tile(Outpost, QuadrantId.West)
             };
 
-            private static MapTile Tile(Position position, QuadrantId quadrant)
+            private static MapTile Tile(Position position, QuadrantId quadrant, TileType type = TileType.Plain)
             {
-                return new MapTile(position, TileType.Plain, quadrant, Biome.Fertile, TileStyle.Style1);
+                return new MapTile(position, type, quadrant, Biome.Fertile, TileStyle.Style1);
             }
         }
 
         /// <summary>
-        /// The services of the buildings on a map of four plain tiles, all explored but one, as the installer binds them.
+        /// The services of the buildings on a map of four tiles, a forest and plains, all explored but one, as the installer
+        /// binds them.
         /// </summary>
         private sealed class World
         {
@@ -82,6 +92,9 @@ namespace RALVALOR.Tests
             public readonly BuildingService Buildings;
             public readonly PlaceBuildingService Placement;
             public readonly TileService Tiles;
+            public readonly AnimalService Animals;
+            public readonly QuadrantService Quadrants;
+            public readonly TickService Time = new();
 
             public World()
             {
@@ -95,14 +108,15 @@ namespace RALVALOR.Tests
                 exploration.SetStatus(map.Tiles.Select(tile => tile.Position).Where(position => position != Hidden),
                     TileExplorationStatus.Explored);
                 var quadrantsBalancing = new QuadrantsBalancing();
-                var quadrants = new QuadrantService(map, quadrantsBalancing, Tiles, exploration,
+                var quadrants = Quadrants = new QuadrantService(map, quadrantsBalancing, Tiles, exploration,
                     new SectorExplorationService(Tiles, exploration, new MapShapeService(map)),
                     new ResourceClusterService(Tiles, quadrantsBalancing), Accounts);
-                Factory = new BuildingFactory(definitions, Modifiers, Accounts, Deductions, null, Tiles, null, null);
+                Animals = new AnimalService(Tiles);
+                Factory = new BuildingFactory(definitions, Modifiers, Accounts, Deductions, null, Tiles, null, null, Buildings, Animals);
                 var buildingsToPlace = new BuildingToPlaceService(definitions, Modifiers, Buildings,
-                    new ActService(new Balancing(), new TickService(), null), quadrants);
+                    new ActService(JsonUtility.FromJson<Balancing>(Acts), Time, null), quadrants);
                 Placement = new PlaceBuildingService(Buildings, buildingsToPlace, Factory, Accounts, definitions,
-                    Modifiers, Tiles, new PositionService());
+                    Modifiers, Tiles, new PositionService(), quadrants, new MapShapeService(map));
             }
 
             public float Wood => Accounts.Center.Amount(ResourceType.Wood);
@@ -194,20 +208,73 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
-        public void AStaffedBuildingProducesIntoItsQuadrantsAccountAndAnUnstaffedOneDoesNot()
+        public void WorkersProduceOnlyWhileAtWorkWhereTheAreaHoldsWhatTheyTakeAndOnlyThatCountsAsTheDaysProduction()
         {
             var world = new World();
-            var staffed = world.Place<ProductionBuilding>(BuildingType.LumberCamp, Outpost, QuadrantId.West);
-            world.Place<ProductionBuilding>(BuildingType.LumberCamp, Free);
-            staffed.Workers.Register(new Agent(1, "Ada", AgentVariation.CreateRandom(), Outpost, QuadrantId.West, VisibilityStatus.Visible));
-            IResourceStorage west = world.Accounts.GetAccount(QuadrantId.West);
+            var camp = world.Place<ProductionBuilding>(BuildingType.LumberCamp, Position.Origin);
+            var ada = new Agent(1, "Ada", AgentVariation.CreateRandom(), Position.Origin, QuadrantId.Center, VisibilityStatus.Visible);
+            camp.Workers.Register(ada);
+            world.Accounts.Center.Add(ResourceType.Wood, 10);
+            GrowingResources<Tree> trees = world.Tiles.Get(Free).Resources.Trees;
 
-            world.Buildings.DoTick(new Tick());
-            Assert.Equal(0, west.Amount(ResourceType.Wood));
-            world.Buildings.DoTick(new Tick());
+            Assert.Equal(Free, camp.WorkPlaceOf(ada));
+            Work(camp, ada, world, 2);
+            Assert.Equal(10, world.Wood);
+            ada.PlaceAt(Free);
+            Work(camp, ada, world, 8);
+            Assert.Equal((30, 0), (world.Wood, trees.Count));
+            Assert.Equal(Position.Origin, camp.WorkPlaceOf(ada));
+            Work(camp, ada, world, 2);
+            Assert.Equal(30, world.Wood);
+            ((ResourceStorage)world.Accounts.Center).EndDay();
+            Assert.Equal(20, world.Accounts.Center.DailyProduction(ResourceType.Wood));
 
-            Assert.Equal(5, west.Amount(ResourceType.Wood));
-            Assert.Equal(0, world.Wood);
+            var hall = world.Place<ProductionBuilding>(BuildingType.HuntersHall, Hidden);
+            hall.Workers.Register(ada);
+            IAnimal antelope = world.Animals.Spawn(Free);
+            Work(hall, ada, world, 1);
+            Assert.Equal((6, true), (world.Accounts.Center.Amount(ResourceType.Food), antelope.IsDepleted));
+            Assert.Empty(world.Animals.Animals);
+        }
+
+        [Fact]
+        public void ABuildingThatALaterActUnlocksCanBePlacedFromTheStartDayOfTheActOn()
+        {
+            var world = new World();
+            world.Placement.Initiate(BuildingType.HuntersHall);
+            world.Placement.Hover(Free);
+            Assert.False(world.Placement.CanBePlaced);
+
+            world.Time.Tick.Restore(JsonUtility.FromJson<Tick>("{\"round\":480,\"speedLevel\":1}"));
+            Assert.True(world.Placement.CanBePlaced);
+        }
+
+        [Fact]
+        public void ASetUpOutpostGetsItsFireAndACropFarmIsPlacedWithFieldsOnTheFreeExploredTilesOfItsArea()
+        {
+            var world = new World();
+            world.Accounts.Center.Add(ResourceType.Influence, 10);
+            IQuadrant west = world.Quadrants.GetQuadrant(QuadrantId.West);
+            west.PayCostAndPrepareToSetup();
+            west.Unlock();
+            world.Placement.Initiate(BuildingType.CropFarm);
+            world.Placement.Hover(Position.Origin);
+            world.Placement.Place();
+
+            Assert.Equal(new[] { (BuildingType.OutpostFire, Outpost), (BuildingType.CropFarm, Position.Origin), (BuildingType.CropField, Free) },
+                world.Buildings.Buildings.Select(building => (building.Type, building.Center)));
+        }
+
+        /// <summary>
+        /// The member works where it stands for so many ticks, as the behaviour tree has it do there.
+        /// </summary>
+        private static void Work(ProductionBuilding building, Agent agent, World world, int ticks)
+        {
+            for (var tick = 0; tick < ticks; tick++)
+            {
+                building.Work(agent);
+                world.Tick();
+            }
         }
 
         [Fact]

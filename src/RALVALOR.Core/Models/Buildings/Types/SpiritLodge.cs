@@ -69,7 +69,7 @@ namespace RALVALOR.Core.Models.Buildings.Types
                 ResourceType.Burdock => MedicineType.Green,
                 _ => throw new ArgumentException($"{herb} is no medicinal herb.")
             };
-            _account.Add(medicine.ToResourceType(), amount);
+            _account.Produce(medicine.ToResourceType(), amount);
         }
 
         public void Tick(IResourceStorage account)
