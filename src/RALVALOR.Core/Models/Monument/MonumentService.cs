@@ -57,6 +57,9 @@ namespace RALVALOR.Core.Models.Monument
             };
         }
 
+        /// <summary>
+        /// Raises the monument as it was saved, then tells it is there.
+        /// </summary>
         public void ReadFrom(GameData gameData)
         {
             var data = gameData.buildings.monument;
@@ -65,7 +68,7 @@ namespace RALVALOR.Core.Models.Monument
                 return;
             }
 
-            CreateMonument(new Position(data.q, data.r));
+            _monument = new Monument(_definition, new Position(data.q, data.r));
             foreach ((IMonumentDistrict district, float delivered) in _monument.Districts.All.Zip(data.delivered))
             {
                 district.DeliverResource(delivered);
@@ -80,6 +83,8 @@ namespace RALVALOR.Core.Models.Monument
             {
                 _monument.DistrictActivity.SetActiveDistrict((MonumentDistrictType)data.activeDistrict, true);
             }
+
+            _created.OnNext(_monument);
         }
     }
 }
