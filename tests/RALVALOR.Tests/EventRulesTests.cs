@@ -79,7 +79,7 @@ namespace RALVALOR.Tests
             var hives = new LocustHiveService(_tiles, definitions);
             var selection = new SelectedLocustHiveService(hives);
             var disasters = new DisasterService(definitions, hives, new WaterService(_tiles), new AgentService(null, new BasicTraitsBalancing(), new TribeBalancing(), new Modifiers()), _accounts,
-                notifications, selection, _deductions);
+                notifications, selection, _deductions, null, _tiles);
             return (disasters, notifications, selection, hives);
         }
 

@@ -244,7 +244,7 @@ namespace RALVALOR.Tests
         [Fact]
         public void TheTimeOfDayFollowsTheTick()
         {
-            var sunlight = new SunlightService(new TickService(), new DisasterService(new DisasterDefinitions(), new LocustHiveService(null, new DisasterDefinitions()), null, null, null, null, null, null));
+            var sunlight = new SunlightService(new TickService(), new DisasterService(new DisasterDefinitions(), new LocustHiveService(null, new DisasterDefinitions()), null, null, null, null, null, null, null, null));
             var times = new List<TimeOfDay>();
             sunlight.OnTimeOfDayChangedAsObservable().Subscribe(times.Add);
 

@@ -19,6 +19,7 @@ using RALVALOR.Core.Models.Light;
 using RALVALOR.Core.Models.Medicine;
 using RALVALOR.Core.Models.Medicine.Distribution;
 using RALVALOR.Core.Models.Medicine.Effects;
+using RALVALOR.Core.Models.Monument;
 using RALVALOR.Core.Models.Maps;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
@@ -171,7 +172,7 @@ namespace RALVALOR.Tests
             var buildings = new BuildingService(_accounts);
             var tiles = new TileService(new NoMap(), new GrowingResourcesBalancing(), new PositionService(), new Given<IBuildingService>(buildings));
             var tree = new AgentBehaviourTree(_agents, buildings, _accounts, tiles,
-                new SunlightService(new TickService(), null), _balancing);
+                new SunlightService(new TickService(), null), _balancing, new MonumentService(null));
             var tick = new Tick();
             IResourceStorage food = _accounts.GetAccount(QuadrantId.Center);
             var failed = new List<BehaviourType>();
@@ -198,7 +199,7 @@ namespace RALVALOR.Tests
             List<Agent> agents = Spawn(2);
             var buildings = new BuildingService(_accounts);
             var tiles = new TileService(new NoMap(), new GrowingResourcesBalancing(), new PositionService(), new Given<IBuildingService>(buildings));
-            var tree = new AgentBehaviourTree(_agents, buildings, _accounts, tiles, new SunlightService(new TickService(), null), _balancing);
+            var tree = new AgentBehaviourTree(_agents, buildings, _accounts, tiles, new SunlightService(new TickService(), null), _balancing, new MonumentService(null));
             var trees = JsonUtility.FromJson<SpiritualUpgrades>("{\"trees\":[{\"treeType\":\"Red\"},{\"treeType\":\"Yellow\"},{\"treeType\":\"Green\"}]}");
             var spiritual = new SpiritualUpgradesService(trees.Trees, _accounts, new BuildingsModifiers(), buildings);
             var lodge = new SpiritLodge(Home, QuadrantId.Center, new TileWater(), JsonUtility.FromJson<BuildingDefinition>("{\"workers\":1}"),

@@ -5,7 +5,10 @@ using RALVALOR.Core.Attributes;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Buildings.Types;
+using RALVALOR.Core.Models.EclipseRituals;
 using RALVALOR.Core.Models.Light;
+using RALVALOR.Core.Models.Monument;
+using RALVALOR.Core.Models.Monument.Districts;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Rituals;
 using RALVALOR.Core.Models.Tiles;
@@ -23,9 +26,10 @@ namespace RALVALOR.Core.BehaviourTree
     /// 0) goes to meet it until it is fully met: it eats at a granary of its quadrant (a food of the quadrant each
     /// step), sleeps in its bed (or where it stands) and attends a ritual a spirit lodge calls for; a need it cannot
     /// meet fails. Otherwise it works where it is assigned (at a production building, where the building's area holds
-    /// what it takes) or idles. Members walk the quickest way
-    /// (<see cref="Pathfinder"/>) to where they act. Members that panic or riot run about until that ends. In the dark
-    /// of the night a member's fear rises, in the light it calms down.
+    /// what it takes) or idles. Idle members build the monument's active district. Members walk the quickest way
+    /// (<see cref="Pathfinder"/>) to where they act. Members that panic, riot or are insane run about until that ends;
+    /// the victim of a sacrifice is led to the altar. Members in shock stand still, or attend the eclipse ritual while
+    /// it is held. In the dark of the night a member's fear rises, in the light it calms down.
     /// </summary>
     public class AgentBehaviourTree : ITimeDependent, IPersistentService
     {
@@ -37,10 +41,12 @@ namespace RALVALOR.Core.BehaviourTree
         private readonly TribeBalancing _balancing;
         private readonly Pathfinder _pathfinder;
         private readonly List<AgentData> _assignmentsToRestore = new();
+        private readonly IMonumentService _monumentService;
+        private readonly HashSet<Agent> _builderLoads = new();
 
         public AgentBehaviourTree(IAgentService agentService, IBuildingService buildingService,
             IResourceAccountService resourceAccountService, ITileService tileService, ISunlightService sunlightService,
-            TribeBalancing balancing)
+            TribeBalancing balancing, IMonumentService monumentService)
         {
             _agentService = agentService;
             _buildingService = buildingService;
@@ -49,6 +55,7 @@ namespace RALVALOR.Core.BehaviourTree
             _sunlightService = sunlightService;
             _balancing = balancing;
             _pathfinder = new Pathfinder(tileService);
+            _monumentService = monumentService;
             agentService.AliveAgents.ObserveRemove().Subscribe(removed => LeaveBeds(removed.Value));
         }
 
@@ -105,6 +112,18 @@ namespace RALVALOR.Core.BehaviourTree
 
         private BehaviourType ChooseBehaviour(Agent agent, IReadOnlyList<IBuilding> buildings)
         {
+            if (agent.HasCondition(AgentCondition.Insane))
+            {
+                return BehaviourType.Panicking;
+            }
+
+            if (agent.HasCondition(AgentCondition.InShock))
+            {
+                return buildings.OfType<TheFire>().Any(fire => fire.EclipseRitual.Status == EclipseRitualStatus.Ongoing)
+                    ? BehaviourType.AttendEclipseRitual
+                    : BehaviourType.KnockOut;
+            }
+
             if (agent.CurrentBehaviourCannotBeInterrupted)
             {
                 return agent.CurrentBehaviourType;
@@ -159,7 +178,9 @@ namespace RALVALOR.Core.BehaviourTree
         /// </summary>
         private bool Act(Agent agent, IReadOnlyList<IBuilding> buildings)
         {
-            if (agent.CurrentBehaviourType is BehaviourType.Panicking or BehaviourType.Rioting)
+            IMonument monument = _monumentService.Monument.IsPresent ? _monumentService.Monument.Value : null;
+            bool led = monument != null && monument.Sacrifice.IsLeading(agent);
+            if (!led && agent.CurrentBehaviourType is BehaviourType.Panicking or BehaviourType.Rioting)
             {
                 RunAbout(agent);
                 return false;
@@ -170,12 +191,29 @@ namespace RALVALOR.Core.BehaviourTree
                 return false;
             }
 
-            IBuilding place = PlaceOf(agent, buildings);
-            Position target = place is ProductionBuilding work ? work.WorkPlaceOf(agent) : place?.Center;
+            IBuilding place = led ? null : PlaceOf(agent, buildings);
+            IMonumentDistrict district = BuiltDistrict(agent, monument, buildings);
+            Position target = led ? monument.Altar.Center
+                : place is ProductionBuilding work ? work.WorkPlaceOf(agent)
+                : place?.Center ?? (district == null ? null : _builderLoads.Contains(agent) ? district.Center
+                    : buildings.OfType<TheFire>().First().Center);
             Position next = target == null ? null : _pathfinder.NextStep(agent.CurrentPosition, target);
             if (next == null)
             {
                 (place as ProductionBuilding)?.Work(agent);
+                if (led)
+                {
+                    monument.Sacrifice.Offer();
+                }
+                else if (district != null)
+                {
+                    Build(agent, district);
+                }
+                else if (place is TheFire && agent.CurrentBehaviourType == BehaviourType.AttendEclipseRitual)
+                {
+                    agent.SetCondition(AgentCondition.InShock, false);
+                }
+
                 Animate(agent, AgentAnimation.Idle);
                 return true;
             }
@@ -196,11 +234,47 @@ namespace RALVALOR.Core.BehaviourTree
                     IRitualBuilding lodge = RitualBuildingFor(agent, buildings);
                     lodge?.Ritual.Attend(agent);
                     return lodge;
-                case BehaviourType.Idle:
+                case BehaviourType.AttendEclipseRitual:
+                    return buildings.OfType<TheFire>().FirstOrDefault();
+                case BehaviourType.Idle or BehaviourType.KnockOut:
                     return null;
                 default:
                     return agent.AssignedBuilding.IsPresent ? agent.AssignedBuilding.Value : null;
             }
+        }
+
+        /// <summary>
+        /// The active district of the monument that an idle member of the fire's quadrant builds, while the district
+        /// is not complete and the centre's account holds its resource; null if it builds none.
+        /// </summary>
+        private IMonumentDistrict BuiltDistrict(Agent agent, IMonument monument, IReadOnlyList<IBuilding> buildings)
+        {
+            IMonumentDistrict district = monument?.ActiveMonumentDistrict.IsPresent == true ? monument.ActiveMonumentDistrict.Value : null;
+            if (agent.CurrentBehaviourType == BehaviourType.Idle && district is { Progress: < 1 } &&
+                buildings.OfType<TheFire>().Any(fire => fire.QuadrantId == agent.QuadrantId) &&
+                _resourceAccountService.Center.Amount(district.ResourceType) > 0)
+            {
+                return district;
+            }
+
+            _builderLoads.Remove(agent);
+            return null;
+        }
+
+        /// <summary>
+        /// A builder takes a load at the fire; with it at the district, it registers there and delivers what the
+        /// centre's account holds of it.
+        /// </summary>
+        private void Build(Agent agent, IMonumentDistrict district)
+        {
+            if (_builderLoads.Add(agent))
+            {
+                return;
+            }
+
+            _builderLoads.Remove(agent);
+            district.AgentRegistration.Register(agent.Id);
+            district.DeliverResource(_resourceAccountService.Center.RemoveUpTo(district.ResourceType, district.BuilderLoad));
         }
 
         /// <summary>

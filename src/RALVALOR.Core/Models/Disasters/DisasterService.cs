@@ -1,7 +1,10 @@
 using System;
 using System.Linq;
+using RALVALOR.Core.BehaviourTree;
 using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Disasters.Definitions;
+using RALVALOR.Core.Models.Disasters.Definitions.Cataclysm.Stages;
+using RALVALOR.Core.Models.Disasters.Definitions.Eclipse.Stages;
 using RALVALOR.Core.Models.Disasters.Definitions.Flood.Stages;
 using RALVALOR.Core.Models.Disasters.Definitions.Locust.Stages;
 using RALVALOR.Core.Models.Disasters.Definitions.Plague.Stages;
@@ -9,9 +12,11 @@ using RALVALOR.Core.Models.Locust.Hives;
 using RALVALOR.Core.Models.Locust.Selection;
 using RALVALOR.Core.Models.Messages.Notifications;
 using RALVALOR.Core.Models.Messages.Notifications.Definitions;
+using RALVALOR.Core.Models.Monument;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceDeduction;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Water;
 using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Time;
@@ -32,6 +37,8 @@ namespace RALVALOR.Core.Models.Disasters
         private readonly INotificationService _notificationService;
         private readonly ISelectedLocustHiveService _selectedLocustHiveService;
         private readonly IResourceDeductionOverTimeService _resourceDeductionOverTimeService;
+        private readonly IMonumentService _monumentService;
+        private readonly ITileService _tileService;
         private readonly Subject<DisasterDefinition> _triggered = new();
         private readonly Subject<DisasterDefinition> _ended = new();
         private readonly Subject<(DisasterType Type, bool IsActive)> _stateChanged = new();
@@ -45,7 +52,8 @@ namespace RALVALOR.Core.Models.Disasters
         public DisasterService(DisasterDefinitions definitions, ILocustHiveService locustHiveService, IWaterService waterService,
             IAgentService agentService, IResourceAccountService resourceAccountService, INotificationService notificationService,
             ISelectedLocustHiveService selectedLocustHiveService,
-            IResourceDeductionOverTimeService resourceDeductionOverTimeService)
+            IResourceDeductionOverTimeService resourceDeductionOverTimeService, IMonumentService monumentService,
+            ITileService tileService)
         {
             _definitions = definitions;
             _locustHiveService = locustHiveService;
@@ -55,6 +63,8 @@ namespace RALVALOR.Core.Models.Disasters
             _notificationService = notificationService;
             _selectedLocustHiveService = selectedLocustHiveService;
             _resourceDeductionOverTimeService = resourceDeductionOverTimeService;
+            _monumentService = monumentService;
+            _tileService = tileService;
             locustHiveService.OnCountChangedAsObservable()
                 .Where(count => count == 0 && _hivesNotification != null)
                 .Subscribe(_ =>
@@ -203,13 +213,45 @@ namespace RALVALOR.Core.Models.Disasters
                     _waterService.LowerWaterLevels();
                     break;
                 case InfectTribeDisasterStageDefinition infectTribe:
-                    int count = Mathf.RoundToInt(infectTribe.RatioToInfect * _agentService.ActiveAgents.Count);
-                    foreach (Agent agent in _agentService.ActiveAgents.Where(agent => !agent.HasCondition(AgentCondition.Sick)).TakeRandom(count))
+                    SetCondition(AgentCondition.Sick, infectTribe.RatioToInfect);
+                    break;
+                case ShockTribeEclipseDisasterStageDefinition shockTribe:
+                    SetCondition(AgentCondition.InShock, shockTribe.RatioToShock);
+                    break;
+                case DriveInsaneCataclysmDisasterStageDefinition driveInsane:
+                    BreakEarthOpen();
+                    SetCondition(AgentCondition.Insane, driveInsane.RatioToDriveInsane);
+                    Agent victim = _agentService.ActiveAgents.Where(agent => agent.HasCondition(AgentCondition.Insane)).TakeRandom(1).FirstOrDefault();
+                    if (victim != null && _monumentService.Monument.IsPresent)
                     {
-                        agent.SetCondition(AgentCondition.Sick, true);
+                        _monumentService.Monument.Value.Sacrifice.Lead(victim);
                     }
 
                     break;
+            }
+        }
+
+        /// <summary>
+        /// The share of the active members that are not yet in the condition fall into it.
+        /// </summary>
+        private void SetCondition(AgentCondition condition, float ratio)
+        {
+            int count = Mathf.RoundToInt(ratio * _agentService.ActiveAgents.Count);
+            foreach (Agent agent in _agentService.ActiveAgents.Where(agent => !agent.HasCondition(condition)).TakeRandom(count))
+            {
+                agent.SetCondition(condition, true);
+            }
+        }
+
+        /// <summary>
+        /// The first time, the earth breaks open beside the monument's altar, which stands from then on.
+        /// </summary>
+        private void BreakEarthOpen()
+        {
+            if (_monumentService.Monument.IsPresent && !_monumentService.Monument.Value.Altar.IsBuilt)
+            {
+                _monumentService.Monument.Value.Altar.Build();
+                _tileService.PunchTiles(new[] { _monumentService.Monument.Value.Altar.HoleCenter });
             }
         }
 
@@ -223,18 +265,27 @@ namespace RALVALOR.Core.Models.Disasters
         }
 
         /// <summary>
-        /// Ends the current disaster; with the plague, its sickness ends.
+        /// Ends the current disaster and the condition it put members in: the plague's sickness, the eclipse's shock,
+        /// the cataclysm's insanity (the members in shock or insane come to themselves and idle).
         /// </summary>
         private void End()
         {
             DisasterDefinition disaster = _disaster;
             _disaster = null;
             _stage.Value = null;
-            if (disaster.DisasterType == DisasterType.Plague)
+            AgentCondition? condition = disaster.DisasterType switch
             {
-                foreach (Agent agent in _agentService.AliveAgents)
+                DisasterType.Plague => AgentCondition.Sick,
+                DisasterType.Eclipse => AgentCondition.InShock,
+                DisasterType.Cataclysm => AgentCondition.Insane,
+                _ => null
+            };
+            foreach (Agent agent in _agentService.AliveAgents.Where(agent => condition != null && agent.HasCondition(condition.Value)))
+            {
+                agent.SetCondition(condition.Value, false);
+                if (condition != AgentCondition.Sick)
                 {
-                    agent.SetCondition(AgentCondition.Sick, false);
+                    agent.ChangeBehaviourType(BehaviourType.Idle);
                 }
             }
 

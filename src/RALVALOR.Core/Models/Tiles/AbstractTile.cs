@@ -104,6 +104,15 @@ namespace RALVALOR.Core.Models.Tiles
             _buildingPlaced.OnNext(building);
         }
 
+        /// <summary>
+        /// The ground of the tile is punched out.
+        /// </summary>
+        internal void MakeHole()
+        {
+            HoleState = TileHoleState.Hole;
+            _holeMade.OnNext(Unit.Default);
+        }
+
         internal TileData ToData()
         {
             return new TileData

@@ -23,6 +23,11 @@ namespace RALVALOR.Core.Models.Tiles
         IObservable<Unit> OnAllTilesPlacedAObservable();
 
         /// <summary>
+        /// Punches the tiles out of the ground together: each becomes a hole.
+        /// </summary>
+        void PunchTiles(IReadOnlyCollection<Position> positions);
+
+        /// <summary>
         /// The positions of the tiles punched out together.
         /// </summary>
         IObservable<IReadOnlyCollection<Position>> OnTilesPunchedAObservable();

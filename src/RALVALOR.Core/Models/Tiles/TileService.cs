@@ -72,6 +72,16 @@ namespace RALVALOR.Core.Models.Tiles
             Placed();
         }
 
+        public void PunchTiles(IReadOnlyCollection<Position> positions)
+        {
+            foreach (Position position in positions)
+            {
+                _tiles[position].MakeHole();
+            }
+
+            _tilesPunched.OnNext(positions);
+        }
+
         /// <summary>
         /// The resources of the tiles grow.
         /// </summary>

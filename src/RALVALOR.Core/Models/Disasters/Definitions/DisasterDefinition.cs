@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.Models.Disasters.Definitions.Cataclysm.Stages;
+using RALVALOR.Core.Models.Disasters.Definitions.Eclipse.Stages;
 using RALVALOR.Core.Models.Disasters.Definitions.Flood.Stages;
 using RALVALOR.Core.Models.Disasters.Definitions.Locust.Stages;
 using RALVALOR.Core.Models.Disasters.Definitions.Plague.Stages;
@@ -11,7 +13,8 @@ namespace RALVALOR.Core.Models.Disasters.Definitions
     /// <summary>
     /// A disaster of the run: when it starts and its stages, one after the other. Of the stage lists, the ones of
     /// its type are filled: a locust disaster's waves (each hive spawning with its wave), a flood's raising then
-    /// lowering stages, a plague's infections, the eclipse's and the cataclysm's plain stages.
+    /// lowering stages, a plague's infections, the eclipse's shock, the cataclysm's stages that drive members insane,
+    /// and plain stages that only last.
     /// </summary>
     [Serializable]
     public class DisasterDefinition
@@ -23,6 +26,8 @@ namespace RALVALOR.Core.Models.Disasters.Definitions
         [SerializeField] private List<RaiseWaterLevelsFloodDisasterStageDefinition> raiseWaterLevels = new();
         [SerializeField] private List<LowerWaterLevelsFloodDisasterStageDefinition> lowerWaterLevels = new();
         [SerializeField] private List<InfectTribeDisasterStageDefinition> infectTribe = new();
+        [SerializeField] private List<ShockTribeEclipseDisasterStageDefinition> shockTribe = new();
+        [SerializeField] private List<DriveInsaneCataclysmDisasterStageDefinition> driveInsane = new();
 
         [NonSerialized] private List<DisasterStageDefinition> _stages;
 
@@ -41,6 +46,8 @@ namespace RALVALOR.Core.Models.Disasters.Definitions
                 .Concat(raiseWaterLevels)
                 .Concat(lowerWaterLevels)
                 .Concat(infectTribe)
+                .Concat(shockTribe)
+                .Concat(driveInsane)
                 .ToList();
             for (var i = 0; i < all.Count; i++)
             {

@@ -24,6 +24,11 @@ namespace RALVALOR.Core.Models.Monument.Districts
         float DeliveredResources { get; }
 
         /// <summary>
+        /// What a builder brings the district on each walk.
+        /// </summary>
+        float BuilderLoad { get; }
+
+        /// <summary>
         /// The delivered part of the required resources, 0 to 1.
         /// </summary>
         float Progress { get; }

@@ -34,6 +34,8 @@ namespace RALVALOR.Core.Models.Monument.Districts
 
         public float DeliveredResources { get; private set; }
 
+        public float BuilderLoad => _definition.BuilderLoad;
+
         public float Progress => _progress.Value;
 
         /// <summary>

@@ -11,6 +11,7 @@ namespace RALVALOR.Core.Models.Monument.Districts
         [SerializeField] private MonumentDistrictType type;
         [SerializeField] private MonumentOffset offset = new();
         [SerializeField] private float requiredResources;
+        [SerializeField] private float builderLoad;
         [SerializeField] private List<MonumentDistrictConstructDefinition> constructs = new();
 
         public MonumentDistrictType Type => type;
@@ -24,6 +25,11 @@ namespace RALVALOR.Core.Models.Monument.Districts
         /// The resources that complete the district.
         /// </summary>
         public float RequiredResources => requiredResources;
+
+        /// <summary>
+        /// What a builder brings the district on each walk.
+        /// </summary>
+        public float BuilderLoad => builderLoad;
 
         public IReadOnlyList<MonumentDistrictConstructDefinition> Constructs => constructs;
     }

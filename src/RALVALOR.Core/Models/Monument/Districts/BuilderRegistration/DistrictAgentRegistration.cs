@@ -7,6 +7,11 @@ namespace RALVALOR.Core.Models.Monument.Districts.BuilderRegistration
     {
         private readonly Subject<int> _builderRegistered = new();
 
+        public void Register(int agentId)
+        {
+            _builderRegistered.OnNext(agentId);
+        }
+
         public IObservable<int> OnBuilderRegisteredAsObservable()
         {
             return _builderRegistered;
