@@ -23,6 +23,7 @@ using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Tiles.GrowingResources;
 using RALVALOR.Core.Models.Tribe;
 using RALVALOR.Core.Models.Water;
+using RALVALOR.Core.Models.Weather;
 using RALVALOR.Core.Time;
 using UniRx;
 using UnityEngine;
@@ -48,6 +49,7 @@ namespace RALVALOR.Tests
         private readonly ResourceDeductionOverTimeService _deductions;
         private readonly TileService _tiles;
         private readonly Tick _tick = new();
+        private readonly WeatherService _weather = new(new RALVALOR.Core.Balancings.Balancing());
 
         public EventRulesTests()
         {
@@ -78,7 +80,7 @@ namespace RALVALOR.Tests
             var hives = new LocustHiveService(_tiles, definitions);
             var selection = new SelectedLocustHiveService(hives);
             var disasters = new DisasterService(definitions, hives, new WaterService(_tiles), new AgentService(null, new BasicTraitsBalancing(), new TribeBalancing(), new Modifiers()), _accounts,
-                notifications, selection, _deductions);
+                notifications, selection, _deductions, _weather);
             return (disasters, notifications, selection, hives);
         }
 
@@ -172,7 +174,7 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
-        public void LocustHivesSpawnWithAClickableNotificationAndTheirWaveEatsFoodAndClearsThem()
+        public void LocustHivesSpawnWithAClickableNotificationAndTheirWaveSwarmsEatsFoodAndClearsThem()
         {
             var (disasters, notifications, _, hives) = Disasters(
                 "{\"disasterType\": \"Locust\", \"startRound\": 1, \"locustWaves\": [{\"durationInTicks\": 2, \"numberOfHives\": 2," +
@@ -193,11 +195,13 @@ namespace RALVALOR.Tests
             Assert.True(hives.Hives[0].Tags.Contains(Tag.Selected));
 
             TickUntil(3, _deductions, disasters);
+            Assert.Equal((WeatherType.Locust, 2f), (_weather.Current, _weather.Intensity));
             Assert.Equal(ResourceDeductionReason.Locusts, Assert.Single(eating).Reason);
             Assert.Equal(new[] { LocustHiveDestroyReason.Cleared, LocustHiveDestroyReason.Cleared }, reasons);
             Assert.Equal(new[] { NotificationId.DisasterTriggered }, notifications.ActiveNotifications.Select(notification => notification.Definition.Id));
 
             TickUntil(4, _deductions, disasters);
+            Assert.Equal(WeatherType.Clear, _weather.Current);
             Assert.Equal(50, _accounts.Center.Amount(ResourceType.Food));
             Assert.Empty(eating);
             Assert.Empty(notifications.ActiveNotifications);

@@ -217,9 +217,10 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
-        public void WeatherChangesFireOnWeatherChangedAndTheWeatherWanesDayByDay()
+        public void WeatherChangesFireOnWeatherChangedTheWeatherWanesDayByDayAndAClearDayBringsWeatherByItsChance()
         {
-            var weather = new WeatherService();
+            var weather = new WeatherService(JsonUtility.FromJson<RALVALOR.Core.Balancings.Balancing>(
+                "{\"weather\": {\"weathers\": [{\"type\": \"LightRain\", \"chancePerDay\": 1}]}}"));
             var changes = new List<(WeatherType, WeatherType, WeatherStatus, bool)>();
             weather.OnWeatherChangedAsObservable().Subscribe(change => changes.Add(change));
 
@@ -230,21 +231,24 @@ namespace RALVALOR.Tests
             weather.DoTick(TickAt(Tick.RoundsPerDay));
             Assert.Equal(1f, weather.Intensity);
             weather.DoTick(TickAt(2 * Tick.RoundsPerDay));
+            Assert.Equal(WeatherType.Clear, weather.Current);
+            weather.DoTick(TickAt(3 * Tick.RoundsPerDay));
 
             Assert.Equal(new[]
             {
                 (WeatherType.Clear, WeatherType.Rain, WeatherStatus.Start, false),
                 (WeatherType.Rain, WeatherType.Storm, WeatherStatus.Stop, false),
                 (WeatherType.Rain, WeatherType.Storm, WeatherStatus.Continue, false),
-                (WeatherType.Storm, WeatherType.Clear, WeatherStatus.Stop, false)
+                (WeatherType.Storm, WeatherType.Clear, WeatherStatus.Stop, false),
+                (WeatherType.Clear, WeatherType.Rain, WeatherStatus.Start, false)
             }, changes);
-            Assert.Equal(WeatherType.Clear, weather.Current);
+            Assert.Equal(1f, weather.Intensity);
         }
 
         [Fact]
         public void TheTimeOfDayFollowsTheTick()
         {
-            var sunlight = new SunlightService(new TickService(), new DisasterService(new DisasterDefinitions(), new LocustHiveService(null, new DisasterDefinitions()), null, null, null, null, null, null));
+            var sunlight = new SunlightService(new TickService(), new DisasterService(new DisasterDefinitions(), new LocustHiveService(null, new DisasterDefinitions()), null, null, null, null, null, null, null));
             var times = new List<TimeOfDay>();
             sunlight.OnTimeOfDayChangedAsObservable().Subscribe(times.Add);
 

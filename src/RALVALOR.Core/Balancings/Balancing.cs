@@ -7,6 +7,7 @@ using RALVALOR.Core.Models.Buildings.BuildingsToPlace;
 using RALVALOR.Core.Models.Caravan;
 using RALVALOR.Core.Models.Monument;
 using RALVALOR.Core.Models.Tribe;
+using RALVALOR.Core.Models.Weather;
 using UnityEngine;
 
 namespace RALVALOR.Core.Balancings
@@ -25,6 +26,7 @@ namespace RALVALOR.Core.Balancings
         [SerializeField] private CaravansBalancing caravans = new();
         [SerializeField] private BuildingDefinitions buildings = new();
         [SerializeField] private MonumentDefinition monument = new();
+        [SerializeField] private WeatherBalancing weather = new();
 
         public IEventsBalancing Events => events;
 
@@ -44,5 +46,7 @@ namespace RALVALOR.Core.Balancings
         public BuildingDefinitions Buildings => buildings;
 
         public MonumentDefinition Monument => monument;
+
+        public WeatherBalancing Weather => weather;
     }
 }

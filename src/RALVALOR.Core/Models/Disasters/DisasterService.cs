@@ -13,6 +13,7 @@ using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceDeduction;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Water;
+using RALVALOR.Core.Models.Weather;
 using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Time;
 using RALVALOR.Core.Util;
@@ -32,6 +33,7 @@ namespace RALVALOR.Core.Models.Disasters
         private readonly INotificationService _notificationService;
         private readonly ISelectedLocustHiveService _selectedLocustHiveService;
         private readonly IResourceDeductionOverTimeService _resourceDeductionOverTimeService;
+        private readonly IWeatherService _weatherService;
         private readonly Subject<DisasterDefinition> _triggered = new();
         private readonly Subject<DisasterDefinition> _ended = new();
         private readonly Subject<(DisasterType Type, bool IsActive)> _stateChanged = new();
@@ -45,7 +47,7 @@ namespace RALVALOR.Core.Models.Disasters
         public DisasterService(DisasterDefinitions definitions, ILocustHiveService locustHiveService, IWaterService waterService,
             IAgentService agentService, IResourceAccountService resourceAccountService, INotificationService notificationService,
             ISelectedLocustHiveService selectedLocustHiveService,
-            IResourceDeductionOverTimeService resourceDeductionOverTimeService)
+            IResourceDeductionOverTimeService resourceDeductionOverTimeService, IWeatherService weatherService)
         {
             _definitions = definitions;
             _locustHiveService = locustHiveService;
@@ -55,6 +57,7 @@ namespace RALVALOR.Core.Models.Disasters
             _notificationService = notificationService;
             _selectedLocustHiveService = selectedLocustHiveService;
             _resourceDeductionOverTimeService = resourceDeductionOverTimeService;
+            _weatherService = weatherService;
             locustHiveService.OnCountChangedAsObservable()
                 .Where(count => count == 0 && _hivesNotification != null)
                 .Subscribe(_ =>
@@ -97,7 +100,7 @@ namespace RALVALOR.Core.Models.Disasters
 
         /// <summary>
         /// Advances the current disaster by a tick, goes to its next stage or ends it when its stage is over (which
-        /// ends the locusts' deduction of a wave), and starts the disaster that starts at the round.
+        /// ends the locusts' deduction of a wave and their swarm), and starts the disaster that starts at the round.
         /// </summary>
         public void DoTick(Tick tick)
         {
@@ -110,6 +113,11 @@ namespace RALVALOR.Core.Models.Disasters
                     {
                         _resourceDeductionOverTimeService.Stop(_locusts);
                         _locusts = null;
+                    }
+
+                    if (_weatherService.Current == WeatherType.Locust)
+                    {
+                        _weatherService.Stop(true);
                     }
 
                     if (_stageIndex + 1 < _disaster.Stages.Count)
@@ -194,6 +202,12 @@ namespace RALVALOR.Core.Models.Disasters
                                  wave.CalculateFoodLossFraction(_locustHiveService.Count);
                     _locusts = _resourceDeductionOverTimeService.Start(QuadrantId.Center, ResourceType.Food,
                         ResourceDeductionReason.Locusts, loss / wave.DurationInTicks * Tick.RoundsPerHour);
+                    if (_locustHiveService.Count > 0)
+                    {
+                        // The swarm is as strong as the hives that leave with it.
+                        _weatherService.Start(WeatherType.Locust, true, _locustHiveService.Count);
+                    }
+
                     _locustHiveService.ClearAllHives();
                     break;
                 case RaiseWaterLevelsFloodDisasterStageDefinition raise:

@@ -1,17 +1,26 @@
 using System;
+using RALVALOR.Core.Balancings;
 using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Time;
 using UniRx;
+using Random = RALVALOR.Core.Util.Randomness.Random;
 
 namespace RALVALOR.Core.Models.Weather
 {
     /// <summary>
-    /// A weather's intensity falls by one at the end of each day; at none, the weather stops by itself.
+    /// A weather's intensity falls by one at the end of each day; at none, the weather stops by itself. A day that
+    /// starts clear may bring a weather of the balancing, by its chance.
     /// </summary>
     public class WeatherService : IWeatherService, ITimeDependent, IPersistentService
     {
         private readonly Subject<(WeatherType, WeatherType, WeatherStatus, bool)> _weatherChanged = new();
         private readonly Subject<float> _intensityChanged = new();
+        private readonly WeatherBalancing _balancing;
+
+        public WeatherService(Balancing balancing)
+        {
+            _balancing = balancing.Weather;
+        }
 
         public WeatherType Current { get; private set; } = WeatherType.Clear;
 
@@ -67,12 +76,16 @@ namespace RALVALOR.Core.Models.Weather
 
         public void DoTick(Tick tick)
         {
-            if (!tick.IsEndOfDay || Current == WeatherType.Clear)
+            if (!tick.IsEndOfDay)
             {
                 return;
             }
 
-            if (Intensity > 1f)
+            if (Current == WeatherType.Clear)
+            {
+                Arrive();
+            }
+            else if (Intensity > 1f)
             {
                 SetIntensity(Intensity - 1f);
             }
@@ -101,6 +114,24 @@ namespace RALVALOR.Core.Models.Weather
             Current = gameData.map.weather;
             _weatherChanged.OnNext((WeatherType.Clear, Current, WeatherStatus.Persisting, false));
             SetIntensity(gameData.map.weatherIntensity);
+        }
+
+        /// <summary>
+        /// Draws which weather of the balancing comes, if any.
+        /// </summary>
+        private void Arrive()
+        {
+            float draw = Random.Range(0f, 1f);
+            foreach (WeatherBalancing.WeatherChance weather in _balancing.Weathers)
+            {
+                if (draw < weather.ChancePerDay)
+                {
+                    Start(weather.Type, false, weather.Severity);
+                    return;
+                }
+
+                draw -= weather.ChancePerDay;
+            }
         }
 
         private void SetIntensity(float intensity)
