@@ -25,12 +25,15 @@ namespace RALVALOR.Core.Models.Graphics.Profiles
 
         public TreesGraphics Trees { get; } = new();
 
-        internal void Apply(GraphicsProfile profile)
+        /// <summary>
+        /// Takes the profile's values, its sunlight as strong as the time of day's light intensity lets it.
+        /// </summary>
+        internal void Apply(GraphicsProfile profile, int sunlight)
         {
             FogOfWar.HiddenColor.Value = profile.FogOfWarHiddenColor;
             FogOfWar.ExploredColor.Value = profile.FogOfWarExploredColor;
             EnvironmentLighting.AmbientColor.Value = profile.AmbientColor;
-            Sunlight.Intensity.Value = profile.SunlightIntensity;
+            Sunlight.Intensity.Value = profile.SunlightIntensity * sunlight;
             Sunlight.Color.Value = profile.SunlightColor;
             Wind.Strength.Value = profile.WindStrength;
             foreach (VolumeId volumeId in Enums.GetValues<VolumeId>())
