@@ -64,6 +64,7 @@ namespace RALVALOR.Tests
             public readonly ResourceAccountService Accounts = new();
             public readonly PerkService Perks;
             public readonly QuadrantService Quadrants;
+            public readonly SectorExplorationService Sectors;
             public readonly CaravanService Caravans;
             public readonly TradeRouteService TradeRoutes;
             public readonly PhilosophyService Philosophies;
@@ -78,8 +79,10 @@ namespace RALVALOR.Tests
                 var tileExploration = new TileExplorationService(tileService);
                 var mapShape = new MapShapeService(map);
                 var quadrantsBalancing = new QuadrantsBalancing();
-                Quadrants = new QuadrantService(map, quadrantsBalancing, tileService, tileExploration,
-                    new SectorExplorationService(tileService, tileExploration, mapShape), new ResourceClusterService(tileService, quadrantsBalancing), Accounts);
+                Sectors = new SectorExplorationService(tileService, tileExploration, mapShape);
+                Quadrants = new QuadrantService(map, quadrantsBalancing, tileService, tileExploration, Sectors,
+                    new ResourceClusterService(tileService, quadrantsBalancing), Accounts);
+                tileService.PlaceTiles();
                 var balancing = Data<Balancing>("{'caravans':{'ticksPerTile':1}}");
                 Perks = new PerkService(Data<PerkDefinitions>("{'perks':[{'type':'Bookworm'},{'type':'Brawling','buildingTypes':['HuntersHall']}]}"), Items);
                 Caravans = new CaravanService(balancing, mapShape, Accounts, Agents, Quadrants);
@@ -113,15 +116,15 @@ namespace RALVALOR.Tests
         {
             return new JourneyService(
                 Data<JourneyEventCategories>($"{{'ticksPerStep':2,'inventoryCapacity':4,'explorerSlots':2,'categories':[{{'destinations':['North'],'events':[{events}]}}]}}"),
-                new JourneyEventOptionConditions(), world.Accounts, world.Perks, Items, world.Agents);
+                new JourneyEventOptionConditions(), world.Accounts, world.Perks, Items, world.Agents, world.Sectors);
         }
 
         [Fact]
-        public void AJourneyStartsOnlyWithExplorersAndGoesThroughItsStatusesToItsConclusion()
+        public void AJourneyStartsOnlyWithExplorersAndGoesThroughItsStatusesToItsConclusionExploringTheSectorsItReached()
         {
             var world = new World();
             var service = Journeys(world, "{'id':'camp','options':[{'id':'search','outcomes':[{'id':'amulet','effects':[{'type':'GetJourneyItem','journeyItem':'Locus'}]}]}]}");
-            var platform = new OtherBuilding(BuildingType.ExplorerPlatform, Position.Origin, QuadrantId.Center, null);
+            var platform = new ExplorerPlatform(Position.Origin, QuadrantId.Center, null, service);
             var journey = service.GetJourney(platform);
             var statuses = new List<JourneyStatus>();
             service.OnJourneyStatusChangedAsObservable().Subscribe(changed => statuses.Add(changed.Status));
@@ -132,7 +135,11 @@ namespace RALVALOR.Tests
             Assert.Equal(JourneyStatus.Loadout, journey.Status);
 
             var explorer = world.Spawn(1)[0];
+            var offered = new List<bool>();
+            journey.Explorers.Registration.OnChangedAsObservable()
+                .Subscribe(_ => offered.Add(explorer.CanBeAssignedToBuilding(platform, AgentBuildingAssignmentType.Explorer)));
             journey.AddExplorer(explorer, null);
+            Assert.Equal(new[] { true, false }, offered);
             journey.CenterAccountInventory.TransferAllToOtherInventory(journey.Inventory);
             Assert.True(explorer.IsAssignedTo(platform));
             Assert.Equal(15, journey.Inventory.Amount(new JourneyResourceInventorySlotIdentifier(ResourceType.Food)));
@@ -152,8 +159,12 @@ namespace RALVALOR.Tests
             Assert.Equal(JourneyStatus.FinishedReachedHome, journey.Status);
             Assert.False(explorer.IsOnJourney);
 
+            SectorExplorationResult explored = null;
+            world.Sectors.OnSectorExploredAsObservable().Subscribe(result => explored = result);
             journey.Conclude();
             Assert.True(journey.IsConcluded);
+            Assert.Equal(new[] { new Position(0, 3) }, explored.SectorCenters);
+            Assert.Equal(1f / 7, world.Sectors.GetExplorationRate(QuadrantId.North));
             Assert.Equal(15f, world.Accounts.Center.Amount(ResourceType.Food));
             Assert.True(world.Perks.IsActive(PerkType.Locus));
             Assert.False(explorer.IsAssignedTo(platform));

@@ -194,18 +194,21 @@ namespace RALVALOR.Core.Models.Agents
 
         /// <summary>
         /// Registers the agent at the building (as worker, or as explorer of its journey) in place of its former
-        /// assignment; a building without room keeps it out.
+        /// assignment; a building without room keeps it out. It is registered once assigned, so that what follows the
+        /// registration sees it assigned.
         /// </summary>
         public void Assign(IBuilding building, AgentBuildingAssignmentType assignmentType)
         {
             UnassignFromBuilding();
-            if (RegistrationAt(building, assignmentType)?.Register(this) == false)
+            IRegistration<Agent> registration = RegistrationAt(building, assignmentType);
+            if (registration is { CapacityLeft: <= 0 } && !registration.IsRegistered(this))
             {
                 return;
             }
 
             AssignmentType = assignmentType;
             _assignedBuilding.Value = Optional.Of(building);
+            registration?.Register(this);
         }
 
         public void UnassignFromBuilding()

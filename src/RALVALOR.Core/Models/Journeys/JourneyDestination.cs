@@ -1,4 +1,6 @@
+using System;
 using RALVALOR.Core.Localization;
+using RALVALOR.Core.Models.Quadrants;
 
 namespace RALVALOR.Core.Models.Journeys
 {
@@ -23,6 +25,14 @@ namespace RALVALOR.Core.Models.Journeys
         public static LocaKey GetDestinationHeadlineOrdinalLocaKey(int ordinal)
         {
             return new LocaKey(TableReferenceId.Journey, $"journey-destination.headline.ordinal.{ordinal}");
+        }
+
+        /// <summary>
+        /// The quadrant of the same name, which the journey explores.
+        /// </summary>
+        public static QuadrantId ToQuadrantId(this JourneyDestination value)
+        {
+            return Enum.Parse<QuadrantId>(value.ToString());
         }
 
         public static LocaKey ToNameLocaKey(this JourneyDestination value)

@@ -70,7 +70,8 @@ namespace RALVALOR.Core.Models.Journeys
         }
 
         /// <summary>
-        /// Assigns the member as explorer, in place of the other one if given.
+        /// Assigns the member as explorer, in place of the other one if given; it is registered once assigned, so that
+        /// the explorer picker no longer offers it.
         /// </summary>
         public void Add(Agent agent, Agent agentToReplace)
         {
@@ -79,12 +80,13 @@ namespace RALVALOR.Core.Models.Journeys
                 Remove(agentToReplace);
             }
 
-            if (!_registration.Register(agent))
+            if (_registration.CapacityLeft <= 0 && !_registration.IsRegistered(agent))
             {
                 return;
             }
 
             agent.Assign(_building, AgentBuildingAssignmentType.Explorer);
+            _registration.Register(agent);
             agent.OnAssignedBuildingChangedAsObservable()
                 .Where(_ => !agent.IsAssignedTo(_building))
                 .First()

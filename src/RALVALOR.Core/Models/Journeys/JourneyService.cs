@@ -10,6 +10,7 @@ using RALVALOR.Core.Models.Journeys.Inventory;
 using RALVALOR.Core.Models.Perks.Definitions;
 using RALVALOR.Core.Models.Perks.Services;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Models.Sectors;
 using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Time;
 using UniRx;
@@ -17,8 +18,9 @@ using UniRx;
 namespace RALVALOR.Core.Models.Journeys
 {
     /// <summary>
-    /// The journeys of the explorers' buildings; the journey items brought home give the tribe their perks. A saved
-    /// journey is taken over by its building's journey, now or once the building asks for it.
+    /// The journeys of the explorers' buildings; the journey items brought home give the tribe their perks and the
+    /// sectors reached on the way are explored. A saved journey is taken over by its building's journey, now or once
+    /// the building asks for it.
     /// </summary>
     public class JourneyService : IJourneyService, ITimeDependent, IPersistentService
     {
@@ -27,6 +29,7 @@ namespace RALVALOR.Core.Models.Journeys
         private readonly IPerkService _perkService;
         private readonly IList<IJourneyItemPerkDefinition> _itemDefinitions;
         private readonly IAgentService _agentService;
+        private readonly ISectorExplorationService _sectorExplorationService;
         private readonly IJourneyInventory _centerAccountInventory;
         private readonly List<JourneysData.JourneyData> _saved = new();
         private readonly Dictionary<IBuilding, Journey> _journeys = new();
@@ -35,9 +38,10 @@ namespace RALVALOR.Core.Models.Journeys
 
         public JourneyService(JourneyEventCategories eventCategories, IJourneyEventOptionConditions optionConditions,
             IResourceAccountService resourceAccountService, IPerkService perkService, IList<IJourneyItemPerkDefinition> itemDefinitions,
-            IAgentService agentService)
+            IAgentService agentService, ISectorExplorationService sectorExplorationService)
         {
             _agentService = agentService;
+            _sectorExplorationService = sectorExplorationService;
             _eventCategories = eventCategories;
             _optionConditions = optionConditions;
             _perkService = perkService;
@@ -101,7 +105,11 @@ namespace RALVALOR.Core.Models.Journeys
             journey.OnStatusChangedAsObservable().Subscribe(_journeyStatusChanged.OnNext);
             journey.OnStatusChangedAsObservable()
                 .Where(_ => journey.IsConcluded && journey.Status == JourneyStatus.FinishedReachedHome)
-                .Subscribe(_ => GiveItemPerks(journey.Inventory));
+                .Subscribe(_ =>
+                {
+                    GiveItemPerks(journey.Inventory);
+                    _sectorExplorationService.Explore(journey.Destination.ToQuadrantId(), journey.SectorsExplored);
+                });
             journey.OnEventTriggeredAsObservable().Subscribe(_journeyEventTriggered.OnNext);
             _journeys[building] = journey;
             return journey;

@@ -39,5 +39,11 @@ namespace RALVALOR.Core.Models.Sectors
         /// Explores every hidden tile of the quadrant.
         /// </summary>
         void ExploreAll(QuadrantId quadrantId);
+
+        /// <summary>
+        /// Explores so many sectors of the quadrant, the nearest to the home first: a sector is the quadrant's tiles
+        /// at one distance from the centre of the map.
+        /// </summary>
+        void Explore(QuadrantId quadrantId, int sectors);
     }
 }

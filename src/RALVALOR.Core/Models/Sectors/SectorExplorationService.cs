@@ -38,9 +38,25 @@ namespace RALVALOR.Core.Models.Sectors
         public void ExploreAll(QuadrantId quadrantId)
         {
             IShape quadrant = _mapShapeService.Shape.GetQuadrant(quadrantId);
-            List<Position> hidden = quadrant.Positions.Where(position => !_tileService.Get(position).IsExplored).ToList();
+            Explore(quadrant.Positions, new[] { quadrant.Center });
+        }
+
+        public void Explore(QuadrantId quadrantId, int sectors)
+        {
+            List<IShape> explored = _mapShapeService.Shape.GetQuadrant(quadrantId).Positions
+                .GroupBy(position => position.DistanceTo(Position.Origin))
+                .OrderBy(sector => sector.Key)
+                .Take(sectors)
+                .Select(sector => (IShape)new Shape(sector))
+                .ToList();
+            Explore(explored.SelectMany(sector => sector.Positions), explored.Select(sector => sector.Center).ToList());
+        }
+
+        private void Explore(IEnumerable<Position> positions, IReadOnlyList<Position> sectorCenters)
+        {
+            List<Position> hidden = positions.Where(position => !_tileService.Get(position).IsExplored).ToList();
             _tileExplorationService.SetStatus(hidden, TileExplorationStatus.Explored, animateUncover: true);
-            _sectorExplored.OnNext(new SectorExplorationResult(new[] { quadrant.Center }, true));
+            _sectorExplored.OnNext(new SectorExplorationResult(sectorCenters, true));
         }
     }
 }
