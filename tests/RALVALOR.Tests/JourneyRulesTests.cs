@@ -215,11 +215,15 @@ namespace RALVALOR.Tests
             var world = new World();
             var members = world.Spawn(2);
             world.Accounts.Center.Add(ResourceType.Food, 30);
+            int gone = 0;
+            members.ForEach(member => member.OnDisappearedAsObservable().Subscribe(_ => gone++));
 
             var caravan = world.Caravans.CreateOutpostCaravan(QuadrantId.Center, QuadrantId.North, members, new Resources().With(ResourceType.Food, 20));
             Assert.Equal(10f, world.Accounts.Center.Amount(ResourceType.Food));
             Assert.Equal(20f, caravan.ResourceStorage.Amount(ResourceType.Food));
             Assert.Empty(world.Agents.ActiveAgents);
+            Assert.Equal(2, gone);
+            Assert.Equal(2, world.Agents.AliveAgents.Count);
 
             world.TickCaravansUntil(() => caravan.Status == CaravanStatus.Arrived);
             Assert.Equal(QuadrantStatus.Unlocked, world.Quadrants.GetQuadrant(QuadrantId.North).Status);

@@ -111,11 +111,12 @@ namespace RALVALOR.Core.Models.Agents
         }
 
         /// <summary>
-        /// A member leaves the world for a while (with a caravan); it stays part of the tribe.
+        /// A member leaves the world for a while (with a caravan), and its place of work; it stays part of the tribe.
         /// </summary>
         public void SendAway(Agent agent)
         {
             _activeAgents.Remove(agent);
+            agent.Disappear(DisappearingReason.SentAway);
         }
 
         public void Reappear(Agent agent, Position position)
@@ -174,7 +175,7 @@ namespace RALVALOR.Core.Models.Agents
         private void Add(Agent agent, bool active)
         {
             agent.OnFocusedAsObservable().Subscribe(_focused.OnNext);
-            agent.OnDisappearedAsObservable().Subscribe(_ => Remove(agent));
+            agent.OnDisappearedAsObservable().Where(_ => agent.DisappearingReason != DisappearingReason.SentAway).Subscribe(_ => Remove(agent));
             _aliveAgents.Add(agent);
             if (active)
             {

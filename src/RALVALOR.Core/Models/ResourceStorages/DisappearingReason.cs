@@ -5,5 +5,6 @@ namespace RALVALOR.Core.Models.ResourceStorages
         Unknown,
         RemovedFromTribe,
         ToleranceChange,
+        SentAway,
     }
 }
