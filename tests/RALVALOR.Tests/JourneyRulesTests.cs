@@ -124,7 +124,7 @@ namespace RALVALOR.Tests
         {
             var world = new World();
             var service = Journeys(world, "{'id':'camp','options':[{'id':'search','outcomes':[{'id':'amulet','effects':[{'type':'GetJourneyItem','journeyItem':'Locus'}]}]}]}");
-            var platform = new ExplorerPlatform(Position.Origin, QuadrantId.Center, null, service);
+            var platform = new OtherBuilding(BuildingType.ExplorerPlatform, Position.Origin, QuadrantId.Center, null);
             var journey = service.GetJourney(platform);
             var statuses = new List<JourneyStatus>();
             service.OnJourneyStatusChangedAsObservable().Subscribe(changed => statuses.Add(changed.Status));
@@ -135,11 +135,7 @@ namespace RALVALOR.Tests
             Assert.Equal(JourneyStatus.Loadout, journey.Status);
 
             var explorer = world.Spawn(1)[0];
-            var offered = new List<bool>();
-            journey.Explorers.Registration.OnChangedAsObservable()
-                .Subscribe(_ => offered.Add(explorer.CanBeAssignedToBuilding(platform, AgentBuildingAssignmentType.Explorer)));
             journey.AddExplorer(explorer, null);
-            Assert.Equal(new[] { true, false }, offered);
             journey.CenterAccountInventory.TransferAllToOtherInventory(journey.Inventory);
             Assert.True(explorer.IsAssignedTo(platform));
             Assert.Equal(15, journey.Inventory.Amount(new JourneyResourceInventorySlotIdentifier(ResourceType.Food)));

@@ -161,7 +161,7 @@ namespace RALVALOR.Tests
             string output = WithCheats().Run(Then(NewRun, "key LeftControl+U", "frames 5", "click ExplorerPlatform",
                 "click journey-button", "click journey-open-button", "click agent-slots-empty.root", "key Escape",
                 "click agent-slots-empty.root", "click agent-card-details 2", "click agent-slots-empty.root",
-                "click agent-card-details 3", "click amount-label", "click start-journey", "click start-journey-acknowledge",
+                "click agent-card-details 2", "click amount-label", "click start-journey", "click start-journey-acknowledge",
                 "key LeftControl+J", "frames 5", "click option", "click take-all", "click return", "key LeftControl+J", "frames 5",
                 "click prepare-for-conclusion", "click collect-rewards"));
 
