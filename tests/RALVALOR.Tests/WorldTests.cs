@@ -164,6 +164,15 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
+        public void TheSunRisesInADisasterToo()
+        {
+            string output = Saved("\"tick\":{\"round\":4400,\"speedLevel\":3}").RunUntil(printed => Regex.IsMatch(printed, @"light: sun (?!0,)[\d.]+, Plague 1"),
+                Then(Continue, "key Space"));
+
+            Assert.Matches(@"light: sun (?!0,)[\d.]+, Plague 1", output);
+        }
+
+        [Fact]
         public void AtNightTheShadowFogCoversTheUnlitTilesItsTentaclesReachOutAtTheFiresLightAndTheStormsLightningStrikes()
         {
             string output = Saved("\"tick\":{\"round\":400,\"speedLevel\":3}," + Home[..^1] + ",\"weather\":2,\"weatherIntensity\":2}," +
