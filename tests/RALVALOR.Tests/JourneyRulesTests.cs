@@ -65,6 +65,7 @@ namespace RALVALOR.Tests
             public readonly ResourceAccountService Accounts = new();
             public readonly PerkService Perks;
             public readonly QuadrantService Quadrants;
+            public readonly SectorExplorationService Sectors;
             public readonly CaravanService Caravans;
             public readonly TradeRouteService TradeRoutes;
             public readonly PhilosophyService Philosophies;
@@ -79,8 +80,10 @@ namespace RALVALOR.Tests
                 var tileExploration = new TileExplorationService(tileService);
                 var mapShape = new MapShapeService(map);
                 var quadrantsBalancing = new QuadrantsBalancing();
-                Quadrants = new QuadrantService(map, quadrantsBalancing, tileService, tileExploration,
-                    new SectorExplorationService(tileService, tileExploration, mapShape), new ResourceClusterService(tileService, quadrantsBalancing), Accounts);
+                Sectors = new SectorExplorationService(tileService, tileExploration, mapShape);
+                Quadrants = new QuadrantService(map, quadrantsBalancing, tileService, tileExploration, Sectors,
+                    new ResourceClusterService(tileService, quadrantsBalancing), Accounts);
+                tileService.PlaceTiles();
                 var balancing = Data<Balancing>("{'caravans':{'ticksPerTile':1}}");
                 Perks = new PerkService(Data<PerkDefinitions>("{'perks':[{'type':'Bookworm'},{'type':'Brawling','buildingTypes':['HuntersHall']}]}"), Items);
                 Caravans = new CaravanService(balancing, mapShape, Accounts, Agents, Quadrants);
@@ -114,11 +117,11 @@ namespace RALVALOR.Tests
         {
             return new JourneyService(
                 Data<JourneyEventCategories>($"{{'ticksPerStep':2,'inventoryCapacity':4,'explorerSlots':2,'categories':[{{'destinations':['North'],'events':[{events}]}}]}}"),
-                new JourneyEventOptionConditions(), world.Accounts, world.Perks, Items, world.Agents);
+                new JourneyEventOptionConditions(), world.Accounts, world.Perks, Items, world.Agents, world.Sectors);
         }
 
         [Fact]
-        public void AJourneyStartsOnlyWithExplorersAndGoesThroughItsStatusesToItsConclusion()
+        public void AJourneyStartsOnlyWithExplorersAndGoesThroughItsStatusesToItsConclusionExploringTheSectorsItReached()
         {
             var world = new World();
             var service = Journeys(world, "{'id':'camp','options':[{'id':'search','outcomes':[{'id':'amulet','effects':[{'type':'GetJourneyItem','journeyItem':'Locus'}]}]}]}");
@@ -153,8 +156,12 @@ namespace RALVALOR.Tests
             Assert.Equal(JourneyStatus.FinishedReachedHome, journey.Status);
             Assert.False(explorer.IsOnJourney);
 
+            SectorExplorationResult explored = null;
+            world.Sectors.OnSectorExploredAsObservable().Subscribe(result => explored = result);
             journey.Conclude();
             Assert.True(journey.IsConcluded);
+            Assert.Equal(new[] { new Position(0, 3) }, explored.SectorCenters);
+            Assert.Equal(1f / 7, world.Sectors.GetExplorationRate(QuadrantId.North));
             Assert.Equal(15f, world.Accounts.Center.Amount(ResourceType.Food));
             Assert.True(world.Perks.IsActive(PerkType.Locus));
             Assert.False(explorer.IsAssignedTo(platform));
@@ -205,11 +212,15 @@ namespace RALVALOR.Tests
             var world = new World();
             var members = world.Spawn(2);
             world.Accounts.Center.Add(ResourceType.Food, 30);
+            int gone = 0;
+            members.ForEach(member => member.OnDisappearedAsObservable().Subscribe(_ => gone++));
 
             var caravan = world.Caravans.CreateOutpostCaravan(QuadrantId.Center, QuadrantId.North, members, new Resources().With(ResourceType.Food, 20));
             Assert.Equal(10f, world.Accounts.Center.Amount(ResourceType.Food));
             Assert.Equal(20f, caravan.ResourceStorage.Amount(ResourceType.Food));
             Assert.Empty(world.Agents.ActiveAgents);
+            Assert.Equal(2, gone);
+            Assert.Equal(2, world.Agents.AliveAgents.Count);
 
             world.TickCaravansUntil(() => caravan.Status == CaravanStatus.Arrived);
             Assert.Equal(QuadrantStatus.Unlocked, world.Quadrants.GetQuadrant(QuadrantId.North).Status);

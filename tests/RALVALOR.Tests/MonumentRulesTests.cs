@@ -27,6 +27,7 @@ using RALVALOR.Core.Models.Tiles.GrowingResources;
 using RALVALOR.Core.Models.Tiles.Water;
 using RALVALOR.Core.Models.Tribe;
 using RALVALOR.Core.Models.Water;
+using RALVALOR.Core.Models.Weather;
 using RALVALOR.Core.Time;
 using RALVALOR.Core.Util.Randomness.RandomNameGenerator;
 using RALVALOR.Core.Util.UniRx;
@@ -92,7 +93,7 @@ namespace RALVALOR.Tests
             var hives = new LocustHiveService(_tiles, definitions);
             return new DisasterService(definitions, hives, new WaterService(_tiles), _agents, _accounts,
                 new NotificationService(JsonUtility.FromJson<NotificationDefinitions>("{\"notifications\": [{\"id\": \"DisasterTriggered\"}]}").Instances),
-                new SelectedLocustHiveService(hives), new ResourceDeductionOverTimeService(_accounts), _monuments, _tiles);
+                new SelectedLocustHiveService(hives), new ResourceDeductionOverTimeService(_accounts), _monuments, _tiles, new WeatherService(new RALVALOR.Core.Balancings.Balancing()));
         }
 
         private void Run(int ticks, params ITimeDependent[] services)

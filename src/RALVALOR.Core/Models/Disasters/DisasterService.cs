@@ -18,6 +18,7 @@ using RALVALOR.Core.Models.ResourceDeduction;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Water;
+using RALVALOR.Core.Models.Weather;
 using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Time;
 using RALVALOR.Core.Util;
@@ -39,6 +40,7 @@ namespace RALVALOR.Core.Models.Disasters
         private readonly IResourceDeductionOverTimeService _resourceDeductionOverTimeService;
         private readonly IMonumentService _monumentService;
         private readonly ITileService _tileService;
+        private readonly IWeatherService _weatherService;
         private readonly Subject<DisasterDefinition> _triggered = new();
         private readonly Subject<DisasterDefinition> _ended = new();
         private readonly Subject<(DisasterType Type, bool IsActive)> _stateChanged = new();
@@ -53,7 +55,7 @@ namespace RALVALOR.Core.Models.Disasters
             IAgentService agentService, IResourceAccountService resourceAccountService, INotificationService notificationService,
             ISelectedLocustHiveService selectedLocustHiveService,
             IResourceDeductionOverTimeService resourceDeductionOverTimeService, IMonumentService monumentService,
-            ITileService tileService)
+            ITileService tileService, IWeatherService weatherService)
         {
             _definitions = definitions;
             _locustHiveService = locustHiveService;
@@ -65,6 +67,7 @@ namespace RALVALOR.Core.Models.Disasters
             _resourceDeductionOverTimeService = resourceDeductionOverTimeService;
             _monumentService = monumentService;
             _tileService = tileService;
+            _weatherService = weatherService;
             locustHiveService.OnCountChangedAsObservable()
                 .Where(count => count == 0 && _hivesNotification != null)
                 .Subscribe(_ =>
@@ -107,7 +110,7 @@ namespace RALVALOR.Core.Models.Disasters
 
         /// <summary>
         /// Advances the current disaster by a tick, goes to its next stage or ends it when its stage is over (which
-        /// ends the locusts' deduction of a wave), and starts the disaster that starts at the round.
+        /// ends the locusts' deduction of a wave and their swarm), and starts the disaster that starts at the round.
         /// </summary>
         public void DoTick(Tick tick)
         {
@@ -120,6 +123,11 @@ namespace RALVALOR.Core.Models.Disasters
                     {
                         _resourceDeductionOverTimeService.Stop(_locusts);
                         _locusts = null;
+                    }
+
+                    if (_weatherService.Current == WeatherType.Locust)
+                    {
+                        _weatherService.Stop(true);
                     }
 
                     if (_stageIndex + 1 < _disaster.Stages.Count)
@@ -204,6 +212,12 @@ namespace RALVALOR.Core.Models.Disasters
                                  wave.CalculateFoodLossFraction(_locustHiveService.Count);
                     _locusts = _resourceDeductionOverTimeService.Start(QuadrantId.Center, ResourceType.Food,
                         ResourceDeductionReason.Locusts, loss / wave.DurationInTicks * Tick.RoundsPerHour);
+                    if (_locustHiveService.Count > 0)
+                    {
+                        // The swarm is as strong as the hives that leave with it.
+                        _weatherService.Start(WeatherType.Locust, true, _locustHiveService.Count);
+                    }
+
                     _locustHiveService.ClearAllHives();
                     break;
                 case RaiseWaterLevelsFloodDisasterStageDefinition raise:
