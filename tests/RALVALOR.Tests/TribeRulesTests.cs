@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using RALVALOR.Core;
@@ -15,6 +16,11 @@ using RALVALOR.Core.Models.Death;
 using RALVALOR.Core.Models.Factions;
 using RALVALOR.Core.Models.InnerConflict;
 using RALVALOR.Core.Models.InnerConflict.Definitions;
+using RALVALOR.Core.Models.Locust.Hives;
+using RALVALOR.Core.Models.NightHorn;
+using RALVALOR.Core.Models.Disasters.Definitions;
+using RALVALOR.Core.Models.StayOutOfWater;
+using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Models.Light;
 using RALVALOR.Core.Models.Medicine;
 using RALVALOR.Core.Models.Medicine.Distribution;
@@ -83,6 +89,29 @@ namespace RALVALOR.Tests
                 tick.Increment();
                 service.DoTick(tick);
             }
+        }
+
+        private AgentBehaviourTree Tree(BuildingService buildings, TileService tiles, LocustHiveService hives = null,
+            NightHornService horn = null, StayOutOfWaterService stayOut = null)
+        {
+            return new AgentBehaviourTree(_agents, buildings, _accounts, tiles, new SunlightService(new TickService(), null), _balancing,
+                hives ?? new LocustHiveService(tiles, new DisasterDefinitions()), horn ?? new NightHornService(),
+                stayOut ?? new StayOutOfWaterService(tiles, new WaterService(tiles)));
+        }
+
+        /// <summary>
+        /// A hexagon of plains round Home, with the water saved on some of its tiles.
+        /// </summary>
+        private static TileService Tiles(BuildingService buildings, int radius, params (Position Position, WaterLevel Water)[] water)
+        {
+            var rows = Enumerable.Range(-radius, 2 * radius + 1).Select(row => $"\"{new string('P', 2 * radius + 1 - Math.Abs(row))}\"");
+            var tiles = new TileService(new PlaygroundMap(JsonUtility.FromJson<MapConfiguration>(
+                    $"{{\"playground\": {{\"quadrants\": [{{\"quadrant\": \"Center\", \"rows\": [{string.Join(",", rows)}]}}]}}}}")),
+                new GrowingResourcesBalancing(), new PositionService(), new Given<IBuildingService>(buildings));
+            var saved = new GameData();
+            saved.map.tiles = water.Select(tile => new TileData { q = tile.Position.Q, r = tile.Position.R, water = tile.Water }).ToList();
+            tiles.ReadFrom(saved);
+            return tiles;
         }
 
         [Fact]
@@ -165,13 +194,109 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
+        public void AMemberInTheFloodIsInTheWaterInDangerWhereItCanDrownAndToldToStayOutGetsOut()
+        {
+            Agent agent = Spawn(1)[0];
+            var buildings = new BuildingService(_accounts);
+            TileService tiles = Tiles(buildings, 1, (Home, WaterLevel.Medium), (new Position(1, 0), WaterLevel.Low));
+            var stayOut = new StayOutOfWaterService(tiles, new WaterService(tiles));
+            AgentBehaviourTree tree = Tree(buildings, tiles, stayOut: stayOut);
+            var death = new DeathService(_agents, tiles);
+            var stats = new AgentStatsService(_agents);
+            var inWater = new List<int>();
+            stats.AgentsInWaterChangedAsObservable().Subscribe(inWater.Add);
+            var tick = new Tick();
+
+            agent.PlaceAt(new Position(1, 0));
+            Run(death, 1, tick);
+            stats.DoTick(tick);
+            Assert.Equal((true, false), (agent.HasCondition(AgentCondition.InWater), agent.HasCondition(AgentCondition.InDanger)));
+            agent.PlaceAt(Home);
+            Run(death, 1, tick);
+            Assert.True(agent.HasCondition(AgentCondition.InDanger));
+            Run(tree, 20, tick);
+            Assert.Equal(Home, agent.CurrentPosition);
+
+            stayOut.Toggle();
+            Run(tree, 1, tick);
+            Assert.Equal(BehaviourType.GettingOutOfWater, agent.CurrentBehaviourType);
+            Run(tree, 10, tick);
+            Run(death, 1, tick);
+            stats.DoTick(tick);
+            Assert.Equal(BehaviourType.Idle, agent.CurrentBehaviourType);
+            Assert.Equal(WaterLevel.None, tiles.Get(agent.CurrentPosition).TileWater.WaterLevel);
+            Assert.Equal(new[] { 0, 1, 0 }, inWater);
+        }
+
+        [Fact]
+        public void TheNightHornCallsTheMembersToTheLightOfTheNearestFireKeepingOutOfTheWaterIfTold()
+        {
+            Agent agent = Spawn(1)[0];
+            var buildings = new BuildingService(_accounts);
+            TileService tiles = Tiles(buildings, 1, (Home, WaterLevel.Low));
+            var stayOut = new StayOutOfWaterService(tiles, new WaterService(tiles));
+            var horn = new NightHornService();
+            AgentBehaviourTree tree = Tree(buildings, tiles, horn: horn, stayOut: stayOut);
+            var fire = new OutpostFire(new Position(-1, 0), QuadrantId.Center, new TileWater(), new FireLightDefinition(), _accounts.Center, null);
+            buildings.PlaceBuilding(fire, false);
+            agent.PlaceAt(new Position(1, 0));
+            var positions = new List<Position>();
+            agent.OnCurrentPositionChangedAsObservable().Subscribe(positions.Add);
+            var tick = new Tick();
+            stayOut.Toggle();
+
+            Run(tree, 10, tick);
+            horn.Toggle(NightHornMode.Both);
+            Run(tree, 40, tick);
+            Assert.Equal(BehaviourType.RetreatToLight, agent.CurrentBehaviourType);
+            Assert.True(agent.CurrentPosition.DistanceTo(fire.Center) <= fire.Light.EffectiveRadius);
+            Assert.True(positions.Count > 2);
+            Assert.DoesNotContain(Home, positions);
+
+            horn.Toggle(NightHornMode.Both);
+            Run(tree, 1, tick);
+            Assert.Equal(BehaviourType.Idle, agent.CurrentBehaviourType);
+        }
+
+        [Fact]
+        public void HuntersToldToDestroyTheLocustHivesAttackTheNearestUntilItIsDestroyed()
+        {
+            Agent hunter = Spawn(1)[0];
+            var buildings = new BuildingService(_accounts);
+            TileService tiles = Tiles(buildings, 3);
+            var hives = new LocustHiveService(tiles, new DisasterDefinitions());
+            AgentBehaviourTree tree = Tree(buildings, tiles, hives);
+            var hall = new HuntersHall(Home, QuadrantId.Center, new TileWater(), JsonUtility.FromJson<BuildingDefinition>("{\"workers\":1}"),
+                new BuildingsModifiers(), null);
+            buildings.PlaceBuilding(hall, false);
+            hunter.AssignToBuilding(hall);
+            hives.SpawnHives(1, QuadrantId.Center);
+            ILocustHive hive = hives.Hives[0];
+            var steps = new List<BehaviourStep>();
+            hunter.OnCurrentBehaviourStepChangedAsObservable().Subscribe(steps.Add);
+            var destroyed = new List<LocustHiveDestroyReason>();
+            hive.OnDestroyedAsObservable().Subscribe(destruction => destroyed.Add(destruction.Reason));
+            var tick = new Tick();
+
+            Run(tree, 100, tick);
+            Assert.Equal((BehaviourType.HuntersHallHuntingAnimals, 100f), (hunter.CurrentBehaviourType, hive.Health));
+
+            hall.ShouldKillLocustHives = true;
+            Run(tree, 1, tick);
+            Assert.Equal(BehaviourType.HuntersHallKillingLocusts, hunter.CurrentBehaviourType);
+            Run(tree, 100, tick);
+            Assert.Equal(new[] { LocustHiveDestroyReason.PlayerAction }, destroyed);
+            Assert.Equal(new[] { BehaviourStep.None, BehaviourStep.OnLocustHiveAttack, BehaviourStep.None }, steps);
+            Assert.Equal(BehaviourType.HuntersHallHuntingAnimals, hunter.CurrentBehaviourType);
+        }
+
+        [Fact]
         public void AMemberWhoseNeedRunsLowGoesToMeetItWhileItCan()
         {
             Agent agent = Spawn(1)[0];
             var buildings = new BuildingService(_accounts);
             var tiles = new TileService(new NoMap(), new GrowingResourcesBalancing(), new PositionService(), new Given<IBuildingService>(buildings));
-            var tree = new AgentBehaviourTree(_agents, buildings, _accounts, tiles,
-                new SunlightService(new TickService(), null), _balancing);
+            AgentBehaviourTree tree = Tree(buildings, tiles);
             var tick = new Tick();
             IResourceStorage food = _accounts.GetAccount(QuadrantId.Center);
             var failed = new List<BehaviourType>();
@@ -198,7 +323,7 @@ namespace RALVALOR.Tests
             List<Agent> agents = Spawn(2);
             var buildings = new BuildingService(_accounts);
             var tiles = new TileService(new NoMap(), new GrowingResourcesBalancing(), new PositionService(), new Given<IBuildingService>(buildings));
-            var tree = new AgentBehaviourTree(_agents, buildings, _accounts, tiles, new SunlightService(new TickService(), null), _balancing);
+            AgentBehaviourTree tree = Tree(buildings, tiles);
             var trees = JsonUtility.FromJson<SpiritualUpgrades>("{\"trees\":[{\"treeType\":\"Red\"},{\"treeType\":\"Yellow\"},{\"treeType\":\"Green\"}]}");
             var spiritual = new SpiritualUpgradesService(trees.Trees, _accounts, new BuildingsModifiers(), buildings);
             var lodge = new SpiritLodge(Home, QuadrantId.Center, new TileWater(), JsonUtility.FromJson<BuildingDefinition>("{\"workers\":1}"),

@@ -6,13 +6,18 @@ using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Buildings;
 using RALVALOR.Core.Models.Buildings.Types;
 using RALVALOR.Core.Models.Light;
+using RALVALOR.Core.Models.Locust.Hives;
+using RALVALOR.Core.Models.NightHorn;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Rituals;
+using RALVALOR.Core.Models.StayOutOfWater;
 using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Tribe;
+using RALVALOR.Core.Models.Water;
 using RALVALOR.Core.Pathfinding;
 using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Time;
+using RALVALOR.Core.Util;
 using RALVALOR.Core.Util.Randomness;
 using UniRx;
 
@@ -23,8 +28,11 @@ namespace RALVALOR.Core.BehaviourTree
     /// 0) goes to meet it until it is fully met: it eats at a granary of its quadrant (a food of the quadrant each
     /// step), sleeps in its bed (or where it stands) and attends a ritual a spirit lodge calls for; a need it cannot
     /// meet fails. Otherwise it works where it is assigned (at a production building, where the building's area holds
-    /// what it takes) or idles. Members walk the quickest way
-    /// (<see cref="Pathfinder"/>) to where they act. Members that panic or riot run about until that ends. In the dark
+    /// what it takes) or idles; the hunters of a hall told to destroy locust hives attack the nearest hive while there
+    /// is one, standing on it. While the night horn sounds, members not meeting a need retreat to the light of the
+    /// nearest fire. Members walk the quickest way
+    /// (<see cref="Pathfinder"/>) to where they act; told to stay out of the water, they walk over dry tiles only, and
+    /// one standing in water first gets out of it. Members that panic or riot run about until that ends. In the dark
     /// of the night a member's fear rises, in the light it calms down.
     /// </summary>
     public class AgentBehaviourTree : ITimeDependent, IPersistentService
@@ -35,12 +43,16 @@ namespace RALVALOR.Core.BehaviourTree
         private readonly ITileService _tileService;
         private readonly ISunlightService _sunlightService;
         private readonly TribeBalancing _balancing;
+        private readonly ILocustHiveService _locustHiveService;
+        private readonly INightHornService _nightHornService;
+        private readonly IStayOutOfWaterService _stayOutOfWaterService;
         private readonly Pathfinder _pathfinder;
         private readonly List<AgentData> _assignmentsToRestore = new();
 
         public AgentBehaviourTree(IAgentService agentService, IBuildingService buildingService,
             IResourceAccountService resourceAccountService, ITileService tileService, ISunlightService sunlightService,
-            TribeBalancing balancing)
+            TribeBalancing balancing, ILocustHiveService locustHiveService, INightHornService nightHornService,
+            IStayOutOfWaterService stayOutOfWaterService)
         {
             _agentService = agentService;
             _buildingService = buildingService;
@@ -48,6 +60,9 @@ namespace RALVALOR.Core.BehaviourTree
             _tileService = tileService;
             _sunlightService = sunlightService;
             _balancing = balancing;
+            _locustHiveService = locustHiveService;
+            _nightHornService = nightHornService;
+            _stayOutOfWaterService = stayOutOfWaterService;
             _pathfinder = new Pathfinder(tileService);
             agentService.AliveAgents.ObserveRemove().Subscribe(removed => LeaveBeds(removed.Value));
         }
@@ -99,15 +114,21 @@ namespace RALVALOR.Core.BehaviourTree
 
             agent.ChangeBehaviourType(ChooseBehaviour(agent, buildings));
             bool arrived = Act(agent, buildings);
+            AttackLocustHive(agent, arrived);
             UpdateNeeds(agent, arrived, buildings);
             UpdateFear(agent, night);
         }
 
         private BehaviourType ChooseBehaviour(Agent agent, IReadOnlyList<IBuilding> buildings)
         {
-            if (agent.CurrentBehaviourCannotBeInterrupted)
+            if (agent.CurrentBehaviourType == BehaviourType.GettingOutOfWater ? IsInWater(agent) : agent.CurrentBehaviourCannotBeInterrupted)
             {
                 return agent.CurrentBehaviourType;
+            }
+
+            if (_stayOutOfWaterService.Status == StayOutOfWaterStatus.Active && IsInWater(agent))
+            {
+                return BehaviourType.GettingOutOfWater;
             }
 
             Need satisfying = agent.Needs.GetEnabledNeeds()
@@ -124,6 +145,11 @@ namespace RALVALOR.Core.BehaviourTree
                 return lowest.Type.ToBehaviourType();
             }
 
+            if (_nightHornService.Status == NightHornStatus.On)
+            {
+                return BehaviourType.RetreatToLight;
+            }
+
             if (!agent.IsAssignedToABuilding)
             {
                 return BehaviourType.Idle;
@@ -135,11 +161,14 @@ namespace RALVALOR.Core.BehaviourTree
         }
 
         /// <summary>
-        /// The work at a building is the behaviour of the building type's name (the hunters hunt).
+        /// The work at a building is the behaviour of the building type's name (the hunters hunt, or destroy the locust
+        /// hives while there are any and their hall tells them to).
         /// </summary>
-        private static BehaviourType ToWorkBehaviour(IBuilding building)
+        private BehaviourType ToWorkBehaviour(IBuilding building)
         {
-            return building.Type == BuildingType.HuntersHall ? BehaviourType.HuntersHallHuntingAnimals
+            return building is IShouldKillLocustHivesBuilding { ShouldKillLocustHives: true } && _locustHiveService.Count > 0
+                ? BehaviourType.HuntersHallKillingLocusts
+                : building.Type == BuildingType.HuntersHall ? BehaviourType.HuntersHallHuntingAnimals
                 : Enum.TryParse(building.Type.ToString(), out BehaviourType work) ? work
                 : BehaviourType.Idle;
         }
@@ -171,17 +200,84 @@ namespace RALVALOR.Core.BehaviourTree
             }
 
             IBuilding place = PlaceOf(agent, buildings);
-            Position target = place is ProductionBuilding work ? work.WorkPlaceOf(agent) : place?.Center;
-            Position next = target == null ? null : _pathfinder.NextStep(agent.CurrentPosition, target);
+            Position target = TargetOf(agent, place, buildings);
+            Position next = target == null ? null : _pathfinder.NextStep(agent.CurrentPosition, target, MayEnter(agent));
             if (next == null)
             {
-                (place as ProductionBuilding)?.Work(agent);
+                bool cutOff = target != null && target != agent.CurrentPosition && _tileService.Exists(target) &&
+                              _tileService.Exists(agent.CurrentPosition);
+                if (!cutOff)
+                {
+                    (place as ProductionBuilding)?.Work(agent);
+                }
+
                 Animate(agent, AgentAnimation.Idle);
-                return true;
+                return !cutOff;
             }
 
             Walk(agent, next);
             return false;
+        }
+
+        /// <summary>
+        /// Where the member carries out its behaviour: the nearest dry tile, the nearest fire (none once the member
+        /// stands in its light), the nearest tile of a locust hive, else the place of the building.
+        /// </summary>
+        private Position TargetOf(Agent agent, IBuilding place, IReadOnlyList<IBuilding> buildings)
+        {
+            Position position = agent.CurrentPosition;
+            switch (agent.CurrentBehaviourType)
+            {
+                case BehaviourType.GettingOutOfWater:
+                    return _tileService.Tiles.Where(IsDry).OrderBy(tile => tile.Position.DistanceTo(position))
+                        .FirstOrDefault()?.Position;
+                case BehaviourType.RetreatToLight:
+                    FireBuilding fire = buildings.OfType<FireBuilding>().OrderBy(building => building.Center.DistanceTo(position))
+                        .FirstOrDefault();
+                    return fire == null || position.DistanceTo(fire.Center) <= fire.Light.EffectiveRadius ? null : fire.Center;
+                case BehaviourType.HuntersHallKillingLocusts:
+                    return _locustHiveService.Hives.SelectMany(hive => hive.Positions).Where(_tileService.Exists)
+                        .OrderBy(hivePosition => hivePosition.DistanceTo(position)).FirstOrDefault();
+                default:
+                    return place is ProductionBuilding work ? work.WorkPlaceOf(agent) : place?.Center;
+            }
+        }
+
+        /// <summary>
+        /// A hunter that has reached a locust hive attacks it, each tick it stands on it.
+        /// </summary>
+        private void AttackLocustHive(Agent agent, bool arrived)
+        {
+            Optional<ILocustHive> hive = arrived && agent.CurrentBehaviourType == BehaviourType.HuntersHallKillingLocusts &&
+                                         _tileService.Exists(agent.CurrentPosition)
+                ? _tileService.Get(agent.CurrentPosition).LocustHive
+                : Optional<ILocustHive>.Empty;
+            agent.ChangeBehaviourStep(hive.IsPresent ? BehaviourStep.OnLocustHiveAttack : BehaviourStep.None);
+            if (hive.IsPresent)
+            {
+                hive.Value.Damage(_balancing.LocustHiveDamagePerTick);
+            }
+        }
+
+        /// <summary>
+        /// Told to stay out of the water, members enter dry tiles only (but on their way out of it).
+        /// </summary>
+        private Func<ITile, bool> MayEnter(Agent agent)
+        {
+            return _stayOutOfWaterService.Status == StayOutOfWaterStatus.Active &&
+                   agent.CurrentBehaviourType != BehaviourType.GettingOutOfWater
+                ? IsDry
+                : null;
+        }
+
+        private bool IsInWater(Agent agent)
+        {
+            return _tileService.Exists(agent.CurrentPosition) && !IsDry(_tileService.Get(agent.CurrentPosition));
+        }
+
+        private static bool IsDry(ITile tile)
+        {
+            return tile.TileWater.WaterLevel == WaterLevel.None;
         }
 
         private IBuilding PlaceOf(Agent agent, IReadOnlyList<IBuilding> buildings)
@@ -196,7 +292,8 @@ namespace RALVALOR.Core.BehaviourTree
                     IRitualBuilding lodge = RitualBuildingFor(agent, buildings);
                     lodge?.Ritual.Attend(agent);
                     return lodge;
-                case BehaviourType.Idle:
+                case BehaviourType.Idle or BehaviourType.GettingOutOfWater or BehaviourType.RetreatToLight
+                    or BehaviourType.HuntersHallKillingLocusts:
                     return null;
                 default:
                     return agent.AssignedBuilding.IsPresent ? agent.AssignedBuilding.Value : null;

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using RALVALOR.Core.Models.Tiles;
 
 namespace RALVALOR.Core.Pathfinding
@@ -16,9 +18,10 @@ namespace RALVALOR.Core.Pathfinding
         }
 
         /// <summary>
-        /// The first step of the quickest way from one tile to another; null if there is none (or no need of one).
+        /// The first step of the quickest way from one tile to another, over the tiles that may be entered (all without
+        /// a filter); null if there is none (or no need of one).
         /// </summary>
-        public Position NextStep(Position from, Position to)
+        public Position NextStep(Position from, Position to, Func<ITile, bool> mayEnter = null)
         {
             if (from == to || !_tileService.Exists(from) || !_tileService.Exists(to))
             {
@@ -48,7 +51,7 @@ namespace RALVALOR.Core.Pathfinding
 
                 ITile tile = _tileService.Get(position);
                 float next = ticksSoFar + tile.MovementCosts.MoveAwayFromTicks;
-                foreach (ITile neighbour in tile.NeighbouringTilesExclusive)
+                foreach (ITile neighbour in tile.NeighbouringTilesExclusive.Where(neighbour => mayEnter?.Invoke(neighbour) != false))
                 {
                     if (!ticks.TryGetValue(neighbour.Position, out float known) || next < known)
                     {

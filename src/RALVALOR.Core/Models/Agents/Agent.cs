@@ -274,6 +274,14 @@ namespace RALVALOR.Core.Models.Agents
             _behaviourTypeChanged.OnNext(behaviourType);
         }
 
+        /// <summary>
+        /// Enters a step of the current behaviour that the world shows (None once it is in no such step).
+        /// </summary>
+        public void ChangeBehaviourStep(BehaviourStep behaviourStep)
+        {
+            _currentBehaviourStep.Value = behaviourStep;
+        }
+
         public void FailBehaviour(BehaviourType behaviourType)
         {
             _behaviourFailed.OnNext(behaviourType);

@@ -9,7 +9,8 @@ using Random = RALVALOR.Core.Util.Randomness.Random;
 namespace RALVALOR.Core.Models.Death
 {
     /// <summary>
-    /// Every check interval, each member standing in water drowns with the chance of its level.
+    /// Every check interval, each member standing in water drowns with the chance of its level. A member standing in
+    /// water is in the water, one in water it may drown in is in danger.
     /// </summary>
     public class DeathService : IDeathService, ITimeDependent
     {
@@ -52,15 +53,14 @@ namespace RALVALOR.Core.Models.Death
 
         public void DoTick(Tick tick)
         {
-            if (tick.Round % WaterDeathCheckIntervalInTicks != 0)
-            {
-                return;
-            }
-
             foreach (Agent agent in _agentService.ActiveAgentsSnapshot)
             {
-                if (_tileService.Exists(agent.CurrentPosition) &&
-                    Random.Range(0f, 1f) < GetWaterProbability(_tileService.Get(agent.CurrentPosition).TileWater.WaterLevel))
+                WaterLevel level = _tileService.Exists(agent.CurrentPosition)
+                    ? _tileService.Get(agent.CurrentPosition).TileWater.WaterLevel
+                    : WaterLevel.None;
+                agent.SetCondition(AgentCondition.InWater, level > WaterLevel.None);
+                agent.SetCondition(AgentCondition.InDanger, GetWaterProbability(level) > 0f);
+                if (tick.Round % WaterDeathCheckIntervalInTicks == 0 && Random.Range(0f, 1f) < GetWaterProbability(level))
                 {
                     Kill(agent, DeathType.Water);
                 }

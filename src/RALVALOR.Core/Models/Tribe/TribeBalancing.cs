@@ -26,6 +26,7 @@ namespace RALVALOR.Core.Models.Tribe
         [SerializeField] private float cohesionThreshold = 20f;
         [SerializeField] private float cohesionThresholdPerFear = -0.1f;
         [SerializeField] private float cohesionThresholdPerOutpost = 10f;
+        [SerializeField] private float locustHiveDamagePerTick = 2f;
 
         /// <summary>
         /// How many members the tribe starts a run with.
@@ -93,5 +94,10 @@ namespace RALVALOR.Core.Models.Tribe
         public float CohesionThresholdPerFear => cohesionThresholdPerFear;
 
         public float CohesionThresholdPerOutpost => cohesionThresholdPerOutpost;
+
+        /// <summary>
+        /// The health a hunter takes from a locust hive each tick it attacks it.
+        /// </summary>
+        public float LocustHiveDamagePerTick => locustHiveDamagePerTick;
     }
 }
