@@ -121,7 +121,9 @@ namespace RALVALOR.Core.BehaviourTree
 
         private BehaviourType ChooseBehaviour(Agent agent, IReadOnlyList<IBuilding> buildings)
         {
-            if (agent.CurrentBehaviourType == BehaviourType.GettingOutOfWater ? IsInWater(agent) : agent.CurrentBehaviourCannotBeInterrupted)
+            if (agent.CurrentBehaviourType == BehaviourType.GettingOutOfWater
+                    ? IsInWater(agent)
+                    : agent.CurrentBehaviourCannotBeInterrupted)
             {
                 return agent.CurrentBehaviourType;
             }
@@ -166,8 +168,8 @@ namespace RALVALOR.Core.BehaviourTree
         /// </summary>
         private BehaviourType ToWorkBehaviour(IBuilding building)
         {
-            return building is IShouldKillLocustHivesBuilding { ShouldKillLocustHives: true } && _locustHiveService.Count > 0
-                ? BehaviourType.HuntersHallKillingLocusts
+            return building is IShouldKillLocustHivesBuilding { ShouldKillLocustHives: true } &&
+                   _locustHiveService.Count > 0 ? BehaviourType.HuntersHallKillingLocusts
                 : building.Type == BuildingType.HuntersHall ? BehaviourType.HuntersHallHuntingAnimals
                 : Enum.TryParse(building.Type.ToString(), out BehaviourType work) ? work
                 : BehaviourType.Idle;
@@ -201,7 +203,9 @@ namespace RALVALOR.Core.BehaviourTree
 
             IBuilding place = PlaceOf(agent, buildings);
             Position target = TargetOf(agent, place, buildings);
-            Position next = target == null ? null : _pathfinder.NextStep(agent.CurrentPosition, target, MayEnter(agent));
+            Position next = target == null
+                ? null
+                : _pathfinder.NextStep(agent.CurrentPosition, target, MayEnter(agent));
             if (next == null)
             {
                 bool cutOff = target != null && target != agent.CurrentPosition && _tileService.Exists(target) &&
@@ -232,9 +236,11 @@ namespace RALVALOR.Core.BehaviourTree
                     return _tileService.Tiles.Where(IsDry).OrderBy(tile => tile.Position.DistanceTo(position))
                         .FirstOrDefault()?.Position;
                 case BehaviourType.RetreatToLight:
-                    FireBuilding fire = buildings.OfType<FireBuilding>().OrderBy(building => building.Center.DistanceTo(position))
-                        .FirstOrDefault();
-                    return fire == null || position.DistanceTo(fire.Center) <= fire.Light.EffectiveRadius ? null : fire.Center;
+                    FireBuilding fire = buildings.OfType<FireBuilding>()
+                        .OrderBy(building => building.Center.DistanceTo(position)).FirstOrDefault();
+                    return fire == null || position.DistanceTo(fire.Center) <= fire.Light.EffectiveRadius
+                        ? null
+                        : fire.Center;
                 case BehaviourType.HuntersHallKillingLocusts:
                     return _locustHiveService.Hives.SelectMany(hive => hive.Positions).Where(_tileService.Exists)
                         .OrderBy(hivePosition => hivePosition.DistanceTo(position)).FirstOrDefault();
@@ -248,7 +254,8 @@ namespace RALVALOR.Core.BehaviourTree
         /// </summary>
         private void AttackLocustHive(Agent agent, bool arrived)
         {
-            Optional<ILocustHive> hive = arrived && agent.CurrentBehaviourType == BehaviourType.HuntersHallKillingLocusts &&
+            Optional<ILocustHive> hive = arrived &&
+                                         agent.CurrentBehaviourType == BehaviourType.HuntersHallKillingLocusts &&
                                          _tileService.Exists(agent.CurrentPosition)
                 ? _tileService.Get(agent.CurrentPosition).LocustHive
                 : Optional<ILocustHive>.Empty;

@@ -51,7 +51,8 @@ namespace RALVALOR.Core.Pathfinding
 
                 ITile tile = _tileService.Get(position);
                 float next = ticksSoFar + tile.MovementCosts.MoveAwayFromTicks;
-                foreach (ITile neighbour in tile.NeighbouringTilesExclusive.Where(neighbour => mayEnter?.Invoke(neighbour) != false))
+                foreach (ITile neighbour in tile.NeighbouringTilesExclusive
+                             .Where(neighbour => mayEnter?.Invoke(neighbour) != false))
                 {
                     if (!ticks.TryGetValue(neighbour.Position, out float known) || next < known)
                     {

@@ -60,7 +60,8 @@ namespace RALVALOR.Core.Models.Death
                     : WaterLevel.None;
                 agent.SetCondition(AgentCondition.InWater, level > WaterLevel.None);
                 agent.SetCondition(AgentCondition.InDanger, GetWaterProbability(level) > 0f);
-                if (tick.Round % WaterDeathCheckIntervalInTicks == 0 && Random.Range(0f, 1f) < GetWaterProbability(level))
+                if (tick.Round % WaterDeathCheckIntervalInTicks == 0 &&
+                    Random.Range(0f, 1f) < GetWaterProbability(level))
                 {
                     Kill(agent, DeathType.Water);
                 }
