@@ -14,6 +14,7 @@ using RALVALOR.Core.Models.EclipseRituals;
 using RALVALOR.Core.Models.Light;
 using RALVALOR.Core.Models.Locust.Hives;
 using RALVALOR.Core.Models.Locust.Selection;
+using RALVALOR.Core.Models.NightHorn;
 using RALVALOR.Core.Models.Maps;
 using RALVALOR.Core.Models.Messages.Notifications;
 using RALVALOR.Core.Models.Messages.Notifications.Definitions;
@@ -22,6 +23,7 @@ using RALVALOR.Core.Models.Monument.Districts;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceDeduction;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Models.StayOutOfWater;
 using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Tiles.GrowingResources;
 using RALVALOR.Core.Models.Tiles.Water;
@@ -77,7 +79,8 @@ namespace RALVALOR.Tests
                 new EclipseRitual(JsonUtility.FromJson<EclipseRitualDefinition>("{\"durationInTicks\": 100}"), _accounts.Center));
             buildings.PlaceBuilding(_fire, false);
             _tree = new AgentBehaviourTree(_agents, buildings, _accounts, _tiles, new SunlightService(new TickService(), null),
-                new TribeBalancing(), _monuments);
+                new TribeBalancing(), _monuments, new LocustHiveService(_tiles, new DisasterDefinitions()), new NightHornService(),
+                new StayOutOfWaterService(_tiles, new WaterService(_tiles)));
             _monuments.CreateMonument(new Position(0, 2));
             for (int i = 0; i < 4; i++)
             {
