@@ -58,16 +58,6 @@ namespace DG.Tweening
             return t != null && t.active;
         }
 
-        public static bool IsPlaying(this Tween t)
-        {
-            return t != null && t.active && t.isPlaying;
-        }
-
-        public static bool IsComplete(this Tween t)
-        {
-            return t != null && t.active && t.isComplete;
-        }
-
         // Duration without the delay (of one loop unless includeLoops; infinite loops give Infinity).
         public static float Duration(this Tween t, bool includeLoops = true)
         {

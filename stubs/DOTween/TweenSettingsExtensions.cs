@@ -13,38 +13,6 @@ namespace DG.Tweening
             return t;
         }
 
-        // -1 loops forever.
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
-        {
-            if (t != null && t.active && !t.started)
-            {
-                t.loops = loops == 0 ? 1 : loops;
-                t.loopType = loopType;
-            }
-
-            return t;
-        }
-
-        public static T SetDelay<T>(this T t, float delay) where T : Tween
-        {
-            if (t != null && t.active && !t.started && !t.IsSequenced)
-            {
-                t.delay = delay;
-            }
-
-            return t;
-        }
-
-        public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween
-        {
-            if (t != null && t.active)
-            {
-                t.autoKill = autoKillOnCompletion;
-            }
-
-            return t;
-        }
-
         // true: runs on unscaled time (Time.unscaledDeltaTime), ignoring Time.timeScale.
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
         {
@@ -74,21 +42,9 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween
-        {
-            if (t != null && t.active) t.onStepComplete = action;
-            return t;
-        }
-
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {
             if (t != null && t.active) t.onComplete = action;
-            return t;
-        }
-
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween
-        {
-            if (t != null && t.active) t.onKill = action;
             return t;
         }
 

@@ -26,7 +26,6 @@ namespace Steamworks
 
     public struct AppId_t
     {
-        public uint m_AppId;
     }
 
     public static class SteamUtils

@@ -4,14 +4,11 @@ using UnityEngine;
 
 namespace UniRx
 {
-    // Items are polled once per frame in PlayerLoop.Update (or LateUpdate) on the main thread until they return false.
+    // Items are polled once per frame in PlayerLoop.Update on the main thread until they return false.
     internal static class FrameLoop
     {
         private static readonly FramePoller UpdatePoller = new FramePoller(run => PlayerLoop.Update += run);
-        private static readonly FramePoller LateUpdatePoller = new FramePoller(run => PlayerLoop.LateUpdate += run);
 
         public static void AddUpdate(Func<bool> item) => UpdatePoller.Add(item);
-
-        public static void AddLateUpdate(Func<bool> item) => LateUpdatePoller.Add(item);
     }
 }

@@ -19,9 +19,6 @@ namespace UniRx
         // 0, 1, 2, ... once per frame in PlayerLoop.Update, starting with the next Update phase.
         public static IObservable<long> EveryUpdate() => EveryFrame(FrameLoop.AddUpdate);
 
-        // 0, 1, 2, ... once per frame in PlayerLoop.LateUpdate.
-        public static IObservable<long> EveryLateUpdate() => EveryFrame(FrameLoop.AddLateUpdate);
-
         private static IObservable<long> EveryFrame(Action<Func<bool>> add) =>
             Rx.Create<long>(observer =>
             {
@@ -54,104 +51,6 @@ namespace UniRx
                     return false;
                 });
                 return cancel;
-            });
-
-        // 0, 1, 2, ... every intervalFrameCount frames, in the Update phase.
-        public static IObservable<long> IntervalFrame(int intervalFrameCount) =>
-            Rx.Create<long>(observer =>
-            {
-                var cancel = new BooleanDisposable();
-                int interval = Math.Max(1, intervalFrameCount);
-                int nextFrame = Time.frameCount + interval;
-                long count = 0;
-                FrameLoop.AddUpdate(() =>
-                {
-                    if (cancel.IsDisposed) return false;
-                    if (Time.frameCount < nextFrame) return true;
-                    nextFrame = Time.frameCount + interval;
-                    observer.OnNext(count++);
-                    return true;
-                });
-                return cancel;
-            });
-
-        // The current value at once, then every Update phase in which the selected value changed. Completes once the
-        // source is a destroyed UnityEngine.Object.
-        public static IObservable<TProperty> ObserveEveryValueChanged<TSource, TProperty>(this TSource source,
-            Func<TSource, TProperty> propertySelector) where TSource : class =>
-            Rx.Create<TProperty>(observer =>
-            {
-                var cancel = new BooleanDisposable();
-                IEqualityComparer<TProperty> comparer = EqualityComparer<TProperty>.Default;
-                TProperty current = propertySelector(source);
-                observer.OnNext(current);
-                FrameLoop.AddUpdate(() =>
-                {
-                    if (cancel.IsDisposed) return false;
-                    if (source is UnityEngine.Object unityObject && unityObject == null)
-                    {
-                        observer.OnCompleted();
-                        return false;
-                    }
-                    TProperty next = propertySelector(source);
-                    if (comparer.Equals(current, next)) return true;
-                    current = next;
-                    observer.OnNext(next);
-                    return true;
-                });
-                return cancel;
-            });
-
-        // Pushes on the main thread: at once if the notification comes on it (and nothing is queued), else the next
-        // Update phase through PlayerLoop.Post, keeping the order.
-        public static IObservable<T> ObserveOnMainThread<T>(this IObservable<T> source) =>
-            Rx.Create<T>(observer =>
-            {
-                var queue = new Queue<Action>();
-                var cancel = new BooleanDisposable();
-                bool draining = false;
-
-                void Drain()
-                {
-                    while (true)
-                    {
-                        Action next;
-                        lock (queue)
-                        {
-                            if (queue.Count == 0 || cancel.IsDisposed)
-                            {
-                                draining = false;
-                                return;
-                            }
-                            next = queue.Dequeue();
-                        }
-                        next();
-                    }
-                }
-
-                void Push(Action notification)
-                {
-                    bool runNow;
-                    lock (queue)
-                    {
-                        if (cancel.IsDisposed) return;
-                        queue.Enqueue(notification);
-                        runNow = !draining && PlayerLoop.IsMainThread;
-                        if (!draining)
-                        {
-                            draining = true;
-                            if (!runNow) PlayerLoop.Post(Drain);
-                        }
-                    }
-                    if (runNow) Drain();
-                }
-
-                IDisposable subscription = source.Subscribe(
-                    System.Reactive.Observer.Create<T>(
-                        value => Push(() => observer.OnNext(value)),
-                        error => Push(() => observer.OnError(error)),
-                        () => Push(observer.OnCompleted)));
-                return StableCompositeDisposable.Create(cancel, subscription);
             });
 
         // Pushes each notification frameCount frames later, in the Update phase, keeping the order.

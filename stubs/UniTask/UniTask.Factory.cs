@@ -15,10 +15,6 @@ namespace Cysharp.Threading.Tasks
         // Runs asyncAction and forgets it (its exceptions are logged).
         public static void Void(Func<UniTaskVoid> asyncAction) => asyncAction().Forget();
 
-        // Completes in the next phase of `timing` (this frame's, if it has not run yet).
-        public static UniTask Yield(PlayerLoopTiming timing = PlayerLoopTiming.Update) =>
-            Poll(timing, default, () => true);
-
         // Completes in the Update phase of the next frame.
         public static UniTask NextFrame(CancellationToken cancellationToken = default)
         {
@@ -80,69 +76,6 @@ namespace Cysharp.Threading.Tasks
             if (predicate == null) throw new ArgumentNullException(nameof(predicate));
             return Poll(timing, cancellationToken, predicate);
         }
-
-        public static UniTask WaitWhile(Func<bool> predicate, PlayerLoopTiming timing = PlayerLoopTiming.Update,
-            CancellationToken cancellationToken = default)
-        {
-            if (predicate == null) throw new ArgumentNullException(nameof(predicate));
-            return Poll(timing, cancellationToken, () => !predicate());
-        }
-
-        // Completes when all have; faults with the first fault (else cancels if one was canceled) once all have ended.
-        public static UniTask WhenAll(params UniTask[] tasks)
-        {
-            var list = new List<UniTask>(tasks);
-            if (list.Count == 0) return CompletedTask;
-            var promise = new UniTaskCompletionSource();
-            int remaining = list.Count;
-            Exception firstError = null;
-            foreach (UniTask task in list)
-            {
-                UniTask current = task;
-                Awaiter awaiter = current.GetAwaiter();
-                awaiter.OnCompleted(() =>
-                {
-                    if (current.IsFaultedOrCanceled) Interlocked.CompareExchange(ref firstError, current.Exception, null);
-                    if (Interlocked.Decrement(ref remaining) != 0) return;
-                    if (firstError != null) promise.TrySetException(firstError);
-                    else promise.TrySetResult();
-                });
-            }
-            return promise.Task;
-        }
-
-        public static UniTask<T[]> WhenAll<T>(params UniTask<T>[] tasks)
-        {
-            var results = new T[tasks.Length];
-            if (tasks.Length == 0) return FromResult(results);
-            var promise = new UniTaskCompletionSource<T[]>();
-            int remaining = tasks.Length;
-            Exception firstError = null;
-            for (int i = 0; i < tasks.Length; i++)
-            {
-                int index = i;
-                UniTask<T>.Awaiter awaiter = tasks[i].GetAwaiter();
-                awaiter.OnCompleted(() =>
-                {
-                    try
-                    {
-                        results[index] = awaiter.GetResult();
-                    }
-                    catch (Exception exception)
-                    {
-                        Interlocked.CompareExchange(ref firstError, exception, null);
-                    }
-                    if (Interlocked.Decrement(ref remaining) != 0) return;
-                    if (firstError != null) promise.TrySetException(firstError);
-                    else promise.TrySetResult(results);
-                });
-            }
-            return promise.Task;
-        }
-
-        // Continues on the main thread: at once if already on it, else in the next Update phase (PlayerLoop.Post).
-        public static SwitchToMainThreadAwaitable SwitchToMainThread(CancellationToken cancellationToken = default) =>
-            new SwitchToMainThreadAwaitable(cancellationToken);
 
         private static UniTask Canceled(CancellationToken cancellationToken)
         {

@@ -115,20 +115,6 @@ namespace Zenject
 
         private DiContainer Container => Binding.Container;
 
-        /// <summary>Construct the concrete type with its constructor, then inject (the default).</summary>
-        public ScopeConcreteIdArgConditionCopyNonLazyBinder FromNew()
-        {
-            Binding.Source = Container.FromNewSource;
-            return this;
-        }
-
-        /// <summary>Resolve the concrete type from the container (for Bind&lt;IFoo&gt;().To&lt;Foo&gt;().FromResolve()).</summary>
-        public ScopeConcreteIdArgConditionCopyNonLazyBinder FromResolve()
-        {
-            Binding.Source = Container.ResolveSource();
-            return this;
-        }
-
         /// <summary>The first component of the concrete type under the context's root GameObjects (scene roots for a SceneContext).</summary>
         public ScopeConcreteIdArgConditionCopyNonLazyBinder FromComponentInHierarchy(bool includeInactive = true)
         {
@@ -265,13 +251,6 @@ namespace Zenject
         internal ConcreteIdBinderGeneric(Binding binding) : base(binding)
         {
         }
-
-        /// <summary>Only [Inject(Id = identifier)] members/parameters get this binding.</summary>
-        public ConcreteBinderGeneric<TContract> WithId(object identifier)
-        {
-            Binding.Id = identifier;
-            return this;
-        }
     }
 
     public class ConcreteBinderNonGeneric : FromBinderNonGeneric
@@ -332,12 +311,6 @@ namespace Zenject
     {
         internal ConcreteIdBinderNonGeneric(Binding binding) : base(binding)
         {
-        }
-
-        public ConcreteBinderNonGeneric WithId(object identifier)
-        {
-            Binding.Id = identifier;
-            return this;
         }
     }
 

@@ -79,19 +79,6 @@ namespace Zenject
             return new DecoratorToChoiceFromBinder<TContract>(this);
         }
 
-        public bool HasBinding<TContract>()
-        {
-            var context = new InjectContext(this, typeof(TContract), null, null, true, null);
-            for (DiContainer container = this; container != null; container = container.Parent)
-            {
-                if (container.Matching(typeof(TContract), context).Count > 0)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         private Binding AddBinding(List<Type> contracts, Type concrete)
         {
             var binding = new Binding(this, contracts, new List<Type> { concrete });
@@ -187,12 +174,6 @@ namespace Zenject
         public TContract TryResolve<TContract>() where TContract : class
         {
             return (TContract)ResolveRoot(typeof(TContract), true);
-        }
-
-        public List<TContract> ResolveAll<TContract>()
-        {
-            var context = new InjectContext(this, typeof(TContract), null, null, true, null);
-            return ResolveAllInstances(typeof(TContract), context, false).Cast<TContract>().ToList();
         }
 
         private object ResolveRoot(Type type, bool optional)
@@ -799,18 +780,6 @@ namespace Zenject
         internal InstanceSource MethodSource(Func<InjectContext, object> method)
         {
             return (concreteType, context, results, post) => results.Add(method(context));
-        }
-
-        internal InstanceSource ResolveSource()
-        {
-            return (concreteType, context, results, post) =>
-            {
-                var resolveContext = new InjectContext(this, concreteType, context.ObjectType, context.Identifier, context.Optional, context.ParentContext);
-                if (TryResolve(resolveContext, out object value))
-                {
-                    results.Add(value);
-                }
-            };
         }
 
         internal InstanceSource FactorySource<TFactory, TContract>() where TFactory : IFactory<TContract>

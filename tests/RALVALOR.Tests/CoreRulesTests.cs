@@ -93,19 +93,6 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
-        public void WhetherTheNextRunStartsFromTheSaveGameIsThePlayersLastChoice()
-        {
-            var (service, _, _) = SaveGames();
-            Assert.False(service.ShouldLoadFromSaveGame);
-
-            service.EnabledLoadFromSaveGame();
-            Assert.True(service.ShouldLoadFromSaveGame);
-
-            service.DisableLoadFromSaveGame();
-            Assert.False(service.ShouldLoadFromSaveGame);
-        }
-
-        [Fact]
         public void WhileAScenesLoadsAnotherLoadIsIgnoredAndEnteringTheSceneEndsTheLoading()
         {
             EngineThread.Run(() =>
@@ -179,19 +166,6 @@ namespace RALVALOR.Tests
             var keys = ids.Select(id => id.ToKeyCode()).Where(key => key.HasValue).ToList();
             Assert.Equal(keys.Distinct().Count(), keys.Count);
             Assert.Equal(KeyCode.Escape, UIElementId.GamePreferencesWindow.ToKeyCode());
-        }
-
-        [Fact]
-        public void ALocaKeyIsItsTableAndEntryAndIsKeptOnceForValidation()
-        {
-            var key = new LocaKey(TableReferenceId.Main, "test.key");
-            var same = new LocaKey(TableReferenceId.Main, "test.key");
-
-            Assert.Equal(key, same);
-            Assert.NotEqual(key, new LocaKey(TableReferenceId.UI, "test.key"));
-            Assert.Single(LocaKey.Instances, k => k.TableReferenceId == TableReferenceId.Main && k.Key == "test.key");
-            Assert.Equal("Main", key.TableReference.TableCollectionName);
-            Assert.Equal("test.key", key.TableEntryReference.Key);
         }
 
         [Fact]

@@ -54,7 +54,6 @@ namespace UnityEngine
             internal MainModule(ParticleSystem ps) { _ps = ps; }
 
             public float duration { get => _ps._duration; set => _ps._duration = value; }
-            public bool loop { get => _ps._loop; set => _ps._loop = value; }
             public MinMaxCurve startSize { get => _ps._startSize; set => _ps._startSize = value; }
             public MinMaxCurve startLifetime { get => _ps._startLifetime; set => _ps._startLifetime = value; }
             public int maxParticles { get => _ps._maxParticles; set => _ps._maxParticles = value; }

@@ -88,8 +88,6 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) => _down.Contains(key);
 
-        public static bool GetKeyUp(KeyCode key) => _up.Contains(key);
-
         public static bool GetKeyDown(string name) => _down.Contains(KeyFromName(name));
 
         public static bool GetMouseButton(int button) => _held.Contains(MouseKey(button));

@@ -77,15 +77,6 @@ namespace UnityEngine
             Lifecycle.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (!IsAlive(obj))
-            {
-                return;
-            }
-            Lifecycle.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;

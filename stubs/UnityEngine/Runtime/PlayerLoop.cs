@@ -19,9 +19,6 @@ namespace UnityEngine
         /// <summary>After all MonoBehaviour.Update calls of the frame.</summary>
         public static event Action Update;
 
-        /// <summary>After all MonoBehaviour.LateUpdate calls of the frame.</summary>
-        public static event Action LateUpdate;
-
         /// <summary>At the end of the frame, before pending destroys.</summary>
         public static event Action EndOfFrame;
 
@@ -79,7 +76,6 @@ namespace UnityEngine
                 Raise(Update);
                 Guard(Coroutines.ResumeUpdate);
                 Guard(() => Lifecycle.RunLoop(Message.LateUpdate));
-                Raise(LateUpdate);
                 Raise(EndOfFrame);
                 Guard(Coroutines.ResumeEndOfFrame);
                 Guard(Lifecycle.ProcessDestroys);

@@ -90,26 +90,6 @@ namespace UnityEngine
             }
         }
 
-        public static void DeleteKey(string key)
-        {
-            lock (Gate)
-            {
-                if (Values.Remove(key))
-                {
-                    Write();
-                }
-            }
-        }
-
-        public static void DeleteAll()
-        {
-            lock (Gate)
-            {
-                Values.Clear();
-                Write();
-            }
-        }
-
         public static void Save()
         {
             lock (Gate)

@@ -35,8 +35,6 @@ namespace UnityEngine.SceneManagement
 
         public string name => _data?.Name;
 
-        public bool isLoaded => _data != null && _data.IsLoaded;
-
         public bool IsValid() => _data != null;
 
         public GameObject[] GetRootGameObjects()
@@ -81,8 +79,6 @@ namespace UnityEngine.SceneManagement
         {
             Registered[name] = build ?? throw new ArgumentNullException(nameof(build));
         }
-
-        public static Scene GetActiveScene() => new Scene(ActiveScene);
 
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => Request(sceneName, mode, null);
 

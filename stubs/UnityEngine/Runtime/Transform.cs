@@ -136,15 +136,6 @@ namespace UnityEngine
             }
         }
 
-        public void SetAsLastSibling()
-        {
-            if (_parent != null)
-            {
-                _parent._children.Remove(this);
-                _parent._children.Add(this);
-            }
-        }
-
         public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
 
         // ---- local values ----

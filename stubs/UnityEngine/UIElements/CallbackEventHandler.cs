@@ -164,13 +164,5 @@ namespace UnityEngine.UIElements
                 panel.SetFocus(element);
             }
         }
-
-        public virtual void Blur()
-        {
-            if (this is VisualElement element && element.panel is Panel panel && panel.focusedElement == element)
-            {
-                panel.SetFocus(null);
-            }
-        }
     }
 }

@@ -351,7 +351,6 @@ namespace UnityEngine.UIElements
     public class ScrollView : VisualElement
     {
         private readonly VisualElement _contentContainer;
-        private Scroller _verticalScroller;
 
         public ScrollView()
         {
@@ -365,56 +364,5 @@ namespace UnityEngine.UIElements
         public Vector2 scrollOffset { get; set; }
 
         public float mouseWheelScrollSize { get; set; } = 18f;
-
-        // Follows scrollOffset.y; not part of the hierarchy in the stand-in.
-        public Scroller verticalScroller => _verticalScroller ??= new Scroller(this);
-
-        public void ScrollTo(VisualElement child)
-        {
-            if (child == null)
-            {
-                throw new ArgumentNullException(nameof(child));
-            }
-
-            var isInContent = false;
-            for (var element = child.hierarchy.parent; element != null; element = element.hierarchy.parent)
-            {
-                if (element == _contentContainer)
-                {
-                    isInContent = true;
-                    break;
-                }
-            }
-
-            if (!isInContent)
-            {
-                throw new ArgumentException("Cannot scroll to a VisualElement that's not a child of the ScrollView content-container.");
-            }
-
-            var childBound = child.worldBound;
-            var contentBound = _contentContainer.worldBound;
-            scrollOffset = new Vector2(childBound.x - contentBound.x, childBound.y - contentBound.y);
-        }
-    }
-
-    // The vertical scroller of a ScrollView: value is its scrollOffset.y, between 0 and highValue (how much taller
-    // the content is than the ScrollView).
-    public class Scroller : VisualElement
-    {
-        private readonly ScrollView _scrollView;
-
-        internal Scroller(ScrollView scrollView)
-        {
-            _scrollView = scrollView;
-            name = "unity-vertical-scroller";
-        }
-
-        public float highValue => Math.Max(0f, _scrollView.contentContainer.layout.height - _scrollView.layout.height);
-
-        public float value
-        {
-            get => _scrollView.scrollOffset.y;
-            set => _scrollView.scrollOffset = new Vector2(_scrollView.scrollOffset.x, Math.Clamp(value, 0f, highValue));
-        }
     }
 }

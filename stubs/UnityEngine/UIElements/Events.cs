@@ -29,12 +29,6 @@ namespace UnityEngine.UIElements
 
         public void StopPropagation() => isPropagationStopped = true;
 
-        public void StopImmediatePropagation()
-        {
-            isPropagationStopped = true;
-            isImmediatePropagationStopped = true;
-        }
-
         internal void ResetState()
         {
             target = null;

@@ -190,10 +190,6 @@ namespace UnityEngine.UIElements
         // Degrees.
         public float value { get; set; }
 
-        public static Angle Degrees(float value) => new Angle(value);
-
-        public float ToDegrees() => value;
-
         public static implicit operator Angle(float value) => new Angle(value);
     }
 

@@ -48,8 +48,6 @@ namespace UnityEngine.UIElements
 
         public VisualElement this[int key] => contentContainer == this ? _children[key] : contentContainer[key];
 
-        public VisualElement ElementAt(int index) => this[index];
-
         public int IndexOf(VisualElement element) => contentContainer == this ? _children.IndexOf(element) : contentContainer.IndexOf(element);
 
         public IEnumerable<VisualElement> Children() => (contentContainer == this ? _children : contentContainer._children).ToArray();
@@ -268,10 +266,6 @@ namespace UnityEngine.UIElements
             }
         }
 
-        public void MarkDirtyRepaint()
-        {
-        }
-
         // ---- classes ----
 
         public void AddToClassList(string className)
@@ -375,15 +369,6 @@ namespace UnityEngine.UIElements
                 }
 
                 return new Rect(origin.x + local.x, origin.y + local.y, local.width, local.height);
-            }
-        }
-
-        public Rect contentRect
-        {
-            get
-            {
-                var local = layout;
-                return new Rect(0f, 0f, local.width, local.height);
             }
         }
 
