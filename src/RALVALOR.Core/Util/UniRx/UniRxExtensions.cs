@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using UniRx;
 using UnityEngine.Localization;
 using UnityEngine.Localization.Settings;
@@ -18,14 +19,19 @@ namespace RALVALOR.Core.Util.UniRx
         }
 
         /// <summary>
-        /// Hands the values on at once when they come on the main thread, else on the main thread's next update.
+        /// Hands the values on at once when they come on the main thread and none of the earlier ones waits, else on
+        /// the main thread's next update, in the order they came.
         /// </summary>
         public static IObservable<T> SmartObserveOnMainThread<T>(this IObservable<T> source)
         {
-            return Observable.Create<T>(observer => source.Subscribe(
-                value => UnityMainThreadHolder.Run(() => observer.OnNext(value)),
-                error => UnityMainThreadHolder.Run(() => observer.OnError(error)),
-                () => UnityMainThreadHolder.Run(observer.OnCompleted)));
+            return Observable.Create<T>(observer =>
+            {
+                var waiting = new StrongBox<int>();
+                return source.Subscribe(
+                    value => UnityMainThreadHolder.Run(() => observer.OnNext(value), waiting),
+                    error => UnityMainThreadHolder.Run(() => observer.OnError(error), waiting),
+                    () => UnityMainThreadHolder.Run(observer.OnCompleted, waiting));
+            });
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using Zenject;
 
@@ -18,16 +19,32 @@ namespace RALVALOR.Core.Util.UniRx
             _mainContext = SynchronizationContext.Current;
         }
 
-        public static void Run(Action action)
+        /// <summary>
+        /// Runs the action at once on the main thread, unless an action posted before with the same count of waiting
+        /// ones has yet to run: then it is posted after them.
+        /// </summary>
+        public static void Run(Action action, StrongBox<int> waiting)
         {
-            if (_mainThread == null || _mainContext == null || Thread.CurrentThread == _mainThread)
+            lock (waiting)
             {
-                action();
+                if (_mainThread != null && _mainContext != null &&
+                    (Thread.CurrentThread != _mainThread || waiting.Value > 0))
+                {
+                    waiting.Value++;
+                    _mainContext.Post(_ =>
+                    {
+                        lock (waiting)
+                        {
+                            waiting.Value--;
+                        }
+
+                        action();
+                    }, null);
+                    return;
+                }
             }
-            else
-            {
-                _mainContext.Post(_ => action(), null);
-            }
+
+            action();
         }
     }
 }
