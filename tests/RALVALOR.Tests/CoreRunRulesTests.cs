@@ -92,7 +92,7 @@ namespace RALVALOR.Tests
                 SaveGames = new SaveGameService(Storage);
             }
 
-            private List<IPersistentService> Persistent => new() { Tick, Run, Tiers, Tutorials, Stats };
+            private List<IPersistentService> Persistent => new() { Tick, Run, Agents, Tiers, Tutorials, Stats };
 
             public UniTask Save() => new WorldSaveGameService(Persistent, Storage, SaveGames, new UIElementService()).Save(true);
 
@@ -238,6 +238,7 @@ namespace RALVALOR.Tests
                 saved.Tutorials.Continue();
                 saved.Accounts.Center.Add(ResourceType.Copper, 12f);
                 saved.SpawnAgents(2);
+                saved.Agents.AliveAgents[1].SetCondition(AgentCondition.Insane, true);
                 saved.Agents.AliveAgents[0].Die();
                 RunUntilDone(saved.Save());
 
@@ -251,7 +252,8 @@ namespace RALVALOR.Tests
                 Assert.Equal(TutorialStepId.BuildTent, restored.Tutorials.ActiveTutorial.CurrentStep.Id);
                 Assert.Equal(SaveGameStatus.Loaded, restored.SaveGames.Status.Value);
                 GameStats stats = restored.Stats.GameStats;
-                Assert.Equal((1, 12), (stats.TotalNumberOfAgents, stats.ResourcesProduced));
+                Assert.Equal((2, 12), (stats.TotalNumberOfAgents, stats.ResourcesProduced));
+                Assert.True(restored.Agents.AliveAgents.Single().HasCondition(AgentCondition.Insane));
             });
         }
 

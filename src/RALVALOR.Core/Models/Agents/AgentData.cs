@@ -8,7 +8,7 @@ namespace RALVALOR.Core.Models.Agents
 {
     /// <summary>
     /// A member of the tribe as the save game holds it. Needs and traits are in the order of their types; opinions
-    /// are pairs of a faction (or agent id) and the opinion.
+    /// are pairs of a faction (or agent id) and the opinion; the conditions are those the member is in.
     /// </summary>
     [Serializable]
     public class AgentData
@@ -36,6 +36,7 @@ namespace RALVALOR.Core.Models.Agents
         public AgentBuildingAssignmentType assignmentType;
         public int buildingQ;
         public int buildingR;
+        public List<AgentCondition> conditions = new();
 
         [Serializable]
         public class Opinion

@@ -219,7 +219,8 @@ namespace RALVALOR.Core.Models.Agents
                     .Select(pair => new AgentData.Opinion { key = pair.Key, value = pair.Value }).ToList(),
                 positionOffset = agent.EntityData.GridPositionOffset,
                 facingDirection = agent.EntityData.FacingDirection,
-                animationProgress = agent.EntityData.AnimationProgress
+                animationProgress = agent.EntityData.AnimationProgress,
+                conditions = Enums.GetValues<AgentCondition>().Where(agent.HasCondition).ToList()
             };
         }
 
@@ -244,6 +245,7 @@ namespace RALVALOR.Core.Models.Agents
             agent.EntityData.GridPositionOffset = data.positionOffset;
             agent.EntityData.FacingDirection = data.facingDirection;
             agent.EntityData.AnimationProgress = data.animationProgress;
+            data.conditions.ForEach(condition => agent.SetCondition(condition, true));
             return agent;
         }
     }
