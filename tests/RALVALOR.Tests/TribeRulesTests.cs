@@ -230,7 +230,7 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
-        public void TheNightHornCallsTheMembersToTheLightOfTheNearestFireKeepingOutOfTheWaterIfTold()
+        public void TheNightHornCallsTheMembersToTheLightOfTheNearestBurningFireKeepingOutOfTheWaterIfTold()
         {
             Agent agent = Spawn(1)[0];
             var buildings = new BuildingService(_accounts);
@@ -240,6 +240,9 @@ namespace RALVALOR.Tests
             AgentBehaviourTree tree = Tree(buildings, tiles, horn: horn, stayOut: stayOut);
             var fire = new OutpostFire(new Position(-1, 0), QuadrantId.Center, new TileWater(), new FireLightDefinition(), _accounts.Center, null);
             buildings.PlaceBuilding(fire, false);
+            var outFire = new OutpostFire(new Position(1, 0), QuadrantId.Center, new TileWater(), new FireLightDefinition(), _accounts.Center, null);
+            outFire.Activatable.SetActive(false);
+            buildings.PlaceBuilding(outFire, false);
             agent.PlaceAt(new Position(1, 0));
             var positions = new List<Position>();
             agent.OnCurrentPositionChangedAsObservable().Subscribe(positions.Add);

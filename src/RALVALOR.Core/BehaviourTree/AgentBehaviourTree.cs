@@ -33,7 +33,7 @@ namespace RALVALOR.Core.BehaviourTree
     /// meet fails. Otherwise it works where it is assigned (at a production building, where the building's area holds
     /// what it takes) or idles; the hunters of a hall told to destroy locust hives attack the nearest hive while there
     /// is one, standing on it. Idle members build the monument's active district. While the night horn sounds,
-    /// members not meeting a need retreat to the light of the nearest fire. Members walk the quickest way
+    /// members not meeting a need retreat to the light of the nearest burning fire. Members walk the quickest way
     /// (<see cref="Pathfinder"/>) to where they act; told to stay out of the water, they walk over dry tiles only, and
     /// one standing in water first gets out of it. Members that panic, riot or are insane run about until that ends;
     /// the victim of a sacrifice is led to the altar. Members in shock stand still, or attend the eclipse ritual while
@@ -260,8 +260,8 @@ namespace RALVALOR.Core.BehaviourTree
         }
 
         /// <summary>
-        /// Where the member carries out its behaviour: the nearest dry tile, the nearest fire (none once the member
-        /// stands in its light), the nearest tile of a locust hive, else the place of the building.
+        /// Where the member carries out its behaviour: the nearest dry tile, the nearest burning fire (none once the
+        /// member stands in its light), the nearest tile of a locust hive, else the place of the building.
         /// </summary>
         private Position TargetOf(Agent agent, IBuilding place, IReadOnlyList<IBuilding> buildings)
         {
@@ -272,7 +272,7 @@ namespace RALVALOR.Core.BehaviourTree
                     return _tileService.Tiles.Where(IsDry).OrderBy(tile => tile.Position.DistanceTo(position))
                         .FirstOrDefault()?.Position;
                 case BehaviourType.RetreatToLight:
-                    FireBuilding fire = buildings.OfType<FireBuilding>()
+                    FireBuilding fire = buildings.OfType<FireBuilding>().Where(building => building.Light.Active)
                         .OrderBy(building => building.Center.DistanceTo(position)).FirstOrDefault();
                     return fire == null || position.DistanceTo(fire.Center) <= fire.Light.EffectiveRadius
                         ? null
