@@ -385,6 +385,21 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
+        public void AMemberThatDiesOrIsSentAwayGivesUpItsBed()
+        {
+            List<Agent> members = Spawn(2);
+            var buildings = new BuildingService(_accounts);
+            var tent = new BedsBuilding(BuildingType.Tent, Home, QuadrantId.Center, new TileWater(), 2);
+            buildings.PlaceBuilding(tent, false);
+            Tree(buildings, new TileService(new NoMap(), new GrowingResourcesBalancing(), new PositionService(), new Given<IBuildingService>(buildings)));
+            members.ForEach(member => tent.Beds.Register(member));
+
+            _agents.SendAway(members[0]);
+            members[1].Die();
+            Assert.Equal(2, tent.Beds.CapacityLeft);
+        }
+
+        [Fact]
         public void TheTribeGrowsWhenTheGrowthIsFullAndABedIsFree()
         {
             Spawn(1);

@@ -71,7 +71,7 @@ namespace RALVALOR.Core.BehaviourTree
             _stayOutOfWaterService = stayOutOfWaterService;
             _pathfinder = new Pathfinder(tileService);
             _monumentService = monumentService;
-            agentService.AliveAgents.ObserveRemove().Subscribe(removed => LeaveBeds(removed.Value));
+            agentService.ActiveAgents.ObserveRemove().Subscribe(removed => LeaveBeds(removed.Value));
         }
 
         public void DoTick(Tick tick)
@@ -478,6 +478,9 @@ namespace RALVALOR.Core.BehaviourTree
             }
         }
 
+        /// <summary>
+        /// A member that leaves the world (it dies, or a caravan takes it to an outpost) gives up its bed.
+        /// </summary>
         private void LeaveBeds(Agent agent)
         {
             foreach (IBedsBuilding building in _buildingService.GetBuildingsOfType<IBedsBuilding>())
