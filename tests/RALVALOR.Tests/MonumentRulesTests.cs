@@ -20,6 +20,7 @@ using RALVALOR.Core.Models.Messages.Notifications;
 using RALVALOR.Core.Models.Messages.Notifications.Definitions;
 using RALVALOR.Core.Models.Monument;
 using RALVALOR.Core.Models.Monument.Districts;
+using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceDeduction;
 using RALVALOR.Core.Models.ResourceStorages;
@@ -57,9 +58,10 @@ namespace RALVALOR.Tests
         private readonly ResourceAccountService _accounts = new();
         private readonly AgentService _agents;
         private readonly TileService _tiles;
-        private readonly MonumentService _monuments = new(JsonUtility.FromJson<MonumentDefinition>(
+        private static readonly MonumentDefinition Definition = JsonUtility.FromJson<MonumentDefinition>(
             "{\"districts\": [{\"type\": \"Wood\", \"requiredResources\": 30, \"builderLoad\": 10, \"constructs\": [{\"progress\": 0.5}]}]," +
-            " \"altarOffset\": {\"q\": 1}, \"altarHoleOffset\": {\"q\": 1, \"r\": -1}}"));
+            " \"altarOffset\": {\"q\": 1}, \"altarHoleOffset\": {\"q\": 1, \"r\": -1}}");
+        private readonly MonumentService _monuments;
         private readonly TheFire _fire;
         private readonly AgentBehaviourTree _tree;
         private readonly Tick _tick = new();
@@ -72,6 +74,7 @@ namespace RALVALOR.Tests
             var buildings = new BuildingService(_accounts);
             _agents = new AgentService(new RandomNameGenerator(JsonUtility.FromJson<NameList>("{\"names\": [\"Aila\"]}")),
                 new BasicTraitsBalancing(), new TribeBalancing(), new Modifiers());
+            _monuments = new MonumentService(Definition, _agents);
             _tiles = new TileService(new Map(), new GrowingResourcesBalancing(), new PositionService(), new Given<IBuildingService>(buildings));
             _tiles.PlaceTiles();
             _fire = new TheFire(Position.Origin, QuadrantId.Center, new TileWater(), new FireLightDefinition(), _accounts.Center,
@@ -168,6 +171,11 @@ namespace RALVALOR.Tests
             Assert.Equal(TileHoleState.Hole, _tiles.Get(punched[0]).HoleState);
             Assert.Equal(2, insane.Count);
             Assert.All(insane, agent => Assert.Equal(BehaviourType.Panicking, agent.CurrentBehaviourType));
+            var saved = new GameData();
+            _monuments.WriteTo(saved);
+            var restored = new MonumentService(Definition, _agents);
+            restored.ReadFrom(saved);
+            Assert.True(restored.Monument.Value.Sacrifice.IsLeading(monument.Sacrifice.Victim));
             Run(60, cataclysm);
 
             Agent victim = Assert.Single(sacrificed);

@@ -95,7 +95,7 @@ namespace RALVALOR.Tests
         private AgentBehaviourTree Tree(BuildingService buildings, TileService tiles, LocustHiveService hives = null,
             NightHornService horn = null, StayOutOfWaterService stayOut = null)
         {
-            return new AgentBehaviourTree(_agents, buildings, _accounts, tiles, new SunlightService(new TickService(), null), _balancing, new MonumentService(null),
+            return new AgentBehaviourTree(_agents, buildings, _accounts, tiles, new SunlightService(new TickService(), null), _balancing, new MonumentService(null, null),
                 hives ?? new LocustHiveService(tiles, new DisasterDefinitions()), horn ?? new NightHornService(),
                 stayOut ?? new StayOutOfWaterService(tiles, new WaterService(tiles)));
         }

@@ -61,6 +61,7 @@ namespace RALVALOR.Core.Models.Buildings
             public List<float> delivered = new();
             public bool altarBuilt;
             public int activeDistrict = -1;
+            public int victim = -1;
         }
     }
 }

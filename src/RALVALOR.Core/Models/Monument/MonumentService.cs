@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using RALVALOR.Core.Models.Agents;
 using RALVALOR.Core.Models.Monument.Districts;
 using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Time;
@@ -11,12 +12,14 @@ namespace RALVALOR.Core.Models.Monument
     public class MonumentService : IMonumentService, ITimeDependent, IPersistentService
     {
         private readonly MonumentDefinition _definition;
+        private readonly IAgentService _agentService;
         private readonly Subject<IMonument> _created = new();
         private Monument _monument;
 
-        public MonumentService(MonumentDefinition definition)
+        public MonumentService(MonumentDefinition definition, IAgentService agentService)
         {
             _definition = definition;
+            _agentService = agentService;
         }
 
         public Optional<IMonument> Monument => _monument == null ? Optional.Empty<IMonument>() : Optional.Of<IMonument>(_monument);
@@ -53,12 +56,13 @@ namespace RALVALOR.Core.Models.Monument
                 altarBuilt = _monument.Altar.IsBuilt,
                 activeDistrict = _monument.DistrictActivity.ActiveDistrict.IsPresent
                     ? (int)_monument.DistrictActivity.ActiveDistrict.Value
-                    : -1
+                    : -1,
+                victim = _monument.Sacrifice.Victim is { } victim && _monument.Sacrifice.IsLeading(victim) ? victim.Id : -1
             };
         }
 
         /// <summary>
-        /// Raises the monument as it was saved, then tells it is there.
+        /// Raises the monument as it was saved (the member led to the altar is led on), then tells it is there.
         /// </summary>
         public void ReadFrom(GameData gameData)
         {
@@ -82,6 +86,11 @@ namespace RALVALOR.Core.Models.Monument
             if (data.activeDistrict >= 0)
             {
                 _monument.DistrictActivity.SetActiveDistrict((MonumentDistrictType)data.activeDistrict, true);
+            }
+
+            if (data.victim >= 0 && _agentService.FindById(data.victim).IsPresent)
+            {
+                _monument.Sacrifice.Lead(_agentService.FindById(data.victim).Value);
             }
 
             _created.OnNext(_monument);
