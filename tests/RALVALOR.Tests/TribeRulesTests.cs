@@ -95,7 +95,7 @@ namespace RALVALOR.Tests
         private AgentBehaviourTree Tree(BuildingService buildings, TileService tiles, LocustHiveService hives = null,
             NightHornService horn = null, StayOutOfWaterService stayOut = null)
         {
-            return new AgentBehaviourTree(_agents, buildings, _accounts, tiles, new SunlightService(new TickService(), null), _balancing, new MonumentService(null),
+            return new AgentBehaviourTree(_agents, buildings, _accounts, tiles, new SunlightService(new TickService(), null), _balancing, new MonumentService(null, null),
                 hives ?? new LocustHiveService(tiles, new DisasterDefinitions()), horn ?? new NightHornService(),
                 stayOut ?? new StayOutOfWaterService(tiles, new WaterService(tiles)));
         }
@@ -230,7 +230,7 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
-        public void TheNightHornCallsTheMembersToTheLightOfTheNearestFireKeepingOutOfTheWaterIfTold()
+        public void TheNightHornCallsTheMembersToTheLightOfTheNearestBurningFireKeepingOutOfTheWaterIfTold()
         {
             Agent agent = Spawn(1)[0];
             var buildings = new BuildingService(_accounts);
@@ -240,6 +240,9 @@ namespace RALVALOR.Tests
             AgentBehaviourTree tree = Tree(buildings, tiles, horn: horn, stayOut: stayOut);
             var fire = new OutpostFire(new Position(-1, 0), QuadrantId.Center, new TileWater(), new FireLightDefinition(), _accounts.Center, null);
             buildings.PlaceBuilding(fire, false);
+            var outFire = new OutpostFire(new Position(1, 0), QuadrantId.Center, new TileWater(), new FireLightDefinition(), _accounts.Center, null);
+            outFire.Activatable.SetActive(false);
+            buildings.PlaceBuilding(outFire, false);
             agent.PlaceAt(new Position(1, 0));
             var positions = new List<Position>();
             agent.OnCurrentPositionChangedAsObservable().Subscribe(positions.Add);
@@ -379,6 +382,21 @@ namespace RALVALOR.Tests
             distributions.Tick(account, members);
             distributions.Tick(account, members);
             Assert.All(members, member => Assert.Empty(member.Fear.FearGainModifications));
+        }
+
+        [Fact]
+        public void AMemberThatDiesOrIsSentAwayGivesUpItsBed()
+        {
+            List<Agent> members = Spawn(2);
+            var buildings = new BuildingService(_accounts);
+            var tent = new BedsBuilding(BuildingType.Tent, Home, QuadrantId.Center, new TileWater(), 2);
+            buildings.PlaceBuilding(tent, false);
+            Tree(buildings, new TileService(new NoMap(), new GrowingResourcesBalancing(), new PositionService(), new Given<IBuildingService>(buildings)));
+            members.ForEach(member => tent.Beds.Register(member));
+
+            _agents.SendAway(members[0]);
+            members[1].Die();
+            Assert.Equal(2, tent.Beds.CapacityLeft);
         }
 
         [Fact]
