@@ -129,7 +129,7 @@ namespace RALVALOR.Tests
         {
             foreach ((int round, string panel) in new[]
                      {
-                         (1435, "Hives spawn Next hives"), (2875, "Flood Water rises in"), (4315, "Plague 0 0 Infection"),
+                         (1435, "Hives spawn Next wave"), (2875, "Flood Water rises in"), (4315, "Plague 0 0 Infection"),
                          (5755, "Eclipse 0 0"), (7195, "Cataclysm")
                      })
             {
