@@ -5,7 +5,8 @@ namespace RALVALOR.Core.Models.Journeys
 {
     /// <summary>
     /// Where a journey stands. The windows name some statuses twice (the loadout is also "to be started" and
-    /// "in progress", the way out is also "unexplored ongoing" and "traveling"); those names are aliases.
+    /// "in progress", the way out is also "unexplored ongoing", and a wait for a choice on the way "traveling" as well as
+    /// "showing an event"); those names are aliases.
     /// </summary>
     public enum JourneyStatus
     {
@@ -26,8 +27,8 @@ namespace RALVALOR.Core.Models.Journeys
         ToBeStarted = Loadout,
         InProgress = Loadout,
         UnexploredOngoing = Started,
-        Traveling = Started,
         ShowingEvent = StartedWaitingForDecision,
+        Traveling = StartedWaitingForDecision,
         ReachedHome = FinishedReachedHome,
         Concluded = FinishedReachedHome,
         AllDead = FinishedAllDied
