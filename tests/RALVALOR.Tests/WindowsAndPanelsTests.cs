@@ -163,10 +163,10 @@ namespace RALVALOR.Tests
                 "click journey-button", "click journey-open-button", "click agent-slots-empty.root", "key Escape",
                 "click agent-slots-empty.root", "click agent-card-details 2", "click agent-slots-empty.root",
                 "click agent-card-details 2", "click amount-label", "click start-journey", "click start-journey-acknowledge",
-                "key LeftControl+J", "frames 5", "click option", "click take-all", "click return", "key LeftControl+J", "frames 5",
-                "click prepare-for-conclusion", "click collect-rewards"));
+                "key LeftControl+J", "frames 5", "key Escape", "click ongoing", "click option", "click take-all", "click return",
+                "key LeftControl+J", "frames 5", "click prepare-for-conclusion", "click collect-rewards"));
 
-            string[] screens = Screens(output)[^23..];
+            string[] screens = Screens(output)[^25..];
             string loadout = Document(screens[4], "journeyWindow");
             Assert.Contains("The first journey north\n        Sectors uncovered\n        0\n        Preparations\n", loadout);
             Assert.Contains("[SET OUT] #start-journey (disabled)", loadout);
@@ -176,12 +176,13 @@ namespace RALVALOR.Tests
             Assert.Contains("Inventory\n            []\n                1\n", Document(screens[11], "journeyWindow"));
             Assert.Contains("On the way\n        The explorers have set out.", Document(screens[12], "journeyWindow"));
             Assert.Empty(Document(screens[13], "journeyWindow"));
-            Assert.Matches(@"Chapter 1\n(.*\n)+\s+\[.+\] #option\n", Document(screens[15], "journeyWindow"));
-            Assert.Contains("~ UIJourneyTavernChoiceClick PlaySound", screens[15]);
-            Assert.Empty(Document(screens[18], "confirmationDialog"));
-            Assert.Contains("Home again\n        The explorers are back.", Document(screens[20], "journeyWindow"));
-            Assert.Contains("The explorers bring back:", Document(screens[21], "journeyWindow"));
-            Assert.Empty(Document(screens[22], "journeyWindow"));
+            Assert.Empty(Document(screens[16], "journeyWindow"));
+            Assert.Matches(@"Chapter 1\n(.*\n)+\s+\[.+\] #option\n", Document(screens[17], "journeyWindow"));
+            Assert.Contains("~ UIJourneyTavernChoiceClick PlaySound", screens[17]);
+            Assert.Empty(Document(screens[20], "confirmationDialog"));
+            Assert.Contains("Home again\n        The explorers are back.", Document(screens[22], "journeyWindow"));
+            Assert.Contains("The explorers bring back:", Document(screens[23], "journeyWindow"));
+            Assert.Empty(Document(screens[24], "journeyWindow"));
         }
 
         [Fact]
