@@ -7,7 +7,6 @@ using RALVALOR.Core.Models.BuildingUpgrades.Definitions;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Tiers;
 using RALVALOR.Core.Modifications;
-using RALVALOR.Core.Modifications.Modifiers;
 using RALVALOR.Core.Persistence;
 using UniRx;
 
@@ -58,7 +57,8 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
         public void OnUnlocked(BuildingUpgrade upgrade)
         {
             IBuildingUpgradeDefinition definition = upgrade.Definition;
-            IModifications modifications = WorkModifications(definition);
+            IModifications modifications = _buildingsModifiers.GetTaskModifiers(definition.EffectBuildingType)
+                .Get(definition.EffectCategory);
             modifications?.Remove(definition.Type);
             modifications?.Add(new Modification(definition.Type, definition.Type.ToNameLocaKey(),
                 definition.EffectValue * upgrade.TimesUnlocked));
@@ -89,18 +89,6 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
                     upgrade.Unlock();
                 }
             }
-        }
-
-        private IModifications WorkModifications(IBuildingUpgradeDefinition definition)
-        {
-            BuildingTaskModifiers modifiers = _buildingsModifiers.GetTaskModifiers(definition.EffectBuildingType);
-            return definition.EffectCategory switch
-            {
-                ModifierCategoryId.Production => modifiers.ProductionOutcomeModifications,
-                ModifierCategoryId.ProductionTime => modifiers.ProductionTimeModifications,
-                ModifierCategoryId.Research => modifiers.ResearchPointsOutcomeModifications,
-                _ => null
-            };
         }
     }
 }
