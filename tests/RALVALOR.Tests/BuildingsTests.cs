@@ -15,20 +15,20 @@ namespace RALVALOR.Tests
         public void AMedicineFarmShowsItsAreaWhilePlacedAndItsWorkersGatherItsHerbsThereForTheSpiritLodge()
         {
             string output = new GameProcess().RunUntil(printed => Bar(GameProcess.LastScreen(printed)).ElementAtOrDefault(6) is { } red && red != "0",
-                Then(NewRun, new[] { "click continue-button", "key B", "click building-buttons-right.root 3", "move 997 525", "mouse 0",
+                Then(NewRun, new[] { "click continue-button", "move 30 30", "key B", "click building-buttons-right.root 3", "move 997 525", "mouse 0",
                     "frames 2", "click building-buttons-left.root 10", "move 923 525", "mouse 0", "frames 2" }
                     .Concat(Staff).Concat(Staff).Append("key Alpha3").ToArray()));
 
             string[] screens = Screens(output);
-            Assert.Contains("PlaceBuildingEntity-SpiritLodge (2, -1)", screens[NewRun.Length + 3]);
-            Assert.DoesNotContain("building area", screens[NewRun.Length + 3]);
-            Assert.Contains("building area: 16 tiles\n", screens[NewRun.Length + 7]);
-            Assert.Contains("PlaceBuildingEntity-RedMedicineFarm (-1, -1)", screens[NewRun.Length + 7]);
+            Assert.Contains("PlaceBuildingEntity-SpiritLodge (2, -1)", screens[NewRun.Length + 4]);
+            Assert.DoesNotContain("building area", screens[NewRun.Length + 4]);
+            Assert.Contains("building area: 16 tiles\n", screens[NewRun.Length + 8]);
+            Assert.Contains("PlaceBuildingEntity-RedMedicineFarm (-1, -1)", screens[NewRun.Length + 8]);
             string end = screens[^1];
             Assert.Contains("buildings: TheFire (0, 0) @960,540; SpiritLodge (2, -1) @998,525; RedMedicineFarm (-1, -1) @922,525\n", end);
             Assert.Contains("Red medicine farm\n", Document(end, "selectedBuilding"));
             Assert.Contains("Workers\n          2\n          2\n", Document(end, "selectedBuilding"));
-            Assert.Equal("29", Bar(screens[NewRun.Length + 9])[0]);
+            Assert.Equal("29", Bar(screens[NewRun.Length + 10])[0]);
             Assert.NotEqual("0", Bar(end)[6]);
         }
 

@@ -33,6 +33,7 @@ using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Tiles.Exploration;
 using RALVALOR.Core.Models.Tiles.GrowingResources;
 using RALVALOR.Core.Models.TradeRoutes;
+using RALVALOR.Core.Persistence;
 using RALVALOR.Core.Models.Tribe;
 using RALVALOR.Core.Time;
 using RALVALOR.Core.Util.Randomness.RandomNameGenerator;
@@ -63,6 +64,7 @@ namespace RALVALOR.Tests
             public readonly AgentService Agents = new(new RandomNameGenerator(Data<NameList>("{'names':['Ada','Bo']}")),
                 new BasicTraitsBalancing(), new TribeBalancing(), new Modifiers());
             public readonly ResourceAccountService Accounts = new();
+            public readonly BuildingService Buildings;
             public readonly PerkService Perks;
             public readonly QuadrantService Quadrants;
             public readonly SectorExplorationService Sectors;
@@ -75,8 +77,9 @@ namespace RALVALOR.Tests
                 string quadrants = string.Join(",", new[] { ("Center", 0), ("North", 4), ("South", -4) }
                     .Select(quadrant => $"{{'quadrant':'{quadrant.Item1}','q':0,'r':{quadrant.Item2},'rows':['PP','PPP','PP']}}"));
                 IMap map = new PlaygroundMap(Data<MapConfiguration>($"{{'playground':{{'quadrants':[{quadrants}]}}}}"));
+                Buildings = new BuildingService(Accounts);
                 var tileService = new TileService(map, new GrowingResourcesBalancing(), new PositionService(),
-                    new Given<IBuildingService>(new BuildingService(Accounts)));
+                    new Given<IBuildingService>(Buildings));
                 var tileExploration = new TileExplorationService(tileService);
                 var mapShape = new MapShapeService(map);
                 var quadrantsBalancing = new QuadrantsBalancing();
@@ -87,7 +90,7 @@ namespace RALVALOR.Tests
                 var balancing = Data<Balancing>("{'caravans':{'ticksPerTile':1}}");
                 Perks = new PerkService(Data<PerkDefinitions>("{'perks':[{'type':'Bookworm'},{'type':'Brawling','buildingTypes':['HuntersHall']}]}"), Items);
                 Caravans = new CaravanService(balancing, mapShape, Accounts, Agents, Quadrants);
-                TradeRoutes = new TradeRouteService(balancing, Caravans, Quadrants, Accounts, Agents);
+                TradeRoutes = new TradeRouteService(balancing, Caravans, Quadrants, Accounts, Agents, Buildings);
                 Philosophies = new PhilosophyService(Data<Philosophies>(
                         "{'definitions':[{'type':'ImprovementBias'},{'type':'ProtectionBias'},{'type':'FreedomBias'},{'type':'ControlBias'}]}").Definitions,
                     Quadrants, new FactionService(Agents), Agents);
@@ -256,6 +259,32 @@ namespace RALVALOR.Tests
             Assert.Equal(2, trips);
             Assert.Equal((80f, 10f), (home.Amount(ResourceType.Wood), home.Amount(ResourceType.Stone)));
             Assert.Equal((20f, 90f), (north.Amount(ResourceType.Wood), north.Amount(ResourceType.Stone)));
+        }
+
+        [Fact]
+        public void OnlyAPlacedTradePostsRouteIsSavedAndItRunsOnWithItsCargoInTheContinuedRun()
+        {
+            var world = new World();
+            world.Quadrants.GetQuadrant(QuadrantId.North).Unlock();
+            world.Accounts.Center.Add(ResourceType.Wood, 100);
+            _ = new TradePost(new Position(1, 0), QuadrantId.Center, null, world.TradeRoutes);
+            var post = new TradePost(new Position(1, 0), QuadrantId.Center, null, world.TradeRoutes);
+            world.Buildings.PlaceBuilding(post, false);
+            post.TradeRoute.NextTrade.OutboundResources.Add(ResourceType.Wood, 40);
+            post.TradeRoute.StartRoute();
+            var saved = new GameData();
+            world.TradeRoutes.WriteTo(saved);
+
+            var continued = new World();
+            continued.Quadrants.GetQuadrant(QuadrantId.North).Unlock();
+            continued.TradeRoutes.ReadFrom(saved);
+            continued.Buildings.PlaceBuilding(new TradePost(new Position(1, 0), QuadrantId.Center, null, continued.TradeRoutes), false);
+            continued.TickCaravansUntil(() => continued.Accounts.GetAccount(QuadrantId.North).Amount(ResourceType.Wood) > 0);
+
+            Assert.Single(saved.journeys.tradeRoutes);
+            var route = Assert.Single(continued.TradeRoutes.TradeRoutes);
+            Assert.Equal((1, TradeRouteStatus.Started), (route.Id, route.Status));
+            Assert.Equal(40f, continued.Accounts.GetAccount(QuadrantId.North).Amount(ResourceType.Wood));
         }
 
         [Fact]

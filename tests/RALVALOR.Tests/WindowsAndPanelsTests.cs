@@ -183,6 +183,7 @@ namespace RALVALOR.Tests
             Assert.Contains("Home again\n        The explorers are back.", Document(screens[22], "journeyWindow"));
             Assert.Contains("The explorers bring back:", Document(screens[23], "journeyWindow"));
             Assert.Empty(Document(screens[24], "journeyWindow"));
+            Assert.Contains("#journey-open-button\n            Start a journey", Document(screens[24], "selectedBuilding"));
         }
 
         [Fact]
@@ -250,24 +251,27 @@ namespace RALVALOR.Tests
         [Fact]
         public void ATradeRouteLoadsResourcesAndPassengersAndIsStartedAndStopped()
         {
-            string output = Saved(Members + ",\"map\":{\"quadrants\":[{\"id\":\"North\",\"status\":\"Unlocked\"}]}," +
+            string output = Saved(Members + ",\"map\":{\"quadrants\":[{\"id\":\"North\",\"status\":\"Unlocked\"}," +
+                                  "{\"id\":\"South\",\"status\":\"Unlocked\"}]}," +
                                   "\"buildings\":{\"buildings\":[{\"type\":\"TradePost\",\"q\":3,\"r\":-1,\"active\":true}]," +
                                   "\"accounts\":[{\"quadrant\":\"Center\",\"amounts\":{\"amounts\":[{\"type\":\"Wood\",\"amount\":100}]}}]}")
-                .Run(Then(Continue, "click TradePost", "click open-trade-route-button", "click increment-amount-to-trade 11",
-                    "click agent-slots-empty.root", "click agent-card-details", "click toggle-route", "click open-trade-route-button",
-                    "click toggle-route"));
+                .Run(Then(Continue, "click TradePost", "click open-trade-route-button", "click to.select-next-quadrant",
+                    "click increment-amount-to-trade 11", "click agent-slots-empty.root", "click agent-card-details", "click toggle-route",
+                    "click open-trade-route-button", "click toggle-route"));
 
-            string[] screens = Screens(output)[^8..];
+            string[] screens = Screens(output)[^9..];
             string route = Document(screens[1], "selectedTradeRoute");
             Assert.Contains("SELECTED TRADE ROUTE 1", route);
-            Assert.Contains("Trade post 1\n      North\n", route);
+            Assert.Contains("Trade post 1\n      [] #select-previous-quadrant\n      North\n", route);
             Assert.Contains("[Start the route] #toggle-route (disabled)", route);
-            Assert.Contains("            100\n            [] #decrement-amount-to-trade\n            1\n", Document(screens[2], "selectedTradeRoute"));
-            Assert.Contains("Passengers\n          [] #root\n              Aila\n", Document(screens[4], "selectedTradeRoute"));
-            Assert.Empty(Document(screens[5], "selectedTradeRoute"));
-            Assert.Contains("~ UserInterface_TradeRoutes_Toggled PlaySound", screens[4]);
-            Assert.Contains("[Stop the route] #toggle-route", Document(screens[6], "selectedTradeRoute"));
-            Assert.Contains("[Start the route] #toggle-route", Document(screens[7], "selectedTradeRoute"));
+            Assert.Contains("Trade post 1\n      [] #select-previous-quadrant\n      South\n", Document(screens[2], "selectedTradeRoute"));
+            Assert.Contains("            100\n            [] #decrement-amount-to-trade\n            1\n", Document(screens[3], "selectedTradeRoute"));
+            Assert.DoesNotContain("#toggle-route (disabled)", Document(screens[3], "selectedTradeRoute"));
+            Assert.Contains("Passengers\n          [] #root\n              Aila\n", Document(screens[5], "selectedTradeRoute"));
+            Assert.Empty(Document(screens[6], "selectedTradeRoute"));
+            Assert.Contains("~ UserInterface_TradeRoutes_Toggled PlaySound", screens[5]);
+            Assert.Contains("[Stop the route] #toggle-route", Document(screens[7], "selectedTradeRoute"));
+            Assert.Contains("[Start the route] #toggle-route", Document(screens[8], "selectedTradeRoute"));
         }
 
         [Fact]

@@ -56,7 +56,7 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
 
         public Building Create(BuildingType type, Position centerPosition, QuadrantId quadrantId)
         {
-            ITileWater water = _tileService.Get(centerPosition).TileWater;
+            ITileWater water = TileAt(centerPosition)?.TileWater;
             IResourceStorage account = _resourceAccountService.GetAccount(quadrantId);
             BuildingDefinition definition = _definitions.Get(type);
             return type switch

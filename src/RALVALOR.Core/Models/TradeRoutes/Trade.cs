@@ -17,13 +17,22 @@ namespace RALVALOR.Core.Models.TradeRoutes
             Passengers = passengers;
         }
 
-        public QuadrantId Destination { get; }
+        public QuadrantId Destination { get; private set; }
 
         public TradeResources OutboundResources { get; }
 
         public TradeResources InboundResources { get; }
 
         public List<Agent> Passengers { get; }
+
+        /// <summary>
+        /// The trip leads elsewhere; what was to come back from the former destination is dropped.
+        /// </summary>
+        public void ChangeDestination(QuadrantId destination)
+        {
+            Destination = destination;
+            InboundResources.Clear();
+        }
 
         /// <summary>
         /// The trip as it leaves: the amounts and passengers of now.

@@ -55,6 +55,12 @@ namespace RALVALOR.Core.Models.TradeRoutes
             Set(resourceType, Math.Max(0, Amount(resourceType) - amount));
         }
 
+        public void Clear()
+        {
+            _resources.Clear();
+            _changed.OnNext(this);
+        }
+
         public Resources ToResources()
         {
             return _resources.Aggregate(new Resources(), (resources, pair) => resources.With(pair.Key, pair.Value));

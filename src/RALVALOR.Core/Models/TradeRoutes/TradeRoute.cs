@@ -157,11 +157,13 @@ namespace RALVALOR.Core.Models.TradeRoutes
 
         private Trade CreateTrade(QuadrantId destination, List<Agent> passengers)
         {
-            return new Trade(
+            Trade trade = null;
+            trade = new Trade(
                 destination,
                 new TradeResources(resourceType => _available(Origin, resourceType)),
-                new TradeResources(resourceType => _available(destination, resourceType)),
+                new TradeResources(resourceType => _available(trade.Destination, resourceType)),
                 passengers);
+            return trade;
         }
 
         private void ChangeQuadrant(int offset)
@@ -171,8 +173,7 @@ namespace RALVALOR.Core.Models.TradeRoutes
                 return;
             }
 
-            var destination = _destinations().ToList().AtOffset(NextTrade.Destination, offset);
-            NextTrade = CreateTrade(destination, NextTrade.Passengers);
+            NextTrade.ChangeDestination(_destinations().ToList().AtOffset(NextTrade.Destination, offset));
             _changed.OnNext(this);
         }
 

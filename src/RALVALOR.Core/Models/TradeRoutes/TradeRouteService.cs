@@ -8,11 +8,13 @@ using RALVALOR.Core.Models.Journeys;
 using RALVALOR.Core.Models.Quadrants;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Persistence;
+using UniRx;
 
 namespace RALVALOR.Core.Models.TradeRoutes
 {
     /// <summary>
-    /// The trade posts' routes; a route leads to another unlocked quadrant and trades what the accounts hold.
+    /// The trade posts' routes; a route leads to another unlocked quadrant and trades what the accounts hold. Only a
+    /// placed trade post's route is kept, not that of the post shown while placing.
     /// </summary>
     public class TradeRouteService : ITradeRouteService, IPersistentService
     {
@@ -25,13 +27,15 @@ namespace RALVALOR.Core.Models.TradeRoutes
         private readonly List<JourneysData.TradeRouteData> _saved = new();
 
         public TradeRouteService(Balancing balancing, ICaravanService caravanService, IQuadrantService quadrantService,
-            IResourceAccountService resourceAccountService, IAgentService agentService)
+            IResourceAccountService resourceAccountService, IAgentService agentService, IBuildingService buildingService)
         {
             _agentService = agentService;
             _balancing = balancing;
             _caravanService = caravanService;
             _quadrantService = quadrantService;
             _resourceAccountService = resourceAccountService;
+            buildingService.OnBuildingPlacedAsObservable().Where(building => building is ITradeRouteBuilding)
+                .Subscribe(building => Keep((TradeRoute)((ITradeRouteBuilding)building).TradeRoute));
         }
 
         public IReadOnlyList<ITradeRoute> TradeRoutes => _tradeRoutes;
@@ -42,8 +46,6 @@ namespace RALVALOR.Core.Models.TradeRoutes
                 _caravanService,
                 () => _quadrantService.UnlockedQuadrants.Select(quadrant => quadrant.Id).Where(id => id != origin).ToList(),
                 (quadrantId, resourceType) => (int)_resourceAccountService.GetAccount(quadrantId).Amount(resourceType));
-            _tradeRoutes.Add(tradeRoute);
-            RestoreIfSaved(tradeRoute);
             return tradeRoute;
         }
 
@@ -59,6 +61,12 @@ namespace RALVALOR.Core.Models.TradeRoutes
         {
             _saved.AddRange(gameData.journeys.tradeRoutes);
             _tradeRoutes.ForEach(RestoreIfSaved);
+        }
+
+        private void Keep(TradeRoute tradeRoute)
+        {
+            _tradeRoutes.Add(tradeRoute);
+            RestoreIfSaved(tradeRoute);
         }
 
         private void RestoreIfSaved(TradeRoute tradeRoute)

@@ -43,10 +43,10 @@ namespace RALVALOR.Game.UI.SelectedBuilding.ExplorerPlatform.Journey
 
         public Func<string> StartJourneyButtonDescription => () => StartJourneyDescriptionLocaKey.Localize();
 
-        public IObservable<bool> LoadoutVisible => ((IJourneyBuilding)_building).Journey.OnChangedAsObservable()
+        public IObservable<bool> LoadoutVisible => CurrentJourney
             .Select(journey => journey.Status == JourneyStatus.Loadout);
 
-        public IObservable<bool> OngoingVisible => ((IJourneyBuilding)_building).Journey.OnChangedAsObservable()
+        public IObservable<bool> OngoingVisible => CurrentJourney
             .Select(journey => journey.Status is JourneyStatus.UnexploredOngoing or JourneyStatus.Traveling);
         
         public IObservable<string> OngoingBackgroundClassName => OngoingJourney
@@ -81,9 +81,12 @@ namespace RALVALOR.Game.UI.SelectedBuilding.ExplorerPlatform.Journey
             .Localize(journey => JourneyHeadlineViewModel.SectorsUncoveredValueLocaKey
                 .Format(new {sectors = journey.SectorsExplored}));
         
-        private IObservable<IJourney> OngoingJourney => ((IJourneyBuilding)_building).Journey
-            .OnChangedAsObservable()
+        private IObservable<IJourney> OngoingJourney => CurrentJourney
             .Where(journey => journey.Status is JourneyStatus.UnexploredOngoing or JourneyStatus.Traveling);
+
+        // The building's journey, then the next one once it is concluded.
+        private IObservable<IJourney> CurrentJourney => ((IJourneyBuilding)_building).Journey.OnChangedAsObservable()
+            .Select(journey => journey.IsConcluded ? CurrentJourney : Observable.Return(journey)).Switch();
 
         public void Select()
         {
