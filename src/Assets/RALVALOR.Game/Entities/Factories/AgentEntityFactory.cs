@@ -56,9 +56,9 @@ namespace RALVALOR.Game.Entities.Factories
             entity.FindAgentEntityFunc = FindById;
             entity.Mode = mode;
 
-            if (!_instances.ContainsKey(agent.Id))
+            if (!_instances.ContainsKey(agent.Id) || _instances[agent.Id].IsDestroyed())
             {
-                _instances.Add(agent.Id, entity);
+                _instances[agent.Id] = entity;
             }
 
             gameObject.GetComponentInChildren<AgentVariationEntity>().Agent = agent;
