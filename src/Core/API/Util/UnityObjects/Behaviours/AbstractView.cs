@@ -24,7 +24,7 @@ namespace RALVALOR.Game.Entities
             var animatorStateInfo = animatable.Animator.GetCurrentAnimatorStateInfo(0);
             foreach (var animationClip in animatable.Animator.runtimeAnimatorController.animationClips)
             {
-                if (animationClip.name == animatorStateInfo.shortNameHash.ToString())
+                if (Animator.StringToHash(animationClip.name) == animatorStateInfo.shortNameHash)
                 {
                     animatable.Animator.Play(animatorStateInfo.shortNameHash, 0, progress);
                     animatable.Animator.speed = 0;
