@@ -211,6 +211,8 @@ namespace RALVALOR.Game.Audio.Music{
 			global::Fabric.EventManager.Instance._globalParameterManager.RegisterGlobalSwitchListener(
 				FabricGlobalSwitchName.fire_is_active.ToFabricName(), this);
 			global::Fabric.EventManager.Instance._globalParameterManager.RegisterGlobalSwitchListener(
+				FabricGlobalSwitchName.storm_is_active.ToFabricName(), this);
+			global::Fabric.EventManager.Instance._globalParameterManager.RegisterGlobalSwitchListener(
 				FabricGlobalSwitchName.DayNight_State.ToFabricName(), this);
 			global::Fabric.EventManager.Instance._globalParameterManager.RegisterGlobalSwitchListener(
 				FabricGlobalSwitchName.AgentInDanger__BOOLean.ToFabricName(), this);
@@ -237,6 +239,8 @@ namespace RALVALOR.Game.Audio.Music{
 				FabricGlobalSwitchName.riot_is_active.ToFabricName(), this);
 			global::Fabric.EventManager.Instance._globalParameterManager.UnregisterGlobalSwitchListener(
 				FabricGlobalSwitchName.fire_is_active.ToFabricName(), this);
+			global::Fabric.EventManager.Instance._globalParameterManager.UnregisterGlobalSwitchListener(
+				FabricGlobalSwitchName.storm_is_active.ToFabricName(), this);
 			global::Fabric.EventManager.Instance._globalParameterManager.UnregisterGlobalSwitchListener(
 				FabricGlobalSwitchName.AgentInDanger__BOOLean.ToFabricName(), this);
 			global::Fabric.EventManager.Instance._globalParameterManager.UnregisterGlobalSwitchListener(
