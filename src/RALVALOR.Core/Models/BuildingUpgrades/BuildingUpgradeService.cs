@@ -83,10 +83,19 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
         {
             foreach (BuildingsData.UpgradeEntry entry in gameData.buildings.upgrades)
             {
-                BuildingUpgrade upgrade = _upgrades.First(upgrade => upgrade.Definition.Type == entry.type);
+                BuildingUpgrade upgrade = _upgrades.FirstOrDefault(upgrade => upgrade.Definition.Type == entry.type);
+                if (upgrade == null)
+                {
+                    continue;
+                }
                 while (upgrade.TimesUnlocked < entry.timesUnlocked)
                 {
+                    int timesUnlockedBefore = upgrade.TimesUnlocked;
                     upgrade.Unlock();
+                    if (upgrade.TimesUnlocked == timesUnlockedBefore)
+                    {
+                        break;
+                    }
                 }
             }
         }
