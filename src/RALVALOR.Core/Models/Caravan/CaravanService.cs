@@ -72,7 +72,7 @@ namespace RALVALOR.Core.Models.Caravan
                     Load(caravan.ResourceStorage, trade.Destination, trade.InboundResources.ToResources());
                     caravan.TurnBack(FindWay(caravan.CurrentPosition, home));
                 }
-                else
+                else if (change.Status != CaravanStatus.Departed)
                 {
                     Unload(caravan, tradeRoute.Origin);
                     caravan.Destroy();
@@ -130,7 +130,7 @@ namespace RALVALOR.Core.Models.Caravan
         private IOutpostCaravan SendOutpostCaravan(Position start, QuadrantId destination, IReadOnlyList<Agent> agents, IResourceStorage cargo)
         {
             var caravan = new OutpostCaravan(_nextId++, destination, start, FindWay(start, CenterOf(destination)), cargo, agents.ToList());
-            caravan.OnStatusChangedAsObservable().Subscribe(_ =>
+            caravan.OnStatusChangedAsObservable().Where(change => change.Status == CaravanStatus.Arrived).Subscribe(_ =>
             {
                 Unload(caravan, destination);
                 Settle(caravan.Agents, destination, caravan.CurrentPosition);
