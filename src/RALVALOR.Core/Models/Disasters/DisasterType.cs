@@ -1,5 +1,6 @@
 using RALVALOR.Core.Audio.Fabric;
 using RALVALOR.Core.Localization;
+using RALVALOR.Core.Util;
 
 namespace RALVALOR.Core.Models.Disasters
 {
@@ -18,12 +19,12 @@ namespace RALVALOR.Core.Models.Disasters
     {
         public static LocaKey ToNameLocaKey(this DisasterType value)
         {
-            return new LocaKey(TableReferenceId.Disasters, $"disaster.{value}.name");
+            return new LocaKey(TableReferenceId.Disasters, $"disaster.{Enums.NameOf(value)}.name");
         }
 
         public static LocaKey ToDescriptionLocaKey(this DisasterType value)
         {
-            return new LocaKey(TableReferenceId.Disasters, $"disaster.{value}.description");
+            return new LocaKey(TableReferenceId.Disasters, $"disaster.{Enums.NameOf(value)}.description");
         }
 
         /// <summary>
