@@ -1,5 +1,6 @@
 using RALVALOR.Core.Audio.Fabric;
 using RALVALOR.Core.Localization;
+using RALVALOR.Core.Util;
 
 namespace RALVALOR.Core.Models.Journeys
 {
@@ -46,22 +47,22 @@ namespace RALVALOR.Core.Models.Journeys
 
         public static LocaKey ToTitleLocaKey(this JourneyStatus value)
         {
-            return new LocaKey(TableReferenceId.Journey, $"journey-status.{value}.title");
+            return new LocaKey(TableReferenceId.Journey, $"journey-status.{Enums.NameOf(value)}.title");
         }
 
         public static LocaKey ToDescriptionLocaKey(this JourneyStatus value)
         {
-            return new LocaKey(TableReferenceId.Journey, $"journey-status.{value}.description");
+            return new LocaKey(TableReferenceId.Journey, $"journey-status.{Enums.NameOf(value)}.description");
         }
 
         public static LocaKey ToChapterLocaKey(this JourneyStatus value)
         {
-            return new LocaKey(TableReferenceId.Journey, $"journey-status.{value}.chapter");
+            return new LocaKey(TableReferenceId.Journey, $"journey-status.{Enums.NameOf(value)}.chapter");
         }
 
         public static LocaKey ToActionLocaKey(this JourneyStatus value)
         {
-            return new LocaKey(TableReferenceId.Journey, $"journey-status.{value}.action");
+            return new LocaKey(TableReferenceId.Journey, $"journey-status.{Enums.NameOf(value)}.action");
         }
 
         /// <summary>
