@@ -2,6 +2,7 @@ using RALVALOR.Core.Localization;
 using RALVALOR.Core.Models.Medicine.Effects;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.SpiritualUpgrades;
+using RALVALOR.Core.Util;
 
 namespace RALVALOR.Core.Models.Medicine
 {
@@ -22,7 +23,7 @@ namespace RALVALOR.Core.Models.Medicine
     {
         public static LocaKey ToNameLocaKey(this MedicineType value)
         {
-            return new LocaKey(TableReferenceId.GameUI, $"medicine.{value}.name");
+            return new LocaKey(TableReferenceId.GameUI, $"medicine.{Enums.NameOf(value)}.name");
         }
 
         public static ResourceType ToResourceType(this MedicineType value)
