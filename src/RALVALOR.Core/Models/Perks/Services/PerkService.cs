@@ -40,6 +40,7 @@ namespace RALVALOR.Core.Models.Perks.Services
         public void ReadFrom(GameData gameData)
         {
             _perks.Clear();
+            _changes.OnNext(Unit.Default);
             foreach (var perk in gameData.journeys.perks)
             {
                 Add(perk.type, perk.agentId == 0 ? null : perk.agentId);
