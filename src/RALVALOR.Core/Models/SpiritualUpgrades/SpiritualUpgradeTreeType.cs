@@ -1,5 +1,6 @@
 using RALVALOR.Core.Localization;
 using RALVALOR.Core.Models.ResourceStorages;
+using RALVALOR.Core.Util;
 
 namespace RALVALOR.Core.Models.SpiritualUpgrades
 {
@@ -31,12 +32,12 @@ namespace RALVALOR.Core.Models.SpiritualUpgrades
     {
         public static LocaKey ToNameLocaKey(this SpiritualUpgradeTreeType value)
         {
-            return new LocaKey(TableReferenceId.SpiritualUpgradesChooseUpgrade, $"spiritual-upgrade-tree.{value}.name");
+            return new LocaKey(TableReferenceId.SpiritualUpgradesChooseUpgrade, $"spiritual-upgrade-tree.{Enums.NameOf(value)}.name");
         }
 
         public static LocaKey ToDescriptionLocaKey(this SpiritualUpgradeTreeType value)
         {
-            return new LocaKey(TableReferenceId.SpiritualUpgradesChooseUpgrade, $"spiritual-upgrade-tree.{value}.description");
+            return new LocaKey(TableReferenceId.SpiritualUpgradesChooseUpgrade, $"spiritual-upgrade-tree.{Enums.NameOf(value)}.description");
         }
 
         /// <summary>
