@@ -86,6 +86,7 @@ namespace RALVALOR.Game.Entities.Buildings
                 .OnChangedAsObservable()
                 .Select(r => r.MedicineType)
                 .DistinctUntilChanged()
+                .SmartObserveOnMainThread()
                 .Subscribe(
                     medicineType =>
                     {
