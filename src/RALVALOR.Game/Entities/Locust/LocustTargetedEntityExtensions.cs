@@ -27,8 +27,9 @@ namespace RALVALOR.Game.Entities.Locust
                 {
                     var (_, newWeatherType, newWeatherStatus, _) = tuple;
                     var instantTransition = newWeatherStatus == WeatherStatus.Persisting;
-                    entity.LocustParticles.SetActive(!instantTransition);
-                    var action = instantTransition ? EventAction.StopSound : EventAction.PlaySound;
+                    var isLocust = newWeatherType == WeatherType.Locust;
+                    entity.LocustParticles.SetActive(isLocust);
+                    var action = isLocust && !instantTransition ? EventAction.PlaySound : EventAction.StopSound;
                     FabricEventManager.PostEvent(FabricEventName.WEATHERLOCUSTSTART, action,
                         entity.LocustParticles);
                 });
