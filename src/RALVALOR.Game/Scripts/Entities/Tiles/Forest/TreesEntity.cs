@@ -124,11 +124,18 @@ namespace RALVALOR.Game.Entities.Tiles.Forest
                 }
             }
 
-            _disasterService.OnDisasterStageChangedAsObservable(false)
+            var stageChanges = _disasterService.OnDisasterStageChangedAsObservable(false)
                 .Where(disasterStage => disasterStage.Definition.Type == DisasterType.Locusts && disasterStage.Definition.Stage == 1)
                 .Select(stage => stage.OnChangedAsObservable())
-                .Switch()
-                .StartWith(_disasterService.CurrentStage.Value)
+                .Switch();
+
+            var currentStage = _disasterService.CurrentStage;
+            if (currentStage.IsPresent && currentStage.Value.Definition.Type == DisasterType.Locusts && currentStage.Value.Definition.Stage == 1)
+            {
+                stageChanges = stageChanges.StartWith(currentStage.Value);
+            }
+
+            stageChanges
                 .SmartObserveOnMainThread()
                 .TakeWhile(disasterStage => !IsRemoved(resourceGameObject))
                 .Subscribe(stage =>
