@@ -48,6 +48,6 @@ namespace RALVALOR.Game.UI.Agents.Cards
         }
 
         public bool CanHandleEscape => _enabled.Value;
-        public void HandleEscape() => _enabled.Value = false;
+        public void HandleEscape() => CancelSelection();
     }
 }
