@@ -17,7 +17,7 @@ namespace RALVALOR.Tests
             string output = new GameProcess().RunUntil(printed => Bar(GameProcess.LastScreen(printed)).ElementAtOrDefault(6) is { } red && red != "0",
                 Then(NewRun, new[] { "click continue-button", "move 30 30", "key B", "click building-buttons-right.root 3", "move 997 525", "mouse 0",
                     "frames 2", "click building-buttons-left.root 10", "move 923 525", "mouse 0", "frames 2" }
-                    .Concat(Staff).Concat(Staff).Append("key Alpha3").ToArray()));
+                    .Concat(Staff).Concat(new[] { "click agent-rows.root", "key Escape" }).Concat(Staff).Append("key Alpha3").ToArray()));
 
             string[] screens = Screens(output);
             Assert.Contains("PlaceBuildingEntity-SpiritLodge (2, -1)", screens[NewRun.Length + 4]);

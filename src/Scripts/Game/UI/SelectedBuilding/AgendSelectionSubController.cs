@@ -68,6 +68,7 @@ namespace RALVALOR.Game.UI.SelectedBuilding
         public bool CanHandleEscape => _selectAgentEnabled.Value;
         public void HandleEscape()
         {
+            AgentToReplace = null;
             _selectAgentEnabled.Value = false;
         }
     }
