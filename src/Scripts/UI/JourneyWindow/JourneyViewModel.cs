@@ -235,7 +235,7 @@ namespace RALVALOR.Game.UI.JourneyWindow
             get
             {
                 return CurrentViewChanged
-                    .Where(_ => AnyEvents && _eventIndex.Value < _journey.Events.Count)
+                    .Where(_ => AnyEvents && _eventIndex.Value >= 0 && _eventIndex.Value < _journey.Events.Count)
                     .Select(_ => new JourneyEventViewModel(
                         _eventIndex.Value,
                         _journey,
