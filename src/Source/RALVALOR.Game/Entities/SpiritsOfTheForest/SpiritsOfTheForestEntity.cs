@@ -169,6 +169,10 @@ namespace RALVALOR.Game.Entities.SpiritsOfTheForest
         private void SubscribeToExplorationChange()
         {
             _forestTiles
+                .Where(tile => tile.IsExplored)
+                .ForEach(tile => SubscribeToResourceChange(tile.Resources.Trees));
+
+            _forestTiles
                 .Where(tile => !tile.IsExplored)
                 .ForEach(tile =>
                 {
