@@ -166,10 +166,10 @@ namespace RALVALOR.Game.Util
             {
                 0 => PositionConstants.PerspectiveEnlargement,
                 90 => PositionConstants.PerspectiveEnlargementFlat,
-                _ => Vector3.zero
+                _ => Vector3.one
             };
 
-            if (spriteEnlargement == Vector3.zero)
+            if (xAngle != 0 && xAngle != 90)
             {
                 Logger.LogWarning($"Could not scale sprite, because its x euler angle must either be 0 or 90 but is {xAngle}");
             }
