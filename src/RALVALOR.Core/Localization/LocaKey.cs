@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RALVALOR.Core.Util;
 using UnityEngine.Localization.Tables;
 
 namespace RALVALOR.Core.Localization
@@ -38,7 +39,7 @@ namespace RALVALOR.Core.Localization
 
         public string Key { get; }
 
-        public TableReference TableReference => TableReferenceId.ToString();
+        public TableReference TableReference => Enums.NameOf(TableReferenceId);
 
         public TableEntryReference TableEntryReference => Key;
 

@@ -208,7 +208,7 @@ namespace RALVALOR.Game.Localization
         public void ListUnusedKeys(TableReferenceId tableReferenceId, Predicate<string> restriction = null)
         {
             ISet<string> existingLocaKeys = GetExistingLocaKeys(tableReferenceId);
-            StringTable languageStringTable = LocalizationSettings.StringDatabase.GetTable(tableReferenceId.ToString());
+            StringTable languageStringTable = LocalizationSettings.StringDatabase.GetTable(Enums.NameOf(tableReferenceId));
 
             HashSet<string> notExistingLocaKeys = new HashSet<string>();
             foreach (StringTableEntry tableEntry in languageStringTable.Values)
