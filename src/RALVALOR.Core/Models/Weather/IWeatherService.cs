@@ -12,8 +12,8 @@ namespace RALVALOR.Core.Models.Weather
         float Intensity { get; }
 
         /// <summary>
-        /// Each change: the weather before, the weather after, what happens, and whether a stopped weather is the
-        /// last layer, fading out by itself (a stop that is not forced).
+        /// Each change: the weather before, the weather after, what happens, and whether a stopped weather is a last
+        /// layer whose sound fades out by itself (none is: every stop turns its weather's sound off).
         /// </summary>
         IObservable<(WeatherType Previous, WeatherType Weather, WeatherStatus Status, bool IsLastLayer)> OnWeatherChangedAsObservable();
 
