@@ -1,12 +1,7 @@
-using UnityEngine;
-
-namespace RALVALOR.Game.UI
-{
-    public static class EscapeKeyHandlingControllerExtensions
-    {
-        public static void SetCreationTime(this IEscapeKeyHandlingController controller)
-        {
-            controller.CreationTime = Time.realtimeSinceStartup;
-        }
+namespace RALVALOR.Game.UI {
+    public interface IEscapeKeyHandlingController {
+        bool CanHandleEscape { get; }
+        void HandleEscape();
+        float CreationTime { get; set; }
     }
 }
