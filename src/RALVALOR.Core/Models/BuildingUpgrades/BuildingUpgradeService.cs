@@ -88,14 +88,9 @@ namespace RALVALOR.Core.Models.BuildingUpgrades
                 {
                     continue;
                 }
-                while (upgrade.TimesUnlocked < entry.timesUnlocked)
+                while (upgrade.TimesUnlocked < entry.timesUnlocked && !upgrade.IsFullyUnlocked)
                 {
-                    int timesUnlockedBefore = upgrade.TimesUnlocked;
                     upgrade.Unlock();
-                    if (upgrade.TimesUnlocked == timesUnlockedBefore)
-                    {
-                        break;
-                    }
                 }
             }
         }
