@@ -125,12 +125,12 @@ namespace RALVALOR.Game.Entities.Tiles.Forest
             }
 
             var stageChanges = _disasterService.OnDisasterStageChangedAsObservable(false)
-                .Where(disasterStage => disasterStage.Definition.Type == DisasterType.Locusts && disasterStage.Definition.Stage == 1)
+                .Where(IsFirstLocustStage)
                 .Select(stage => stage.OnChangedAsObservable())
                 .Switch();
 
             var currentStage = _disasterService.CurrentStage;
-            if (currentStage.IsPresent && currentStage.Value.Definition.Type == DisasterType.Locusts && currentStage.Value.Definition.Stage == 1)
+            if (currentStage.IsPresent && IsFirstLocustStage(currentStage.Value))
             {
                 stageChanges = stageChanges.StartWith(currentStage.Value);
             }
@@ -152,6 +152,11 @@ namespace RALVALOR.Game.Entities.Tiles.Forest
                     }
                 })
                 .AddTo(resourceGameObject);
+        }
+
+        private static bool IsFirstLocustStage(IDisasterStage stage)
+        {
+            return stage.Definition.Type == DisasterType.Locusts && stage.Definition.Stage == 1;
         }
 
         private void SetSprite(GameObject resourceGameObject, TreeType newType)
