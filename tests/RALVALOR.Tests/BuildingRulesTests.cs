@@ -26,6 +26,7 @@ using RALVALOR.Core.Models.ResourceDeduction;
 using RALVALOR.Core.Models.ResourceStorages;
 using RALVALOR.Core.Models.Sectors;
 using RALVALOR.Core.Models.Tiers;
+using RALVALOR.Core.Models.TileDecorations;
 using RALVALOR.Core.Models.Tiles;
 using RALVALOR.Core.Models.Tiles.Exploration;
 using RALVALOR.Core.Models.Tiles.GrowingResources;
@@ -147,13 +148,15 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
-        public void PlacingPaysFromTheQuadrantsAccountAndFiresThePlacedEventAndRefundGivesBackTheRefundFraction()
+        public void PlacingPaysFromTheQuadrantsAccountAndFiresThePlacedEventAndRefundGivesBackTheRefundFractionAndADestroyedBuildingUncoversItsTilesDecoration()
         {
             var world = new World();
             IResourceStorage west = world.Accounts.GetAccount(QuadrantId.West);
             west.Add(ResourceType.Wood, 30);
             var placed = new List<IBuilding>();
             world.Buildings.OnBuildingPlacedAsObservable().Subscribe(placed.Add);
+            var decorationShown = new List<bool>();
+            new Decoration(world.Tiles.Get(Outpost), DecorationType.Rock01).OnVisibilityChangedAsObservable().Subscribe(decorationShown.Add);
 
             world.Placement.Initiate(BuildingType.Tent);
             world.Placement.Hover(Outpost);
@@ -171,6 +174,8 @@ namespace RALVALOR.Tests
             world.Placement.Refund(placed[0]);
             Assert.Equal(20, west.Amount(ResourceType.Wood));
             Assert.Equal(0, world.Wood);
+            placed[0].Destroy();
+            Assert.Equal(new[] { false, true }, decorationShown);
         }
 
         [Fact]

@@ -22,7 +22,10 @@ namespace RALVALOR.Core.Models.TileDecorations
 
         public IObservable<bool> OnVisibilityChangedAsObservable()
         {
-            return _tile.OnBuildingPlacedOnTileAsObservable().Select(_ => IsVisible);
+            return _tile.OnBuildingPlacedOnTileAsObservable()
+                .Select(building => building.OnDestroyedAsObservable().StartWith(Unit.Default))
+                .Switch()
+                .Select(_ => IsVisible);
         }
 
         public IObservable<Unit> OnDestroyedAsObservable()
