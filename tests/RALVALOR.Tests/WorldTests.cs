@@ -228,14 +228,18 @@ namespace RALVALOR.Tests
         }
 
         [Fact]
-        public void TheMonumentShowsItsDeliveredDistrictsAndItsBuiltAltar()
+        public void TheMonumentShowsItsDeliveredDistrictsAndItsBuiltAltarWhereTheLedMemberStepsOntoTheBridge()
         {
-            string output = Saved("\"tick\":{\"round\":100},\"buildings\":{\"monument\":{\"created\":true,\"r\":6,\"delivered\":[100,0,0,0],\"altarBuilt\":true}}")
-                .Run(Then(Continue, "frames 10"));
+            string output = Saved("\"tick\":{\"round\":100},\"buildings\":{\"monument\":{\"created\":true,\"r\":6,\"delivered\":[100,0,0,0],\"altarBuilt\":true,\"victim\":1}}," +
+                                  "\"tribe\":{\"nextAgentId\":2,\"agents\":[{\"id\":1,\"name\":\"Zora\",\"body\":\"A1\",\"hair\":\"Hair2\",\"clothing\":\"Clothing2\",\"active\":true,\"r\":7,\"needs\":[3,3,3]}]}")
+                .RunUntil(printed => printed.Contains("~ PlayerLightningSacrifice"), Then(Continue, "frames 10", "key Space"));
 
             string monument = Lines(output, "monument")[^1];
             Assert.Matches(@"^Wood district \(-2, 6\) @\d+,\d+; Pillar Short .*; Altar \(0, 7\) @\d+,\d+; Cloud \(0, 6\)", monument);
             Assert.DoesNotContain("Stone district", monument);
+            string altarHeight = Regex.Match(monument, @"Altar \(0, 7\) @\d+,(\d+)").Groups[1].Value;
+            Assert.Matches(@"^Agent 1 \(0, 7\) @\d+,\d+$", Lines(output, "members")[^1]);
+            Assert.DoesNotMatch($@",{altarHeight}$", Lines(output, "members")[^1]);
         }
 
         [Fact]

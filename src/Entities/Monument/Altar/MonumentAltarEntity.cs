@@ -56,33 +56,33 @@ namespace RALVALOR.Game.Entities.Monument.Altar
                         SetSpriteVisibility(true);
                     })
                     .AddTo(this);
-
-                Sacrifice.OnSacrificeStartedAsObservable()
-                    .SmartObserveOnMainThread()
-                    .Subscribe(_ =>
-                    {
-                        if (!_agentEntityFactory.ExistsAgentWithId(Sacrifice.Victim.Id))
-                        {
-                            return;
-                        }
-
-                        _agentEntityFactory.FindById(Sacrifice.Victim.Id).OnMovedToMonumentBridgePosition();
-                    })
-                    .AddTo(this);
-
-                relicDistrictRegistration.OnBuilderRegisteredAsObservable()
-                    .SmartObserveOnMainThread()
-                    .Subscribe(builderId =>
-                    {
-                        if (!_agentEntityFactory.ExistsAgentWithId(builderId))
-                        {
-                            return;
-                        }
-
-                        _agentEntityFactory.FindById(builderId).OnMovedToMonumentBridgePosition();
-                    })
-                    .AddTo(this);
             }
+
+            Sacrifice.OnSacrificeStartedAsObservable()
+                .SmartObserveOnMainThread()
+                .Subscribe(_ =>
+                {
+                    if (!_agentEntityFactory.ExistsAgentWithId(Sacrifice.Victim.Id))
+                    {
+                        return;
+                    }
+
+                    _agentEntityFactory.FindById(Sacrifice.Victim.Id).OnMovedToMonumentBridgePosition();
+                })
+                .AddTo(this);
+
+            relicDistrictRegistration.OnBuilderRegisteredAsObservable()
+                .SmartObserveOnMainThread()
+                .Subscribe(builderId =>
+                {
+                    if (!_agentEntityFactory.ExistsAgentWithId(builderId))
+                    {
+                        return;
+                    }
+
+                    _agentEntityFactory.FindById(builderId).OnMovedToMonumentBridgePosition();
+                })
+                .AddTo(this);
         }
 
         private void SetSpriteVisibility(bool visible)
