@@ -56,9 +56,9 @@ namespace RALVALOR.Game
 
     public void Tick()
     {
-      _tick = true;
       IsDone = false;
       _tickStopwatch.Restart();
+      _tick = true;
     }
 
     public bool IsDone { get; private set; }
