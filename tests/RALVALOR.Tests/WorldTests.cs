@@ -238,8 +238,9 @@ namespace RALVALOR.Tests
             Assert.Matches(@"^Wood district \(-2, 6\) @\d+,\d+; Pillar Short .*; Altar \(0, 7\) @\d+,\d+; Cloud \(0, 6\)", monument);
             Assert.DoesNotContain("Stone district", monument);
             string altarHeight = Regex.Match(monument, @"Altar \(0, 7\) @\d+,(\d+)").Groups[1].Value;
-            Assert.Matches(@"^Agent 1 \(0, 7\) @\d+,\d+$", Lines(output, "members")[^1]);
-            Assert.DoesNotMatch($@",{altarHeight}$", Lines(output, "members")[^1]);
+            string member = Lines(output, "members")[^1];
+            Assert.Matches(@"^Agent 1 \(0, 7\) @\d+,\d+$", member);
+            Assert.DoesNotMatch($@",{altarHeight}$", member);
         }
 
         [Fact]
